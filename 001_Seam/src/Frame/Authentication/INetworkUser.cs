@@ -1,0 +1,7 @@
+namespace Frame.Authentication
+{
+	public interface INetworkUser
+	{
+		string Id { get; }
+	}
+}

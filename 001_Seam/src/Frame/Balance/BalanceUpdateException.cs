@@ -1,0 +1,11 @@
+using System;
+
+namespace Frame.Balance
+{
+	/// <summary>
+	/// Exception type with no extra data.
+	/// </summary>
+	public class BalanceUpdateException : Exception
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Frame.Logger
+{
+    [Serializable]
+    public enum LogLevel
+    {
+        /// <summary>
+        /// Order matters: level checks compare with &gt;, so new values must keep rising severity.
+        /// </summary>
+        DEBUG,
+        WARNING,
+        ERROR
+    }
+}

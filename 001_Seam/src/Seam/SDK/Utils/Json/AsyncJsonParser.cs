@@ -1,0 +1,47 @@
+using System;
+using System.Collections;
+using System.Threading;
+using Newtonsoft.Json;
+
+namespace Seam.SDK.Utils.Json
+{
+    /// <summary>
+    /// Deserializes on a thread-pool thread while the coroutine polls for completion.
+    /// </summary>
+    public class AsyncJsonParser : IJsonParser
+    {
+        private string Json { get; set; }
+
+        public AsyncJsonParser(string json)
+        {
+            Json = json;
+        }
+
+        public IEnumerator Parse<T>(Action<T> callback)
+        {
+            T result = default(T);
+            bool isComplete = false;
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                // Null JSON values are ignored, so the matching members keep their defaults.
+                result = JsonConvert.DeserializeObject<T>(Json, new JsonSerializerSettings {
+                        NullValueHandling = NullValueHandling.Ignore
+                    }
+                );
+                // If deserialization throws, this is never set and the coroutine polls forever
+                // without calling back.
+                isComplete = true;
+            });
+
+            while (!isComplete)
+            {
+                // Yields one frame per check so that the main thread is not blocked.
+                yield return null;
+            }
+
+            callback(result);
+
+            yield return null;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Seam.SDK.Utils.Json;
+
+namespace Seam.SDK.balance.Path
+{
+    /// <summary>
+    /// Path values for a balance fetch. All five are strings, and any that are not set stay null.
+    /// </summary>
+    [JsonSerialization]
+    public class GetBalancePathObject
+    {
+        public GetBalancePathObject()
+        {
+        }
+        public string idProvider {get; set;}
+        public string appId {get; set;}
+        public string entityType {get; set;}
+        public string entityId {get; set;}
+        public string balanceType {get; set;}
+    }
+}

@@ -1,0 +1,14 @@
+using Seam.SDK.Core;
+using Seam.SDK.balance.Path;
+using Seam.SDK.balance.Model;
+
+namespace Seam.SDK.balance.Result
+{
+    /// <summary>
+    /// Carries only the SeamResponse. No typed body is attached.
+    /// </summary>
+    public class ResetMongoDBResult : SeamBaseResult
+	{
+		public ResetMongoDBResult():base(){}
+	}
+}

@@ -1,0 +1,11 @@
+using Seam.SDK.Core;
+
+namespace Seam.SDK.bonus.Result
+{
+    /// <summary>
+    /// 유저의 단순 보너스 업데이트 결과 객체
+    /// </summary>
+    public class UpdateUserSimpleBonusResult : SeamBaseResult
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Seam.SDK.Client;
+using Seam.SDK.composite.Model;
+using Seam.SDK.Core;
+using Seam.SDK.Request;
+
+namespace Seam.SDK.composite.Result
+{
+	/// <summary>
+	/// Result holding the command batch returned after creation.
+	/// </summary>
+	public class PostCommandsBatchCreateResult : SeamBaseResult
+	{
+		public CompositeV1CommandBatchModel CompositeV1CommandBatchModel { get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+using System.Dynamic;
+
+using Seam.SDK.Utils.Json;
+
+namespace Seam.SDK.legal.Path
+{
+	/// <summary>
+	/// Holds the id that fills the id segment of the request path.
+	/// </summary>
+	[JsonSerialization]
+	public class DeleteOptPathObject
+	{
+		public string id { get; set; }
+	}
+}

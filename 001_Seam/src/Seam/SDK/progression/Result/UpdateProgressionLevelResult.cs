@@ -1,0 +1,12 @@
+using Seam.SDK.Core;
+using Seam.SDK.Utils.Json;
+
+namespace Seam.SDK.progression.Result
+{
+    /// <summary>
+    /// Carries only the base result fields; a level update returns no payload.
+    /// </summary>
+    public class UpdateProgressionLevelResult : SeamBaseResult
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Seam.SDK.users.Model;
+using Seam.SDK.Utils.Json;
+
+namespace Seam.SDK.users.Path
+{
+	[JsonSerialization()]
+public class GetUserRetrievePathObject
+{
+  public GetUserRetrievePathObject() { }
+  /// <summary>
+  /// Property names are lowercase, unlike other models; keep them as they are.
+  /// </summary>
+  public string id { get; set; }
+}
+}

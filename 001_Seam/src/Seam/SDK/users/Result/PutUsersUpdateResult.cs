@@ -1,0 +1,15 @@
+using Seam.SDK.Core;
+using Seam.SDK.users.Model;
+
+namespace Seam.SDK.users.Result
+{
+/// <summary>
+/// Update returns the updated profile.
+/// </summary>
+public class PutUsersUpdateResult : SeamBaseResult
+{
+	public PutUsersUpdateResult() { }
+
+	public ProfileModel ProfileModel { get; set; }
+}
+}

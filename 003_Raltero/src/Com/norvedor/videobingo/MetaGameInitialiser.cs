@@ -1,0 +1,75 @@
+using System;
+
+using UnityEngine;
+
+using Zenject;
+
+using com.norvedor.videobingo.meta;
+
+namespace com.norvedor.videobingo
+{
+  /// <summary>
+  /// Zenject calls Initialize, which shows the meta game. Unity calls Start, which sets up the
+  /// shared views.
+  /// </summary>
+  public class MetaGameInitialiser : VBMonoBehaviour, IInitializable, IDisposable
+  {
+    [ Inject ]
+    private MetaGameBinder binder;
+
+    [ Inject ]
+    private ProgressionModel progressionModel;
+
+    [ Inject ]
+    private UpdateMetaGameSessionState updateMetaGameSessionState;
+
+    [ Inject ]
+    private ShowMetaGame showMetaGame;
+
+    [ Inject ]
+    public MetaGameObjectRefs metaGameObjectRefs { get; set; }
+    public IsSaveMetaGameData isSaveMetaGameData;
+    
+    public enum IsSaveMetaGameData
+    {
+      No,
+      Yes
+    }
+    public void Initialize()
+    {
+      showMetaGame.Dispatch();
+    }
+
+    private void Start()
+    {
+      InitSharedViews();
+    }
+
+    public void InitSharedViews()
+    {
+      // The collections panel stays active unless the binder turns collections off.
+      if ( !binder.EnableCollections() )
+      {
+        metaGameObjectRefs.GetCollectionsPanel().SetActive( false );
+      }
+
+      // The click handler is either initialised or hidden, so it is never left active without
+      // Init.
+      if ( binder.EnableClickHandler() )
+      {
+        metaGameObjectRefs.GetClickHandler().GetComponent<ClickHandler>().Init();
+      }
+      else
+      {
+        metaGameObjectRefs.GetClickHandler().SetActive( false );
+      }
+
+      metaGameObjectRefs.GetFTUEView().Init();
+      metaGameObjectRefs.GetMileStoneCompletePopup().Init();
+      var e = progressionModel.isMetaGameActive;
+    }
+    public void Dispose()
+    {
+    }
+  }
+}

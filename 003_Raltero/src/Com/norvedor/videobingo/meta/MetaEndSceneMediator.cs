@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Zenject;
+
+namespace com.norvedor.videobingo.meta
+{
+}

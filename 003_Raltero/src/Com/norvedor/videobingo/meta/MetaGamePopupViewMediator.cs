@@ -1,0 +1,6 @@
+using UnityEngine;
+using Zenject;
+
+namespace com.norvedor.videobingo.meta
+{
+}

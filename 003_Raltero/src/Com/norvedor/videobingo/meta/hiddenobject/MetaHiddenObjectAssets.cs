@@ -1,0 +1,7 @@
+namespace com.norvedor.videobingo.meta.hiddenobject
+{
+    public class MetaHiddenObjectAssets
+    {
+        public HiddenObjectReferenceCache References { get; set; }
+    }
+}

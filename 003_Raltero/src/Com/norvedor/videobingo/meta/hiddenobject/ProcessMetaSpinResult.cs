@@ -1,0 +1,8 @@
+using com.norvedor.videobingo.zenject;
+
+namespace com.norvedor.videobingo.meta.hiddenobject
+{
+    public class ProcessMetaSpinResult : Signal{
+
+    }
+}

@@ -1,0 +1,9 @@
+using com.norvedor.videobingo.zenject;
+
+namespace com.norvedor.videobingo.meta.hiddenobject
+{
+	public class ShowDecorativeOptionsDialog : Signal
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace JackpotBoogie
+{
+    public enum BonusGamePhase
+    {
+        START, COMPLETE
+    }
+}

@@ -1,0 +1,7 @@
+namespace JackpotBoogie.FlyingTokens
+{
+    public interface IFlyingTokensExecutor
+    {
+        void SpawnFlyingCoins(float duration);
+    }
+}

@@ -1,0 +1,7 @@
+namespace JackpotBoogie
+{
+    public enum GameModeEnum
+    {
+        BASEGAME, RESPIN
+    }
+}

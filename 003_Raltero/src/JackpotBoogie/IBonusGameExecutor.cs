@@ -1,0 +1,8 @@
+namespace JackpotBoogie
+{
+    public interface IBonusGameExecutor
+    {
+        void StartBonusGame();
+        void FireEventOnCompleteBonusGame();
+    }
+}

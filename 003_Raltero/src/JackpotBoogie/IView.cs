@@ -1,0 +1,9 @@
+namespace JackpotBoogie
+{
+    public interface IView
+    {
+        bool IsVisible { get; }
+        void Show();
+        void Hide();
+    }
+}

@@ -1,0 +1,9 @@
+using RALTERO.Game;
+
+namespace JackpotBoogie
+{
+    public enum RespinsValues
+    {
+        respins, respinsRemaining, runningTotalWin, respinStack, reel
+    }
+}

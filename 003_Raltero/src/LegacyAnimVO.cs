@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LegacyAnimVO : ILegacyAnimVO {
+    public GameObject go { get; set; }
+    public bool boolFlag { get; set; }
+    public int intFlag { get; set; }
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MarkForPositionConfig : MonoBehaviour {
+
+    public bool markChildren = false;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Raltero.Common.Utils
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class CoroutineProxy
+    {
+    
+    }
+}

@@ -1,0 +1,9 @@
+namespace Raltero.Modules.Analytics
+{
+    /// <summary>
+    /// Carries no data; the signal type alone is the event.
+    /// </summary>
+    public class AdsEnabledSignal
+    {
+    }
+}

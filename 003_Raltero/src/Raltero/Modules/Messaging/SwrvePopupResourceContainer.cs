@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Raltero.Modules.Messaging
+{
+    /// <summary>
+    /// Class containing access to the Swrve RESOURCES textures
+    /// </summary>
+    public class SwrvePopupResourceContainer
+    {
+        /// <summary>
+        /// Caches textures by file name so each image is loaded from Swrve at most once until
+        /// FreeResources.
+        /// </summary>
+        private Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
+
+        public Texture LoadTexture(string cachedFileName)
+        {
+            Texture t = null;
+            if (_textures.ContainsKey(cachedFileName))
+            {
+                t = _textures[cachedFileName];
+            }
+            else
+            {
+                t = SwrveComponent.Instance.SDK.LoadImage(cachedFileName);
+                _textures.Add(cachedFileName, t);
+            }
+            return t;
+        }
+
+        public void FreeResources()
+        {
+            // Clearing the cache drops the references first, so UnloadUnusedAssets can free those
+            // textures.
+            _textures.Clear();
+            Resources.UnloadUnusedAssets();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Raltero.Services.ProgressiveJackpot {
+    public class ProgressiveJackpotNoWinSignal {
+        public ProgressiveJackpotNoWinSignal() {}
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Raltero.Slots.GameFeatures.FlyingToken.Controllers
+{
+    public class FlyingTokenMonoBehaviour : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using Zenject;
+using Raltero.Slots.GameStates;
+using Raltero.Slots.Sequences.Conditions;
+using Raltero.Slots.Services.Providers;
+using Raltero.Slots.GameStates.SerializableConfig;
+
+namespace Raltero.Slots.GameFeatures.Freespins.Conditions
+{
+    [SPKCondition("IsThisRoundFreeSpins")]
+    public class IsThisRoundFreespinsCondition : ICondition
+    {
+        private ISpinDataProvider spinData;
+
+        [Inject]
+        public void Init(ISpinDataProvider spinData)
+        {
+            this.spinData = spinData;
+        }
+
+        public bool isMet()
+        {
+            return GameModeEnum.FREESPINS.ToString() == spinData.GameState;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+using Raltero.Slots.Balance.Rollup.Executors;
+
+namespace Raltero.Slots.GameFeatures.Freespins {
+   public interface IFreeSpinsRewardExecutor {
+      void Show();
+      event Action Completed;
+   }
+}

@@ -1,0 +1,6 @@
+namespace Raltero.Slots.GameFeatures.ScatterAttention {
+
+    public enum ScatterAttentionAudio {
+        ScatterAttention
+    }
+}

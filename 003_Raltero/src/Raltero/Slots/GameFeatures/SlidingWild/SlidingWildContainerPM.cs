@@ -1,0 +1,51 @@
+using System;
+
+namespace Raltero.Slots.GameFeatures.SlidingWild
+{
+    public interface ISlidingWildContainerPM
+    {
+        event Action OnAllSlidesComplete;           // this PM is offering events for who wants to subscribe
+
+        event Action OnSlideWildsRequested;         // signal that somewhere else we want this to fire!
+
+        void NotifyAllSlidesComplete();             // these listeners want to know.
+
+        void RequestSlideAllWilds();                // request that someone do this for us!
+    }
+
+
+    /// <summary>
+    /// Relays slide requests to the views and completion back to tasks; both events go only through
+    /// this object.
+    /// </summary>
+    public class SlidingWildContainerPM : ISlidingWildContainerPM, IDisposable
+
+    {
+        public event Action OnAllSlidesComplete;
+        public event Action OnSlideWildsRequested;        
+
+        public void NotifyAllSlidesComplete()
+        {
+            if (OnAllSlidesComplete != null)
+            {
+                OnAllSlidesComplete.Invoke();
+            }
+        }
+
+        public void RequestSlideAllWilds()
+        {
+            if (OnSlideWildsRequested != null)
+            {
+                OnSlideWildsRequested.Invoke();
+            }
+        }
+
+        public void Dispose()
+        {
+            // Clearing the events on disposal drops all subscribers, including tasks still
+            // waiting.
+            OnAllSlidesComplete = null;
+            OnSlideWildsRequested = null; 
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Raltero.Slots.GameFeatures.SlidingWild {
+
+    public enum SlidingWildSFX {
+        SlideWild
+    }
+}

@@ -1,0 +1,78 @@
+using Raltero.Slots.GameStates.SerializableConfig;
+using Raltero.Slots.Sequences;
+using Raltero.Slots.Services.Providers;
+using Raltero.Slots.Utils;
+using Raltero.Slots.Features.TokenFairy.Models;
+
+namespace Raltero.Slots.InformationPhase
+{
+    /// <summary>
+    /// Starts the win-line animation loop and completes at once, without waiting for the loop; the
+    /// loop runs until the stop task ends it.
+    /// </summary>
+    [SPKTask("StartLoopingWinLinesAnimations", Description = "For the message format {0}=CoinsWon {1}=PaylineId {2}=Ways")]
+    [SPKParameter("WithDarkOverlay", typeof(bool), Index = 0)]
+    [SPKParameter("WithAudio", typeof(bool), Index = 1)]
+    [SPKParameter("ShouldShowMessage", typeof(bool), Index = 2)]
+    [SPKParameter("WithIconsOnMessage", typeof(bool), Index = 3)]
+    [SPKParameter("MessageContainerId", typeof(string), Index = 4)]
+    [SPKParameter("MessageFormat (eg. pays {0})", typeof(string), Index = 5)]
+    [SPKParameter("Coins Format", typeof(CoinFormat), Index = 6)]
+    [SPKParameter("HasSpecialMessageForWays", typeof(bool), Index = 7)]
+    [SPKParameter("MessageFormatWithWays (eg. x {2} pays {0})", typeof(string), Index = 8)]
+    [SPKParameter("Win Line Coins Format", typeof(CoinFormat), Index = 9)]
+	public class StartLoopingWinLinesAnimations : AbstractTask
+    {
+        private readonly bool _withAudio;
+        private readonly bool _withDarkOverlay;
+        private readonly bool _shouldShowMessage;
+        private readonly bool _withIconsOnMessage;
+        private readonly bool _withSpecialMessageForWays;
+
+        private readonly string _messageContainerId;
+        private readonly string _messageFormat;
+        private readonly string _waysMessageFormat;
+
+        private readonly CoinFormat _coinFormat;
+        private readonly CoinFormat _winLineCoinFormat;
+
+        private readonly WinDataProvider _winDataProvider;
+
+        private readonly IWinLinesAnimationLooper _winLinesAnimationLooper;
+
+        private ITokenFairyAwardModel _mtfModel;
+
+        public StartLoopingWinLinesAnimations(bool withDarkOverlay, bool withAudio, bool shouldShowMessage, 
+			bool withIconsOnMessage, string messageContainerId, string messageFormat, CoinFormat coinFormat,
+            bool withSpecialMessageForWays, string waysMessageFormat, WinDataProvider winDataProvider,
+            IWinLinesAnimationLooper winLinesAnimationLooper, CoinFormat winLineCoinFormat, ITokenFairyAwardModel mtfModel)
+		{
+            _withAudio = withAudio;
+            _winDataProvider = winDataProvider;
+            _withIconsOnMessage = withIconsOnMessage;
+            _withDarkOverlay = withDarkOverlay;
+            _winLinesAnimationLooper = winLinesAnimationLooper;
+            _shouldShowMessage = shouldShowMessage;
+            _messageContainerId = messageContainerId;
+            _messageFormat = messageFormat;
+            _withSpecialMessageForWays = withSpecialMessageForWays;
+            _waysMessageFormat = waysMessageFormat;
+            _coinFormat = coinFormat;
+            _winLineCoinFormat = winLineCoinFormat;
+            _mtfModel = mtfModel;
+		}
+
+		public override void Execute()
+		{
+            // The loop is not started while a token award is available, but the task still
+            // completes so the sequence carries on.
+            if (!_mtfModel.IsMTFTokenAwardAvailable())
+            {
+                _winLinesAnimationLooper.StartLooping(_winDataProvider.GetWinLines(), _withDarkOverlay, _withAudio, _shouldShowMessage, _withIconsOnMessage, _messageContainerId,
+                    _messageFormat, _coinFormat, _withSpecialMessageForWays, _waysMessageFormat, _winLineCoinFormat);
+            }
+
+            Complete();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using Zenject;
+
+namespace Raltero.Slots.RichesOfEgypt.WinPresentation
+{
+    /// <summary>
+    /// Binds the config as a single instance under its interfaces too, so Zenject calls Initialize
+    /// through IInitializable.
+    /// </summary>
+    public class EgyptWinPresentationMonoInstaller : MonoInstaller
+    {
+        public override void InstallBindings()
+        {
+            Container.BindInterfacesAndSelfTo<EgyptWinPresentationConfig>().AsSingle();
+        }
+    }
+}

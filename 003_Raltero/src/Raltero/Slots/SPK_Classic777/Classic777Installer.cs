@@ -1,0 +1,18 @@
+using Raltero.Slots.Installers;
+using Assets.Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers;
+
+namespace Raltero.Slots.SPK_Classic777
+{
+	/// <summary>
+	/// Binds the fanfare logic as a single instance shared by its users.
+	/// </summary>
+	[RequiredInstaller]
+	[SPKConfigurationInstallerName("Classic777 Features")]
+	public class Classic777Installer : SPKConfigurationInstaller
+	{
+		public override void InstallBindings()
+		{
+			Container.Bind<IClassic777FanFare>().To<Classic777FanFare>().AsSingle();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Raltero.Slots.Sequences {
+    /// <summary>
+    /// Abort callback for sequences.
+    /// </summary>
+    public delegate void AbortMethod();
+}

@@ -1,0 +1,3 @@
+namespace Raltero.Slots.Sequences {
+    public delegate void ExecuteSyncMethod();
+}

@@ -1,0 +1,9 @@
+namespace Raltero.Slots.Symbols {
+    /// <summary>
+    /// Gives the wild and scatter symbol ids.
+    /// </summary>
+    public interface ISymbolIDProvider {
+        string GetWildSymbolID();
+        string GetScatterSymbolID();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Raltero.Slots.WinPresentation.Features.FiveOAK
+{
+    public enum FOAKSFX
+    {
+        FOAKVoiceOver,
+        FiveOfAKindSFX
+    }
+}

@@ -1,0 +1,7 @@
+namespace Raltero.Slots.WinPresentation.Features.WinCountUp
+{
+    public enum FreeSpinsWinCountUpAbortAudio
+    {
+        FreeSpinsWinCountUpAbort,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Raltero.Slots.WinPresentation.Features.WinLines
+{
+    public delegate void StartBonusOutroWinLinesLoop();
+}

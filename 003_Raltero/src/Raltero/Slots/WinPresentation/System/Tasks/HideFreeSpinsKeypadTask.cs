@@ -1,0 +1,22 @@
+namespace Raltero.Slots.WinPresentation.System.Tasks {
+    using Raltero.Slots.Keypad.Freespins;
+    using Raltero.Slots.Sequences;
+    using Zenject;
+
+    /// <summary>
+    /// Hides the free-spins keypad and completes in the same call.
+    /// </summary>
+    public class HideFreeSpinsKeypadTask : AbstractTask	{
+        IFreeSpinsKeypadExecutor freeSpinsKeypadController;
+
+        [Inject]
+        public void Init(IFreeSpinsKeypadExecutor freeSpinsKeypadController) {
+            this.freeSpinsKeypadController = freeSpinsKeypadController;
+        }
+
+        public override void Execute() {
+            freeSpinsKeypadController.Hide();
+            Complete();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Raltero.Slots.WinSequence.Skip {
+    public enum SkipWinSequenceBehaviour
+    {
+        WaitForAnimation,
+        InstantSkip
+    }
+}

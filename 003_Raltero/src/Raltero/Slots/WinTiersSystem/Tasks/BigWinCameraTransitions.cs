@@ -1,0 +1,8 @@
+namespace Raltero.Slots.WinTiersSystem.Tasks
+{
+    public enum BigWinCameraTransitions
+    {
+        TRANSITION_IN,
+        TRANSITION_OUT,
+    }
+}

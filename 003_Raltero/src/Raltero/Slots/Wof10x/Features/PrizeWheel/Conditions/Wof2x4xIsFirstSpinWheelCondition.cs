@@ -1,0 +1,28 @@
+using Raltero.Slots.GameStates.SerializableConfig;
+using Raltero.Slots.Sequences.Conditions;
+using Raltero.Slots.Wof10x.Features.PrizeWheel.Model;
+
+namespace Raltero.Slots.Wof10x.Features.PrizeWheel.Conditions
+{
+    /// <summary>
+    /// Sequence condition that is true when nothing has been dispatched yet, that is, the remaining
+    /// count still equals the total.
+    /// </summary>
+    [SPKCondition("Wof10xIsFirstSpinWheel")]
+    public class Wof2x4xIsFirstSpinWheelCondition : ICondition
+    {
+        private readonly Wof2x4xIPrizeWheelModel _prizeWheelModel;
+
+        public Wof2x4xIsFirstSpinWheelCondition(Wof2x4xIPrizeWheelModel prizeWheelModel)
+        {
+            _prizeWheelModel = prizeWheelModel;
+        }
+
+        public bool isMet()
+        {
+            // The model shown never sets TotalPrizes, so it stays 0. This is true only when the
+            // remaining count is also 0.
+            return (_prizeWheelModel.PrizesRemaining == _prizeWheelModel.TotalPrizes);
+        }
+    }
+}

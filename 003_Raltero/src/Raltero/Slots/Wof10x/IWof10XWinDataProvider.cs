@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Raltero.Slots.Wof10x {
+    public interface IWof10XWinDataProvider {
+        Vector2[] GetWinningCoordinates();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Raltero.Slots.WofClassic.Paylines {
+    public interface IPaylineMapExecutor
+    {
+        int[] GetPaylineCoords(string paylineId);
+    }
+}

@@ -1,0 +1,8 @@
+using Raltero.Slots.WofClassic.Paylines.Views;
+
+namespace Raltero.Slots.WofClassic.Paylines {
+    public interface IPaylineMapPresenter
+    {
+        void RegisterView(PaylineMapView paylineMapView);
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace WildSavanna
+{
+    public class ExpandingWildContainerPM : IExpandingWildContainerPM
+    {
+        #region IExpandingWildContainerPM events
+        public event Action<Vector2> ExpandWildAtPosition;
+        public event Action ClearExpandedWilds;
+        public event Action WildsExpanded;
+        #endregion
+
+        #region IExpandingWildContainerPM Methods
+        public void ExpandWildsAtReelGridCoords(List<Vector2> reelGridCoords)
+        {
+            if(reelGridCoords != null && reelGridCoords.Count > 0)
+            {
+                for (int i = 0; i < reelGridCoords.Count; i++)
+                {
+                    ExpandWildAtPosition?.Invoke(reelGridCoords[i]);
+                }
+            }
+            // Raised after all positions are sent, and also when the list is null or empty, so
+            // waiting tasks still complete.
+            WildsExpanded?.Invoke();
+        }
+
+        /// <summary>
+        /// Called by the view once the expansion animation has finished, raising WildsExpanded a
+        /// second time.
+        /// </summary>
+        public void AllWildsHaveExpanded()
+        {
+            WildsExpanded?.Invoke();
+        }
+
+        public void ClearAllExpandingWilds()
+        {
+            ClearExpandedWilds?.Invoke();
+        }
+        #endregion
+    }
+}
