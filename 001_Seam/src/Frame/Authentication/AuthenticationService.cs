@@ -347,7 +347,7 @@ namespace Frame.Authentication
 					{
 						_nativeInterface.SEAMUserId = string.Empty;
 						_nativeInterface.SEAMSessionToken = string.Empty;
-						var loginModel = new UserModel();
+						var loginModel = new Seam.SDK.users.Model.UserModel();
 						loginModel.credentials = new List<CredentialModel>();
 						loginModel.credentials.Add(fbCredential);
 						InitiateSeamLogin(localUser, loginModel, (session) =>
@@ -457,14 +457,14 @@ namespace Frame.Authentication
 		/// Authenticates through a composite request that also fetches the user's feature config. A
 		/// call counts as successful only after that config has been applied.
 		/// </summary>
-		private void InitiateSeamLogin(IUserModel localUser, UserModel userModel, Action<INetworkSession> callback, Action<int, string> errorCallback, LoginTypes loginType)
+		private void InitiateSeamLogin(IUserModel localUser, Seam.SDK.users.Model.UserModel userModel, Action<INetworkSession> callback, Action<int, string> errorCallback, LoginTypes loginType)
 		{
 			RalteroLog.BeginUserFlow(AuthenticationCrashAnalyticsFlow.SeamLogin);
 			var newSession = NetworkSession.InvalidSession;
 
 			// Composite API update
 			// Process results over to this logic
-			_composite.With("authenticateUser", (helper) => {
+			CompositeHelper.With(_composite, "authenticateUser", (helper) => {
 				// Get the list of user features
 				List<string> fields = new List<string>();
 				fields.AddRange(_featureConfigService.UserFeatureKeys);
@@ -738,12 +738,12 @@ namespace Frame.Authentication
 			user.Profile = profile;
 		}
 
-		private UserModel CreatePreboostrapModel()
+		private Seam.SDK.users.Model.UserModel CreatePreboostrapModel()
 		{
 			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(CreatePreboostrapModel));
 
 			// Prebootstrap ignoring any facebook data
-			var loginModel = new UserModel();
+			var loginModel = new Seam.SDK.users.Model.UserModel();
 			// The session credential comes first and the silent device credential second. This
 			// lets the backend fall back to the device account when the session token is rejected.
 			loginModel.credentials = new List<CredentialModel>
@@ -755,10 +755,10 @@ namespace Frame.Authentication
 			return loginModel;
 		}
 
-		private UserModel CreateGuestUserModel()
+		private Seam.SDK.users.Model.UserModel CreateGuestUserModel()
 		{
 			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(CreateGuestUserModel));
-			var loginModel = new UserModel();
+			var loginModel = new Seam.SDK.users.Model.UserModel();
 			// Guest login, add session token if available. Otherwise - 
 			// add silent ID to get a new silent account.
 			var sessionToken = _nativeInterface.SEAMSessionToken;
@@ -800,10 +800,10 @@ namespace Frame.Authentication
 			return loginModel;
 		}
 
-		private UserModel CreateAppleUserModel()
+		private Seam.SDK.users.Model.UserModel CreateAppleUserModel()
 		{
 			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(CreateAppleUserModel));
-			var loginModel = new UserModel();
+			var loginModel = new Seam.SDK.users.Model.UserModel();
 			// Guest login, add session token if available and apple has previously signed in. Otherwise - 
 			// add silent ID and apple data if available to get or link a new account.
 			var sessionToken = _nativeInterface.SEAMSessionToken;
@@ -862,10 +862,10 @@ namespace Frame.Authentication
 				   && CurrentSession.CurrentUser != null;
 		}
 
-		private UserModel CreateFacebookUserModel()
+		private Seam.SDK.users.Model.UserModel CreateFacebookUserModel()
 		{
 			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(CreateFacebookUserModel));
-			var loginModel = new UserModel();
+			var loginModel = new Seam.SDK.users.Model.UserModel();
 			// User already logged in previously to facebook, use session token if available
 			var sessionToken = _nativeInterface.SEAMSessionToken;
 			// The stored session is reused for Facebook only once Facebook has been recorded as

@@ -204,7 +204,7 @@ namespace Frame.Authentication
                     _popupService.ShowMessageDialog(
                         title: "Link Facebook account",
                         message: "We're experiencing problems linking your facebook account. Please try again later.",
-                        buttonCaption: "OK"
+                        buttonText: "OK"
                     );
                 }
                 UpgradeFailed(errorCode, message);
@@ -254,7 +254,7 @@ namespace Frame.Authentication
                 {
                     _popupService.ShowMessageDialog(title: "Convert to Facebook account",
                         message: "We're experiencing problems converting your account to Facebook. Please try again later.",
-                        buttonCaption: "OK");
+                        buttonText: "OK");
                 }
 
                 UpgradeFailed(errorCode, message);
@@ -342,7 +342,7 @@ namespace Frame.Authentication
                 _popupService.ShowMessageDialog(
                     title: "Login",
                     message: "You're already logged in with Facebook. Please logout before trying again.",
-                    buttonCaption: "OK"
+                    buttonText: "OK"
                 );
                 NotifyLoginFailed(-1, "Already a valid facebook network session");
                 return;
@@ -392,8 +392,8 @@ namespace Frame.Authentication
             {
                 _popupService.ShowMessageDialog(title: title ?? _logoutPopupTexts.AutoLogoutTitle,
                     message: message ?? _logoutPopupTexts.AutoLogoutMessage,
-                    buttonCaption: "OK",
-                    buttonCallback: () =>
+                    buttonText: "OK",
+                    onClick: () =>
                     {
                         _authenticationService.Logout(false, () =>
                         {
@@ -471,10 +471,10 @@ namespace Frame.Authentication
             {
                 _popupService.ShowYesNoDialog(title: "Login",
                     message: loginTypeText + " login has failed. Please, try again later and check you have a good network connection.",
-                    firstButtonCaption: "OK",
-                    secondButtonCaption: "Help",
-                    firstButtonCallback: null,
-                    secondButtonCallback: onHelpCallback);
+                    yesButtonText: "OK",
+                    noButtonText: "Help",
+                    yesCallback: null,
+                    noCallback: onHelpCallback);
             }
 
             NotifyLoginFailed(errorCode, "Network login did not return a valid session: ", seamResponse);

@@ -24,6 +24,6 @@ namespace Frame.Balance
 		/// </summary>
 		event Action<String, long, long> BalanceUpdated;
 		event Action<long, long> DefaultBalanceUpdated;
-		UniRx.IObservable<BalanceUpdate> BalanceUpdatedStream { get; }
+		IObservable<BalanceUpdate> BalanceUpdatedStream { get; }
 	}
 }

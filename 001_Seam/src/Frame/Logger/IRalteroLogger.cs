@@ -3,7 +3,7 @@ namespace Frame.Logger
     /// <summary>
     /// Logging entry points. Debug and warning output depends on the applied level.
     /// </summary>
-    public interface IRalteroLogger
+    public partial interface IRalteroLogger
     {
         /// <summary>
         /// Handled like LogDebug and filtered at DEBUG level.

@@ -2,6 +2,9 @@ using System;
 
 namespace Frame.Logger
 {
+    /// <summary>
+    /// Log severity, from DEBUG up to ERROR.
+    /// </summary>
     [Serializable]
     public enum LogLevel
     {

@@ -36,15 +36,15 @@ namespace Frame.Logger
         /// out what is happening in analysis of intermittent code. 
         /// </summary>
         /// <param name="message">the breadcrumb log message</param>
-        /// <param name="caller">Automaticly filled, no need to input parameter.</param>
-        /// <param name="method">Automaticly filled, no need to input parameter.</param> 
-        public static void LeaveBreadcrumbTrail(string message, [System.Runtime.CompilerServices.CallerFilePath] string caller = "", [System.Runtime.CompilerServices.CallerMemberName] string method = "" ,params object[] formatParams)
+        /// <param name="exceptionClass">Automaticly filled, no need to input parameter.</param>
+        /// <param name="methodname">Automaticly filled, no need to input parameter.</param> 
+        public static void LeaveBreadcrumbTrail(string message, [System.Runtime.CompilerServices.CallerFilePath] string exceptionClass = "", [System.Runtime.CompilerServices.CallerMemberName] string methodname = "" ,params object[] args)
         {
             // Only the file name without folder or extension is forwarded as the caller name.
-            var fileName =Path.GetFileNameWithoutExtension(caller);
-            ralteroLogger?.LeaveBreadcrumbTrail(fileName, method, message, formatParams);
-            // Subscribers get the raw message without formatParams applied.
-            OnLeaveBreadcrumbTrail?.Invoke(fileName, method, message);
+            var fileName =Path.GetFileNameWithoutExtension(exceptionClass);
+            ralteroLogger?.LeaveBreadcrumbTrail(fileName, methodname, message, args);
+            // Subscribers get the raw message without args applied.
+            OnLeaveBreadcrumbTrail?.Invoke(fileName, methodname, message);
         }
         
         /// <summary>
@@ -52,13 +52,13 @@ namespace Frame.Logger
         /// before an exception or crash occured. This is very useful in figuring
         /// out what is happening in analysis of intermittent code. 
         /// </summary>
-        /// <param name="caller">Automaticly filled, no need to input parameter.</param>
-        /// <param name="method">Automaticly filled, no need to input parameter.</param>
-        public static void LeaveBreadcrumbTrail([System.Runtime.CompilerServices.CallerFilePath] string caller = "", [System.Runtime.CompilerServices.CallerMemberName] string method = "" )
+        /// <param name="exceptionClass">Automaticly filled, no need to input parameter.</param>
+        /// <param name="methodname">Automaticly filled, no need to input parameter.</param>
+        public static void LeaveBreadcrumbTrail([System.Runtime.CompilerServices.CallerFilePath] string exceptionClass = "", [System.Runtime.CompilerServices.CallerMemberName] string methodname = "" )
         {
-            var fileName =Path.GetFileNameWithoutExtension(caller);
-            ralteroLogger?.LeaveBreadcrumbTrail(fileName, method, string.Empty);
-            OnLeaveBreadcrumbTrail?.Invoke(fileName, method, string.Empty);
+            var fileName =Path.GetFileNameWithoutExtension(exceptionClass);
+            ralteroLogger?.LeaveBreadcrumbTrail(fileName, methodname, string.Empty);
+            OnLeaveBreadcrumbTrail?.Invoke(fileName, methodname, string.Empty);
         }
         
         /// <summary>

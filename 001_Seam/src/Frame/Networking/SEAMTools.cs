@@ -14,7 +14,7 @@ namespace Frame.Networking
     /// Turns backend replies into success, failure, reconnect dialogs or an automatic logout, and
     /// broadcasts connection state through static events.
     /// </summary>
-    public class SEAMTools
+    public static class SEAMTools
     {
         /// <summary>
         /// The events start with an empty handler, so invoking them never throws for lack of
@@ -41,7 +41,7 @@ namespace Frame.Networking
         /// A failure triggers auto logout on a session-token error when allowed; otherwise
         /// OnFailure runs.
         /// </summary>
-        public static void ProcessResult(SeamBaseResult result, Action OnSuccess = null, Action OnFailure = null, bool allowAutoLogout = true)
+        public static void ProcessResult(this SeamBaseResult result, Action OnSuccess = null, Action OnFailure = null, bool allowAutoLogout = true)
         {
             ProcessResult(result.ResponseStatusCode, OnSuccess, () =>
             {
@@ -49,7 +49,7 @@ namespace Frame.Networking
             });
         }
         
-        public static void ProcessResult<T>(T result, Action<T> OnSuccess, Action<T> OnFailure, bool allowAutoLogout = true) where T : SeamBaseResult
+        public static void ProcessResult<T>(this T result, Action<T> OnSuccess, Action<T> OnFailure, bool allowAutoLogout = true) where T : SeamBaseResult
         {
             ProcessResult(result.ResponseStatusCode, () =>
             {
@@ -60,7 +60,7 @@ namespace Frame.Networking
             });
         }
 
-        public static void ProcessResult(SeamBaseResult result, IReconnectDialogService reconnectService, Action OnSuccess,
+        public static void ProcessResult(this SeamBaseResult result, IReconnectDialogService reconnectService, Action OnSuccess,
             Action reconnectCallback, Action cancelCallback = null, bool allowAutoLogout = true)
         {
             ProcessResult(result.ResponseStatusCode, OnSuccess, () =>
@@ -77,7 +77,7 @@ namespace Frame.Networking
         /// On a non-session failure the reconnect dialog is shown first, then OnFailure receives
         /// the error code and message, both null when the result has no SeamError.
         /// </summary>
-        public static void ProcessResult<T>(T result, IReconnectDialogService reconnectService, Action<T> OnSuccess,
+        public static void ProcessResult<T>(this T result, IReconnectDialogService reconnectService, Action<T> OnSuccess,
             Action reconnectCallback, Action cancelCallback = null, bool allowAutoLogout = true, Action<int?,string> OnFailure = null) where T : SeamBaseResult
         {
             ProcessResult(result.ResponseStatusCode, () =>

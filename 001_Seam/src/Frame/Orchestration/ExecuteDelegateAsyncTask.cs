@@ -3,8 +3,6 @@ using System.Reflection;
 
 namespace Frame.Orchestration
 {
-    public delegate void ExecuteAsyncMethod(Action complete);
-    
     /// <summary>
     /// Wraps a delegate of type EXECUTE whose signature must be void(Action); a mismatch throws at
     /// construction, not at run time.

@@ -3,8 +3,6 @@ using System.Reflection;
 
 namespace Frame.Orchestration {
 
-    public delegate void AbortMethod();
-
     /// <summary>
     /// Adds an abort delegate whose type must match void(); both delegates are checked in the
     /// constructor.

@@ -86,7 +86,7 @@ namespace Frame.Purchases
             _popupService.ShowModalScreen( "Canvas_UI_MultiusePopup", false,
                                            new MultiusePopUpParams( MultiusePopUpView.PopUpType.TwoButtons, title, message, cancelButtonText,
                                                                     product.Price.amount.ToString( "C2", numberFormatInfo ), "", "", productArt,
-                                                                    CancelPurchase, OnPurchaseAccepted, footNote: footNote, rightButtonGrows:true, rightCancelAction:CancelPurchase, showFaceoffAlways: true), showSpinner: showSpinner );
+                                                                    CancelPurchase, OnPurchaseAccepted, footnote: footNote, rightButtonGrows:true, rightCancelAction:CancelPurchase, showFaceoffAlways: true), showSpinner: showSpinner );
             
         }
         private bool SetupPurchase( IStoreProduct product, string successMessage, Action< string > completeCallback, Action cancelledCallback, Action< string > errorCallback )

@@ -235,7 +235,7 @@ namespace Frame.Purchases
                 _storeService.StartOrderAsync(product.Sku, product.Price.currencyCode, isVirtualCurrency, orderId =>
                 {
                     RalteroLog.LeaveBreadcrumbTrail(OrderStartedFormat, args: new object[] { product.Sku, orderId });
-                    PurchaseStatusInfo purchaseInfo = new PurchaseStatusInfo(PurchaseStatus.Processing, "", orderId, "", "", "", 0, product);
+                    PurchaseStatusInfo purchaseInfo = new PurchaseStatusInfo(PurchaseStatus.Pending, "", orderId, "", "", "", 0, product);
                     _purchaseStatusCallback?.Invoke(purchaseInfo);
                     PurchaseStatusChanged?.Invoke(purchaseInfo);
 
@@ -261,7 +261,7 @@ namespace Frame.Purchases
         private void ValidateVirtualPricedPurchase(IStoreProduct product)
         {
             RalteroLog.LogDebug("PurchaseProcessingResult: {0}", product.Sku);
-            PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Processing, "", _currentOrderID, "", "", "", 0, product);
+            PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Pending, "", _currentOrderID, "", "", "", 0, product);
             _purchaseStatusCallback?.Invoke(purchaseStatusInfo);
             PurchaseStatusChanged?.Invoke(purchaseStatusInfo);
             PerformServerVirtualValidation(product);
@@ -277,7 +277,7 @@ namespace Frame.Purchases
                 : e.purchasedProduct.receipt;
             RalteroLog.LogDebug("PurchaseProcessingResult: {0}", receipt);
             var storeProduct = _storeProducts.FirstOrDefault(t => t.Sku == e.purchasedProduct.definition.id);
-            PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Processing, "", _currentOrderID, e.purchasedProduct.transactionID, receipt, "", 0, storeProduct);
+            PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Pending, "", _currentOrderID, e.purchasedProduct.transactionID, receipt, "", 0, storeProduct);
                 
             _purchaseStatusCallback?.Invoke(purchaseStatusInfo);
             PurchaseStatusChanged?.Invoke(purchaseStatusInfo);
@@ -330,7 +330,7 @@ namespace Frame.Purchases
                         _storeController.ConfirmPendingPurchase(product);
                         Status = PurchaseServiceStatus.Ready;
                         var storeProduct = _storeProducts.FirstOrDefault(t => t.Sku == product.definition.id);
-                        PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Succeeded, "", _currentOrderID, transactionID, receipt, product.metadata.isoCurrencyCode, (double)product.metadata.localizedPrice, storeProduct);
+                        PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Completed, "", _currentOrderID, transactionID, receipt, product.metadata.isoCurrencyCode, (double)product.metadata.localizedPrice, storeProduct);
                         _purchaseStatusCallback?.Invoke(purchaseStatusInfo);
                         PurchaseStatusChanged?.Invoke(purchaseStatusInfo);
                         
@@ -382,7 +382,7 @@ namespace Frame.Purchases
                     {
                         RalteroLog.LeaveBreadcrumbTrail(ProductIdFormat, args: new object[] { product.Sku });
                         RalteroLog.EndUserFlow(PurchasesCrashAnalyticsFlow.PURCHASING);
-                        PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Succeeded, "",
+                        PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Completed, "",
                             _currentOrderID, "", "", product.Price.currencyCode, product.Price.amount, product);
                         _purchaseStatusCallback?.Invoke(purchaseStatusInfo);
                         PurchaseStatusChanged?.Invoke(purchaseStatusInfo);
@@ -454,7 +454,7 @@ namespace Frame.Purchases
             // Null-conditional because this can run before the catalog has loaded; the reported
             // product is then null.
             var storeProduct = _storeProducts?.FirstOrDefault(t => t.Sku == productID);
-            PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Failed, errorCause,
+            PurchaseStatusInfo purchaseStatusInfo = new PurchaseStatusInfo(PurchaseStatus.Error, errorCause,
                 _currentOrderID, "", "", "", 0, storeProduct);
             _purchaseStatusCallback?.Invoke(purchaseStatusInfo);
             PurchaseStatusChanged?.Invoke(purchaseStatusInfo);

@@ -6,7 +6,7 @@ namespace Frame.ScreenManagement
    /// <summary>
    /// Asks the user to reconnect after a backend failure.
    /// </summary>
-   public interface IReconnectDialogService
+   public partial interface IReconnectDialogService
    {
       /// <summary>
       /// seamResponse and message default to empty strings.

@@ -2,11 +2,7 @@ using System;
 
 namespace Frame.ScreenManagement
 {
-    public interface IReconnectDialogService
+    public partial interface IReconnectDialogService
     {
-        /// <summary>
-        /// Shows a retry prompt; only the two callbacks are used.
-        /// </summary>
-        void ShowReconnectDialog(Action reconnectCallback, Action cancelCallback = null, string seamResponse = "", string message = "");
     }
 }

@@ -6,10 +6,8 @@ namespace Frame.ScreenManagement
    /// <summary>
    /// Switches screens and controls the spinner, touch blocking and the loading screen.
    /// </summary>
-   public interface IScreenManager
+   public partial interface IScreenManager
    {
-      void ShowScreen(string screenName);
-
       void ShowSpinner(string text = null, Action callback = null);
       void HideSpinner();
 
@@ -30,7 +28,5 @@ namespace Frame.ScreenManagement
       /// Set force to reassign a camera even when one is already assigned.
       /// </summary>
       void AssignWorldCamera(GameObject screen, bool force = false);
-
-      event Action ScreenLoaded;
    }
 }

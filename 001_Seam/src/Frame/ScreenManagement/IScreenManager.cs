@@ -9,7 +9,7 @@ namespace Frame.ScreenManagement
     /// Screen navigation service: full screens, sub-screens and camera assignment.
     /// </summary>
     [Interface("Interface IScreenManager", "Perviews Manager", "Perviews")]
-    public interface IScreenManager : IServiceLocatorBinding
+    public partial interface IScreenManager : IServiceLocatorBinding
     {
         event Action ScreenLoaded;
         
@@ -29,10 +29,5 @@ namespace Frame.ScreenManagement
         void ReturnToPreviousSubscreen();
 
         void ClearLoadedScreens();
-
-        /// <summary>
-        /// Assigns the render camera to the given object's canvases.
-        /// </summary>
-        void AssignWorldCamera(GameObject result, bool worldPositionStays);
     }
 }

@@ -29,6 +29,9 @@ namespace Frame.ScreenManagement
         public readonly Action<string> InputTextCallback;
         public readonly bool HasSeparatedCloseButton;
         public readonly bool CloseOnClick;
+        public readonly bool RightButtonGrows;
+        public readonly Action RightCancelAction;
+        public readonly bool ShowFaceoffAlways;
         
         /// <summary>
         /// The eight leading arguments are required, though middleGameObject and the texts may be
@@ -54,7 +57,10 @@ namespace Frame.ScreenManagement
                                         string inputText = "", 
                                         string inputTextPlaceholder = "", 
                                         Action<string> inputTextCallback = null,
-                                        bool closeOnClick = true)
+                                        bool closeOnClick = true,
+                                        bool rightButtonGrows = false,
+                                        Action rightCancelAction = null,
+                                        bool showFaceoffAlways = false)
         {
             Type = type;
             Title = title;
@@ -79,6 +85,9 @@ namespace Frame.ScreenManagement
 
             HasSeparatedCloseButton = hasSeparatedCloseButton;
             CloseOnClick = closeOnClick;
+            RightButtonGrows = rightButtonGrows;
+            RightCancelAction = rightCancelAction;
+            ShowFaceoffAlways = showFaceoffAlways;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Frame.ScreenManagement
         public void ShowReconnectDialog(Action reconnectCallback, Action cancelCallback = null, string seamResponse = "", string message = "")
         {
             // The seamResponse and message arguments are ignored; the title and texts are fixed.
-            _popupService.ShowYesNoDialog(title:"Connection error", text:"We're having some trouble connecting to our servers. Would you like to retry?", positiveText: "Retry", negativeText: "Cancel", positiveCallback: reconnectCallback, negativeCallback: cancelCallback);
+            _popupService.ShowYesNoDialog(title:"Connection error", message:"We're having some trouble connecting to our servers. Would you like to retry?", yesButtonText: "Retry", noButtonText: "Cancel", yesCallback: reconnectCallback, noCallback: cancelCallback);
             
         }
     }

@@ -14,7 +14,7 @@ namespace Frame.ScreenManagement
 	/// Owns the current main screen, the popup queue, the non-queued popups, the spinner, the
 	/// loading screen and the dark overlay, and keeps ModalState true while any popup is shown.
 	/// </summary>
-	public class ScreenManager : IScreenManager, IScreenModel, IPopupService
+	public partial class ScreenManager : IScreenManager, IScreenModel, IPopupService
 	{
 		//Unity references
 		private readonly string _multiUsePopup;

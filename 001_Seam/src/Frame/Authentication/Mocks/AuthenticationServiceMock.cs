@@ -38,7 +38,7 @@ namespace Frame.Authentication.Mocks
             silentCredential.type = "silent";
             var creds = new List<CredentialModel> {silentCredential};
             
-            var deviceIdUser = new UserModel();
+            var deviceIdUser = new Seam.SDK.users.Model.UserModel();
             deviceIdUser.credentials = creds;
 
             _seamUserService.postUsersAuthenticate(deviceIdUser, result =>
@@ -68,6 +68,86 @@ namespace Frame.Authentication.Mocks
         }
 
         public bool IsPrebootstrapCompleted => true;
+
+        public void CompletePrebootstrap(Action callback, Action<int, string> errorCallback)
+        {
+            callback?.Invoke();
+        }
+
+        /// <summary>
+        /// The mock has no social login; Facebook and Apple sign in with the same silent device
+        /// credential as a guest.
+        /// </summary>
+        public void LoginWithFB(IUserModel localUser, Action<INetworkSession> callback, Action<int, string> errorCallback, Action cancelCallback)
+        {
+            LoginAsGuestAsync(localUser, callback, errorCallback);
+        }
+
+        public void LoginWithApple(IUserModel localUser, Action<INetworkSession> callback, Action<int, string> errorCallback, Action cancelCallback)
+        {
+            LoginAsGuestAsync(localUser, callback, errorCallback);
+        }
+
+        public void LinkGuestToFB(IUserModel localUser, Action sucessCallback, Action<int, string> failCallback, Action cancelCallback)
+        {
+            sucessCallback?.Invoke();
+        }
+
+        public void ConvertGuestToFB(IUserModel localUser, Action sucessCallback, Action<int, string> failCallback, Action cancelCallback)
+        {
+            sucessCallback?.Invoke();
+        }
+
+        public void LinkGuestToApple(IUserModel localUser, Action successCallback, Action<string> failCallback, Action cancelCallback)
+        {
+            successCallback?.Invoke();
+        }
+
+        /// <summary>
+        /// Invalidating drops the token held in SeamUserData; the callback runs either way.
+        /// </summary>
+        public void Logout(bool invalidateSeamSession, Action callback)
+        {
+            if (invalidateSeamSession)
+            {
+                SeamUserData.Instance.sessionToken = null;
+            }
+
+            callback?.Invoke();
+        }
+
+        public bool HasValidSession()
+        {
+            return !string.IsNullOrEmpty(SeamUserData.Instance.sessionToken);
+        }
+
+        public void DeleteUser(string userId, Action callback, Action errorCallback)
+        {
+            callback?.Invoke();
+        }
+
+        public void UpdateProfile(IUserModel localUser, Dictionary<string, object> userProfile, Action callback = null, Action errorCallback = null)
+        {
+            callback?.Invoke();
+        }
+
+        public void SetProfile(IUserModel localUser, Dictionary<string, object> userProfile, Action callback = null, Action errorCallback = null)
+        {
+            callback?.Invoke();
+        }
+
+        /// <summary>
+        /// The mock knows no other users, so the list is always empty.
+        /// </summary>
+        public void GetUserProfiles<T>(List<string> ids, Action<List<T>> callback, Action errorCallback = null) where T : IUser, new()
+        {
+            callback?.Invoke(new List<T>());
+        }
+
+        public void ValidateEmail(string email, Action<bool> callback, Action errorCallback)
+        {
+            callback?.Invoke(!string.IsNullOrEmpty(email) && email.Contains("@"));
+        }
 
         /// <summary>
         /// Debug IMGUI screen for picking a numbered test user; the chosen number is remembered in

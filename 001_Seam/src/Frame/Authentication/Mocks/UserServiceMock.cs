@@ -38,6 +38,10 @@ namespace Frame.Authentication.Mocks
         {
         }
 
+        public void LinkGuestToApple()
+        {
+        }
+
         public IUserModel UserModel { get; }
         public bool FacebookUsed { get; }
         public bool IsLoginWithAppleAvailable => false;

@@ -226,7 +226,7 @@ namespace Frame.Orchestration.Serializable
         {
             List<ICondition> subConditions =
                 new List<ICondition>(serialisedCondition.SubConditions.Count);
-            foreach (var subCondition in serialisedCondition.SubConditions)
+            foreach (SerializableCondition subCondition in serialisedCondition.SubConditions)
             {
                 subConditions.Add(InstantiateCondition(subCondition));
             }

@@ -81,7 +81,7 @@ namespace Frame.Orchestration.StateMachine
             foreach (IGameState state in _states.Keys)
             {
                 SerializableGameState serializedState = _states[state];
-                StateMachine<IGameState, IGameState>.StateConfiguration stateConfiguration = _stateMachine.Configure(state);
+                Stateless.StateMachine<IGameState, IGameState>.StateConfiguration stateConfiguration = _stateMachine.Configure(state);
 
                 foreach (SerializableStateTransition transition in serializedState.Transitions)
                 {
@@ -130,7 +130,7 @@ namespace Frame.Orchestration.StateMachine
         private ICondition InstantiateComposedCondition(SerializableCondition serialisedCondition)
         {            
             List<ICondition> conditions = new List<ICondition>(serialisedCondition.SubConditions.Count);
-            foreach (var subCondition in serialisedCondition.SubConditions)
+            foreach (SerializableCondition subCondition in serialisedCondition.SubConditions)
             {
                 conditions.Add(InstantiateCondition(subCondition));
             }

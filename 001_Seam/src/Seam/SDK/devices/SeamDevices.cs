@@ -16,7 +16,7 @@ namespace Seam.SDK.devices
     /// use APP, link uses USER with a session token, and the device lookups use MASTER. The
     /// client's OperateAsMaster flag overrides all of these.
     /// </summary>
-    public interface SeamDevices
+    public partial interface SeamDevices
     {
 /// <summary>
 /// Register Device

@@ -77,7 +77,7 @@ namespace Seam.SDK.featureconfig
 
             // This call is signed with the app secret only, so it does not need master or user
             // credentials.
-            SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, path + search, JsonHelpers.Serialize(featureconfigV1ConfigRequestModel).ToString(), SeamRequest.CONTENT_TYPE_JSON, (int)SecretType.APP, delegate (SeamResponse seamResponse)
+            SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, path + search, JsonHelpers.Serialize(featureconfigV1ConfigRequestModel).ToString(), SeamWebRequest.CONTENT_TYPE, (int)SecretType.APP, delegate (SeamResponse seamResponse)
             {
                 var result = new SetupResult();
                 result.SeamResponse = seamResponse;
@@ -124,7 +124,7 @@ namespace Seam.SDK.featureconfig
             }
 
             // Creating a rule needs app+master credentials.
-            SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, path + search, JsonHelpers.Serialize(featureConfigModel).ToString(), SeamRequest.CONTENT_TYPE_JSON, (int)SecretType.APP_MASTER, delegate (SeamResponse seamResponse)
+            SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, path + search, JsonHelpers.Serialize(featureConfigModel).ToString(), SeamWebRequest.CONTENT_TYPE, (int)SecretType.APP_MASTER, delegate (SeamResponse seamResponse)
             {
                 var result = new CreateV2Result();
                 result.SeamResponse = seamResponse;
@@ -222,7 +222,7 @@ namespace Seam.SDK.featureconfig
                 search = "?" + string.Join("&", queryParamsPairs.ToArray());
             }
 
-            SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, path + search, JsonHelpers.Serialize(featureConfigModel).ToString(), SeamRequest.CONTENT_TYPE_JSON, (int)SecretType.APP_MASTER, delegate (SeamResponse seamResponse)
+            SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, path + search, JsonHelpers.Serialize(featureConfigModel).ToString(), SeamWebRequest.CONTENT_TYPE, (int)SecretType.APP_MASTER, delegate (SeamResponse seamResponse)
             {
                 var result = new UpdateResult();
                 result.SeamResponse = seamResponse;
@@ -356,7 +356,7 @@ namespace Seam.SDK.featureconfig
                 search = "?" + string.Join("&", queryParamsPairs.ToArray());
             }
 
-            SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, path + search, JsonHelpers.Serialize(featureContextConfigModel).ToString(), SeamRequest.CONTENT_TYPE_JSON, (int)SecretType.APP, delegate (SeamResponse seamResponse)
+            SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, path + search, JsonHelpers.Serialize(featureContextConfigModel).ToString(), SeamWebRequest.CONTENT_TYPE, (int)SecretType.APP, delegate (SeamResponse seamResponse)
             {
                 var result = new GetContextConfigurationResult();
                 result.SeamResponse = seamResponse;

@@ -111,6 +111,12 @@ namespace Seam.SDK.Utils.Json
 			return JsonParser.Serialize(toBeSerialized);
 		}
 
+		/// <summary> Typed form of Serialize, for callers that name the model type. </summary>
+		public static string Serialize<T>(T toBeSerialized)
+		{
+			return Serialize((object)toBeSerialized);
+		}
+
 		#endregion Serialization Methods
 
 		#region Deserialization Methods

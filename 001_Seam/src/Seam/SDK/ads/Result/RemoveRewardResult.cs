@@ -1,0 +1,12 @@
+using Seam.SDK.Core;
+
+namespace Seam.SDK.ads.Result
+{
+    /// <summary>
+    /// Carries only the SeamResponse.
+    /// </summary>
+    public class RemoveRewardResult : SeamBaseResult
+	{
+		public RemoveRewardResult():base(){}
+	}
+}

@@ -1,0 +1,17 @@
+using Seam.SDK.Core;
+using Seam.SDK.rewards.Model;
+
+namespace Seam.SDK.rewards.Result
+{
+    /// <summary>
+    /// The updated reward is set only on a 200 response.
+    /// </summary>
+    public class UpdateRewardResult : SeamBaseResult
+	{
+		public UpdateRewardResult():base(){}
+		public RewardsV1RewardModel RewardsV1RewardModel {
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using Seam.SDK.Core;
+
+namespace Seam.SDK.winnerrush.Result
+{
+    /// <summary>
+    /// Carries only the SeamResponse.
+    /// </summary>
+    public class GetWinnerRushClientConfResult : SeamBaseResult
+	{
+		public GetWinnerRushClientConfResult():base(){}
+	}
+}
