@@ -89,13 +89,17 @@ public class BingoBallPickEvent : IBingoEvent
     /// By default a pick is not auto-selected, is not a preview, and is called. Only the ball is
     /// returned from GetData, so the flags must be read from the typed properties.
     /// </summary>
-    public BingoBallPickEvent(BingoBall picked, bool auto=false, bool prev=false, bool call=true)
+    public BingoBallPickEvent(BingoBall picked, bool auto=false, bool prev=false, bool call=true, bool Overline=false, bool OverrideTiles=false)
     {
         ballPicked = picked;
         autoSelect = auto;
         preview = prev;
         callBall = call;
+        this.Overline = Overline;
+        this.OverrideTiles = OverrideTiles;
     }
+    public bool Overline { get; private set; }
+    public bool OverrideTiles { get; private set; }
     public BingoBall BallPicked { get { return ballPicked; } }
     public bool AutoSelect { get { return autoSelect; } }
     public bool Preview { get { return preview; } }

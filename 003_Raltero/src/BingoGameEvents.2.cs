@@ -1,4 +1,5 @@
 using Raltero.CalneVel.Metrics;
+using GameEventConstants = Raltero.CalneVel.Metrics.GameEventConstants;
 using Raltero.Modules.Games;
 using UnityEngine;
 using Zenject;

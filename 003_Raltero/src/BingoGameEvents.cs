@@ -64,7 +64,7 @@ public class BingoGotBonusEvent : IBingoEvent
 {
     int parentCard;
     BingoCardNumber bonusCardNumber;
-    public BingoGotBonusEvent(int parentCard, BingoCardNumber bonusWinner)
+    public BingoGotBonusEvent(int parentCard, BingoCardNumber bonusWinner = null)
     {
         this.parentCard = parentCard;
         this.bonusCardNumber = bonusWinner;

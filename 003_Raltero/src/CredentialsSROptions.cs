@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Frame.Authentication;
-using Frame.Authentication.User;
 using Frame.Debugger;
 using Frame.Device;
 using Frame.Legal;

@@ -104,7 +104,7 @@ public class DWPoker{
 		else
 		{
 			DeucesWild.SetIgnoreNextBalanceUpdate(false);
-			_gameAnalytics.FireOutOfTokens(GetBet());
+			_gameAnalytics.FireOutOfTokens(GetBet(), -1);
 			return null;
 		}
 	}

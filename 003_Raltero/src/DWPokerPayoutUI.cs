@@ -1,4 +1,5 @@
 using UnityEngine;
+using Raltero.Common.Messenger;
 
 /// <summary>
 /// Shows the deuces-wild paytable panel and a sample hand for whichever payout is selected;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Raltero.Common.Messenger;
 
 /// <summary>
 /// One on-screen card: flip, hold, shrink and bonus overlay state for a DWCard set through

@@ -17,6 +17,7 @@ using Raltero.Services.AudioManager;
 using Raltero.Services.CrashAnalytics;
 using Raltero.Services.ScreenManagerService;
 using Zenject;
+using Raltero.Common.Messenger;
 
 public class DeucesWild : MonoBehaviour
 {

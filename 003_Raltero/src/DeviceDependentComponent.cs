@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.norvedor.videobingo;
 
 public class DeviceDependentComponent : MonoBehaviour {
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.norvedor.videobingo;
 
 public class LegacyAnimVO : ILegacyAnimVO {
     public GameObject go { get; set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using com.norvedor.videobingo;
 
 public class LegacyAnimatorManager : MonoBehaviour
 {

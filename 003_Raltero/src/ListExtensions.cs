@@ -5,7 +5,7 @@ using Random = UnityEngine.Random;
 
 public static class ListExtensions {
 
-    public static Dictionary<string, T> CreateDictionary<T>(string[] keys, T[] values) {
+    public static Dictionary<string, T> CreateDictionary<T>(this string[] keys, T[] values) {
         Dictionary<string, T> dict = new Dictionary<string, T>();
         int max = Mathf.Min(keys.Length, values.Length);
         for (int i = 0; i < max; i++)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using com.norvedor.videobingo;
 
 
 public class OrderedExecution : MonoBehaviour

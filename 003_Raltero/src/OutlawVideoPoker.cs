@@ -12,6 +12,7 @@ using Raltero.Services.NetworkServices;
 using Raltero.Services.ScreenManagerService;
 using UnityEngine;
 using Zenject;
+using Raltero.Common.Messenger;
 
 public class OutlawVideoPoker : MonoBehaviour
 {

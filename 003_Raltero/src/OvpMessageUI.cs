@@ -6,6 +6,7 @@ using Raltero.Services.ScreenManagerService;
 using Zenject;
 using Raltero.Services.CrashAnalytics;
 using Raltero.Common.Logger;
+using Raltero.Common.Messenger;
 
 /// <summary>
 /// Shows the outcome popups, the double-up offer, and the info, minimum-bet and limit panels for

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Raltero.Common.Messenger;
 
 /// <summary>
 /// Payout table panel: highlights the selected row and deals an example hand for it.

@@ -1,6 +1,7 @@
 using System.Globalization;
 using UnityEngine;
 using Raltero.Cards;
+using Raltero.Common.Messenger;
 
 /// <summary>
 /// One card on the table, with its flip animations, hold and highlight overlays, and bonus-token

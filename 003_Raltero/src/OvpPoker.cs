@@ -3,6 +3,7 @@ using Raltero.Cards;
 using Raltero.Services.NetworkServices;
 using UnityEngine;
 using Zenject;
+using Com.Casino.Games.OVP;
 
 /// <summary>
 /// Holds one video poker table: bet tier, hand and deck, win counters, bonus chips seeded on cards

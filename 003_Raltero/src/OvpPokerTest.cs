@@ -2,6 +2,7 @@ using Raltero.Cards;
 using Raltero.Services.NetworkServices;
 using UnityEngine;
 using Zenject;
+using Com.Casino.Games.OVP;
 
 /// <summary>
 /// Harness that runs hand evaluation, dealing and doubling and returns the output as text.

@@ -1,4 +1,4 @@
-// Stand-in for Between (tween library): Tween<T> driven by Update(seconds), EaseFunc, Ease, TimerTween.
+// Stand-in for Between (tween library): Tween<T> driven by Update(seconds) with Start/Stop/Reset, EaseFunc, Ease, TimerTween, IntTween, FloatTween, Vector2Tween.
 using System;
 
 namespace Between
@@ -19,7 +19,8 @@ namespace Between
 
     /// <summary>
     /// Moves a value from start to end over duration seconds as Update is fed elapsed time.
-    /// ValueUpdated gets each new value; Completed fires once, with the seconds left over
+    /// A new tween runs; Stop pauses it, Start resumes it and Reset puts it back at its start.
+    /// ValueUpdated gets each new value; Completed fires once per run, with the seconds left over
     /// past the end of the duration.
     /// </summary>
     public class Tween<T>
@@ -34,6 +35,8 @@ namespace Between
 
         public T Value { get; private set; }
 
+        public bool Running { get; private set; }
+
         public event Action<T> ValueUpdated;
         public event Action<float> Completed;
 
@@ -45,11 +48,32 @@ namespace Between
             _lerp = lerp;
             _ease = ease ?? Ease.Linear;
             Value = start;
+            Running = true;
+        }
+
+        public void Start()
+        {
+            if (!_complete)
+            {
+                Running = true;
+            }
+        }
+
+        public void Stop()
+        {
+            Running = false;
+        }
+
+        public void Reset()
+        {
+            _elapsed = 0f;
+            _complete = false;
+            Value = _start;
         }
 
         public void Update(float deltaSeconds)
         {
-            if (_complete)
+            if (_complete || !Running)
             {
                 return;
             }
@@ -62,6 +86,7 @@ namespace Between
             if (percent >= 1f)
             {
                 _complete = true;
+                Running = false;
                 Completed?.Invoke(_elapsed - _duration);
             }
         }
@@ -75,5 +100,24 @@ namespace Between.Unity
     {
         public TimerTween(float seconds)
             : base(0f, seconds, seconds, (start, end, percent) => start + (end - start) * percent) { }
+    }
+
+    public class FloatTween : Between.Tween<float>
+    {
+        public FloatTween(float start, float end, float duration, Between.EaseFunc ease = null)
+            : base(start, end, duration, (from, to, percent) => from + (to - from) * percent, ease) { }
+    }
+
+    /// <summary>Rounds to the nearest whole number at each step.</summary>
+    public class IntTween : Between.Tween<int>
+    {
+        public IntTween(int start, int end, float duration, Between.EaseFunc ease = null)
+            : base(start, end, duration, (from, to, percent) => (int)Math.Round(from + (to - from) * (double)percent), ease) { }
+    }
+
+    public class Vector2Tween : Between.Tween<UnityEngine.Vector2>
+    {
+        public Vector2Tween(UnityEngine.Vector2 start, UnityEngine.Vector2 end, float duration, Between.EaseFunc ease = null)
+            : base(start, end, duration, (from, to, percent) => from + (to - from) * percent, ease) { }
     }
 }

@@ -32,7 +32,7 @@ namespace UniRx
         public static IScheduler MainThread { get; } = new MainThreadScheduler();
     }
 
-    public static class Observable
+    public static partial class Observable
     {
         /// <summary>One tick (0) at dueTime, delivered on the main thread.</summary>
         public static IObservable<long> Timer(DateTimeOffset dueTime)

@@ -27,7 +27,8 @@ namespace Zenject
     }
 
     /// <summary>Like [Inject], but a missing binding leaves the member at its default instead of failing.</summary>
-    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field,
+        AllowMultiple = false)]
     public class InjectOptionalAttribute : InjectAttributeBase
     {
         public InjectOptionalAttribute()

@@ -154,12 +154,16 @@ namespace Zenject
             {
                 foreach (var method in t.GetMethods(flags))
                 {
-                    if (method.GetCustomAttribute<InjectAttribute>() != null)
+                    var methodAttr = method.GetCustomAttribute<InjectAttributeBase>();
+                    if (methodAttr != null)
                     {
+                        // [InjectOptional] on a method makes each of its parameters optional.
+                        var parameters = method.GetParameters().Select(ForParameter).ToList();
+                        parameters.ForEach(p => p.Optional |= methodAttr.Optional);
                         info.Methods.Add(new InjectableMethod
                         {
                             Method = method,
-                            Parameters = method.GetParameters().Select(ForParameter).ToList(),
+                            Parameters = parameters,
                         });
                     }
                 }

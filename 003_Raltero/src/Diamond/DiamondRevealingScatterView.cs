@@ -9,6 +9,7 @@ namespace Diamond
     using Raltero.Slots.GameFeatures.RevealingScatter;
     using Raltero.Slots.Reels.Models;
     using Raltero.Slots.Tiles;
+    using Raltero.Slots.WinPresentation.Features.SpineFeatures;
     using UnityEngine;
     using Zenject;
 

@@ -4,6 +4,7 @@ using Raltero.Slots.Audio;
 using Raltero.Slots.GameFeatures.RevealingScatter;
 using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Tiles;
+using Raltero.Slots.WinPresentation.Features.SpineFeatures;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
@@ -22,7 +23,8 @@ namespace Diamond
         MegaWin,
         SuperWin,
         BigWin,
-        HugeWin
+        HugeWin,
+        CoinWin
     }
     /// <summary>
     /// One flying scatter: slides to the reel centre while growing, reveals its award through the

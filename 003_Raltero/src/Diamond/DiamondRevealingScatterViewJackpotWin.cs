@@ -5,6 +5,7 @@ using Raltero.Slots.Audio;
 using Raltero.Slots.GameFeatures.RevealingScatter;
 using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Tiles;
+using Raltero.Slots.WinPresentation.Features.SpineFeatures;
 using Raltero.Slots.WinTiersSystem;
 using UnityEngine;
 using Between.Unity;

@@ -22,6 +22,12 @@ namespace Diamond
     public class DiamondTileView : MonoBehaviour, IDiamondTileView, IPoolabe<DiamondTileView>
     {
         public event Action<IDiamondTileView> OnRemove;
+        private event Action<ITileView> onRemoveTileView;
+        event Action<ITileView> ITileView.OnRemove
+        {
+            add => onRemoveTileView += value;
+            remove => onRemoveTileView -= value;
+        }
         protected ITileAnimator animator;
         public int indexInReel;
         public float positionOffset;
@@ -148,6 +154,7 @@ namespace Diamond
         public void Remove()
         {
             OnRemove?.Invoke(this);
+            onRemoveTileView?.Invoke(this);
             ReturnToPoolRequested?.Invoke(this);
         }
         public void Reset()
@@ -166,6 +173,7 @@ namespace Diamond
         public void Destroy()
         {
             OnRemove = null;
+            onRemoveTileView = null;
             ReturnToPoolRequested = null;
             Object.Destroy(gameObject);
         }

@@ -4,7 +4,6 @@ using Zenject;
 using Spine.Unity;
 using System.Collections;
 using Raltero.Slots.Audio;
-using Raltero.Slots.Assets;
 using Raltero.Slots.Bets;
 using Raltero.Slots.Analytics;
 using System; 
@@ -181,10 +180,10 @@ namespace JackpotBoogie
         {
             giftsAnimator.SetTrigger("ACTIVE");
             yield return new WaitForSeconds(3f);
-            EventManagerTyped.Subscribe(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
+            EventManagerTyped.Subscribe<BonusGameItemView.SelectedEvents, BonusGameItemView>(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
             EventManagerTyped.Subscribe(Events.ShowStarPanel, Event_ShowStarPanel);
-            EventManagerTyped.Subscribe(Events.UpdateWinnings, Event_UpdateWinnings);
-            EventManagerTyped.Subscribe(Events.UpdateStarCount, Event_UpdateStarCount);
+            EventManagerTyped.Subscribe<Events, long>(Events.UpdateWinnings, Event_UpdateWinnings);
+            EventManagerTyped.Subscribe<Events, int>(Events.UpdateStarCount, Event_UpdateStarCount);
             EnableGiftViews(true);
         }
 
@@ -216,7 +215,7 @@ namespace JackpotBoogie
         void Event_GiftClicked(BonusGameItemView view)
         {
             _bonusGameView.busy = true;
-            EventManagerTyped.Unsubscribe(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
+            EventManagerTyped.Unsubscribe<BonusGameItemView.SelectedEvents, BonusGameItemView>(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
             EnableGiftViews(false);
             _audioSources.AnimationDrivenSoundEffects.PlayOneShot(openBoxSound);
             var giftBoxView = view;
@@ -290,7 +289,7 @@ namespace JackpotBoogie
                 EnableGiftViews(false);
             } else {
                 EnableGiftViews(true);
-                EventManagerTyped.Subscribe(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
+                EventManagerTyped.Subscribe<BonusGameItemView.SelectedEvents, BonusGameItemView>(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
     		}
             _bonusGameView.busy = false;
         }
@@ -355,7 +354,7 @@ namespace JackpotBoogie
 
     	IEnumerator ShowTokenReward(GiftBox giftBox)
         {
-            EventManagerTyped.Unsubscribe(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
+            EventManagerTyped.Unsubscribe<BonusGameItemView.SelectedEvents, BonusGameItemView>(BonusGameItemView.SelectedEvents.GiftSelected, Event_GiftClicked);
             EnableGiftViews(false);
     		bigTokenDisplayTxt.Text = StringUtils.FormatNumberString (giftBox.payout, false, 6);
             bigTokenDisplay.SetActive(true);
@@ -394,8 +393,8 @@ namespace JackpotBoogie
             resultsPanel.SetActive(false);
     		introPanel.SetActive (true); 
             EventManagerTyped.Unsubscribe(Events.ShowStarPanel, Event_ShowStarPanel);
-            EventManagerTyped.Unsubscribe(Events.UpdateWinnings, Event_UpdateWinnings);
-            EventManagerTyped.Unsubscribe(Events.UpdateStarCount, Event_UpdateStarCount);
+            EventManagerTyped.Unsubscribe<Events, long>(Events.UpdateWinnings, Event_UpdateWinnings);
+            EventManagerTyped.Unsubscribe<Events, int>(Events.UpdateStarCount, Event_UpdateStarCount);
         }
 
     	CameraLocations prevLocation; 

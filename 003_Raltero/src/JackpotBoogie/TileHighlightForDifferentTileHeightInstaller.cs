@@ -1,5 +1,6 @@
 using Raltero.Slots.Audio;
 using Raltero.Slots.Reels.Models;
+using Raltero.Slots.Tiles;
 using Raltero.Slots.Utils;
 using Raltero.Slots.VisualComponents.DarkReelsOverlay;
 using Raltero.Slots.WinPresentation.Animation;

@@ -71,6 +71,9 @@ namespace UnityEngine
             delay = 0f;
         }
 
+        /// <summary>The old overload: the delay is a count of samples at 44.1 kHz.</summary>
+        public void Play(ulong delay) => PlayDelayed(delay / 44100f);
+
         public void PlayDelayed(float delay)
         {
             Play();

@@ -3,16 +3,6 @@ using UnityEngine;
 
 namespace IxnoLio.GlobalHud
 {
-    public enum CasinoEnv
-    {
-        None,
-		Portable,
-        BalanceInGlobalHud,
-        BalanceInGame,
-        PaytableOrHelpInGlobalHud,
-        PaytableOrHelpInGame
-    }
-    
 	public abstract class GlobalHudDetector : MonoBehaviour
 	{
 		public CasinoEnv activeEnvironment;

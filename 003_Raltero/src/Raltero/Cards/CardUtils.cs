@@ -17,7 +17,7 @@ namespace Raltero.Cards
         /// </summary>
         /// <param name="rank">The card rank whose display name you desire</param>
         /// <param name="isPlural">Whether or not you want the output pluralized</param>
-        public static String GetCardRankDisplayName(CardRank rank, Boolean isPlural)
+        public static String GetCardRankDisplayName(CardRank rank, Boolean isPlural = false)
         {
             // Ranks run from 2 to 14, and the arrays are indexed by rank - 2, so 14 maps to index
             // 12, "Ace".

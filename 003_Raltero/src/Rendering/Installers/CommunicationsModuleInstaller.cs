@@ -60,9 +60,9 @@ namespace Rendering.Installers
         {
             // Only NORMAL binds the init parser here; the other providers must get it from
             // elsewhere.
-            if (SpkGameProvider == Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.SPKGameProvider.NORMAL)
+            if (SpkGameProvider == Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.SPKGameProvider.DRAVELIA)
             {
-                Container.Bind<GameProvider>().FromInstance(GameProvider.Normal).AsSingle();
+                Container.Bind<GameProvider>().FromInstance(GameProvider.Dravelia).AsSingle();
                 Container.Bind<IInitParser>().To<SlotsInitParser>().AsSingle();
             }
             

@@ -135,5 +135,38 @@ namespace Seam.SDK.Core
 	{
 		return options.GetDebug();
 	}
+    	/// <summary>
+	/// Request coroutines sent through this client; the same as the SeamRequest calls of the same
+	/// name with this client passed first.
+	/// </summary>
+	public System.Collections.IEnumerator get(String url, int mode, Action<SeamResponse> callback = null)
+	{
+		return SeamRequest.get(this, url, mode, callback);
+	}
+
+	public System.Collections.IEnumerator get(String url, String sessionToken, int mode, Action<SeamResponse> callback = null)
+	{
+		return SeamRequest.get(this, url, sessionToken, mode, callback);
+	}
+
+	public System.Collections.IEnumerator post(String url, String content, String contentType, int mode, Action<SeamResponse> callback = null)
+	{
+		return SeamRequest.post(this, url, content, contentType, mode, callback);
+	}
+
+	public System.Collections.IEnumerator post(String url, String content, String contentType, String sessionToken, int mode, Action<SeamResponse> callback = null)
+	{
+		return SeamRequest.post(this, url, content, contentType, sessionToken, mode, callback);
+	}
+
+	public System.Collections.IEnumerator put(String url, String content, String contentType, int mode, Action<SeamResponse> callback = null)
+	{
+		return SeamRequest.put(this, url, content, contentType, mode, callback);
+	}
+
+	public System.Collections.IEnumerator delete(String url, int mode, Action<SeamResponse> callback = null)
+	{
+		return SeamRequest.delete(this, url, mode, callback);
+	}
     }
 }

@@ -221,7 +221,7 @@ namespace com.norvedor.videobingo
             _CurrAnimList.Add(animVO);
             return newAnimation;
         }
-        public GameObject LoadAnimation(string animName, Transform parent, Action callback, float speed, float scaleMultiplier)
+        public GameObject LoadAnimation(string animName, Transform parent, Action callback, float speed = 1f, float scaleMultiplier = 1f)
         {
             GameObject newAnimation = InitAnimation(animName, parent);
             if (scaleMultiplier == 0)

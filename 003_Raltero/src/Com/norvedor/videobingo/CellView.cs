@@ -1,5 +1,5 @@
 using System;
-using TouchKit;
+using static TouchKit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -98,9 +98,9 @@ namespace com.norvedor.videobingo
             return ShowTextFloatEffect(ReferenceCache.instance.assetRefs.floatTextPrefab, parentObj, text, moveTime, Vector3.zero, Vector3.one, Vector4.zero, callback);
         }
 
-        public static GameObject ShowTextFloatEffect(GameObject prefabObj, Transform parentObj, string text, float moveTime, CoinAnimCallback callback = null)
+        public static GameObject ShowTextFloatEffect(GameObject prefabObj, Transform parentObj, string text, float moveTime, CoinAnimCallback callBackFunction = null)
         {
-            return ShowTextFloatEffect(prefabObj, parentObj, text, moveTime, Vector3.zero, Vector3.one, Vector4.zero, callback);
+            return ShowTextFloatEffect(prefabObj, parentObj, text, moveTime, Vector3.zero, Vector3.one, Vector4.zero, callBackFunction);
         }
 
         public static GameObject ShowTextFloatEffect(GameObject prefabObj, Transform parentObj, string text, float moveTime, 

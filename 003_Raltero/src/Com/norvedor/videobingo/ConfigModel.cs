@@ -14,7 +14,11 @@ namespace com.norvedor.videobingo
             Default=-1,
             Tablet,
             Phone,
-            WEBGL
+            WEBGL,
+            Android,
+            iOS,
+            PHONE = Phone,
+            TABLET = Tablet
         };
         public static ENUM_DEVICE_TYPE DeviceType { get; set; }
         public bool isPhone { get { return DeviceType == ENUM_DEVICE_TYPE.Phone; } }

@@ -23,6 +23,7 @@ namespace com.norvedor.videobingo
         METAGAME,
         DIALOG,
         PURCHASING,
+        NONE,
     }
 
     public enum ENUM_CALLER_PAUSE_TYPE
@@ -94,7 +95,9 @@ namespace com.norvedor.videobingo
         None = -1,
         GameDefaultLoad,
         GameSavedReload,
-        GameReplayLoad
+        GameReplayLoad,
+        GameSavedInitLoad,
+        NewGame
     }
 
     public delegate void CoinAnimCallback();

@@ -161,16 +161,4 @@ namespace com.norvedor.videobingo
         }
     }
 
-    public enum ENUM_SCREEN_TYPE
-    {
-        NONE,
-        LAUNCH_SCREEN,
-        WAGER_SCREEN,
-        MAIN_GAME_SCREEN,
-        POW_MAIN_GAME_SCREEN,
-        PROG_CONFIRMATION_SCREEN,
-        POW_SELECTION_SCREEN,
-        MAIN_MENU_SCREEN,
-        AWARD_OVERLAY
-    }
 }

@@ -9,11 +9,11 @@ namespace com.norvedor.videobingo
     public float animDuration { get; set; }
     public GameLoadState gameLoadType { get; set; }
 
-    public GameStartDataVO(bool isPhone, int cardsSelected, float animDuration, GameLoadState gameLoadType)
+    public GameStartDataVO(bool isPhone, int cardsSelected, float delayInSeconds, GameLoadState gameLoadType)
     {
       this.isPhone = isPhone;
       this.cardsSelected = cardsSelected;
-      this.animDuration = animDuration;
+      this.animDuration = delayInSeconds;
       this.gameLoadType = gameLoadType;
     }
 

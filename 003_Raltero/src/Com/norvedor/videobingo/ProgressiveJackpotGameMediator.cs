@@ -203,7 +203,7 @@ namespace com.norvedor.videobingo
                 long myWinnerValue = (long)(tokens * 1f);
                 CoroutineManager.StartCoroutine(COROUTINE_MANAGER_NAME, view.ShowMyJackpotWin(myWinnerValue));
 
-                VBAnimationManager animationManager = ReferenceCache.instance.gameObjectRefs.GetAnimationManager();
+                AnimationManager animationManager = ReferenceCache.instance.gameObjectRefs.GetAnimationManager();
                 
                 // The animation callback resumes the game; its label gets the full formatted
                 // amount, while the banner uses the button format.

@@ -60,7 +60,7 @@ namespace Raltero.Common.Orchestration
 
     public class OrchestrationInitializer : IInitializable
     {
-        private AppOrchestrator _orchestrator;
+        private Frame.Orchestration.AppOrchestrator _orchestrator;
 
         private DiContainer _container;
 
@@ -92,7 +92,7 @@ namespace Raltero.Common.Orchestration
 
         private float _dashboardLoadingSeconds;
 
-        public OrchestrationInitializer(AppOrchestrator orchestrator, DiContainer container, SignalBus bus)
+        public OrchestrationInitializer(Frame.Orchestration.AppOrchestrator orchestrator, DiContainer container, SignalBus bus)
         {
             _orchestrator = orchestrator;
             _container = container;

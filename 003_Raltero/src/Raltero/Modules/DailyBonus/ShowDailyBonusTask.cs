@@ -7,7 +7,7 @@ using Zenject;
 
 namespace Raltero.Modules.DailyBonus
 {
-    public class ShowDailyBonusTask : TimedAbstractTask
+    public partial class ShowDailyBonusTask : TimedAbstractTask
     {
         [Inject] private IDailyBonusService _dailyBonusService;
         [Inject] private IPopupService _popupService;

@@ -48,7 +48,7 @@ namespace Raltero.Modules.Games {
             }
         }
 
-        public void GetMachineConfigs(Action<List<GameMachineRewardProduct>> callback, Action errorCallback,bool forceFetch = false) {
+        public void GetMachineConfigs(Action<List<GameMachineRewardProduct>> callback, Action errorCallback = null,bool forceFetch = false) {
             if(_machineConfigs == null || forceFetch) {
                 // Concurrent calls before the first reply each start their own store request; the
                 // last reply wins.

@@ -5,38 +5,6 @@ using Modules.Game.Scripts.App;
 
 namespace Raltero.Modules.Games
 {
-    /// <summary>
-    /// Lifecycle of the loaded game; only NotRequested and Started trigger analytics.
-    /// </summary>
-    public enum GameActivationState
-    {
-        NotRequested,
-        Active,
-        Inactive,
-        Loading,
-        Loaded,
-        Instatiated,
-        Started,
-        Disposed
-    }
-
-    public interface IGameActivationModel
-    {
-        string GameId { get; }
-        GameObject GameInstance { get; }
-        GameActivationState State { get; }
-
-        bool IsInGame { get; }
-    }
-
-    public interface IGameActivationService
-    {
-        void LoadGame(string gameId, string location = "", int index = -1);
-        void UpdateGameActivateState(GameActivationState state);
-        void RegisterGameInstance(GameObject game);
-        void DisposeGameInstance();
-    }
-
     public class GameActivationService : IGameActivationModel, IGameActivationService
     {
         public string GameId { get; private set; }

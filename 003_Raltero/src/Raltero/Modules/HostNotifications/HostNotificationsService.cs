@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Frame.Logger;
 using Raltero.Modules.Analytics;
-using Raltero.Resources;
 using Zenject;
 
 namespace Raltero.Modules.HostNotifications

@@ -15,7 +15,9 @@ namespace Raltero.Modules.HostNotifications
         GamePreview,
         UnlockedGameUnplayed,
         HostTap,
-        HourlyBonus
+        HourlyBonus,
+        Location,
+        Machine
     }
 
     public interface IHostNotificationsService
@@ -24,7 +26,7 @@ namespace Raltero.Modules.HostNotifications
         /// The overloads differ by a single key or a list of keys, and by the extra OnShowPage
         /// callback and showDynamicOverlay flag. Touches are blocked by default.
         /// </summary>
-        void ShowNotification(string key, HostNotificationType notificationType, string ftueId = null, Action onClose = null, bool blockTouches = true, bool autoClose = false, params object[] args);
+        void ShowNotification(string key, HostNotificationType notificationType = HostNotificationType.HostTap, string ftueId = null, Action onCloseCallback = null, bool blockTouches = true, bool autoClose = false, params object[] parameters);
         void ShowNotification(List<string> keys, HostNotificationType notificationType, string ftueId = null, Action onClose = null, bool blockTouches = true, bool autoClose = false, params object[] args);
         void ShowNotification(List<string> keys, HostNotificationType notificationType, string ftueId, Action onClose, Action<int> OnShowPage, bool blockTouches = true, bool showDynamicOverlay = false, bool autoClose = false, params object[] args);
         void ShowNotification(string key, HostNotificationType notificationType, string ftueId, Action onClose, Action<int> OnShowPage, bool blockTouches = true, bool showDynamicOverlay = false, bool autClose = false, params object[] args);

@@ -48,7 +48,7 @@ namespace Raltero.Modules.MillionaireMachine {
 		/// Disabling without grayOut keeps the current material, so the button looks active but
 		/// ignores input.
 		/// </summary>
-		public void EnableButton( bool enable, bool grayOut = false ) {
+		public void EnableButton( bool enable = true, bool grayOut = false ) {
 			ButtonCollider.enabled = enable;
 			if ( enable ) {
 				ButtonRenderer.material = ActiveMaterial;

@@ -474,7 +474,7 @@ namespace Raltero.Modules.MillionaireMachine
 			RalteroLog.LeaveBreadcrumbTrail(_medallionProduct.Sku + " " + statusInfo.PurchaseStatus.ToString());
 			switch (statusInfo.PurchaseStatus)
 			{
-				case PurchaseStatus.Success:
+				case PurchaseStatus.Completed:
 					_screenManager.HideSpinner();
 					_signalBus.Fire(new MMPurchaseSuccessSignal(new PurchaseSuccessSignal() 
 					{ 
@@ -483,12 +483,12 @@ namespace Raltero.Modules.MillionaireMachine
 					}));
 					OnPurchaseSuccess(callback);
 					break;
-				case PurchaseStatus.UserCancelled:
+				case PurchaseStatus.Cancelled:
 					_screenManager.HideSpinner();
 					_signalBus.Fire(new MMPurchaseCancelledSignal());
 					callback?.Invoke();
 					break;
-				case PurchaseStatus.Fail:
+				case PurchaseStatus.Error:
 					_screenManager.HideSpinner();
 					_signalBus.Fire(new MMPurchaseFailSignal(new PurchaseFailSignal()
 					{

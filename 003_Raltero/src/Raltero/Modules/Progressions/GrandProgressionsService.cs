@@ -116,7 +116,7 @@ namespace Raltero.Modules.Progressions
                 }
                 
                 return new RewardProduct(
-                    id: safeProductModel._id,
+                    sku: safeProductModel._id,
                     name: safeProductModel.name,
                     prices: null,
                     storeIds: null,

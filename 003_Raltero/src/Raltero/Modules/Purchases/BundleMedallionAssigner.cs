@@ -34,7 +34,7 @@ namespace Raltero.Modules.Purchases
         {
             PurchaseStatus purchaseStatus = statusInfo.PurchaseStatus;
 
-            if (purchaseStatus == PurchaseStatus.End)
+            if (purchaseStatus == PurchaseStatus.Completed)
             {
                 if (statusInfo.Product is BundleProduct bundle)
                 {

@@ -20,7 +20,7 @@ namespace Raltero.Modules.Purchases
         {
             switch (purchaseStatusInfo.PurchaseStatus)
             {
-                case PurchaseStatus.DEFERRED:
+                case PurchaseStatus.Pending:
                     _bus.Fire(new PendingPurchaseBeginSignal
                     {
                         Product = purchaseStatusInfo.Product
@@ -28,7 +28,7 @@ namespace Raltero.Modules.Purchases
                     break;
                 // The balance reload runs only for completed purchases, after the completion
                 // signal has been fired.
-                case PurchaseStatus.COMPLETE:
+                case PurchaseStatus.Completed:
                     _bus.Fire(new PendingPurchaseCompletedSignal
                     {
                         Product = purchaseStatusInfo.Product,
@@ -38,12 +38,12 @@ namespace Raltero.Modules.Purchases
                     // Trigger balance update manually after the purchase completes
                     _balanceService.LoadBalanceAsync("token");
                     break;
-                case PurchaseStatus.CANCELED:
+                case PurchaseStatus.Cancelled:
                     _bus.Fire(new PendingPurchaseCancelledSignal());
                     break;
                 // Only the message is forwarded; the product is not included in the failure
                 // signal.
-                case PurchaseStatus.ERROR:
+                case PurchaseStatus.Error:
                     _bus.Fire(new PendingPurchaseFailedSignal
                     {
                         ErrorDescription = purchaseStatusInfo.Message

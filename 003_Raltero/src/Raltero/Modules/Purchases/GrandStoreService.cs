@@ -6,7 +6,6 @@ using Seam.SDK.Core;
 using Seam.SDK.Slot.Connection.Slot.Game;
 using Seam.SDK.store.Model;
 using UnityEngine;
-using ProductType = Frame.Purchases.ProductType;
 
 namespace Raltero.Modules.Purchases
 {

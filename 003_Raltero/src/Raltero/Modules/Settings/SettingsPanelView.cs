@@ -11,7 +11,6 @@ using Raltero.Modules.Analytics;
 using Raltero.Modules.GrandUsers;
 using Raltero.Modules.Hud;
 using Raltero.Modules.Notifications.Scripts;
-using Seam.SDK.SeamClient;
 using SRF;
 using TMPro;
 using UI;
@@ -284,7 +283,7 @@ namespace Raltero.Modules.Settings
 			_popupService.ShowYesNoDialog("ARE YOU SURE?", "This will restart the game. Are you sure?", "OK", "Cancel",
 				() =>
 				{
-					var spinner = _screenManager.ShowSpinner();
+					_screenManager.ShowSpinner();
 					_userService.Logout(false, null, null, null);
 				});
 		}

@@ -89,7 +89,7 @@ namespace Raltero.Modules.Shop
             // The store is closed only when the flag is present and false; a missing flag leaves
             // access to the purchase service status alone.
             if ((_featureConfigModel.TryGetConfigValueAsBool(StoreAccess, out bool access) && access == false) || 
-                 _purchaseService.Status == PurchaseServiceStatus.Unavailable)
+                 _purchaseService.Status == PurchaseServiceStatus.NotAvailable)
             {
                 ShowShopNotAvailable();
                 access = false;
@@ -193,7 +193,7 @@ namespace Raltero.Modules.Shop
                     // The chips effect and balance reload run from the popup's second callback
                     // rather than from the button action.
                     _fxService.RequestViewportRelativeVFX(new Vector2(0.0f, 0.5f), VFXType.Tokens);
-                    _balanceService.LoadBalanceAsync(null);
+                    _balanceService.LoadBalanceAsync();
                 },
                 false,
                 true);
@@ -243,7 +243,7 @@ namespace Raltero.Modules.Shop
             RalteroLog.LeaveBreadcrumbTrail(product.Sku + " " + statusInfo.PurchaseStatus);
             switch (statusInfo.PurchaseStatus)
             {
-                case PurchaseStatus.OnSuccess:
+                case PurchaseStatus.Completed:
                     _screenManager.HideSpinner();
                     TriggerPurchaseSuccessSignal(statusInfo, product);
                     ShowThankYouPopup();
@@ -251,11 +251,11 @@ namespace Raltero.Modules.Shop
                     break;
                 // A cancel leaves the shop open so another offer can be chosen; success and error
                 // close it.
-                case PurchaseStatus.OnCancel:
+                case PurchaseStatus.Cancelled:
                     _screenManager.HideSpinner();
                     ShowCancelledPopup();
                     break;
-                case PurchaseStatus.OnError:
+                case PurchaseStatus.Error:
                     _screenManager.HideSpinner();
                     ShowErrorPopup();
                     view.StartClosePopup();

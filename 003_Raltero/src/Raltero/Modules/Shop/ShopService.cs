@@ -22,7 +22,7 @@ namespace Raltero.Modules.Shop
             // string form is used.
             var currencyType = paramsObject == null ? "token" : paramsObject.ToString();
             NotifyShopTriggered(trigger, popupId, currencyType);
-            _popupService.ShowModalScreen(_shopPopupName, true, onShowCallback: onShowCallback);
+            _popupService.ShowModalScreen(_shopPopupName, true, screenShownCallback: onShowCallback);
         }
         public void CloseShop()
         {

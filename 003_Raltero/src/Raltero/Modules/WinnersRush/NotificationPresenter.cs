@@ -188,7 +188,7 @@ namespace Raltero.Modules.WinnersRush
 			if (_trophyTier != data.TrophyTier || _trophyPlus != data.TrophyPlus)
 			{
 				// A change from or to None is stored silently, without a pop-up.
-				if (data.TrophyTier != TrophyTier.None && _trophyTier != TrophyTier.None)
+				if (data.TrophyTier != TrophyTier.Unknown && _trophyTier != TrophyTier.Unknown)
 				{
 					if (data.TrophyTier > _trophyTier || ((data.TrophyTier == _trophyTier) && data.TrophyPlus && !_trophyPlus))
 					{

@@ -1,6 +1,5 @@
 using Raltero.Modules.Analytics;
 using Raltero.Modules.Shop;
-using Frame.Feature;
 using ModulesTests.Scripts.Mocks;
 using Zenject;
 using System;

@@ -56,7 +56,7 @@ namespace Raltero.Services.AppCommands
 		private void SublobbyChanged(SublobbyActivationState sublobbyActivationState)
 		{
 			// Idle or Started both end the command, whether the sublobby loaded or gave up.
-			if (sublobbyActivationState == SublobbyActivationState.Idle ||
+			if (sublobbyActivationState == SublobbyActivationState.NotRequested ||
 			    sublobbyActivationState == SublobbyActivationState.Started)
 			{
 				_sublobbyModel.StateChanged -= SublobbyChanged;

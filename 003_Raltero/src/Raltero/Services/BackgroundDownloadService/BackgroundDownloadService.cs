@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Frame.AssetLoading;
 using Frame.Authentication;
-using Frame.Feature;
 using Frame.FeatureConfig;
 using Frame.Logger;
 using Frame.Progressions;

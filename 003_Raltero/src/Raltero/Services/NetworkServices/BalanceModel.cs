@@ -1,7 +1,7 @@
 using System;
 using Raltero.Modules.Balance;
 using UnityEngine;
-using BalanceType = Raltero.Modules.Balance.BalanceType;
+using BalanceType = Raltero.Services.NetworkServices.BalanceType;
 using IBalanceModel = Raltero.Services.NetworkServices.IBalanceModel;
 using IFeatureConfigModel = Frame.FeatureConfig.IFeatureConfigModel;
 
@@ -86,7 +86,7 @@ namespace Raltero.Services.NetworkServices {
             _balanceModel.AdjustBalance(amount, balanceType.ToString());
         }
 
-        public bool CanWager(long amount, Modules.Balance.BalanceType balanceType = BalanceType.token)
+        public bool CanWager(long amount, BalanceType balanceType = BalanceType.token)
         {
             // Only token balances can be wagered; any other type returns false whatever the
             // amount.

@@ -2,9 +2,9 @@ using UnityEngine;
 
 namespace Raltero.Slots.Animation
 {
-    public class AnimationUtils
+    public static class AnimationUtils
     {
-        public static bool AnimatorHasParameter(Animator animator, string parameterName)
+        public static bool AnimatorHasParameter(this Animator animator, string parameterName)
         {
             for (int i = 0; i < animator.parameterCount; i++)
             {
@@ -21,7 +21,7 @@ namespace Raltero.Slots.Animation
         /// Matches by name and also requires the Trigger type; a bool of the same name returns
         /// false.
         /// </summary>
-        public static bool AnimatorHasTrigger(Animator animator, string parameterName)
+        public static bool AnimatorHasTrigger(this Animator animator, string parameterName)
         {
             for (int i = 0; i < animator.parameterCount; i++)
             {

@@ -158,7 +158,7 @@ namespace Raltero.Slots.Audio
         {
             if (!_audioVos.ContainsKey(id))
             {
-                Debug.LogError("The audio with id " + id + " is not configured.");
+                UnityEngine.Debug.LogError("The audio with id " + id + " is not configured.");
                 return null;
             }
 
@@ -172,7 +172,7 @@ namespace Raltero.Slots.Audio
         {
             if (!_audioVos.ContainsKey(id))
             {
-                Debug.LogError("The audio with id " + id + " is not configured.");
+                UnityEngine.Debug.LogError("The audio with id " + id + " is not configured.");
                 return 0;
             }
 

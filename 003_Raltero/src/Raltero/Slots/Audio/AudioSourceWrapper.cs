@@ -127,7 +127,7 @@ namespace Raltero.Slots.Audio
         {
             if (clip == null)
             {
-                Debug.LogError("PlayLoop received 'null' clip");
+                UnityEngine.Debug.LogError("PlayLoop received 'null' clip");
                 return;
             }
             // Sample rate taken from the clip itself, e.g. 88200 samples over 2 seconds gives

@@ -5,8 +5,6 @@ using UnityEngine.Audio;
 
 namespace Raltero.Slots.Audio
 {
-    public delegate IAudioSource AudioSourceCreationMethod();
-
     /// <summary>
     /// Owns every IAudioSource it hands out until RemoveAudioSource or Dispose releases it.
     /// </summary>

@@ -12,6 +12,7 @@ using Raltero.Slots.WinTiersSystem;
 using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Slots.GameStates;
 using Raltero.Slots.Utils.Json;
+using Seam.SDK.Utils.Json;
 
 namespace Raltero.Slots.Debug
 {

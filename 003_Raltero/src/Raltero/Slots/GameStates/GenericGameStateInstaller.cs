@@ -321,7 +321,7 @@ namespace Raltero.Slots.GameStates
         private static void AddNewSPKTask(SerializableSequence taskSequenceToAddTo, string newTaskId, string afterTaskId,
             string conditionId)
         {
-            RalteroLog.LeaveBreadcrumb(string.Empty);
+            RalteroLog.LeaveBreadcrumbTrail(string.Empty);
             if (taskSequenceToAddTo == null)
             {
                 RalteroLog.LogError($"Failed to find state {taskSequenceToAddTo?.id} in state machine");
@@ -360,7 +360,7 @@ namespace Raltero.Slots.GameStates
         private static void UpdateAfterTaskId(SerializableSequence taskSequenceToAddTo, string taskId,
             string afterTaskId)
         {
-            RalteroLog.LeaveBreadcrumb(string.Empty);
+            RalteroLog.LeaveBreadcrumbTrail(string.Empty);
             if (taskSequenceToAddTo == null)
             {
                 RalteroLog.LogError($"Failed to find state {taskSequenceToAddTo?.id} in state machine");

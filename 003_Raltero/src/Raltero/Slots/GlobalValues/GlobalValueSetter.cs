@@ -56,7 +56,7 @@ namespace Raltero.Slots.GlobalValues
 			// object.
 			if (string.IsNullOrEmpty(this.valueID))
 			{
-				Debug.LogErrorFormat(gameObject, "Invalid value ID of type '{0}'", valueType);
+				UnityEngine.Debug.LogErrorFormat(gameObject, "Invalid value ID of type '{0}'", valueType);
 				return;
 			}
 
@@ -79,7 +79,7 @@ namespace Raltero.Slots.GlobalValues
 				default:
 					// The placeholders are swapped in the format so the type goes first and the ID
 					// second in the message.
-					Debug.LogErrorFormat(gameObject, "Unknown type '{1}' of value '{0}'", valueID, valueType);
+					UnityEngine.Debug.LogErrorFormat(gameObject, "Unknown type '{1}' of value '{0}'", valueID, valueType);
 					break;
 			}
 		}

@@ -45,7 +45,7 @@ namespace Raltero.Slots.GlobalValues
 			var value = false;
 			if (!boolValues.TryGetValue(valueID, out value))
 			{
-				Debug.LogWarningFormat("Global bool value '{0}' is not set", valueID);
+				UnityEngine.Debug.LogWarningFormat("Global bool value '{0}' is not set", valueID);
 			}
 			return value;
 		}
@@ -56,7 +56,7 @@ namespace Raltero.Slots.GlobalValues
 			var value = 0;
 			if (!intValues.TryGetValue(valueID, out value))
 			{
-				Debug.LogWarningFormat("Global int value '{0}' is not set", valueID);
+				UnityEngine.Debug.LogWarningFormat("Global int value '{0}' is not set", valueID);
 			}
 			return value;
 		}
@@ -67,7 +67,7 @@ namespace Raltero.Slots.GlobalValues
 			var value = 0f;
 			if (!floatValues.TryGetValue(valueID, out value))
 			{
-				Debug.LogWarningFormat("Global float value '{0}' is not set", valueID);
+				UnityEngine.Debug.LogWarningFormat("Global float value '{0}' is not set", valueID);
 			}
 			return value;
 		}
@@ -81,7 +81,7 @@ namespace Raltero.Slots.GlobalValues
 				// TryGetValue leaves the out value null on a miss, so the empty string is assigned
 				// again to avoid returning null.
 				value = string.Empty;
-				Debug.LogWarningFormat("Global string value '{0}' is not set", valueID);
+				UnityEngine.Debug.LogWarningFormat("Global string value '{0}' is not set", valueID);
 			}
 			return value;
 		}

@@ -28,6 +28,6 @@ namespace Raltero.Slots.InformationPhase {
         /// <summary>
         /// onStopComplete is called once the looping has finished stopping.
         /// </summary>
-        void StopLooping(Action onStopComplete);
+        void StopLooping(Action onStopComplete = null);
     }
 }

@@ -15,7 +15,7 @@ namespace Raltero.Slots.Installers
 
         public override void InstallBindings()
         {
-            Debug.Log("Installing bindings");
+            UnityEngine.Debug.Log("Installing bindings");
             // The instantiator is resolved and set on the config before the config is bound, so
             // consumers of the config get it already set.
             _dondConfig.Instantiator = Container.Resolve<IInstantiator>();

@@ -7,5 +7,6 @@ namespace Raltero.Slots.Installers {
         VIDEO_SLOTS,
         STEPPER,
         TUMBLING_REELS,
+        NORMAL = VIDEO_SLOTS,
     }
 }

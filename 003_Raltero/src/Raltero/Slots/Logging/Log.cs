@@ -94,13 +94,13 @@ namespace Raltero.Slots.Logging
                 switch (type)
                 {
                     case LogLevel.info:
-                        Debug.Log(sb.ToString());
+                        UnityEngine.Debug.Log(sb.ToString());
                         break;
                     case LogLevel.warning:
-                        Debug.LogWarning(sb.ToString());
+                        UnityEngine.Debug.LogWarning(sb.ToString());
                         break;
                     case LogLevel.error:
-                        Debug.LogError(sb.ToString());
+                        UnityEngine.Debug.LogError(sb.ToString());
                         break;
                 }
             }

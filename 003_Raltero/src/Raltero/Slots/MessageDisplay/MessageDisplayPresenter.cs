@@ -39,14 +39,14 @@ namespace Raltero.Slots.MessageDisplay
         {
             if (String.IsNullOrEmpty(id))
             {
-                Debug.LogErrorFormat("Invalid message view ID - cannot display text '{0}'", message);
+                UnityEngine.Debug.LogErrorFormat("Invalid message view ID - cannot display text '{0}'", message);
                 return;
             }
 
             IMessageDisplayView view = null;
             if (!_views.TryGetValue(id, out view))
             {
-                Debug.LogErrorFormat("There is no message view '{0}' - cannot display text '{1}'", id, message);
+                UnityEngine.Debug.LogErrorFormat("There is no message view '{0}' - cannot display text '{1}'", id, message);
                 return;
             }
 
@@ -58,14 +58,14 @@ namespace Raltero.Slots.MessageDisplay
         {
             if (String.IsNullOrEmpty(id))
             {
-                Debug.LogErrorFormat("Invalid message view ID - cannot clear");
+                UnityEngine.Debug.LogErrorFormat("Invalid message view ID - cannot clear");
                 return;
             }
 
             IMessageDisplayView view = null;
             if (!_views.TryGetValue(id, out view))
             {
-                Debug.LogErrorFormat("There is no message view '{0}' - cannot clear", id);
+                UnityEngine.Debug.LogErrorFormat("There is no message view '{0}' - cannot clear", id);
                 return;
             }
 
@@ -76,14 +76,14 @@ namespace Raltero.Slots.MessageDisplay
         {
             if (String.IsNullOrEmpty(id))
             {
-                Debug.LogErrorFormat("Invalid message view ID - cannot display text '{0}'", message);
+                UnityEngine.Debug.LogErrorFormat("Invalid message view ID - cannot display text '{0}'", message);
                 return;
             }
 
             IMessageDisplayView view = null;
             if (!_views.TryGetValue(id, out view))
             {
-                Debug.LogErrorFormat("There is no message view '{0}' - cannot display text '{1}'", id, message);
+                UnityEngine.Debug.LogErrorFormat("There is no message view '{0}' - cannot display text '{1}'", id, message);
                 return;
             }
             

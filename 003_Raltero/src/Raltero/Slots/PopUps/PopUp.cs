@@ -81,22 +81,22 @@ namespace Raltero.Slots.PopUps
             
             if (!_animator.AnimatorHasTrigger(START_INTRO_TRIGGER))
             {
-                Debug.LogWarning(this + " animator is missing a \"StartIntro\" trigger");
+                UnityEngine.Debug.LogWarning(this + " animator is missing a \"StartIntro\" trigger");
             }
 
             if (!_animator.AnimatorHasTrigger(START_OUTRO_TRIGGER))
             {
-                Debug.LogWarning(this + " animator is missing a \"StartOutro\" trigger");
+                UnityEngine.Debug.LogWarning(this + " animator is missing a \"StartOutro\" trigger");
             }
 
             if (!_animator.GetBehaviour<IntroStateMachineBehaviour>())
             {
-                Debug.LogWarning(this + " animator is missing a <IntroStateMachineBehaviour> behaviour");
+                UnityEngine.Debug.LogWarning(this + " animator is missing a <IntroStateMachineBehaviour> behaviour");
             }
 
             if (!_animator.GetBehaviour<OutroStateMachineBehaviour>())
             {
-                Debug.LogWarning(this + " animator is missing a <OutroStateMachineBehaviour> behaviour");
+                UnityEngine.Debug.LogWarning(this + " animator is missing a <OutroStateMachineBehaviour> behaviour");
             }
         }
 

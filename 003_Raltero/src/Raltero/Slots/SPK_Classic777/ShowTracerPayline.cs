@@ -27,7 +27,7 @@ namespace Raltero.Slots.SPK_Classic777
 
             if(showVectorPayline == null)
             {
-                Debug.LogError("Vector Payline not setup");
+                UnityEngine.Debug.LogError("Vector Payline not setup");
             }
         }
 

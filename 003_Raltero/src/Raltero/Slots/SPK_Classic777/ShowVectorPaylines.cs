@@ -1,6 +1,7 @@
 using Vectrosity;
 using UnityEngine;
 using System.Collections.Generic;
+using Raltero.Slots.SPK_Classic777.Helpers;
 
 namespace Raltero.Slots.SPK_Classic777
 {

@@ -60,7 +60,7 @@ namespace Raltero.Slots.StarsAndSevens
             else
             {
                 jackpotController.hasJackpot = JackpotController.HasJackpot.No;
-                Debug.Log("Not eligible");
+                UnityEngine.Debug.Log("Not eligible");
                 // When not eligible, the callback fires at once.
                 action();
             }

@@ -4,13 +4,13 @@ using UnityEngine;
 
 namespace Raltero.Slots.Utils
 {
-    public class Enumeration
+    public static class Enumeration
     {
         /// <summary>
         /// Returns the first Description attribute text on the enum member, or the member name if
         /// it has none. The value must be a declared member, so that GetField finds it.
         /// </summary>
-        public static string GetEnumDescription(Enum value)
+        public static string GetEnumDescription(this Enum value)
         {
             DescriptionAttribute[] attributes = (DescriptionAttribute[])value.GetType().GetField(value.ToString())
                 .GetCustomAttributes(typeof(DescriptionAttribute), false);

@@ -2,6 +2,7 @@ using Zenject;
 using Raltero.Slots.Services.Json;
 using Raltero.Slots.RalteroTime;
 using Raltero.Slots.Animation;
+using AnimationEvents = Raltero.Slots.Animation.AnimationEvents;
 using Raltero.Slots.Sequences;
 namespace Raltero.Slots.Utils
 {

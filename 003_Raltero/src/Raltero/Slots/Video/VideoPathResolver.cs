@@ -37,7 +37,7 @@ namespace Raltero.Slots.Video
 
             if (string.IsNullOrEmpty(videoPath))
             {
-                Debug.LogError($"The path to the video asset '{videoAssetName}' is empty", gameObject);
+                UnityEngine.Debug.LogError($"The path to the video asset '{videoAssetName}' is empty", gameObject);
 
                 // With no cached path the player keeps whatever source it already had.
                 return;

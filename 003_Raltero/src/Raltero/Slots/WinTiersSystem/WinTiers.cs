@@ -14,6 +14,13 @@ namespace Raltero.Slots.WinTiersSystem
         BigWin,
         HugeWin,
         MegaWin,
-        UltimateWin
+        UltimateWin,
+
+        /// <summary>
+        /// No win at all; kept below every tier so the values above do not move.
+        /// </summary>
+        NoWin = -1,
+        NONE = NoWin,
+        HugeWin1 = HugeWin
     }
 }

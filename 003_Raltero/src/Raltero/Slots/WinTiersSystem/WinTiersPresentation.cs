@@ -309,7 +309,7 @@ namespace Raltero.Slots.WinTiersSystem
                     // in step with the rollup.
                     _elapsedTimeInIdle += timeSinceLastStepStarted;
 
-                    Debug.Log(string.Format("Time adjustment is {0}", timeSinceLastStepStarted));
+                    UnityEngine.Debug.Log(string.Format("Time adjustment is {0}", timeSinceLastStepStarted));
                 }
             }
         }

@@ -55,20 +55,20 @@ namespace Raltero.Slots.Wof10x
 
         public override void Execute()
         {
-            Debug.LogError("Wof10XAnimateAllSymbolsTask Execute \n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
+            UnityEngine.Debug.LogError("Wof10XAnimateAllSymbolsTask Execute \n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
 
             // The payline presenter is optional, so every use of it is null-guarded.
             if (_winlineHighlightPresenter != null)
             {
                 _winlineHighlightPresenter.HideAll();
                 _winlineHighlightPresenter.ShowWinlines(_winDataProvider.GetWinLines(), _coinFormat);
-                Debug.LogError("AnimateAllSymbolsTask ShowWinlines \n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
+                UnityEngine.Debug.LogError("AnimateAllSymbolsTask ShowWinlines \n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
             }
 
             // Subscribed before highlighting starts so a skip during the animation stops it;
             // removed again in CleanUpEventsAndComplete.
             _winSequenceModel.SkipEvent += OnSkipWinSequence;
-            Debug.LogError($"Wof10XAnimateAllSymbolsTask {_winDataProvider.GetType()}\n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
+            UnityEngine.Debug.LogError($"Wof10XAnimateAllSymbolsTask {_winDataProvider.GetType()}\n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
 
             var tileHighlightConfigVO = new TileHighlightConfigVO(
                 _winDataProvider.GetWinningCoordinates(),
@@ -92,7 +92,7 @@ namespace Raltero.Slots.Wof10x
         /// </summary>
         public void OnSkipWinSequence(SkipWinSequenceBehaviour skipWinSequenceBehaviour)
         {
-            Debug.LogError("Wof10XAnimateAllSymbolsTask OnSkipWinSequence \n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
+            UnityEngine.Debug.LogError("Wof10XAnimateAllSymbolsTask OnSkipWinSequence \n" + UnityEngine.StackTraceUtility.ExtractStackTrace());
 
             _tileHighlightPresenter.Stop();
 

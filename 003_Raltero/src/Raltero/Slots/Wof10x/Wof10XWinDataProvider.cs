@@ -50,7 +50,7 @@ namespace Raltero.Slots.Wof10x
             List<Vector2> winCoordinates = new List<Vector2> { };
             foreach (var winline in _currentWinLines)
             {
-                Debug.LogError($"{winline.SymbolID} | {winline.WinsInARow} {winline.PaylineID}");
+                UnityEngine.Debug.LogError($"{winline.SymbolID} | {winline.WinsInARow} {winline.PaylineID}");
                 foreach (var coords in winline.WinCoordinates)
                 {
                     if (!winCoordinates.Contains(coords))
@@ -68,7 +68,7 @@ namespace Raltero.Slots.Wof10x
 
         public Vector2[] GetWinningCoordinates()
         {
-            Debug.LogError("<><><>GetWinningCoordinates<><><><><><><><><><><><><><><><><><><><");
+            UnityEngine.Debug.LogError("<><><>GetWinningCoordinates<><><><><><><><><><><><><><><><><><><><");
             return _currentWinningCoordinates;   
         }
     }

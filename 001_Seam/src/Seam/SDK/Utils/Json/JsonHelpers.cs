@@ -112,7 +112,7 @@ namespace Seam.SDK.Utils.Json
 		}
 
 		/// <summary> Typed form of Serialize, for callers that name the model type. </summary>
-		public static string Serialize<T>(T toBeSerialized)
+		public static string Serialize<T>(this T toBeSerialized)
 		{
 			return Serialize((object)toBeSerialized);
 		}
@@ -309,7 +309,7 @@ namespace Seam.SDK.Utils.Json
 		/// <typeparam name="T"> The type to deserialize to </typeparam>
 		/// <param name="jsonEncoding"> JSON to be deserialized </param>
 		/// <returns> New instance of the generic type with the values from <see cref="jsonEncoding">JSON</see></returns>
-		public static T AutoDeserialize<T>(string jsonEncoding) where T : class, new()
+		public static T AutoDeserialize<T>(this string jsonEncoding) where T : class, new()
 		{
 			return (T)AutoDeserialize(typeof(T), jsonEncoding);
 		}

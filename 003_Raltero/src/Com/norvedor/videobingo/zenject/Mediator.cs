@@ -48,5 +48,10 @@ namespace com.norvedor.videobingo.zenject
 		{
 			return Object.Instantiate<T> (source);
 		}
+
+		protected void Destroy (Object obj)
+		{
+			Object.Destroy (obj);
+		}
 	}
 }

@@ -10,12 +10,12 @@ namespace Games.ScriptsOnly.Scripts.WinTiers
     /// <summary>
     /// Used to show the Win Tier of type configured
     /// </summary>
-        [SPKParameter("WinTier", typeof(Raltero.Slots.WinTiersSystem.WinTiers), Index = 0)]
+        [SPKParameter("WinTier", typeof(global::Raltero.Slots.WinTiersSystem.WinTiers), Index = 0)]
         [SPKParameter("OutroTimeDelay", typeof(float), Index = 1)]
         [SPKTask("ShowWofVegasWinTier")]
         public class ShowWofVegasWinTierTask : AbstractTask
         {
-            private Raltero.Slots.WinTiersSystem.WinTiers _tier;
+            private global::Raltero.Slots.WinTiersSystem.WinTiers _tier;
             private float _outroTimeDelay;
             
             private ISessionWinDataWofVegasHelper _sessionWinDataWofVegasHelper;
@@ -26,7 +26,7 @@ namespace Games.ScriptsOnly.Scripts.WinTiers
             private IBalanceBoxExecutor _balanceBoxExecutor;
 
 
-            public ShowWofVegasWinTierTask(Raltero.Slots.WinTiersSystem.WinTiers tier, float outroTimeDelay, IWinTiersPresentation winTiersPresentation,
+            public ShowWofVegasWinTierTask(global::Raltero.Slots.WinTiersSystem.WinTiers tier, float outroTimeDelay, IWinTiersPresentation winTiersPresentation,
                 WinTiersModel winTiersModel, ISessionWinDataWofVegasHelper sessionWinDataWofVegasHelper, 
                 IFreeSpinsModel freeSpinsModel, IBalanceBoxExecutor balanceBoxExecutor)
             {

@@ -10,14 +10,14 @@ namespace Games.ScriptsOnly.Scripts.WinTiers
     /// bet, against the tier's trigger range.
     /// </summary>
     [SPKCondition("WinIsWithinWofVegasTierTriggerRange", false)]
-    [SPKParameter("Tier", typeof(Raltero.Slots.WinTiersSystem.WinTiers))]
+    [SPKParameter("Tier", typeof(global::Raltero.Slots.WinTiersSystem.WinTiers))]
     public class WinIsWithinWofVegasTierTriggerRangeCondition : ICondition
     {
         private readonly WinTiersModel _winTiersModel;
-        private Raltero.Slots.WinTiersSystem.WinTiers _tier;
+        private global::Raltero.Slots.WinTiersSystem.WinTiers _tier;
         private ISessionWinDataWofVegasHelper _sessionWinDataWofVegasHelper;
         
-        public WinIsWithinWofVegasTierTriggerRangeCondition(Raltero.Slots.WinTiersSystem.WinTiers tier,
+        public WinIsWithinWofVegasTierTriggerRangeCondition(global::Raltero.Slots.WinTiersSystem.WinTiers tier,
             WinTiersModel winTiersModel, ISessionWinDataWofVegasHelper sessionWinDataWofVegasHelper)
         {
             _tier = tier;

@@ -285,7 +285,7 @@ namespace Modules.Game.Scripts.App
                         win = win,
                         defaultBet = _defaultBet,
                         defaultBetDelta = GetBetIndexDelta( totalBet ),
-                        bigWin = bigWinType != BigWinType.Nothing,
+                        bigWin = bigWinType != BigWinType.None,
                         autospin = _autospin,
                         minigame = _minigameId,
                         firstSpinInSession = _firstSpinInSession,
@@ -402,33 +402,33 @@ namespace Modules.Game.Scripts.App
 
         public void FireBingoExtraBallsPurchaseBegin( IStoreProduct product )
         {
-            _signalBus.Fire( new BoostPurchaseBeginSignal( isDauber: false, isWild: false, isExtraBall: true, product.Sku, Convert.ToSingle(product.Price.amount), null ) );
+            _signalBus.Fire( new BoostPurchaseBeginSignal( isSingleDaub: false, isExtraDaub: false, isExtraBalls: true, product.Sku, Convert.ToSingle(product.Price.amount), null ) );
         }
 
         public void FireBingoExtraBallsPurchaseSuccess( IStoreProduct product, string transactionId )
         {
-            _signalBus.Fire( new BoostPurchaseSuccessSignal( isDauber: false, isWild: false, isExtraBall: true, product.Sku, Convert.ToSingle(product.Price.amount), transactionId, null ) );
+            _signalBus.Fire( new BoostPurchaseSuccessSignal( isSingleDaub: false, isExtraDaub: false, isExtraBalls: true, product.Sku, Convert.ToSingle(product.Price.amount), transactionId, null ) );
         }
 
         public void FireBingoExtraBallsPurchaseFail( IStoreProduct product, string error )
         {
-            _signalBus.Fire( new BoostPurchaseFailSignal( isDauber: false, isWild: false, isExtraBall: true, error, product.Sku, Convert.ToSingle(product.Price.amount), null ) );
+            _signalBus.Fire( new BoostPurchaseFailSignal( isSingleDaub: false, isExtraDaub: false, isExtraBalls: true, error, product.Sku, Convert.ToSingle(product.Price.amount), null ) );
         }
 
         public void FireBingoExtraBallsPurchaseCancel( IStoreProduct product )
         {
-            _signalBus.Fire( new BoostPurchaseCancelSignal( isDauber: false, isWild: false, isExtraBall: true, product.Sku, Convert.ToSingle(product.Price.amount), null ) );
+            _signalBus.Fire( new BoostPurchaseCancelSignal( isSingleDaub: false, isExtraDaub: false, isExtraBalls: true, product.Sku, Convert.ToSingle(product.Price.amount), null ) );
         }
 
         public void FireBingoSessionStarted( bool ftue, long tokensWagered, long betsPerCard, int bingoCardsPlayed, int startSpeed )
         {
-            _signalBus.Fire( new BingoGameStartedSignal( (ulong)tokensWagered, (ulong)betsPerCard, bingoCardsPlayed, dauberAvailable: false, wildDaubersAvailable: false, wildDaubersUsed: false, boostsAvailable: false, gameSpeed: startSpeed ) );
+            _signalBus.Fire( new BingoGameStartedSignal( (ulong)tokensWagered, (ulong)betsPerCard, bingoCardsPlayed, isExtraPattern: false, isBonusPattern: false, isWildBall: false, isComboSelected: false, startSpeed: startSpeed ) );
         }
 
         public void FireBingoResult( int bingoCount, int megaBingoCount, long winnings, long bet, int numberCards, int bonusBalls, int extraBalls, int extraBallsPurchases, int completedDaubs, int missedDaubs, int startSpeed, int endSpeed )
         {
             // Per-card bet uses integer division and throws when numberCards is zero.
-            _signalBus.Fire( new BingoGamePlayedSignal( (ulong)winnings, (ulong)bet, (ulong)( bet / numberCards ), numberCards, extraBallsPurchases, wildDaubersAvailable: false, wildDaubersPurchased: false, wildDaubersUsed: false, boostAvailable: false, boostInterrupted: 0, bingosEarned: bingoCount, patternsEarned: 0, dauberWinsUsed: 0, megaBingos: megaBingoCount, gamesCompleted: bingoCount, bonusBalls, extraBalls, completedDaubs, missedDaubs, endSpeed ) );
+            _signalBus.Fire( new BingoGamePlayedSignal( (ulong)winnings, (ulong)bet, (ulong)( bet / numberCards ), numberCards, extraBallsPurchases, wildBalls: false, bonusPatterns: false, extraPatterns: false, comboPack: false, rockets: 0, singleBingo: bingoCount, doubleBingo: 0, tripleBingo: 0, megaBingo: megaBingoCount, totalBingos: bingoCount, bonusBalls, extraBalls, completedDaubs, missedDaubs, endSpeed ) );
         }
 
         public void FirePokerRoundStarted( long bet, Dictionary<string, object> stats = null )

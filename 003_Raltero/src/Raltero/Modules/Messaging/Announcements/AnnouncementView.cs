@@ -4,7 +4,6 @@ using Frame.ScreenManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Button = Frame.Button;
 
 namespace Raltero.Modules.Messaging.Announcements
 {

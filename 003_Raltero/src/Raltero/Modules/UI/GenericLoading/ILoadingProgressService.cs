@@ -4,7 +4,6 @@ using Raltero.Services.Logger;
 using UniRx;
 using UnityEngine;
 using Zenject;
-using AssetLoadingConstants = Raltero.Services.Assets.AssetLoadingConstants;
 
 namespace Raltero.Modules.UI.GenericLoading {
   /// <summary>Main service that listens for events and other means to inform the <see cref="LoadingProgressView"/>.</summary>

@@ -42,7 +42,7 @@ namespace Raltero.Slots.Animation.AnimatedViews
 			}
 			else
 			{
-				Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
+				UnityEngine.Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
 			}
 		}
 
@@ -60,7 +60,7 @@ namespace Raltero.Slots.Animation.AnimatedViews
 			}
 			else
 			{
-				Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
+				UnityEngine.Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace Raltero.Slots.Animation.AnimatedViews
 			}
 			else
 			{
-				Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
+				UnityEngine.Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace Raltero.Slots.Animation.AnimatedViews
 			}
 			else
 			{
-				Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
+				UnityEngine.Debug.LogErrorFormat ("Failed to find animated view '{0}'", animatedViewID);
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using Raltero.Slots.Animation;
+using Raltero.Slots.WinPresentation.Features.SpineFeatures;
 using UnityEngine;
 using Zenject;
 

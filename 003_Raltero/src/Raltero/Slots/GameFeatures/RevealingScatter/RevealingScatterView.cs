@@ -2,6 +2,7 @@ using System;
 using Between;
 using Between.Unity;
 using Raltero.Slots.Animation;
+using Raltero.Slots.WinPresentation.Features.SpineFeatures;
 using Raltero.Slots.Audio;
 using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Tiles;

@@ -2,18 +2,6 @@ using System;
 
 namespace Raltero.Slots.GameFeatures.SlidingWild
 {
-    public interface ISlidingWildContainerPM
-    {
-        event Action OnAllSlidesComplete;           // this PM is offering events for who wants to subscribe
-
-        event Action OnSlideWildsRequested;         // signal that somewhere else we want this to fire!
-
-        void NotifyAllSlidesComplete();             // these listeners want to know.
-
-        void RequestSlideAllWilds();                // request that someone do this for us!
-    }
-
-
     /// <summary>
     /// Relays slide requests to the views and completion back to tasks; both events go only through
     /// this object.

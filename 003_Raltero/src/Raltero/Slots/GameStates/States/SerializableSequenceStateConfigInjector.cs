@@ -188,7 +188,7 @@ namespace Raltero.Slots.GameStates.States
 
                 if (conditionParam.Count != paramTypes.Count)
                 {
-                    Debug.LogErrorFormat("Condition '{0}' has parameters count mismatch (values count is {1}, expected count is {2})", condition2.GetRealType().Name, conditionParam.Count, paramTypes.Count);
+                    UnityEngine.Debug.LogErrorFormat("Condition '{0}' has parameters count mismatch (values count is {1}, expected count is {2})", condition2.GetRealType().Name, conditionParam.Count, paramTypes.Count);
                 }
 
                 object[] verifiedParams = new object[paramCount];
@@ -306,7 +306,7 @@ namespace Raltero.Slots.GameStates.States
 
                 if (taskParams.Count != paramTypes.Count)
                 {
-                    Debug.LogErrorFormat("Task '{0}' has parameters count mismatch (values count is {1}, expected count is {2})", task.GetRealTaskType().Name, taskParams.Count, paramTypes.Count);
+                    UnityEngine.Debug.LogErrorFormat("Task '{0}' has parameters count mismatch (values count is {1}, expected count is {2})", task.GetRealTaskType().Name, taskParams.Count, paramTypes.Count);
                 }
 
                 object[] verifiedParams = new object[paramCount];

@@ -51,14 +51,14 @@ namespace Raltero.Slots.GlobalValues.Tasks
 			{
 				// Every exit path calls Complete, so a bad configuration logs an error but never
 				// stalls the sequence.
-				Debug.LogError("[ApplyGlobalValueToAnimatedViewParameter] :Invalid value ID");
+				UnityEngine.Debug.LogError("[ApplyGlobalValueToAnimatedViewParameter] :Invalid value ID");
 				Complete();
 				return;
 			}
 
 			if (string.IsNullOrEmpty(viewID))
 			{
-				Debug.LogError("[ApplyGlobalValueToAnimatedViewParameter] :Invalid view ID");
+				UnityEngine.Debug.LogError("[ApplyGlobalValueToAnimatedViewParameter] :Invalid view ID");
 				Complete();
 				return;
 			}
@@ -84,7 +84,7 @@ namespace Raltero.Slots.GlobalValues.Tasks
 					animatedViewsExecutor.SetTrigger(viewID, Animator.StringToHash(stringVal));
 					break;
 				default:
-					Debug.LogErrorFormat("[ApplyGlobalValueToAnimatedViewParameter] :Unknown type '{1}' of value '{0}'", valueID, valueType);
+					UnityEngine.Debug.LogErrorFormat("[ApplyGlobalValueToAnimatedViewParameter] :Unknown type '{1}' of value '{0}'", valueID, valueType);
 					break;
 			}
 

@@ -44,7 +44,7 @@ namespace Raltero.Slots.GlobalValues.Tasks
 			{
 				// The log tag names the animated-view task, although this is the main-animator
 				// task.
-				Debug.LogError("[ApplyGlobalValueToAnimatedViewParameter] :Invalid value ID");
+				UnityEngine.Debug.LogError("[ApplyGlobalValueToAnimatedViewParameter] :Invalid value ID");
 				Complete();
 				return;
 			}
@@ -69,7 +69,7 @@ namespace Raltero.Slots.GlobalValues.Tasks
 					executor.SetTriggerParameter(stringVal);
 					break;
 				default:
-					Debug.LogErrorFormat("[ApplyGlobalValueToAnimatedViewParameter] :Unknown type '{1}' of value '{0}'", valueID, valueType);
+					UnityEngine.Debug.LogErrorFormat("[ApplyGlobalValueToAnimatedViewParameter] :Unknown type '{1}' of value '{0}'", valueID, valueType);
 					break;
 			}
 

@@ -5,7 +5,7 @@ namespace Raltero.Slots.Keypad.Toasters {
     /// </summary>
     public interface IWaysToasterExecutor {
 
-        void ShowScatterBucksPay(long win, float colorOffset);
+        void ShowScatterBucksPay(long win, float colorOffset = 0f);
 
         void ShowBonusRoundEnded();
 

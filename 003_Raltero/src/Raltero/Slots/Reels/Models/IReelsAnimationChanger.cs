@@ -10,7 +10,9 @@ namespace Raltero.Slots.Reels.Models
         FAST_PLAY,
         ANTICIPATION,
         QUICKSTOP,
-        FREESPINS
+        FREESPINS,
+        NORMAL = REGULAR,
+        FASTPLAY = FAST_PLAY
     }
 
     public interface IReelsAnimationChanger

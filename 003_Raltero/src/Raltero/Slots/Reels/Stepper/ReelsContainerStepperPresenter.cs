@@ -143,13 +143,13 @@ public class ReelsContainerStepperPresenter : IReelsContainerStepperPresenter
 	public void ForceReelStops(int[] reelStops)
 	{
 		//ReelsContainerStepper is controlled by _spinDataProvider
-		Debug.LogError("ReelsContainerStepperPresenter.ForceReelStops(int[] reelStops) reelStops) not Imlemented");
+		UnityEngine.Debug.LogError("ReelsContainerStepperPresenter.ForceReelStops(int[] reelStops) reelStops) not Imlemented");
 	}
 
 	public void RestoreTilesModel(int[] reelStops)
 	{
 		//ReelsContainerStepper is controlled by _spinDataProvider
-		Debug.LogError("ReelsContainerStepperPresenter.RestoreTilesModel(int[] reelStops) not Imlemented");
+		UnityEngine.Debug.LogError("ReelsContainerStepperPresenter.RestoreTilesModel(int[] reelStops) not Imlemented");
 	}
 
 	public bool IsSpinning()

@@ -154,7 +154,7 @@ namespace Raltero.Slots.Reels.Tasks
             }
             else
             {
-                Debug.LogErrorFormat("[WaitForSymbolClickedTask] : Symbol '{0}' is not attached", symbol.SymbolId);
+                UnityEngine.Debug.LogErrorFormat("[WaitForSymbolClickedTask] : Symbol '{0}' is not attached", symbol.SymbolId);
             }
         }
 

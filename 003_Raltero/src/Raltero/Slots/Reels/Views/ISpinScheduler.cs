@@ -10,7 +10,9 @@ namespace Raltero.Slots.Reels.Views {
     /// </summary>
     public enum ReelChangeAnimationConfig {
         ChangeOnSpinStart,
-        NotChangeOnSpinStart
+        NotChangeOnSpinStart,
+        UpdateAnimationClip = ChangeOnSpinStart,
+        DoNotUpdateAnimationClip = NotChangeOnSpinStart
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ namespace Raltero.Slots.RocknReel.Tasks
 
         private PrizeHashValue coinsPrize;
         private long finalWinAmount;
-        private BetweenExtensions.LongTween winAmountTween;
+        private Utils.BetweenExtensions.LongTween winAmountTween;
         
         public ClaimCoinPrizeTask(
             float rollUpDuration, 
@@ -80,7 +80,7 @@ namespace Raltero.Slots.RocknReel.Tasks
             }
             else
             {
-                Debug.LogErrorFormat("Coins prize is invalid: '{0}'", coinsPrize);
+                UnityEngine.Debug.LogErrorFormat("Coins prize is invalid: '{0}'", coinsPrize);
                 Complete();
             }
             
@@ -99,7 +99,7 @@ namespace Raltero.Slots.RocknReel.Tasks
             wagerProxy.AddToBalance(coinsPrize.offer, BalanceType.token);
             // For example a total win of 500 and an offer of 200 give a final amount of 700.
             finalWinAmount = winDataProvider.TotalWin + coinsPrize.offer;
-            winAmountTween = new BetweenExtensions.LongTween(winDataProvider.TotalWin, finalWinAmount, rollUpDuration);
+            winAmountTween = new Utils.BetweenExtensions.LongTween(winDataProvider.TotalWin, finalWinAmount, rollUpDuration);
             // OnTick removes itself when the tween ends, so each successful claim adds exactly one
             // subscription.
             ticker.SecondsTicked += OnTick;

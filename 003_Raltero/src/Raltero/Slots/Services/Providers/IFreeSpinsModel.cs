@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Raltero.Scripts.Raltero.Slots.Animation;
+using Scripts.Raltero.Slots.Animation;
 using Raltero.Slots.Services.SpinService.Data;
 
 namespace Raltero.Slots.Services.Providers {

@@ -7,6 +7,7 @@ using Raltero.Slots.Services.SpinService.Parsers;
 using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Services.NetworkServices;
 using Raltero.Slots.Utils.Json;
+using Seam.SDK.Utils.Json;
 using System.Collections.Generic;
 using Raltero.Slots.Services.SpinService.Interfaces;
 using Raltero.GameIntegration.MessageBus.GameToAppMessages;

@@ -15,7 +15,7 @@ namespace Raltero.Slots.WinPresentation.Features
     /// Serializable settings handed from the mono installer to the plain installer; the same
     /// instance is also bound in the container so tasks can read the emphasis prefab from it.
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     public class WinComponentsConfigVO
     {
         [SerializeField, EnumSFX(typeof(ScatterAttentionAudio))]

@@ -7,9 +7,9 @@ namespace com.norvedor.videobingo.meta.collection1
     /// <summary>
     /// The two flags are show and quick, in that order, as OnShowProgressionPanel reads them.
     /// </summary>
-    public class ShowProgressionPanel : Signal<bool,bool> { }
+    public class ShowProgressionPanel : Signal<bool,bool> { public new void Dispatch(bool isShown, bool isAnimated) { base.Dispatch(isShown, isAnimated); } }
 
-    public class ShowPuzzlePanel : Signal<bool, bool> { }
+    public class ShowPuzzlePanel : Signal<bool, bool> { public new void Dispatch(bool isShown, bool isAnimated) { base.Dispatch(isShown, isAnimated); } }
 
     public class MapUpdate : Signal { }
 

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using Zenject;
 using com.norvedor.videobingo.meta.collection1.model;
 using com.norvedor.videobingo.meta.collection1.signals;
-using static com.norvedor.videobingo.meta.MetaGameModel;
+using static com.norvedor.videobingo.meta.MetagameModel;
 using com.norvedor.videobingo.models;
 using com.norvedor.videobingo.engine.minigames.nodecompletion.collection1;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static com.norvedor.videobingo.meta.MetaGameModel;
+using static com.norvedor.videobingo.meta.MetagameModel;
 namespace com.norvedor.videobingo.meta.diceBoard
 {
     /// <summary>

@@ -25,7 +25,8 @@ namespace com.norvedor.videobingo.meta.diceBoard
     {
         NONE = 0,
         TOKEN = 1,
-        ITEM = 2
+        ITEM = 2,
+        DICE = 3
     }
 
     public enum E_META_BOARD_TILE_TYPE
@@ -35,7 +36,9 @@ namespace com.norvedor.videobingo.meta.diceBoard
         CANDY1,
         CANDY2,
         CANDY3,
-        CANDY4
+        CANDY4,
+        DEFAULT,
+        NONE
     }
 
     /// <summary>

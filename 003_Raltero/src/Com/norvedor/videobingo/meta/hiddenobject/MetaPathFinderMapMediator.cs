@@ -317,7 +317,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
             // option.
             if (progressionModel.CurrentNode == 0 && pathFinderModel.isMetaGameComplete)
             {
-                if (view.MapScreenOnTLCComplete == MetaPathFinderMapView.TLC_MAP_OPTIONS.SHOW_FIRST)
+                if (view.MapScreenOnTLCComplete == MetaPathFinderMapView.ENUM_MAP_SCREEN.FIRST_PAGE)
                     return 0;
                 else
                     return view.screens.Count - 1;

@@ -378,7 +378,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
             // addd at the beginning of shown screens. In this case return the last screen.
             if (progressionModel.CurrentNode == 0 && sagaModel.IsMetaGameComplete)
             {
-                if (view.MapScreenOnTLCComplete == MetaSagaMapView.MAP_ON_TLC_COMPLETE.AT_START)
+                if (view.MapScreenOnTLCComplete == MetaSagaMapView.ENUM_MAP_SCREEN.FIRST_PAGE)
                 {
                     return view.screens.Count - 1;
                 }

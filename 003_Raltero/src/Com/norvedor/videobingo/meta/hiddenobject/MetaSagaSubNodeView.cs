@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using AnimationState = Spine.AnimationState;
+using Animation = UnityEngine.Animation;
 
 namespace com.norvedor.videobingo.meta.hiddenobject
 {

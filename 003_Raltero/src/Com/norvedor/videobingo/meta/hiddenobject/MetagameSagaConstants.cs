@@ -3,7 +3,9 @@ namespace com.norvedor.videobingo.meta.hiddenobject
     public enum SAGA_NPC_ANIM_TYPE
     {
         WALK_TO_MAIN_NODE,
-        FLY_FOR_SUB_NODE_ONLY
+        FLY_FOR_SUB_NODE_ONLY,
+        REGULAR_MAP,
+        SINGLE_NPC
     }
 
     /// <summary>

@@ -17,7 +17,8 @@ namespace com.norvedor.videobingo.meta.mystery
             /// <summary>
             /// SelectionFeedBack is the type that room objects wait for after a find.
             /// </summary>
-            SelectionFeedBack
+            SelectionFeedBack,
+            DialogShake
         }
 
         public int levelID { get; set; }

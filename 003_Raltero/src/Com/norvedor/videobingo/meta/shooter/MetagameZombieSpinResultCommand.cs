@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using FrameLib; //for Logger
 using Newtonsoft.Json;
 using UnityEngine;
-using TouchKit;
+using static TouchKit;
 using Zenject;
 using FrameLib.Utilities;
 

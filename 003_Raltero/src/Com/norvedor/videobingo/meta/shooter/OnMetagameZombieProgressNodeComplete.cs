@@ -26,7 +26,7 @@ namespace com.norvedor.videobingo.meta.shooter
 
             // Mutates the spin params held inside the session state, so these values go out with
             // the request ProcessNodeComplete sends.
-            MetagameZombieSpinParams spinParams = spinData.GetGartaniaSessionState().GetMiniGameSpinParams<MetagameZombieSpinParams>() as MetagameZombieSpinParams;
+            MetagameZombieSpinParams spinParams = spinData.GetMesmoSessionState().GetMiniGameSpinParams<MetagameZombieSpinParams>() as MetagameZombieSpinParams;
             spinParams.SetMetaGameOption ("save");			
 			spinParams.killStreakCount = model.streakCount;
 			spinParams.currentStreakCount = model.currentStreakCount;

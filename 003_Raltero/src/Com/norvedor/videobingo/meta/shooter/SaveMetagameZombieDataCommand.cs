@@ -29,7 +29,7 @@ namespace com.norvedor.videobingo.meta.shooter
 			// Once the metagame is complete, the save is still sent, but with whatever params the
 			// session already holds.
 			if (!model.isMetaGameComplete) {
-                MetagameZombieSpinParams spinParams = spinData.GetGartaniaSessionState().GetMiniGameSpinParams<MetagameZombieSpinParams>() as MetagameZombieSpinParams;
+                MetagameZombieSpinParams spinParams = spinData.GetMesmoSessionState().GetMiniGameSpinParams<MetagameZombieSpinParams>() as MetagameZombieSpinParams;
                 spinParams.SetMetaGameOption ("save");
                 // Marks this as a mid-wave save and not a node completion.
                 spinParams.currentNodeComplete = false;

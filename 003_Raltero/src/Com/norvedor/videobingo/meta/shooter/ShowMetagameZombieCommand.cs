@@ -21,7 +21,7 @@ namespace com.norvedor.videobingo.meta.shooter
 
 			MetagameZombieMiniGameRoot spinData = new MetagameZombieMiniGameRoot ();
 			spinData.rootObject = networkService.GetSessionState () as MetagameZombieSessionState;
-            MetagameZombieSpinParams spinParams = spinData.GetGartaniaSessionState().GetMiniGameSpinParams<MetagameZombieSpinParams>() as MetagameZombieSpinParams;
+            MetagameZombieSpinParams spinParams = spinData.GetMesmoSessionState().GetMiniGameSpinParams<MetagameZombieSpinParams>() as MetagameZombieSpinParams;
             // "click" asks for the current game state, which reaches OnCallback and then the spin
             // result command.
             spinParams.SetMetaGameOption ("click");

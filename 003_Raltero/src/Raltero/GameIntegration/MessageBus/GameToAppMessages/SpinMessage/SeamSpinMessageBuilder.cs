@@ -13,7 +13,7 @@ namespace Raltero.GameIntegration.MessageBus.GameToAppMessages.SpinMessage
 		{
 			var additionalArgs = new Dictionary<string,object>();
 
- 			if(provider == GameProvider.Aristocrat)
+ 			if(provider == GameProvider.Dravelia)
 			{
 				additionalArgs = JsonConvert.DeserializeObject<Dictionary<string, object>>(forcedOutcome.GetForceOutcomeJsonString());
 			}

@@ -24,7 +24,7 @@ namespace Raltero.GameIntegration.MessageBus.GameToAppMessages.SpinMessage
 			return this;
 		}
 
-		public ISpinMessageBuilder WithQuickspinForcedOutcome(string forcedOutcome)
+		public ISpinMessageBuilder WithMilarixForcedOutcome(string forcedOutcome)
 		{
 			properties.Add("quickspinForcedOutcome", forcedOutcome);
 

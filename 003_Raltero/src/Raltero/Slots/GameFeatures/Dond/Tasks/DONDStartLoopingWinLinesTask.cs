@@ -9,7 +9,6 @@ using Raltero.Slots.Sequences;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Tiles;
-using Raltero.Slots.TileView;
 using Raltero.Slots.Utils;
 using Raltero.Utils.Extensions;
 using UnityEngine;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
+using Raltero.Slots.GameFeatures.FlyingTokens;
 using Raltero.Slots.GameFeatures.FlyingTokens.Models;
 using Raltero.Slots.Balance;
 using Raltero.Slots.Keypad;

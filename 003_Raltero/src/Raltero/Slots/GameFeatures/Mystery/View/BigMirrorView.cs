@@ -141,22 +141,22 @@ namespace Raltero.Slots.GameFeatures.Mystery.View
             // a null result.
             if(_animator.GetBehaviours<WinCompletedMechanimEvent>() == null)
             {
-                Debug.LogError(string.Format("{0} animator is missing {1}", this, typeof(WinCompletedMechanimEvent)));
+                UnityEngine.Debug.LogError(string.Format("{0} animator is missing {1}", this, typeof(WinCompletedMechanimEvent)));
             }
 
             if(!AnimationUtils.AnimatorHasParameter(_animator, "TriggerWin"))
             {
-                Debug.LogError(string.Format("{0} animator is missing the \"TriggerWin\" trigger parameter", this));
+                UnityEngine.Debug.LogError(string.Format("{0} animator is missing the \"TriggerWin\" trigger parameter", this));
             }
             
             if(_animator.GetBehaviours<MysteryRevealCompleteMechanimEvent>() == null)
             {
-                Debug.LogError(string.Format("{0} animator is missing {1}", this, typeof(MysteryRevealCompleteMechanimEvent)));
+                UnityEngine.Debug.LogError(string.Format("{0} animator is missing {1}", this, typeof(MysteryRevealCompleteMechanimEvent)));
             }
 
             if(!AnimationUtils.AnimatorHasParameter(_animator, "BigMysteryState"))
             {
-                Debug.LogError(string.Format("{0} animator is missing the \"BigMysteryState\" int parameter", this));
+                UnityEngine.Debug.LogError(string.Format("{0} animator is missing the \"BigMysteryState\" int parameter", this));
             }
         }
         

@@ -19,7 +19,7 @@ namespace Raltero.Slots.GameFeatures.Mystery.View
             _mechanimEvents = _animator.GetBehaviours<MysteryRevealCompleteMechanimEvent>();
             if (_mechanimEvents == null || _mechanimEvents.Length == 0)
             {
-                Debug.LogError(this + "'s Animator is missing <MysteryRevealCompleteMechanimEvent> MechanimEvents");
+                UnityEngine.Debug.LogError(this + "'s Animator is missing <MysteryRevealCompleteMechanimEvent> MechanimEvents");
             }
         }
 

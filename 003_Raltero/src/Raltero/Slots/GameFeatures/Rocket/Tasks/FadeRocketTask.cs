@@ -49,7 +49,7 @@ namespace Raltero.Slots.GameFeatures.Rocket.Tasks
 		private void RestoreVisibilityOfTilesUnderRocket()
 		{
 			RocketInfoVO rocketInfoVo = _rocketDataProvider.GetRocketInfo();
-			ReadOnlyCollection<Tiles.ITileView> tileViews = _visibleStoppedTilesModel.GetTilesForCoords(rocketInfoVo.WildCoords.ToArray());
+			ReadOnlyCollection<Tiles.ITileView> tileViews = _visibleStoppedTilesModel.GetTilesForCoords(rocketInfoVo.WildCoords.ToArray()).AsReadOnly();
 			foreach (Tiles.ITileView tile in tileViews)
 			{
 				// Some tile animators have no HIDE_BOOL parameter; those are skipped.

@@ -65,7 +65,7 @@ namespace Raltero.Slots.GameFeatures.Rocket.Tasks
 		{
 			// The rocket info is read again here, so the spin result must still hold rocket data
 			// when the rocket completes.
-			ReadOnlyCollection<Tiles.ITileView> tileViews = _visibleTilesInfoModel.GetTilesForCoords(_rocketDataProvider.GetRocketInfo().WildCoords.ToArray());
+			ReadOnlyCollection<Tiles.ITileView> tileViews = _visibleTilesInfoModel.GetTilesForCoords(_rocketDataProvider.GetRocketInfo().WildCoords.ToArray()).AsReadOnly();
 			foreach (Tiles.ITileView tile in tileViews)
 			{
 				if (tile.TileAnimator.Animator.AnimatorHasParameter(TileAnimationId.HIDE_BOOL))

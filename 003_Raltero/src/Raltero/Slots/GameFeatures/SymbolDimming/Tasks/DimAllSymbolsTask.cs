@@ -32,7 +32,7 @@ namespace Raltero.Slots.GameFeatures.SymbolDimming.Tasks
             // provider.
             for (int i = 0; i < _numberOfReels; i++)
             {
-                ITileView[] tiles = _reelTilesProvider.GetTilesOnReel(i);
+                ITileView[] tiles = _reelTilesProvider.GetTilesOnReel(i).ToArray();
                 foreach (var tile in tiles)
                 {
                     // Tiles without an animator are skipped.

@@ -55,7 +55,7 @@ namespace Raltero.Slots.GameFeatures.SymbolDimming.Tasks
             {
                 // Only the reel named by the parameter is read from the tile provider; a value
                 // outside 0 to reel count minus 1 means every reel uses stopped tiles.
-                ITileView[] tiles = _reelWithPotentialWins == i ? _reelTilesProvider.GetTilesOnReel(i) : _visibleStoppedTilesModel.GetTilesOnReel(i);
+                ITileView[] tiles = _reelWithPotentialWins == i ? _reelTilesProvider.GetTilesOnReel(i).ToArray() : _visibleStoppedTilesModel.GetTilesOnReel(i).ToArray();
                 foreach (var tile in tiles)
                 {
                     foreach (var symbolToDim in _symbolsToDim)

@@ -42,7 +42,7 @@ namespace Raltero.Slots.GameFeatures.SymbolDimming.Tasks
         {
             for (int i = 0; i < _numberOfReels; i++)
             {
-                ITileView[] tiles = _reelTilesProvider.GetTilesOnReel(i);
+                ITileView[] tiles = _reelTilesProvider.GetTilesOnReel(i).ToArray();
                 foreach (var tile in tiles)
                 {
                     foreach (var symbolId in _symbolIds)

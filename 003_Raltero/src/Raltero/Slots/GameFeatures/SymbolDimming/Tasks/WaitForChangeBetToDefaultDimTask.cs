@@ -55,7 +55,7 @@ namespace Raltero.Slots.GameFeatures.SymbolDimming.Tasks
         {
             for (int i = 0; i < _numberOfReels; i++)
             {
-                ITileView[] tiles = _reelTilesProvider.GetTilesOnReel(i);
+                ITileView[] tiles = _reelTilesProvider.GetTilesOnReel(i).ToArray();
                 foreach (var tile in tiles)
                 {
                     if (tile.TileAnimator != null)

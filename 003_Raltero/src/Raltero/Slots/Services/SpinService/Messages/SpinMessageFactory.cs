@@ -1,4 +1,5 @@
 using Raltero.GameIntegration.MessageBus.GameToAppMessages;
+using SpinMessage = Raltero.GameIntegration.MessageBus.GameToAppMessages.SpinMessage;
 
 namespace Raltero.Slots.Services.SpinService.Messages
 {

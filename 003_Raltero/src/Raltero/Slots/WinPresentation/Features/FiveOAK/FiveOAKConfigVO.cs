@@ -6,7 +6,7 @@ namespace Raltero.Slots.WinPresentation.Features.FiveOAK
     /// <summary>
     /// Serializable so the sound map and popup prefab can be set in the inspector.
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     public class FiveOAKConfigVO
     {
         /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
 {
-    [System.Serializable]
+    [global::System.Serializable]
     public class ScatterBucksConfigVO
     {
         /// <summary>

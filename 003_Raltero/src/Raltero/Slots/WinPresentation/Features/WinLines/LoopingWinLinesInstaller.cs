@@ -4,7 +4,7 @@ using Zenject;
 
 namespace Raltero.Slots.WinPresentation.Features.WinLines
 {
-    [System.Serializable]
+    [global::System.Serializable]
     public class LoopingWinlinesConfigVO
     {
         [SerializeField] public bool includeOnlyWinLineMultipliers;

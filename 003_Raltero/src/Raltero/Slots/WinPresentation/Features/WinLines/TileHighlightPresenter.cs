@@ -30,7 +30,7 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines
             _linkedTilesModel = linkedTilesModel;
         }
 
-        public void Start(TileHighlightConfigVO config, System.Action onComplete)
+        public void Start(TileHighlightConfigVO config, global::System.Action onComplete)
         {
             // With no coords nothing is animated, so the caller is completed at once and the view
             // is never touched.

@@ -26,7 +26,7 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines
         private ITilesGridInfoModel _tilesGridInfoModel;
         private IVisibleStoppedTilesModel _visibleStoppedTilesModel;
 
-        private System.Action _onComplete;
+        private global::System.Action _onComplete;
         private bool _stopped;
 
         private readonly List<ITileView> _tileViews = new List<ITileView>();
@@ -49,7 +49,7 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines
             _visibleStoppedTilesModel = visibleStoppedTilesModel;
         }
 
-        public virtual void Animate(TileHighlightConfigVO config, System.Action onComplete)
+        public virtual void Animate(TileHighlightConfigVO config, global::System.Action onComplete)
         {
             _stopped = false;
             _onComplete = onComplete;

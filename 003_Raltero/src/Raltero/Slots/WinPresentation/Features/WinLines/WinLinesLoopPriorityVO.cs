@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Raltero.Slots.WinPresentation.Features.WinLines
 {
-    [System.Serializable]
+    [global::System.Serializable]
     public class WinLinesLoopPriorityVO
     {
         [SerializeField] [Tooltip("Turn on/off symbol animations priority")]

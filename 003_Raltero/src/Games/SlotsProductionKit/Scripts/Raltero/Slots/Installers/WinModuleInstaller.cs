@@ -6,6 +6,7 @@ using Raltero.Slots.Balance;
 using Raltero.Slots.Debug;
 using Raltero.Slots.Features.Multiplier;
 using Raltero.Slots.GameFeatures.ExpandingWild;
+using Raltero.Slots.GameFeatures.FlyingTokens;
 using Raltero.Slots.GameFeatures.FlyingTokens.Models;
 using Raltero.Slots.GameFeatures.Freespins;
 using Raltero.Slots.GameFeatures.Multiplier;

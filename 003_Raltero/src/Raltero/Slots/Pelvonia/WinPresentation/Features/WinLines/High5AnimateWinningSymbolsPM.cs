@@ -191,7 +191,7 @@ namespace Raltero.Slots.Pelvonia.WinPresentation.Features.WinLines
         {
             // Synthetic win line that holds only the multiplier coordinates. The other arguments
             // are placeholders.
-            WinLineVO multipliersWinline = new WinLineVO("", "", animateMultiplierModel.GetMultipliers(multiplierModel).ToArray(), 0, 0, 1);
+            WinLineVO multipliersWinline = new WinLineVO("", "", animateMultiplierModel.GetMultipliers(multiplierModel).ToArray(), 0, 0, 1, false);
 
             // An empty coordinate list would raise an event with no tiles, so nothing would ever
             // complete. It is skipped.

@@ -10,16 +10,16 @@ namespace Raltero.Slots.Wof3d.Features.Envelope.Tasks
     /// completes when the presentation calls back.
     /// </summary>
     [SPKTask("Wof3dShowEnvelopeCreditRollup")]
-    [SPKParameter("Win tier", typeof(WinTiers), Index = 0)]
+    [SPKParameter("Win tier", typeof(WinTiersSystem.WinTiers), Index = 0)]
     [SPKParameter("Outro time delay", typeof(float), Index = 1)]
     public class ShowEnvelopeCreditRollupTask : AbstractTask
     {
-        private WinTiers _tier;
+        private WinTiersSystem.WinTiers _tier;
         private float _outroTimeDelay;
         private IEnvelopeModel _envelopeModel;
         private IWinTiersPresentation _winTiersPresentation;
 
-        public ShowEnvelopeCreditRollupTask(WinTiers tier, float outroTimeDelay,
+        public ShowEnvelopeCreditRollupTask(WinTiersSystem.WinTiers tier, float outroTimeDelay,
             IWinTiersPresentation winTiersPresentation, IEnvelopeModel envelopeModel)
         {
             _tier = tier;

@@ -29,7 +29,7 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.MagicMoney
         string TriggerValueEnlarge = "TriggerValueAnim";
         
         private MMWinPresnter _MMWinPresnter;
-        private BetweenExtensions.LongTween _countUpTween;
+        private global::Raltero.Slots.Utils.BetweenExtensions.LongTween _countUpTween;
         private ITicker _ticker;
         private bool _subscribedToTicker;
 

@@ -1,10 +1,11 @@
 namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
 {
     /// <summary>
-    /// There is only one mode, so REEL_START is also the default value.
+    /// REEL_START is the default value; SpinSlowDown starts hot reel animations as the reels slow down.
     /// </summary>
     public enum AnimationReelTriggerMode
     {
-        REEL_START
+        REEL_START,
+        SpinSlowDown
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Raltero.Slots.Reels.Models;
+using Raltero.Slots.Reels.Views;
 using Raltero.Slots.Sequences;
 using Raltero.Slots.Services.Providers;
 using Zenject;

@@ -18,7 +18,7 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines.Stepper.Data
         { 
             // Passing a non-VO argument throws InvalidCastException, and passing null throws
             // NullReferenceException, instead of returning false.
-            return System.Object.Equals(this.BinaryWinline, ((BackgroundHighlightStepperVO)other).BinaryWinline) && this.ShouldBlink == ((BackgroundHighlightStepperVO)other).ShouldBlink;
+            return global::System.Object.Equals(this.BinaryWinline, ((BackgroundHighlightStepperVO)other).BinaryWinline) && this.ShouldBlink == ((BackgroundHighlightStepperVO)other).ShouldBlink;
         }
     }
 }

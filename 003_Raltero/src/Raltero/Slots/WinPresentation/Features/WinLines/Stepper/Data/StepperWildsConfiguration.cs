@@ -5,7 +5,7 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines.Stepper.Data
     /// <summary>
     /// Serialized list of the symbol ids that are treated as wilds.
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     public class StepperWildsConfiguration
     {
         public List<string> WildSymbols;

@@ -102,7 +102,7 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines.Stepper.Tasks
     /// This is serialized task configuration. hasStatusMessage decides whether statusMessageConfig
     /// is read at all.
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     public class WinLoopConfigVO
     {
         [SerializeField]

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Seam.SDK.Utils.Json;
+
+namespace Seam.SDK.videobingo.Model
+{
+    /// <summary>
+    /// Initial state response; the result is an untyped map, so callers read keys by name.
+    /// </summary>
+    [JsonSerialization]
+    public class InitialStateResponseModel
+    {
+        public InitialStateResponseModel()
+        {
+        }
+
+        public Dictionary<string, object> result { get; set; }
+    }
+}
