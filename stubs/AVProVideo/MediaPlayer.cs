@@ -1,4 +1,4 @@
-// Stand-in for AVPro Video (RenderHeads video playback for Unity): the MediaPlayer component.
+// Stand-in for AVPro Video (RenderHeads video playback for Unity): the MediaPlayer component and its uGUI display.
 // Nothing is decoded here: the player records which video is open and whether it is playing.
 using UnityEngine;
 
@@ -36,5 +36,10 @@ namespace RenderHeads.Media.AVProVideo
             IsPlaying = false;
             VideoPath = null;
         }
+    }
+
+    /// <summary>uGUI graphic that shows a player's video; tinted through Graphic.color.</summary>
+    public class DisplayUGUI : UnityEngine.UI.MaskableGraphic
+    {
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Facebook.Unity (Facebook SDK for Unity): FB init/login/logout, AccessToken, login results.
+// Stand-in for Facebook.Unity (Facebook SDK for Unity): FB init/login/logout, AccessToken, login results, AddAllKVPFrom.
 // No Facebook service is reachable here, so a login attempt ends with an error and no token.
 using System.Collections.Generic;
 
@@ -18,6 +18,18 @@ namespace Facebook.Unity
     public interface ILoginResult : IResult
     {
         AccessToken AccessToken { get; }
+    }
+
+    public static class Utilities
+    {
+        /// <summary>Copies every entry of source into dest; a key already in dest takes the source value.</summary>
+        public static void AddAllKVPFrom<T1, T2>(this IDictionary<T1, T2> dest, IDictionary<T1, T2> source)
+        {
+            foreach (var pair in source)
+            {
+                dest[pair.Key] = pair.Value;
+            }
+        }
     }
 
     public class AccessToken

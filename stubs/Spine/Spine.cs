@@ -85,6 +85,10 @@ namespace Spine
 
         public float Time { get; internal set; }
 
+        /// <summary>The entry queued to follow this one, and when it starts in this entry's time.</summary>
+        internal TrackEntry Next;
+        internal float Delay;
+
         public event AnimationState.CompleteDelegate Complete;
 
         internal void OnComplete(AnimationState state, int loopCount)
@@ -125,6 +129,29 @@ namespace Spine
             return entry;
         }
 
+        /// <summary>
+        /// Queues an animation after the last one on the track: a positive delay counts from that
+        /// entry's start, zero or less from its end. On an empty track it starts at once.
+        /// </summary>
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            TrackEntry last = GetCurrent(trackIndex);
+            if (last == null)
+            {
+                return SetAnimation(trackIndex, animationName, loop);
+            }
+            while (last.Next != null)
+            {
+                last = last.Next;
+            }
+
+            Animation animation = Data.SkeletonData.FindAnimation(animationName) ?? new Animation(animationName, 0f);
+            TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+            entry.Delay = delay > 0f ? delay : last.Animation.Duration + delay;
+            last.Next = entry;
+            return entry;
+        }
+
         /// <summary>The entry playing on the track, or null when the track is empty.</summary>
         public TrackEntry GetCurrent(int trackIndex)
         {
@@ -146,14 +173,25 @@ namespace Spine
                 entry.Time += delta;
                 int loopsBefore = duration > 0f ? (int)(before / duration) : 0;
                 int loopsNow = duration > 0f ? (int)(entry.Time / duration) : 1;
-                if (loopsNow <= loopsBefore)
+                if (loopsNow > loopsBefore)
+                {
+                    entry.OnComplete(this, loopsNow);
+                    Complete?.Invoke(this, entry.TrackIndex, loopsNow);
+                }
+                if (GetCurrent(entry.TrackIndex) != entry)
                 {
                     continue;
                 }
 
-                entry.OnComplete(this, loopsNow);
-                Complete?.Invoke(this, entry.TrackIndex, loopsNow);
-                if (!entry.Loop && GetCurrent(entry.TrackIndex) == entry)
+                // A queued entry takes over once its delay is reached, keeping the time beyond it.
+                TrackEntry next = entry.Next;
+                if (next != null && entry.Time >= next.Delay)
+                {
+                    next.Time = entry.Time - next.Delay;
+                    tracks[entry.TrackIndex] = next;
+                    Start?.Invoke(this, entry.TrackIndex);
+                }
+                else if (next == null && loopsNow > loopsBefore && !entry.Loop)
                 {
                     tracks.Remove(entry.TrackIndex);
                 }

@@ -62,10 +62,10 @@ namespace UniRx
         public static IObservable<T> First<T>(this IObservable<T> source, Func<T, bool> predicate) => RxObservable.Take(RxObservable.Where(source, predicate), 1);
 
         /// <summary>Checks the value once per frame and pushes it when it differs from the last one (the first value is pushed too).</summary>
-        public static IObservable<TProperty> ObserveEveryValueChanged<TSource, TProperty>(this TSource source, Func<TSource, TProperty> propertySelector)
+        public static ValueChangedObservable<TProperty> ObserveEveryValueChanged<TSource, TProperty>(this TSource source, Func<TSource, TProperty> propertySelector)
             where TSource : class
         {
-            return RxObservable.Create<TProperty>(observer =>
+            return new ValueChangedObservable<TProperty>(RxObservable.Create<TProperty>(observer =>
             {
                 var dispatcher = MainThreadDispatcher.Initialize();
                 var comparer = EqualityComparer<TProperty>.Default;
@@ -102,8 +102,26 @@ namespace UniRx
                         dispatcher.StopCoroutine(coroutine);
                     }
                 });
-            });
+            }));
         }
+    }
+
+    /// <summary>
+    /// What ObserveEveryValueChanged gives. Its own Subscribe(Action) lets files that name only UniRx
+    /// subscribe a handler, as UniRx's Subscribe extension does.
+    /// </summary>
+    public sealed class ValueChangedObservable<T> : IObservable<T>
+    {
+        private readonly IObservable<T> _inner;
+
+        public ValueChangedObservable(IObservable<T> inner)
+        {
+            _inner = inner;
+        }
+
+        public IDisposable Subscribe(IObserver<T> observer) => _inner.Subscribe(observer);
+
+        public IDisposable Subscribe(Action<T> onNext) => System.ObservableExtensions.Subscribe(_inner, onNext);
     }
 
     public static partial class Observable

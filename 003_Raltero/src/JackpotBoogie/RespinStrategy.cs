@@ -123,7 +123,7 @@ namespace JackpotBoogie {
 			IsSpinning = true;
 			if (changeAnimationConfig == ReelChangeAnimationConfig.ChangeOnSpinStart)
 			{
-				var mode = fastPlayModel.IsEnabled() ? (int)ReelAnimationConfig.Fastplay : (int)ReelAnimationConfig.Normal;
+				var mode = fastPlayModel.IsEnabled() ? (int)ReelAnimationConfig.FASTPLAY : (int)ReelAnimationConfig.NORMAL;
 			
 				_animationChanger.ChangeAnimationConfig((ReelAnimationConfig) mode);
 			}

@@ -60,13 +60,21 @@ namespace Frame.Networking
             });
         }
 
+        /// <summary>
+        /// When muted, a failure shows no reconnect dialog and runs reconnectCallback at once.
+        /// </summary>
         public static void ProcessResult(this SeamBaseResult result, IReconnectDialogService reconnectService, Action OnSuccess,
-            Action reconnectCallback, Action cancelCallback = null, bool allowAutoLogout = true)
+            Action reconnectCallback, Action cancelCallback = null, bool allowAutoLogout = true, bool mute = false)
         {
             ProcessResult(result.ResponseStatusCode, OnSuccess, () =>
             {
                 InvalidateSessionIfNeeded(result, () =>
                 {
+                    if (mute)
+                    {
+                        reconnectCallback?.Invoke();
+                        return;
+                    }
                     reconnectService.ShowReconnectDialog(reconnectCallback, cancelCallback);
                 }, allowAutoLogout);
 

@@ -9,6 +9,9 @@ namespace Frame.Purchases
       NONE,
       DISCOUNT,
       FIXED_AMOUNT,
-      BONUS
+      BONUS,
+      // Value is a percentage added on top, e.g. 100 doubles the amount
+      MULTIPLY,
+      MultiplyPercentage = MULTIPLY
    }
 }

@@ -8,6 +8,7 @@ namespace Frame.Purchases
       NONE,
       POPUP,
       SHOP,
-      TILE
+      TILE,
+      BUTTON
    }
 }

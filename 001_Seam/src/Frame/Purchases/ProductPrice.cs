@@ -8,8 +8,11 @@ namespace Frame.Purchases
         public enum CurrencyType
         {
             REAL,
-            VIRTUAL
+            VIRTUAL,
+            MONEY = REAL
         }
+
+        public const string ISO_4217_CODE_DOLLAR = "USD";
         
         /// <summary>
         /// Public and mutable, unlike the other purchase models.

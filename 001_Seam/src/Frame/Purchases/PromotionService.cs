@@ -40,7 +40,7 @@ namespace Frame.Purchases
         {
             // Each tag maps to the image kinds fetched for a promotion; the order here is the
             // order image URLs are built and matched back to textures.
-            _imageTypesByTag           = new Dictionary<string, ImageType[]> { { "STORE", new[] { ImageType.SHOP, ImageType.TILE, ImageType.POPUP } } };
+            _imageTypesByTag           = new Dictionary<string, ImageType[]> { { "STORE", new[] { ImageType.SHOP, ImageType.TILE, ImageType.POPUP, ImageType.BUTTON } } };
             _seamPromotionsProxy       = SeamPromotionsClient.Builder().Build(environment.region, environment.stage, environment.endPoint, environment.appId, environment.appSecret, environment.userSecret, options);
             Promotions                 = new List<Promotion>();
             _promotionsAreCached       = false;

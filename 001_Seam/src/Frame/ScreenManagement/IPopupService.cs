@@ -73,8 +73,10 @@ namespace Frame.ScreenManagement
       /// <summary>
       /// Unlike the dialogs above, enqueue defaults to true here, so modal screens wait behind
       /// other modal screens by default.
+      /// shouldThrowException: a screen that fails to load throws when true, else it is logged and skipped.
+      /// overrideCurrent: a queued screen goes ahead of the queue and replaces the queued popup now shown.
       /// </summary>
-      void ShowModalScreen(string screenName, bool enqueue = true, object paramsObject = null, Action screenShownCallback = null, bool hasOwnDarkOverlay = false, bool showSpinner = true);
+      void ShowModalScreen(string screenName, bool enqueue = true, object paramsObject = null, Action screenShownCallback = null, bool hasOwnDarkOverlay = false, bool showSpinner = true, bool shouldThrowException = true, bool overrideCurrent = false);
 
 
       /// <summary>

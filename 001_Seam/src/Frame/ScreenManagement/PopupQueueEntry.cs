@@ -17,13 +17,16 @@ namespace Frame.ScreenManagement
         
         public bool ShowSpinner { get; }
 
-        public PopupQueueEntry(string id, object paramsObject, Action onShownCallback, bool hasOwnDarkOverlay, bool showSpinner)
+        public bool ShouldThrowException { get; }
+
+        public PopupQueueEntry(string id, object paramsObject, Action onShownCallback, bool hasOwnDarkOverlay, bool showSpinner, bool shouldThrowException = true)
         {
             this.Id = id;
             this.ParamsObject = paramsObject;
             this.OnShownCallback = onShownCallback;
             this.HasOwnDarkOverlay = hasOwnDarkOverlay;
             this.ShowSpinner = showSpinner;
+            this.ShouldThrowException = shouldThrowException;
         }
     }
 }

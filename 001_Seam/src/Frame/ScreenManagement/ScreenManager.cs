@@ -336,14 +336,35 @@ namespace Frame.ScreenManagement
 		/// <param name="paramsObject"></param>
 		/// <param name="screenShownCallback">Called when the requested screen is fully loaded and shown </param>
 		/// <param name="hasOwnDarkOverlay"></param>
-		public void ShowModalScreen(string screenName, bool enqueue = true, object paramsObject = null, Action screenShownCallback = null, bool hasOwnDarkOverlay = false, bool showSpinner = true)
+		/// <param name="shouldThrowException">When false, a screen that fails to load is logged and skipped instead of throwing</param>
+		/// <param name="overrideCurrent">A queued screen goes to the front of the queue and replaces the queued popup now shown</param>
+		public void ShowModalScreen(string screenName, bool enqueue = true, object paramsObject = null, Action screenShownCallback = null, bool hasOwnDarkOverlay = false, bool showSpinner = true, bool shouldThrowException = true, bool overrideCurrent = false)
 		{
 			//First step, evaluate if we should enqueue this popup
 			if(enqueue)
 			{
+				var entry = new PopupQueueEntry(screenName, paramsObject, screenShownCallback, hasOwnDarkOverlay, showSpinner, shouldThrowException);
+				if(overrideCurrent)
+				{
+					// Goes ahead of the waiting entries; a popup still loading is shown first.
+					var waiting = _popupQueue.ToArray();
+					_popupQueue.Clear();
+					_popupQueue.Enqueue(entry);
+					foreach(var waitingEntry in waiting)
+						_popupQueue.Enqueue(waitingEntry);
+					if (_loadingModalScreen) return;
+					// Closing the current queued popup shows the next entry, this one.
+					if (_currentQueuedPopup)
+					{
+						GameObject.Destroy(_currentQueuedPopup);
+						return;
+					}
+					ShowNextPopup();
+					return;
+				}
 				// Queued popups are shown one at a time; this one starts at once only if no popup
 				// is shown or loading.
-				_popupQueue.Enqueue(new PopupQueueEntry(screenName, paramsObject, screenShownCallback, hasOwnDarkOverlay, showSpinner));
+				_popupQueue.Enqueue(entry);
 				//If we are not alread creating or showing a popup, we can start showing the next one
 				if (ModalState || _loadingModalScreen) return;
 				
@@ -357,6 +378,11 @@ namespace Frame.ScreenManagement
 				//Instantiate the screen
 				InstantiateScreen(screenName, go =>
 				                              	{
+					                              	if(go == null)
+					                              	{
+						                              	OnModalScreenLoadFailed(screenName, shouldThrowException);
+						                              	return;
+					                              	}
 					                              	//When the screen is closed, we should listen to see if there's something else in the queue
 					                              	go.GetComponent<PopupScreenView>().PopupClosed += screen =>
 					                                                                                  {
@@ -843,6 +869,12 @@ namespace Frame.ScreenManagement
 
 			InstantiateScreen(popup.Id, go =>
 			                            {
+				                            if(go == null)
+				                            {
+					                            OnModalScreenLoadFailed(popup.Id, popup.ShouldThrowException);
+					                            ShowNextPopup();
+					                            return;
+				                            }
 				                            //Listen if this popup is dismissed to show the next one
 				                            go.GetComponent<PopupScreenView>().PopupClosed += _ =>
 				                                                                              {
@@ -862,6 +894,15 @@ namespace Frame.ScreenManagement
 			                               {
 				                               SetupPopup(go, popup.ParamsObject, popup.HasOwnDarkOverlay);
 			                               });
+		}
+
+		private void OnModalScreenLoadFailed(string screenName, bool shouldThrowException)
+		{
+			if(shouldThrowException)
+				throw new Exception("Modal screen could not be loaded: " + screenName);
+			Debug.LogError("Modal screen could not be loaded: " + screenName);
+			_loadingModalScreen = false;
+			HideSpinner();
 		}
 
 		private void SetupPopup(GameObject screen, object paramsObject, bool hasOwnDarkOverlay)

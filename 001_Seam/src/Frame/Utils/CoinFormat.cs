@@ -16,6 +16,12 @@ namespace Frame.Utils
       B_M_K_C,
       TenT_TenB_TenM_TenK_C,
       T_B_M_K_C,
-      B_M
+      B_M,
+      // 2.65K, 754.22M with the decimals asked for
+      SuffixDecimals,
+      // 90.2M, 860,000
+      Millions,
+      // 754,220,000 in full
+      Extended
    }
 }

@@ -10,5 +10,6 @@ namespace Frame.Utils
         Single = 0,
         Double = 1,
         DoubleZero = 2,
+        Two = 3,
     }
 }

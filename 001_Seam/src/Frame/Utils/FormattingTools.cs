@@ -51,9 +51,27 @@ namespace Frame.Utils
                     return ShortHand(amount, 1, Trillion, Billion, Million, Thousand);
                 case CoinFormat.B_M:
                     return abs >= Million ? ShortHand(amount, 1, Billion, Million) : Commas(amount);
+                case CoinFormat.SuffixDecimals:
+                    return ShortHand(amount, 1, Trillion, Billion, Million, Thousand);
+                case CoinFormat.Millions:
+                    return abs >= Million ? ShortHand(amount, 1, Million) : Commas(amount);
+                case CoinFormat.Extended:
+                    return Commas(amount);
                 default:
                     return Commas(amount);
             }
+        }
+
+        /// <summary>
+        /// Short-hand formats show the given number of decimals; the others ignore it.
+        /// </summary>
+        public static string FormatCoins(this long amount, CoinFormat format, DecimalAmount decimals)
+        {
+            if (format == CoinFormat.SuffixDecimals)
+            {
+                return ShortHand(amount, decimals == DecimalAmount.Single ? 1 : 2, Trillion, Billion, Million, Thousand);
+            }
+            return FormatCoins(amount, format);
         }
 
         private static string Commas(long amount)

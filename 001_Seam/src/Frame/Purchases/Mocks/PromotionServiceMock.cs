@@ -200,7 +200,7 @@ namespace Frame.Purchases.Mocks
 
         private readonly Dictionary<string, ImageType[]> _imageTypesByTag = new Dictionary<string, ImageType[]>
         {
-            {"STORE", new[] {ImageType.SHOP, ImageType.TILE, ImageType.POPUP}}
+            {"STORE", new[] {ImageType.SHOP, ImageType.TILE, ImageType.POPUP, ImageType.BUTTON}}
         };
 
         /// <summary>

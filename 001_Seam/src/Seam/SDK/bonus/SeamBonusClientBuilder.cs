@@ -96,7 +96,7 @@ namespace Seam.SDK.bonus
         /// </summary>
         /// <param name="region">리전</param>
         /// <param name="stage">스테이지</param>
-        /// <param name="endpoint">엔드포인트</param>
+        /// <param name="endPoint">엔드포인트</param>
         /// <param name="appId">소속 아이디</param>
         /// <param name="appSecret">소속 시크릿 키</param>
         /// <param name="userSecret">유저 시크릿 키</param>
@@ -109,11 +109,11 @@ namespace Seam.SDK.bonus
         /// SeamBonusClient client = new SeamBonusClientBuilder().Build("connection_info_region", "connection_info_stage", "connection_info_endpoind", "security_info_appId", "security_info_appSecret", "security_info_userSecret", options);
         /// </code>
         /// </example>
-        public SeamBonusClient Build(String region, String stage, String endpoint, String appId, String appSecret, String userSecret, SeamOptions options)
+        public SeamBonusClient Build(String region, String stage, String endPoint, String appId, String appSecret, String userSecret, SeamOptions options)
         {
             // Omitting the master secret means null is forwarded, which differs from the empty
             // string the default constants supply.
-            return Build(region, stage, endpoint, appId, appSecret, userSecret, null, options);
+            return Build(region, stage, endPoint, appId, appSecret, userSecret, null, options);
         }
 
         /// <summary>

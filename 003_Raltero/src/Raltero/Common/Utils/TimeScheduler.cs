@@ -15,7 +15,7 @@ namespace Raltero.Common.Utils
         /// Fires once at the given absolute time. When isOnMainThread is true, the wait runs on the
         /// thread pool and the callback is moved to Unity's main thread.
         /// </summary>
-        public IDisposable StartTimer(DateTimeOffset dateTimeOffset, Action callback,bool isOnMainThread)
+        public IDisposable StartTimer(DateTimeOffset dateTimeOffset, Action callback,bool isOnMainThread = true)
         {
             if (isOnMainThread)
             {

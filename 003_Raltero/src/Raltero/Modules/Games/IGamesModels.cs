@@ -22,7 +22,7 @@ namespace Raltero.Modules.Games
     /// <summary>
     /// Order of states while a game is brought up and then used.
     /// </summary>
-    public enum GameActivationState { NotRequested, Loading, Instatiated, Started, Idle, Playing, Active, Loaded, Disposed }
+    public enum GameActivationState { NotRequested, Loading, Instatiated, Started, Idle, Playing, Active, Loaded, Disposed, Deactivated = NotRequested }
     public delegate void GameIdleEvent();
 
     // BI Events

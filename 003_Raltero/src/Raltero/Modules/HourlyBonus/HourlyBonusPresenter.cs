@@ -102,7 +102,7 @@ namespace Raltero.Modules.HourlyBonus
         {
             _signalBus.Fire(new HourlyBonusTriggeredSignal { Trigger = "free_chips_tap" });
             RalteroLog.BeginUserFlow(HourlyBonusCrashAnalytics.HOURLY_BONUS_CLAIM);
-            RalteroLog.LeaveBreadcrumbTrail("Hourly Bonus Clicked ready: {0}", _isBonusAvailable);
+            RalteroLog.LeaveBreadcrumbTrail("Hourly Bonus Clicked ready: {0}", args: new object[] { _isBonusAvailable });
             view.delayEffects(CheckBonus);
         }
 

@@ -6,6 +6,8 @@ using Raltero.Modules.Messaging.LocalNotifications;
 using Seam.SDK;
 using Seam.SDK.Core;
 using Seam.SDK.bonus;
+using Model = Seam.SDK.bonus.Model;
+using Path = Seam.SDK.bonus.Path;
 using UniRx;
 using UnityEngine;
 

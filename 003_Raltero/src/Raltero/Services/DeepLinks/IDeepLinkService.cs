@@ -13,7 +13,7 @@ namespace Raltero.Services.DeepLinks {
     /// <summary>
     /// Queues the link. AreLinksPending then reports true until ExecutePendingLink runs it.
     /// </summary>
-    void StoreDeepLink(Dictionary<string, string> deepLinkData, DeepLinkSource source, string sourceName, int campaignId);
+    void StoreDeepLink(Dictionary<string, string> deepLinkData, DeepLinkSource source, string sourceName = null, int campaignId = 0);
 
     /// <summary>
     /// onCompletedCallback runs after the pending link has been handled.
@@ -24,7 +24,7 @@ namespace Raltero.Services.DeepLinks {
     /// Runs the link at once, without queuing. source, sourceName and campaignId describe where the
     /// link came from.
     /// </summary>
-    void ExecuteDeepLink(Dictionary<string, string> deepLinkData, Action onCompletedCallback, DeepLinkSource source, string sourceName, int campaignId);
+    void ExecuteDeepLink(Dictionary<string, string> deepLinkData, Action onCompletedCallback, DeepLinkSource source, string sourceName = null, int campaignId = 0);
   }
 
   /// <summary>

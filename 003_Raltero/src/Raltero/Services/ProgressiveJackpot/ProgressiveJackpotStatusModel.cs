@@ -14,7 +14,7 @@ namespace Raltero.Services.ProgressiveJackpot {
         /// <summary>
         /// The list of jackpot tier status for this model
         /// </summary>
-		public IList<ProgressiveJackpotTierStatusModel> TierStatus { get; private set; }
+		public List<ProgressiveJackpotTierStatusModel> TierStatus { get; private set; }
 
         /// <summary>
         /// Initializes a new instance of class <see cref="ProgressiveJackpotStatusModel" />

@@ -220,7 +220,7 @@ namespace Raltero.Slots.RichesOfEgypt
             spinning.OnEntrySequence.AddTask(waitForGameResume, waitLoadSpinResultGrid);
 
             // Anticipation is hidden on leaving the state, and only if the condition lets it.
-            spinning.OnExitSequence.AddTask(hideAnticipation, onlyIfCondition: canHideAnticipationCondition);
+            spinning.OnExitSequence.AddTask(hideAnticipation, condition: canHideAnticipationCondition);
 
             spinning.SetEventForOnEntryCompleteSequence(GameFlowFSM.EventType.SPIN_COMPLETED);
             return spinning;

@@ -64,11 +64,11 @@ namespace Raltero.Modules.Messaging.Swrve
             buttonComponent.onClick.AddListener(ButtonClicked);;
         }
 
-        public void ConfigureAsImage(string imageFile, Point position, Point size, SwrvePopupResourceContainer resourceContainer)
+        public void ConfigureAsImage(string texture, Point localPosition, Point size, SwrvePopupResourceContainer resourceContainer)
         {
             _resourceContainer = resourceContainer;
             buttonComponent.enabled = false;
-            SetImage(imageFile, position, size);
+            SetImage(texture, localPosition, size);
         }
 
         public void ConfigureAsImage(SwrveImage swrveImage, SwrvePopupResourceContainer resourceContainer)

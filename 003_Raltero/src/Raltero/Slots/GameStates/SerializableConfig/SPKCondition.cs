@@ -12,7 +12,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
         /// isNot and inverted both mark a condition that passes when its check fails; hasParameter
         /// tells whether it takes a parameter and shouldLog whether its result is logged.
         /// </summary>
-        public SPKCondition(string name, bool isComposed=false, bool isNot=false, bool inverted=false, bool hasParameter=true, bool shouldLog=true)
+        public SPKCondition(string name, bool isComposed=false, bool isNot=false, bool inverted=false, bool hasParameter=true, bool shouldLog=true, bool isLocalCondition=false)
         {
             Id           = name;
             Description  = "";
@@ -20,6 +20,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
             IsNot        = isNot || inverted;
             HasParameter = hasParameter;
             ShouldLog    = shouldLog;
+            IsLocalCondition = isLocalCondition;
         }
 
         public string Id           { get; private set; }
@@ -28,5 +29,6 @@ namespace Raltero.Slots.GameStates.SerializableConfig
         public bool   IsNot        { get; private set; }
         public bool   HasParameter { get; private set; }
         public bool   ShouldLog    { get; private set; }
+        public bool   IsLocalCondition { get; private set; }
     }
 }

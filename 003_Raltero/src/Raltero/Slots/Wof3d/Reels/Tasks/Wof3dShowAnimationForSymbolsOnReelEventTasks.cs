@@ -92,7 +92,7 @@ namespace Raltero.Slots.Wof3d.Reels.Tasks
                 
             // Other trigger modes attach no reel handler, so the task then completes only through
             // a skip.
-            if (_animationReelTriggerMode == AnimationReelTriggerMode.REEL_STOPPING)
+            if (_animationReelTriggerMode == AnimationReelTriggerMode.BOUNCE_BACK)
             {
                 AddOnBounceBackStartedEventHandlers();
             }
