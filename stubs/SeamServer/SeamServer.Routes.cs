@@ -108,7 +108,24 @@ namespace SeamServerStub
 
             // analytics
             Map("POST", "/analytics/v1/event/postEvent", PostAnalyticsEvent);
+
+            // the areas that other files of this folder answer
+            RegisterBonusRoutes();
+            RegisterStoreRoutes();
+            RegisterSlotRoutes();
+            RegisterVideoBingoRoutes();
+            RegisterWinnersRushRoutes();
+            RegisterAdsRoutes();
+            RegisterLobbyRoutes();
         }
+
+        partial void RegisterBonusRoutes();
+        partial void RegisterStoreRoutes();
+        partial void RegisterSlotRoutes();
+        partial void RegisterVideoBingoRoutes();
+        partial void RegisterWinnersRushRoutes();
+        partial void RegisterAdsRoutes();
+        partial void RegisterLobbyRoutes();
 
         // ---- users ----
 
