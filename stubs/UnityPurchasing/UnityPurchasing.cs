@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Purchasing (Unity IAP): configuration, store controller and listener callbacks.
 // The store answers unpaid: every purchase ends in OnPurchaseFailed(PaymentDeclined) unless a test sets
 // StandardPurchasingModule.PaidAnswer = true; then it delivers the purchase through ProcessPurchase.
-// It never makes a receipt signature or any key.
+// It never makes a receipt signature or any key; the store's ledger of charged transactions is what
+// the server stand-in asks to tell its receipts from made-up ones.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -194,6 +195,26 @@ namespace UnityEngine.Purchasing
         }
     }
 
+    /// <summary>
+    /// The store's own record of what it charged (transaction id -> product id), asked by the game
+    /// server's stand-in to tell a receipt this store produced from a made-up one, as a server asks
+    /// a real store's purchase-check service.
+    /// </summary>
+    internal static class StoreLedger
+    {
+        private static readonly Dictionary<string, string> Charged = new Dictionary<string, string>();
+
+        internal static void Record(string transactionId, string productId)
+        {
+            lock (Charged) Charged[transactionId] = productId;
+        }
+
+        internal static bool WasCharged(string transactionId, string productId)
+        {
+            lock (Charged) return Charged.TryGetValue(transactionId, out var charged) && charged == productId;
+        }
+    }
+
     public static class UnityPurchasing
     {
         /// <summary>
@@ -248,6 +269,7 @@ namespace UnityEngine.Purchasing
                 // Paid (test setting): a transaction id and an unsigned receipt naming this store.
                 product.transactionID = Guid.NewGuid().ToString("N");
                 product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
+                StoreLedger.Record(product.transactionID, product.definition.id);
                 var result = _listener.ProcessPurchase(new PurchaseEventArgs(product));
                 if (result == PurchaseProcessingResult.Pending)
                 {

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// A bundle is a sub-folder of <see cref="LocalFolder"/> whose files are its assets (text-like files load as
-    /// TextAsset, *.prefab as GameObject; other requested types get a blank instance named after the file).
+    /// TextAsset, *.prefab as GameObject built from its JSON data (see Prefab); other requested types get a blank instance named after the file).
     /// A bundle or asset that is not there gives a blank placeholder (an empty bundle; a new GameObject for a
     /// GameObject request, a blank instance otherwise), so loads complete.
     /// </summary>
@@ -124,6 +124,11 @@ namespace UnityEngine
             Object asset;
             if (file != null && NaturalType(file) == typeof(TextAsset) && type.IsAssignableFrom(typeof(TextAsset)))
                 asset = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+            else if (file != null && NaturalType(file) == typeof(GameObject) && (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type)))
+            {
+                var prefab = Prefab.Build(file);
+                asset = type.IsAssignableFrom(typeof(GameObject)) ? prefab : prefab.GetComponent(type);
+            }
             else
                 asset = Placeholder(type == typeof(Object) ? typeof(GameObject) : type, file != null ? Path.GetFileNameWithoutExtension(file) : missingName);
             if (asset != null) m_Assets[key] = asset;

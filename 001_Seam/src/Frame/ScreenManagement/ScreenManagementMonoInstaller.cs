@@ -42,6 +42,7 @@ namespace Frame.ScreenManagement
                     LoadingScreenPrefab,
                     TouchBlocker));
             Container.Bind<IReconnectDialogService>().To<ReconnectDialogService>().AsSingle();
+            Container.Bind<Frame.BadNetwork.IBadNetworkService>().To<Frame.BadNetwork.BadNetworkService>().AsSingle();
             Container.Bind<IInfoLoadingService>().To<InfoLoadingService>().AsSingle();
             Container.Bind<ISubScreenSelector>().To<SubScreenSelector>().AsSingle();
 

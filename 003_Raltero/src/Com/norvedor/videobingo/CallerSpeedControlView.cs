@@ -77,7 +77,7 @@ namespace com.norvedor.videobingo
             base.PlayGameStartAnim(vo);
 
             // The auto-start dispatch happens only on the initial load, not on other load types.
-            if (vo.gameLoadType == GameLoadType.INITIAL)
+            if (vo.gameLoadType == GameLoadState.GameDefaultLoad)
             {
                 onGamestartAnim.Dispatch();
             }

@@ -232,8 +232,8 @@ namespace com.norvedor.videobingo
         public void UpdateDaubbedView(ENUM_DAUB_TYPE daubType)
         {
             if (daubType == ENUM_DAUB_TYPE.NORMAL || daubType == ENUM_DAUB_TYPE.PRIZE
-                || daubType == ENUM_DAUB_TYPE.BONUS || daubType == ENUM_DAUB_TYPE.RECOMMENDED
-                || daubType == ENUM_DAUB_TYPE.WILD || daubType == ENUM_DAUB_TYPE.PERSONAL)
+                || daubType == ENUM_DAUB_TYPE.BONUS || daubType == ENUM_DAUB_TYPE.SINGLEDAUB_BOOST
+                || daubType == ENUM_DAUB_TYPE.WILD || daubType == ENUM_DAUB_TYPE.EXTRADAUBS_BOOST)
             {
                 daubImage.enabled = true;
                 // The cast assumes matching values in ENUM_DAUB_TYPE and ENUM_DAUB_SPRITE_TYPE for

@@ -93,7 +93,7 @@ namespace com.norvedor.videobingo
             return floatPopUpObj;
         }
 
-        public static GameObject ShowTextFloatEffect(Transform parentObj, string text, float moveTime, CoinAnimCallback callback = null)
+        public static GameObject ShowTextFloatEffect(Transform parentObj, string text, float moveTime = 1f, CoinAnimCallback callback = null)
         {
             return ShowTextFloatEffect(ReferenceCache.instance.assetRefs.floatTextPrefab, parentObj, text, moveTime, Vector3.zero, Vector3.one, Vector4.zero, callback);
         }

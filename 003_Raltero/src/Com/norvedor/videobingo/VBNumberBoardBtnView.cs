@@ -50,7 +50,7 @@ namespace com.norvedor.videobingo
         private void OpenNumberBoard(GameStartDataVO vo)
         {
             // The board opens automatically only on a first-time load on phones.
-            if (vo.isPhone && vo.gameLoadType == GameLoadType.FIRST_TIME)
+            if (vo.isPhone && vo.gameLoadType == GameLoadState.GameDefaultLoad)
             {
                 numberBoardView.ShowBoardAnim(0.5f);
             }

@@ -10,6 +10,7 @@ namespace Raltero.Common.Orchestration
 		public override void InstallBindings()
 		{
             Container.Bind<IInitializable>().To<OrchestrationInitializer>().AsSingle();
+            Container.BindInstance(Raltero.WelveTro.GrandState.INIT).WhenInjectedInto<Frame.Orchestration.AppOrchestrator>();
             Container.BindInterfacesAndSelfTo<Raltero.Modules.Analytics.LocationUtil>().AsSingle();
         }
 	}

@@ -26,6 +26,13 @@ namespace Raltero.Modules.Games
             _assetsService = assetsService;
         }
 
+        public override void Execute()
+        {
+            base.Execute();
+            _lastBundleId = _gameActivationModel.GameId.ToLower() + GetBundleSuffix();
+            _assetsService.LoadBundle(_lastBundleId, Complete, OnError);
+        }
+
         /// <summary>
         /// Logs after base completion, when the timed duration is available.
         /// </summary>

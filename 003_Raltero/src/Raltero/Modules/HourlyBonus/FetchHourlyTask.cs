@@ -29,6 +29,12 @@ namespace Raltero.Modules.HourlyBonus
             _hourlyBonusService = hourlyBonusService;
         }
 
+        public override void Execute()
+        {
+            base.Execute();
+            _hourlyBonusService.GetBonusStatus(_forceFetch, Complete, FetchHourlyFail);
+        }
+
         public void Abort()
         {
             Complete();

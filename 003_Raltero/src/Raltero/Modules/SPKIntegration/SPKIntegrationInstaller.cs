@@ -44,6 +44,8 @@ namespace Raltero.Modules.SPKIntegration
             Container.BindInterfacesAndSelfTo<InteractivePurchaseService>().AsSingle();
             Container.BindInterfacesAndSelfTo<ScreenManagerModel>().AsSingle();
             Container.BindInterfacesAndSelfTo<UserModel>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Raltero.Modules.Hud.HudController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Raltero.Modules.FX.VFXService>().AsSingle();
             
             // OptionalSubscriber lets AnalyticSignal be fired with no subscriber bound without
             // Zenject raising an error.
@@ -54,6 +56,7 @@ namespace Raltero.Modules.SPKIntegration
         {
             // Bound only by its concrete type, so consumers must ask for TimeScheduler directly.
             Container.Bind<TimeScheduler>().AsSingle();
+            Container.BindInterfacesTo<Frame.Utils.Ticker>().AsSingle();
         }
     }
 }

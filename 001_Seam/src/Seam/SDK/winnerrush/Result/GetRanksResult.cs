@@ -1,12 +1,17 @@
 using Seam.SDK.Core;
+using Seam.SDK.winnerrush.Model;
 
 namespace Seam.SDK.winnerrush.Result
 {
     /// <summary>
-    /// Carries only the SeamResponse.
+    /// The ranks are set only on success.
     /// </summary>
     public class GetRanksResult : SeamBaseResult
 	{
 		public GetRanksResult():base(){}
+		public WinnerRushV1RanksModel WinnerRushV1RanksModel {
+			get;
+			set;
+		}
 	}
 }

@@ -1,12 +1,17 @@
 using Seam.SDK.Core;
+using Seam.SDK.winnerrush.Model;
 
 namespace Seam.SDK.winnerrush.Result
 {
     /// <summary>
-    /// Carries only the SeamResponse.
+    /// The client configuration is set only on success.
     /// </summary>
     public class GetWinnerRushClientConfResult : SeamBaseResult
 	{
 		public GetWinnerRushClientConfResult():base(){}
+		public WinnerRushV1ClientConfModel WinnerRushV1ClientConfModel {
+			get;
+			set;
+		}
 	}
 }

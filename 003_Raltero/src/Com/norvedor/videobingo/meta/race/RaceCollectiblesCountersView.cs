@@ -84,7 +84,7 @@ namespace com.norvedor.videobingo.meta.race
 			coinCanvas.sortingLayerName = "UI";
 			coinCanvas.sortingOrder = 4;
 			// The callback fires at 95% of each flight, and copies are spawned 0.05 s apart.
-			CoinAnimator.ObjectRunnerWithFlyAnim(obj, startposition, toPosition, sprite, callback, callBackPercent: 0.95f, instantiationInterval: 0.05f);
+			CoinAnimator.ObjectRunnerWithFlyAnim(obj, startposition, toPosition, sprite, callback, animDuration: 0.95f, spawnInterval: 0.05f);
 		}
 
 		public void ShowAwardText(GameObject prefabObj, string text, Transform parent, CoinAnimCallback callback = null)

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using Zenject;
+
+namespace com.norvedor.videobingo
+{
+    /// <summary>
+    /// Ends the round on the server: the daubed cells of the played cards are sent to be verified
+    /// against the called balls, the verified payout and balance go into the game-over data, the
+    /// balance is updated and the game-over dialog shown.
+    /// </summary>
+    public class GameEndCallCommand : VBCommand
+    {
+        [Inject] public GameOverDataVO vo { get; set; }
+        [Inject] private IVBNetworkService networkService;
+        [Inject] public GameModel gameModel { get; set; }
+        [Inject] public CardsModel cardsModel { get; set; }
+        [Inject] public SetTokenBalanceSignal setTokenBalanceSignal { get; set; }
+        [Inject] public ShowGameOverDialog showGameOverDialog { get; set; }
+
+        public override void Execute()
+        {
+            base.Execute();
+            var spinParameters = new VBSpinParameters(gameModel.betPerCard, 1);
+            spinParameters.cardCount = gameModel.cardsSelected;
+            spinParameters.verifyBingo = true;
+            spinParameters.daubedBallList = cardsModel.GetDaubResultForCards(gameModel.cardsSelected);
+            spinParameters.isBonusPatternSelected = gameModel.isBonusPatternSelected || gameModel.isComboSelected;
+            spinParameters.isExtraPatternSelected = gameModel.isExtraPatternSelected || gameModel.isComboSelected;
+            networkService.VerifyBingo(spinParameters, OnVerified);
+            Retain();
+        }
+
+        private void OnVerified(VBSpinResult result)
+        {
+            try
+            {
+                if (result != null)
+                {
+                    vo.totalPayout = result.TotalPayout;
+                    vo.hasBingo = result.Outcomes != null && result.Outcomes.Count > 0;
+                    vo.bingoPayouts = new Dictionary<string, BingoPayoutVO>();
+                    if (result.Outcomes != null)
+                    {
+                        foreach (var outcome in result.Outcomes)
+                        {
+                            BingoPayoutVO payout;
+                            if (!vo.bingoPayouts.TryGetValue(outcome.patternType, out payout))
+                            {
+                                payout = new BingoPayoutVO(0, 0);
+                                vo.bingoPayouts[outcome.patternType] = payout;
+                            }
+                            payout.bingoCount++;
+                            payout.bingoWinning += outcome.payout;
+                        }
+                    }
+                    if (result.state != null)
+                    {
+                        vo.tokenBalance = result.state.TokenBalance;
+                        setTokenBalanceSignal.Dispatch(result.state.TokenBalance, false);
+                    }
+                }
+                VBLog.LeaveBreadcrumb("[GameEndCallCommand]: payout " + vo.totalPayout);
+                showGameOverDialog.Dispatch(vo);
+            }
+            finally
+            {
+                Release();
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Zenject;
+
+namespace com.norvedor.videobingo
+{
+    /// <summary>
+    /// Takes the bet options and pay tables from the engine config the server sent, then asks for
+    /// the main game screen to be loaded.
+    /// </summary>
+    public class LoadGameConfigCommand : VBCommand
+    {
+        [Inject] private IVBNetworkService networkService;
+        [Inject] public ConfigModel configModel { get; set; }
+        [Inject] public LoadScreenSignal loadScreenSignal { get; set; }
+
+        public override void Execute()
+        {
+            base.Execute();
+            configModel.LoadData(networkService.GetVBConfig<IVbEngineConfig>());
+            VBLog.LeaveBreadcrumb("[LoadGameConfigCommand]: LoadScreen MAIN_GAME");
+            loadScreenSignal.Dispatch(ENUM_SCREEN_TYPE.MAIN_GAME);
+        }
+    }
+}

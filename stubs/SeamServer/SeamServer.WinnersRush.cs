@@ -1,0 +1,121 @@
+// Stand-in for the Seam game backend (winners rush service): timed rushes ranking the players of a tier by the scores they add.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace SeamServerStub
+{
+    public sealed partial class SeamServer
+    {
+        private sealed class RushData
+        {
+            [JsonProperty("durationMinutes")] public double DurationMinutes;
+            [JsonProperty("startTier")] public string StartTier;
+            [JsonProperty("tierUpPositionLimit")] public int TierUpPositionLimit;
+            [JsonProperty("tierDownPositionLimit")] public int TierDownPositionLimit;
+            [JsonProperty("startRewards")] public JObject StartRewards = new JObject();
+            [JsonProperty("rewardDefinitions")] public JArray RewardDefinitions = new JArray();
+        }
+
+        private RushData _rushData;
+        private DateTime _rushEnd;
+        /// <summary>User id -> score in the current rush, in the order the users joined it.</summary>
+        private readonly List<KeyValuePair<string, long>> _rushScores = new List<KeyValuePair<string, long>>();
+
+        partial void RegisterWinnersRushRoutes()
+        {
+            _rushData = JsonConvert.DeserializeObject<RushData>(File.ReadAllText(RushDataFile()));
+            Map("GET", "/winnerrush/v1/conf/client", c =>
+            {
+                RequireUser(c);
+                return new Reply(200, new JObject
+                {
+                    ["tierUpPositionLimit"] = _rushData.TierUpPositionLimit,
+                    ["tierDownPositionLimit"] = _rushData.TierDownPositionLimit,
+                    ["rewardDefinitions"] = _rushData.StartRewards.DeepClone()
+                });
+            });
+            Map("POST", "/winnerrush/v1/ranks/user", AddRushScore);
+            Map("GET", "/winnerrush/v1/ranks", RushRanks);
+        }
+
+        private static string RushDataFile([CallerFilePath] string sourceFile = "")
+        {
+            string beside = Path.Combine(AppContext.BaseDirectory, "winnersrush-data.json");
+            return File.Exists(beside) ? beside : Path.Combine(Path.GetDirectoryName(sourceFile), "winnersrush-data.json");
+        }
+
+        /// <summary>Adds the sent whole, non-negative score to the session user's total in the running rush.</summary>
+        private Reply AddRushScore(Call c)
+        {
+            User user = RequireUser(c);
+            var body = c.Json();
+            if ((string)body["userId"] != user.Id)
+                throw new SeamFault(403, ErrorCodes.Forbidden, "A session may only add its own user's score");
+            double? score = (double?)body["score"];
+            if (score == null || score.Value < 0 || score.Value != Math.Floor(score.Value))
+                throw new SeamFault(400, ErrorCodes.BadRequest, "score must be a whole number of zero or more");
+            int at = RushEntry(user);
+            long total = _rushScores[at].Value + (long)score.Value;
+            _rushScores[at] = new KeyValuePair<string, long>(user.Id, total);
+            return new Reply(200, new JObject { ["userId"] = user.Id, ["score"] = total });
+        }
+
+        /// <summary>The running rush of the asker's tier: its players by score (ties: who joined first), rewards, status and dates.</summary>
+        private Reply RushRanks(Call c)
+        {
+            User user = RequireUser(c);
+            RushEntry(user);
+            string tier = RushTier(user);
+            var data = new JArray();
+            var ranked = _rushScores.Select((e, joined) => (e, joined)).Where(x => RushTier(_users[x.e.Key]) == tier)
+                .OrderByDescending(x => x.e.Value).ThenBy(x => x.joined).Select(x => x.e).ToList();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                User rankedUser = _users[ranked[i].Key];
+                data.Add(new JObject
+                {
+                    ["position"] = i + 1,
+                    ["score"] = ranked[i].Value,
+                    ["userId"] = rankedUser.Id,
+                    ["nickName"] = (string)rankedUser.Profile["nickname"] ?? "Player " + rankedUser.Id.Substring(0, 6),
+                    ["imageUrl"] = (string)rankedUser.Profile["imageUrl"] ?? "",
+                    ["self"] = rankedUser == user
+                });
+            }
+            return new Reply(200, new JObject
+            {
+                ["tier"] = tier,
+                ["bucket"] = 1,
+                ["status"] = "STARTED",
+                ["currentDate"] = Iso(DateTime.UtcNow),
+                ["endDate"] = Iso(_rushEnd),
+                ["data"] = data,
+                ["rewardDefinitions"] = _rushData.RewardDefinitions.DeepClone()
+            });
+        }
+
+        /// <summary>The user's index in the running rush, joining it at 0; a rush past its end gives way to a new, empty one.</summary>
+        private int RushEntry(User user)
+        {
+            if (DateTime.UtcNow >= _rushEnd)
+            {
+                _rushScores.Clear();
+                _rushEnd = DateTime.UtcNow.AddMinutes(_rushData.DurationMinutes);
+            }
+            int at = _rushScores.FindIndex(e => e.Key == user.Id);
+            if (at >= 0) return at;
+            _rushScores.Add(new KeyValuePair<string, long>(user.Id, 0));
+            return _rushScores.Count - 1;
+        }
+
+        private string RushTier(User user)
+        {
+            return (string)user.Profile["winnerRushTier"] ?? _rushData.StartTier;
+        }
+    }
+}

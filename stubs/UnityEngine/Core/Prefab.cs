@@ -1,0 +1,127 @@
+// Stand-in for UnityEngine (Unity engine): a bundle's prefab, built from its small JSON data file (components, field values, children); art stays blank
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Builds a prefab (an asset GameObject, inactive outside any scene) from
+    /// <c>{ "components": ["Full.Type.Name"], "fields": { "Full.Type.Name": { "field": value } }, "children": [ { "name": ..., ... } ] }</c>.
+    /// A field value naming a Unity object is the path of an object in the prefab ("" = the root). Serialized fields
+    /// still null afterwards get what Unity's serializer gives: "" for strings, empty arrays and lists, new
+    /// [Serializable] values, and a blank placeholder for Unity objects (a child GameObject named after the
+    /// field carrying that component, or a blank asset).
+    /// </summary>
+    static class Prefab
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        internal static GameObject Build(string file)
+        {
+            var data = new Dictionary<GameObject, JObject>();
+            var root = Create(JObject.Parse(File.ReadAllText(file)), Path.GetFileNameWithoutExtension(file), null, data);
+            foreach (var pair in data) SetFields(pair.Key, pair.Value, root);
+            foreach (var c in root.GetComponentsInChildren<Component>(true).ToList()) FillDefaults(c, 0);
+            return root;
+        }
+
+        static GameObject Create(JObject data, string name, Transform parent, Dictionary<GameObject, JObject> all)
+        {
+            var go = new GameObject((string)data["name"] ?? name, true);
+            if (data["active"] != null) go.m_ActiveSelf = (bool)data["active"];
+            all[go] = data;
+            foreach (var typeName in data["components"]?.Values<string>() ?? Enumerable.Empty<string>())
+                go.AddComponent(FindType(typeName) ?? throw new TypeLoadException($"Prefab {name}: no component type {typeName}"));
+            if (parent != null) go.transform.SetParent(parent, false);
+            foreach (var child in data["children"]?.OfType<JObject>() ?? Enumerable.Empty<JObject>()) Create(child, "GameObject", go.transform, all);
+            return go;
+        }
+
+        static void SetFields(GameObject go, JObject data, GameObject root)
+        {
+            foreach (var byType in (data["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+            {
+                var component = go.GetComponent(FindType(byType.Name));
+                foreach (var value in ((JObject)byType.Value).Properties())
+                {
+                    var field = SerializedFields(component.GetType()).First(f => f.Name == value.Name);
+                    field.SetValue(component, Convert(value.Value, field.FieldType, root));
+                }
+            }
+        }
+
+        static object Convert(JToken value, Type type, GameObject root)
+        {
+            if (typeof(Object).IsAssignableFrom(type) && value.Type == JTokenType.String)
+            {
+                var path = (string)value;
+                var target = path.Length == 0 ? root.transform : root.transform.Find(path);
+                return type == typeof(GameObject) ? target.gameObject : target.GetComponent(type);
+            }
+            return value.ToObject(type);
+        }
+
+        internal static Type FindType(string fullName)
+            => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(t => t != null);
+
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(Fields))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized)
+                        yield return f;
+        }
+
+        static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace.StartsWith("TMPro"));
+
+        /// <summary>Unity's defaults for the serialized fields still null (the engine's own types keep theirs).</summary>
+        static void FillDefaults(object target, int depth)
+        {
+            if (depth > 3 || IsEngineType(target.GetType())) return;
+            foreach (var field in SerializedFields(target.GetType()))
+            {
+                if (field.GetValue(target) != null) continue;
+                var value = Default(field.FieldType, field.Name, target as Component, depth);
+                if (value != null) field.SetValue(target, value);
+            }
+        }
+
+        static object Default(Type type, string name, Component owner, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var concrete = Concrete(type);
+                if (owner == null || concrete == null) return null;
+                var child = new GameObject(name, true);
+                child.transform.SetParent(owner.transform, false);
+                if (concrete == typeof(GameObject)) return child;
+                var component = concrete == typeof(Transform) ? child.transform : child.GetComponent(concrete) ?? child.AddComponent(concrete);
+                FillDefaults(component, depth + 1);
+                return component;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+                return type.IsAbstract ? null : AssetBundle.Placeholder(type, name);
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(IEnumerable).IsAssignableFrom(type)
+                && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                var value = Activator.CreateInstance(type);
+                FillDefaults(value, depth + 1);
+                return value;
+            }
+            return null;
+        }
+
+        /// <summary>The type itself, or for an abstract component type its first concrete subtype (by name).</summary>
+        static Type Concrete(Type type)
+            => !type.IsAbstract ? type
+                : type.Assembly.GetTypes().Where(t => !t.IsAbstract && type.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null).OrderBy(t => t.FullName).FirstOrDefault();
+    }
+}
