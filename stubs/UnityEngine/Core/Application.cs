@@ -70,7 +70,8 @@ namespace UnityEngine
         public static string cloudProjectId => "";
 
         public static string dataPath => Folder("Data");
-        public static string streamingAssetsPath => Folder("StreamingAssets");
+        /// <summary>What the build ships: the bundles folder (AssetBundle.LocalFolder) once the start sets it.</summary>
+        public static string streamingAssetsPath => AssetBundle.LocalFolder ?? Folder("StreamingAssets");
         public static string persistentDataPath => Folder("Persistent");
         public static string temporaryCachePath => Folder("Cache");
         static string Folder(string name) { var p = Path.Combine(s_Root, name); Directory.CreateDirectory(p); return p; }

@@ -126,7 +126,8 @@ namespace UnityEngine.Networking
             var u = new Uri(target);
             if (u.IsFile)
             {
-                var bytes = await File.ReadAllBytesAsync(u.LocalPath, token);
+                // A bundle's files are not read here: DownloadHandlerAssetBundle opens it from AssetBundle.LocalFolder by name.
+                var bytes = downloadHandler is DownloadHandlerAssetBundle ? new byte[0] : await File.ReadAllBytesAsync(u.LocalPath, token);
                 m_Snapshot = new HttpResponseSnapshot { Code = 200, Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) { ["Content-Length"] = bytes.Length.ToString() }, Length = bytes.Length };
                 m_Chunks.Enqueue(bytes);
                 Interlocked.Add(ref m_BytesReceivedByWorker, bytes.Length);

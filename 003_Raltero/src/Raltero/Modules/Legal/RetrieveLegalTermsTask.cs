@@ -31,6 +31,23 @@ namespace Raltero.Modules.Legal
             _nativeInterface = nativeInterface;
         }
 
+        public override void Execute()
+        {
+            base.Execute();
+
+            _featureConfig.TryGetConfigValueAsBool(GDPRFeatureConfig, out var GDPREnabled);
+            _featureConfig.TryGetConfigValueAsBool(ToSFeatureConfig, out var ToSEnabled);
+
+            if ((GDPREnabled || ToSEnabled) && _legalService.IsActive)
+            {
+                _legalService.RetrieveTermsAcceptance(Complete, OnFetchTermsFail);
+            }
+            else
+            {
+                Complete();
+            }
+        }
+
         private void OnFetchTermsFail(string response)
         {
             OnTaskFail?.Invoke(this);

@@ -31,6 +31,13 @@ namespace Raltero.Modules.PrepackagedBundles
             }
         }
 
+        public override void Execute()
+        {
+            base.Execute();
+            _bundleRequestedAndPending = true;
+            _prepackagedBundles.UnPackPrepackagedBundles(Complete);
+        }
+
         protected override void Complete()
         {
             base.Complete();

@@ -14,6 +14,7 @@ namespace Raltero.Slots.WinPresentation.Features.BigWin
 		public override void InstallBindings()
 		{
 			Container.Bind<IBigWinConfigModel>().FromInstance(config);
+			Container.BindInterfacesTo<BigWinPresentationModel>().AsSingle();
 		}
 	}
 }
