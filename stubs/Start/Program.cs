@@ -7,7 +7,7 @@ namespace Start
     /// <summary>
     /// Usage: Start [STATE] [--play]. Runs frames until the app's state machine is in STATE (default
     /// DASHBOARD): exit code 0 when reached, 1 when the time limit passes first. --play also plays the
-    /// user's part (presses the guest login button).
+    /// user's part (accepts the terms popup, presses the guest login button).
     /// </summary>
     internal static class Program
     {

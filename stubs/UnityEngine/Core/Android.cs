@@ -104,7 +104,12 @@ namespace UnityEngine
             }
             // setX(activity, value, file) / getX, hasX(activity, file): the plug-in's own preferences
             if (method.StartsWith("set")) { s_Preferences[method.Substring(3)] = args[1]; return true; }
-            if (method.StartsWith("get") || method.StartsWith("has")) { s_Preferences.TryGetValue(method.Substring(3), out value); return true; }
+            // (a fresh install is in guest mode: the plug-in's default, the app itself never switches it on before a guest login)
+            if (method.StartsWith("get") || method.StartsWith("has"))
+            {
+                if (!s_Preferences.TryGetValue(method.Substring(3), out value) && method == "getGuestModeEnabled") value = true;
+                return true;
+            }
             return false;
         }
 

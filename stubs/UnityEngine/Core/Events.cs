@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events (Unity engine): UnityAction, UnityEvent and UnityEvent<T...> (runtime listeners)
+// Stand-in for UnityEngine.Events (Unity engine): UnityAction, UnityEvent and UnityEvent<T...> (persistent calls set in a prefab, runtime listeners)
 using System;
 using System.Collections.Generic;
 
@@ -13,21 +13,47 @@ namespace UnityEngine.Events
     public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
     public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
 
-    /// <summary>Listeners added at run time, called in the order added; a listener added or removed during Invoke takes effect on the next Invoke.</summary>
+    /// <summary>
+    /// The persistent calls (set in the inspector: a target object and a method it has without arguments) run first,
+    /// then the listeners added at run time, in the order added; a listener added or removed during Invoke takes effect
+    /// on the next Invoke.
+    /// </summary>
     [Serializable]
     public abstract class UnityEventBase
     {
+        [Serializable]
+        internal sealed class PersistentCall
+        {
+            public Object target;
+            public string methodName;
+            public UnityEventCallState callState = UnityEventCallState.RuntimeOnly;
+        }
+
+        [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] readonly List<Delegate> m_Listeners = new List<Delegate>();
 
         protected void AddDelegate(Delegate d) { if (d != null) m_Listeners.Add(d); }
         protected void RemoveDelegate(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
-        protected void InvokeAll(Action<Delegate> call) { foreach (var d in m_Listeners.ToArray()) call(d); }
+        protected void InvokeAll(Action<Delegate> call)
+        {
+            foreach (var p in m_PersistentCalls.ToArray())
+            {
+                if (p.callState == UnityEventCallState.Off || p.target == null) continue;
+                var method = p.target.GetType().GetMethod(p.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
+                if (method == null) { Debug.LogError($"Invalid method {p.methodName} on {p.target.GetType().Name} for a persistent call"); continue; }
+                ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), p.target, method))();
+            }
+            foreach (var d in m_Listeners.ToArray()) call(d);
+        }
+
+        /// <summary>Adds a persistent call, as the inspector does.</summary>
+        internal void AddPersistentCall(Object target, string methodName) => m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
 
         public void RemoveAllListeners() => m_Listeners.Clear();
-        public int GetPersistentEventCount() => 0;
-        public string GetPersistentMethodName(int index) => throw new ArgumentOutOfRangeException(nameof(index));
-        public Object GetPersistentTarget(int index) => throw new ArgumentOutOfRangeException(nameof(index));
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
+        public int GetPersistentEventCount() => m_PersistentCalls.Count;
+        public string GetPersistentMethodName(int index) => m_PersistentCalls[index].methodName;
+        public Object GetPersistentTarget(int index) => m_PersistentCalls[index].target;
+        public void SetPersistentListenerState(int index, UnityEventCallState state) => m_PersistentCalls[index].callState = state;
         public override string ToString() => base.ToString() + " " + GetType().FullName;
     }
 

@@ -141,7 +141,14 @@ namespace UnityEngine
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var mapped) ? mapped : o;
                 case string _: return value;
-                case UnityEventBase e: return serialized ? Activator.CreateInstance(e.GetType()) : e;
+                case UnityEventBase e:
+                {
+                    if (!serialized) return e;
+                    var copy = (UnityEventBase)Activator.CreateInstance(e.GetType());
+                    foreach (var p in e.m_PersistentCalls)
+                        copy.m_PersistentCalls.Add(new UnityEventBase.PersistentCall { target = (Object)CopyValue(p.target, typeof(Object), true, map, depth), methodName = p.methodName, callState = p.callState });
+                    return copy;
+                }
             }
             if (!serialized || depth > 7) return value;
             var type = value.GetType();

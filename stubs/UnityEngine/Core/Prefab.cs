@@ -12,7 +12,8 @@ namespace UnityEngine
     /// <summary>
     /// Builds a prefab (an asset GameObject, inactive outside any scene) from
     /// <c>{ "components": ["Full.Type.Name"], "fields": { "Full.Type.Name": { "field": value } }, "children": [ { "name": ..., ... } ] }</c>.
-    /// A field value naming a Unity object is the path of an object in the prefab ("" = the root). Serialized fields
+    /// A field value naming a Unity object is the path of an object in the prefab ("" = the root); a UnityEvent's value is
+    /// its persistent calls, <c>[ { "target": path, "component": "Full.Type.Name", "method": "Name" } ]</c>. Serialized fields
     /// still null afterwards get what Unity's serializer gives: "" for strings, empty arrays and lists, new
     /// [Serializable] values, and a blank placeholder for Unity objects (a child GameObject named after the
     /// field carrying that component, or a blank asset).
@@ -57,6 +58,17 @@ namespace UnityEngine
 
         static object Convert(JToken value, Type type, GameObject root)
         {
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(type) && value is JArray calls)
+            {
+                // Persistent calls: [ { "target": path, "component": "Full.Type.Name", "method": "Name" } ] (no component: the GameObject).
+                var unityEvent = (Events.UnityEventBase)Activator.CreateInstance(type);
+                foreach (var call in calls.OfType<JObject>())
+                {
+                    var target = (Object)Convert(call["target"] ?? "", call["component"] == null ? typeof(GameObject) : FindType((string)call["component"]), root);
+                    unityEvent.AddPersistentCall(target, (string)call["method"]);
+                }
+                return unityEvent;
+            }
             if (typeof(Object).IsAssignableFrom(type) && value.Type == JTokenType.String)
             {
                 var path = (string)value;

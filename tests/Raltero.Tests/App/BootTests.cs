@@ -10,7 +10,7 @@ namespace Raltero.Tests.App
 {
     public class BootTests
     {
-        [Fact(Skip = "Waits on issue 3: the bootstrap stops at the terms-of-service popup before the login screen")]
+        [Fact]
         public void Guest_reaches_the_dashboard_with_the_balance_the_server_holds()
         {
             using var harness = AppHarness.Boot();

@@ -1,24 +1,18 @@
 using System;
-using Frame.AssetLoading;
-using Frame.ScreenManagement;
 using Raltero.Modules.HourlyBonus;
-using Raltero.Modules.Messaging.LocalNotifications;
+using Raltero.Tests.Lobby;
 using Xunit;
 
 namespace Raltero.Tests.Bonus
 {
     public class HourlyBonusTests : IDisposable
     {
-        readonly BonusScene _scene = new BonusScene();
+        readonly LobbyScene _scene = new LobbyScene();
         readonly string _userId;
 
         public HourlyBonusTests()
         {
-            _scene.Add<ScreenManagementMonoInstaller>();
-            _scene.Add<AssetLoadingMonoInstaller>();
-            _scene.Add<LocalNotificationInstaller>();
-            _scene.Add<HourlyBonusInstaller>();
-            _userId = _scene.RunAndLogIn();
+            _userId = _scene.LoginAsGuest();
         }
 
         public void Dispose() => _scene.Dispose();
@@ -32,12 +26,12 @@ namespace Raltero.Tests.Bonus
 
             var fetched = false;
             service.GetBonusStatus(true, () => fetched = true);
-            BonusScene.RunUntil(() => fetched);
+            _scene.RunUntil(() => fetched);
             Assert.True(model.Ready);
 
             var claimed = false;
             service.ClaimBonus(() => claimed = true, () => throw new Exception("claim failed"));
-            BonusScene.RunUntil(() => claimed);
+            _scene.RunUntil(() => claimed);
             Assert.True(model.Ready);
             Assert.True(model.AwardedBonus > 0);
             Assert.Equal(before + model.AwardedBonus, _scene.Server.GetBalance(_userId, "token"));
@@ -45,7 +39,7 @@ namespace Raltero.Tests.Bonus
 
             claimed = false;
             service.ClaimBonus(() => claimed = true, () => throw new Exception("claim failed"));
-            BonusScene.RunUntil(() => claimed);
+            _scene.RunUntil(() => claimed);
             Assert.False(model.Ready);
             Assert.Equal(before + 2500, _scene.Server.GetBalance(_userId, "token"));
         }

@@ -39,7 +39,7 @@ namespace Raltero.Tests.Lobby
         public T Resolve<T>() => Container.Resolve<T>();
 
         /// <summary>Runs frames (letting the server answer in real time) until the condition holds.</summary>
-        public void RunUntil(Func<bool> done, string what)
+        public void RunUntil(Func<bool> done, string what = "the app's callbacks")
         {
             for (var frame = 0; !done() && frame < 3000; frame++)
             {
@@ -67,7 +67,15 @@ namespace Raltero.Tests.Lobby
             return Resolve<IUserModel>().User.Id;
         }
 
-        public void Dispose() => _app.Dispose();
+        /// <summary>The logged-in user's balance of that type, as the server holds it.</summary>
+        public long ServerBalance(string type) => Server.GetBalance(Resolve<IUserModel>().User.Id, type);
+
+        /// <summary>Stops the server, clears the engine and sets the billing stand-in back to unpaid.</summary>
+        public void Dispose()
+        {
+            UnityEngine.Purchasing.StandardPurchasingModule.PaidAnswer = false;
+            _app.Dispose();
+        }
 
         public sealed class Setup
         {

@@ -33,6 +33,7 @@ namespace Raltero.Tests.Slots
         public SlotsHarness()
         {
             EngineLoop.Reset();
+            AssetBundle.LocalFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Bundles"); // as the start sets it
             Server = new SeamServer(Settings);
             var endpoint = Server.Start();
 
@@ -63,6 +64,7 @@ namespace Raltero.Tests.Slots
                      })
             {
                 var installer = (MonoInstaller)sceneObject.AddComponent(typeof(SeamMonoInstaller).Assembly.GetType(name, true));
+                if (installer is Raltero.Modules.Games.GameModuleMonoInstaller) SetSerialized(installer, "_loadGameTrigger", "LOAD_GAME");
                 SerializedDefaults(installer);
                 Scene.Installers.Add(installer);
             }
@@ -72,62 +74,45 @@ namespace Raltero.Tests.Slots
         public DiContainer SceneContainer => Scene.Container;
         public DiContainer GameContainer => Game.Container;
 
-        /// <summary>Logs a guest in through the app's authentication service and lets the game provider learn the supported games.</summary>
+        /// <summary>Logs a guest in through the app's user service (as the login screen's guest button does) and lets the game provider learn the supported games.</summary>
         public void LoginAsGuest()
         {
-            INetworkSession session = null;
+            var users = SceneContainer.Resolve<IUserService>();
+            var finished = false;
             string error = null;
-            SceneContainer.Resolve<IAuthenticationService>().LoginAsGuestAsync(SceneContainer.Resolve<IUserModel>(),
-                s => session = s, (code, message) => error = code + " " + message);
-            RunUntil(() => session != null || error != null);
+            users.LoginFinished += () => finished = true;
+            users.LoginFailed += (code, message) => error = code + " " + message;
+            users.LoginAsGuest((code, message) => error = code + " " + message);
+            RunUntil(() => finished || error != null);
             Assert.Null(error);
-            UserId = session.CurrentUser.Id;
+            UserId = SceneContainer.Resolve<IUserModel>().User.Id;
             var updated = false;
             SceneContainer.Resolve<Raltero.Modules.Games.IGameServiceProvider>().UpdateSupportedGames(() => updated = true);
             RunUntil(() => updated);
         }
 
         /// <summary>What instantiating the game prefab does: a GameObjectContext under the scene, with the MasterInstaller's configuration installers.</summary>
-        public void CreateGame(Action<CommunicationsModuleInstaller> configure = null)
+        public void CreateGame()
         {
-            var communications = ScriptableObject.CreateInstance<CommunicationsModuleInstaller>();
-            communications.SpkGameProvider = Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.SPKGameProvider.DRAVELIA;
-            communications.config = new RemoteConfigVO(5) { GameId = GameId };
-            SetSerialized(communications.config, "_gameSpecificValuesConfigVo", new Raltero.Slots.Services.SpinService.Parsers.GameSpecificValuesConfigVO());
-            communications.debugSpins = new Raltero.Slots.Services.SpinService.Data.DebugSpinRequestVO[0];
-            communications.debugLocalSpins = new Raltero.Slots.Services.SpinService.Data.DebugLocalSpinVO[0];
-            communications.availableCoinValuesConfigVO = new AvailableCoinValuesConfigVO();
-            SerializedDefaults(communications);
-            configure?.Invoke(communications);
-
+            // The player picks the game: the app's LOAD_GAME flow (bundle download, screen change) is out of this harness, so its orchestrator lets the trigger through.
+            var orchestrator = SceneContainer.Resolve<AppOrchestrator>();
+            orchestrator.Configure(orchestrator.State).Ignore("LOAD_GAME");
+            SceneContainer.Resolve<Raltero.Modules.Games.IGameActivationService>().LoadGame(GameId);
             var gameObject = new GameObject(GameId + "_game");
             gameObject.SetActive(false);
             Game = gameObject.AddComponent<GameObjectContext>();
             var master = gameObject.AddComponent<MasterInstaller>();
-            foreach (var name in new[]
-                     {
-                         "Raltero.Slots.Installers.GeneralModuleInstaller",
-                         "Raltero.Slots.Installers.UIModuleInstaller",
-                         "Raltero.Slots.Installers.ReelsModuleInstaller",
-                         "Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.FlowModuleInstaller",
-                         "Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.WinModuleInstaller"
-                     })
+            // The prefab's configuration installers (assets in the game's bundle), read as Unity deserializes them.
+            var prefab = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(
+                System.IO.Path.Combine(AssetBundle.LocalFolder, GameId + "_game", GameId + "_game.prefab")));
+            foreach (var data in prefab["fields"]["Raltero.Slots.Installers.MasterInstaller"]["configs"])
             {
                 var config = (Assets.Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.SPKConfigurationInstaller)
-                    ScriptableObject.CreateInstance(typeof(MasterInstaller).Assembly.GetType(name, true));
+                    ScriptableObject.CreateInstance(typeof(MasterInstaller).Assembly.GetType((string)data["type"], true));
+                if (data["fields"] != null) JsonUtility.FromJsonOverwrite(data["fields"].ToString(), config);
                 SerializedDefaults(config);
-                if (config is Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers.WinModuleInstaller win)
-                    win.WinTiersConfigVo.winTierConfigs.AddRange(new[]
-                    {
-                        new Raltero.Slots.WinTiersSystem.WinTierConfig(Raltero.Slots.WinTiersSystem.WinTiers.SmallWin1, 0, 5, null, 0, null, null),
-                        new Raltero.Slots.WinTiersSystem.WinTierConfig(Raltero.Slots.WinTiersSystem.WinTiers.BigWin, 5, 0, null, 0, null, null)
-                    });
-                if (config is ReelsModuleInstaller reels) // the base symbol set every game carries (its art stays blank)
-                    reels.availableSymbolsConfigVo.gamePrefabMaps.Add(new Raltero.Slots.Symbols.GameSymbolPrefabMap(
-                        Raltero.Slots.Tiles.TileSymbolSets.Base, new Raltero.Slots.Symbols.SerializablePrefabsMap()));
                 master.SetConfig(config);
             }
-            master.SetConfig(communications);
             Game.Installers.Add(master);
             gameObject.SetActive(true);
             SceneContainer.Inject(Game);

@@ -11,7 +11,7 @@ namespace Raltero.Tests.Slots
 {
     public class SpinTests
     {
-        [Fact(Skip = "Waits on issue 5: the game's load sequence (coin values) is not run before the spin")]
+        [Fact(Skip = "Waits on issue 5: the game's load sequence now runs (MathModelInitRequest, LoadAvailableCoinValues) but the init request fires DebugSuccessAnalyticSignal, declared by the app's AnalyticDataInstaller, which this scene lacks (adding it needs the GrandUser user model)")]
         public void A_spin_goes_to_the_server_and_back_through_the_parser_taking_the_bet_and_crediting_the_win()
         {
             using var h = new SlotsHarness();

@@ -8,6 +8,7 @@ using Raltero.Modules.Purchases;
 using Raltero.Modules.Shop;
 using Raltero.Services.DeepLinks;
 using Newtonsoft.Json.Linq;
+using Raltero.Tests.Lobby;
 using Xunit;
 using Zenject;
 
@@ -15,36 +16,45 @@ namespace Raltero.Tests.Store
 {
     public class ShopPurchaseTests
     {
-        static List<IStoreProduct> ShopProducts(StoreHarness app)
+        /// <summary>The app scene with a guest logged in; <paramref name="data"/> changes the server's data first.</summary>
+        static LobbyScene Open(Action<SeamServerStub.SeamServerSettings> data = null)
+        {
+            var app = new LobbyScene();
+            data?.Invoke(app.Server.Settings);
+            app.LoginAsGuest();
+            return app;
+        }
+
+        static List<IStoreProduct> ShopProducts(LobbyScene app)
         {
             List<IStoreProduct> products = null;
             app.Container.Resolve<ShopHelper>().GetProducts(p => products = p, () => throw new InvalidOperationException("catalogue failed"));
-            StoreHarness.RunUntil(() => products != null);
+            app.RunUntil(() => products != null);
             return products;
         }
 
-        static IPurchaseService ReadyPurchaseService(StoreHarness app)
+        static IPurchaseService ReadyPurchaseService(LobbyScene app)
         {
             var purchases = app.Container.Resolve<IPurchaseService>();
             var ready = false;
             purchases.Setup(() => ready = true, null);
-            StoreHarness.RunUntil(() => ready);
+            app.RunUntil(() => ready);
             Assert.Equal(PurchaseServiceStatus.Ready, purchases.Status);
             return purchases;
         }
 
-        static List<PurchaseStatusInfo> Buy(IPurchaseService purchases, IStoreProduct product)
+        static List<PurchaseStatusInfo> Buy(LobbyScene app, IPurchaseService purchases, IStoreProduct product)
         {
             var steps = new List<PurchaseStatusInfo>();
             purchases.PurchaseItem(product, steps.Add);
-            StoreHarness.RunUntil(() => steps.Any(s => s.PurchaseStatus == PurchaseStatus.Completed || s.PurchaseStatus == PurchaseStatus.Error));
+            app.RunUntil(() => steps.Any(s => s.PurchaseStatus == PurchaseStatus.Completed || s.PurchaseStatus == PurchaseStatus.Error));
             return steps;
         }
 
         [Fact]
         public void The_shop_lists_the_catalogue_categories_bundles()
         {
-            using var app = new StoreHarness();
+            using var app = Open();
 
             var products = ShopProducts(app);
 
@@ -57,15 +67,15 @@ namespace Raltero.Tests.Store
         [Fact]
         public void A_purchase_the_store_does_not_charge_fails_cancels_its_order_and_credits_nothing()
         {
-            using var app = new StoreHarness();
+            using var app = Open();
             var product = ShopProducts(app)[0];
             var before = app.ServerBalance("token");
 
-            var steps = Buy(ReadyPurchaseService(app), product);
+            var steps = Buy(app, ReadyPurchaseService(app), product);
 
             Assert.Equal(new[] { PurchaseStatus.Started, PurchaseStatus.Pending, PurchaseStatus.Error }, steps.Select(s => s.PurchaseStatus));
             Assert.Equal("PaymentDeclined", steps.Last().Message);
-            StoreHarness.RunUntil(() => app.Server.Log.Any(l => l.Contains("/cancel -> 200")));
+            app.RunUntil(() => app.Server.Log.Any(l => l.Contains("/cancel -> 200")));
             Assert.DoesNotContain(app.Server.Log, l => l.Contains("/orders/verify"));
             Assert.Equal(before, app.ServerBalance("token"));
         }
@@ -73,13 +83,13 @@ namespace Raltero.Tests.Store
         [Fact]
         public void A_purchase_the_store_charges_is_verified_by_the_server_and_credited()
         {
-            using var app = new StoreHarness();
+            using var app = Open();
             var product = (BundleProduct)ShopProducts(app)[1];
             var before = app.ServerBalance("token");
             var purchases = ReadyPurchaseService(app);
             UnityEngine.Purchasing.StandardPurchasingModule.PaidAnswer = true;
 
-            var steps = Buy(purchases, product);
+            var steps = Buy(app, purchases, product);
 
             Assert.Equal(PurchaseStatus.Completed, steps.Last().PurchaseStatus);
             Assert.Contains("POST /store/v1/orders/verify -> 200", app.Server.Log);
@@ -90,11 +100,11 @@ namespace Raltero.Tests.Store
         [Fact]
         public void The_server_refuses_a_made_up_receipt_a_used_one_and_a_second_verify_of_an_order()
         {
-            using var app = new StoreHarness();
+            using var app = Open();
             var product = ShopProducts(app)[0];
             var purchases = ReadyPurchaseService(app);
             UnityEngine.Purchasing.StandardPurchasingModule.PaidAnswer = true;
-            var paid = Buy(purchases, product).Last();
+            var paid = Buy(app, purchases, product).Last();
             var store = app.Container.Resolve<IStoreService>();
             var afterPurchase = app.ServerBalance("token");
 
@@ -102,14 +112,14 @@ namespace Raltero.Tests.Store
             {
                 string outcome = null;
                 store.FinishOrderAsync(receipt, order, "USD", false, ok => outcome = ok ? "verified" : "not pending", () => outcome = "refused");
-                StoreHarness.RunUntil(() => outcome != null);
+                app.RunUntil(() => outcome != null);
                 return outcome;
             }
             string StartOrder()
             {
                 string id = null;
                 store.StartOrderAsync(product.Sku, "USD", false, o => id = o, () => throw new InvalidOperationException("start failed"));
-                StoreHarness.RunUntil(() => id != null);
+                app.RunUntil(() => id != null);
                 return id;
             }
 
@@ -123,10 +133,10 @@ namespace Raltero.Tests.Store
         [Fact]
         public void A_purchase_before_the_store_is_set_up_fails_without_opening_an_order()
         {
-            using var app = new StoreHarness();
+            using var app = Open();
             var product = ShopProducts(app)[0];
 
-            var steps = Buy(app.Container.Resolve<IPurchaseService>(), product);
+            var steps = Buy(app, app.Container.Resolve<IPurchaseService>(), product);
 
             Assert.Equal("Store is not ready", Assert.Single(steps).Message);
             Assert.DoesNotContain(app.Server.Log, l => l.Contains("/orders/start"));
@@ -135,15 +145,15 @@ namespace Raltero.Tests.Store
         [Fact]
         public void A_bonus_code_is_redeemed_once_and_its_reward_credited()
         {
-            using var app = new StoreHarness();
+            using var app = Open();
             var gifts = app.Container.Resolve<IGiftService>();
             var before = app.ServerBalance("token");
             DeeplinkGiftDTO reward = null, refused = null;
 
             gifts.Redeem("welcome_tokens", g => reward = g, (g, _) => refused = g);
-            StoreHarness.RunUntil(() => reward != null);
+            app.RunUntil(() => reward != null);
             gifts.Redeem("welcome_tokens", g => reward = g, (g, _) => refused = g);
-            StoreHarness.RunUntil(() => refused != null);
+            app.RunUntil(() => refused != null);
 
             Assert.Equal(("token", before + reward.Amount), (reward.Type, app.ServerBalance("token")));
             Assert.True(reward.Amount > 0);
@@ -158,11 +168,11 @@ namespace Raltero.Tests.Store
                 ["from"] = DateTime.UtcNow.AddDays(-1).ToString("o"), ["to"] = DateTime.UtcNow.AddDays(1).ToString("o"),
                 ["action"] = new JObject { ["type"] = "MULTIPLY", ["value"] = value, ["field"] = "balanceAmount" }
             };
-            using var app = new StoreHarness(data => data.Promotions = new JArray(Promo("double", 100, true), Promo("triple", 200, true), Promo("off", 900, false)));
+            using var app = Open(data => data.Promotions = new JArray(Promo("double", 100, true), Promo("triple", 200, true), Promo("off", 900, false)));
             List<Promotion> current = null;
 
             app.Container.Resolve<IPromotionService>().GetTodayPromotionsAsync(p => current = p, () => throw new InvalidOperationException("promotions failed"));
-            StoreHarness.RunUntil(() => current != null);
+            app.RunUntil(() => current != null);
             var view = new PromotionView();
             app.Container.Resolve<Presenter<IPromotionView>>().RegisterView(view);
 

@@ -18,5 +18,11 @@ namespace Raltero.Modules.Games
         {
             _gameServiceProvider = gameServiceProvider;
         }
+
+        public override void Execute()
+        {
+            base.Execute();
+            _gameServiceProvider.UpdateSupportedGames(Complete);
+        }
     }
 }

@@ -27,6 +27,13 @@ namespace Raltero.Modules.Messaging
 			_abortOnFailure = abortOnFailure;
 		}
 
+		public override void Execute()
+		{
+			base.Execute();
+			RalteroLog.BeginUserFlow(MessagingCrashAnalyticsFlow.AnnouncementSetup);
+			_announcementService.LoadAnnouncements(Complete);
+		}
+
 		/// <summary>
 		/// Ends the announcement setup flow on every completion path, abort included.
 		/// </summary>
