@@ -22,7 +22,7 @@ namespace Raltero.Tests.App
             Assert.Equal(harness.App.Server.GetBalance(userId, balance.DefaultBalanceId), balance.GetBalance());
         }
 
-        [Fact(Skip = "Waits on issue 3: the retry popup's bundle is not loaded when the first refused call comes")]
+        [Fact(Skip = "Waits on issue 3: at the first refused call the popup's asset list is not filled yet, so the bad-network popup can't load")]
         public void A_refused_signature_shows_the_retry_popup_and_the_app_stays_in_bootstrap()
         {
             using var harness = AppHarness.Boot(timeLimit: 5, editSettings: settings =>
