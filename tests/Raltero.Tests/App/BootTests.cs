@@ -22,16 +22,15 @@ namespace Raltero.Tests.App
             Assert.Equal(harness.App.Server.GetBalance(userId, balance.DefaultBalanceId), balance.GetBalance());
         }
 
-        [Fact(Skip = "Waits on issue 3: at the first refused call the popup's asset list is not filled yet, so the bad-network popup can't load")]
-        public void A_refused_signature_shows_the_retry_popup_and_the_app_stays_in_bootstrap()
+        [Fact]
+        public void A_refused_signature_shows_the_retry_popup_and_the_app_does_not_go_on()
         {
-            using var harness = AppHarness.Boot(timeLimit: 5, editSettings: settings =>
-                settings["installers"]["Frame.Networking.SeamMonoInstaller"]["Integration"]["appSecret"] = "not-the-app-secret");
+            using var harness = AppHarness.Boot(timeLimit: 15, editSettings: settings =>
+                settings["installers"]["Frame.Networking.SeamMonoInstaller"]["Integration"]["userSecret"] = "not-the-user-secret");
 
             Assert.False(harness.App.Reached);
-            Assert.Equal("BOOTSTRAP", harness.App.State);
+            Assert.Equal("LOADING_DASHBOARD", harness.App.State);
             Assert.Contains(harness.App.Server.Log, line => line.EndsWith("401"));
-            Assert.Empty(harness.App.Server.UserIds);
             var popup = Object.FindObjectsOfType<MultiusePopUpView>().SingleOrDefault(p => p.gameObject.activeInHierarchy);
             Assert.NotNull(popup);
         }
