@@ -117,6 +117,8 @@ namespace SeamServerStub
             RegisterWinnersRushRoutes();
             RegisterAdsRoutes();
             RegisterLobbyRoutes();
+            RegisterSlotGameRoutes();
+            RegisterClassicRoutes();
         }
 
         partial void RegisterBonusRoutes();
@@ -126,6 +128,8 @@ namespace SeamServerStub
         partial void RegisterWinnersRushRoutes();
         partial void RegisterAdsRoutes();
         partial void RegisterLobbyRoutes();
+        partial void RegisterSlotGameRoutes();
+        partial void RegisterClassicRoutes();
 
         // ---- users ----
 
