@@ -424,6 +424,7 @@ public class BingoBallQueue : MonoBehaviour, IBingoEventListener
 
     public void ClearBallDisplay()
     {
+        StopCoroutine("ShiftQueueBallsAnimation");
         while (queueBalls.Count > 0)
         {
             Destroy(queueBalls[0] as GameObject);

@@ -1,4 +1,4 @@
-// Stand-in for the Seam game backend (bonus and gift services): timed bonus claims with streaks, bonus configurations, gift claims and search.
+// Stand-in for the Seam game backend (bonus, gift and jackpot services): timed bonus claims with streaks, bonus configurations, gift claims and search, jackpot configuration, status and claims.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +24,19 @@ namespace SeamServerStub
         {
             [JsonProperty("bonusConfigs")] public List<JObject> BonusConfigs = new List<JObject>();
             [JsonProperty("gifts")] public List<Gift> Gifts = new List<Gift>();
+            [JsonProperty("featureConfig")] public JObject FeatureConfig = new JObject();
+            [JsonProperty("progressions")] public Dictionary<string, SeamServerSettings.Progression> Progressions = new Dictionary<string, SeamServerSettings.Progression>();
+            [JsonProperty("jackpots")] public List<JObject> Jackpots = new List<JObject>();
+            [JsonProperty("freeMedallions")] public JArray FreeMedallions = new JArray();
+        }
+
+        /// <summary>One jackpot tier's pot as the server keeps it.</summary>
+        private sealed class JackpotPot
+        {
+            public JObject Config;
+            public long Amount;
+            public DateTime StartDate;
+            public JObject Winner;
         }
 
         private sealed class Gift
@@ -44,6 +57,8 @@ namespace SeamServerStub
         private readonly Dictionary<string, int> _bonusStreaks = new Dictionary<string, int>();
         /// <summary>User id -> keys of the gifts that user has claimed.</summary>
         private readonly Dictionary<string, HashSet<string>> _claimedGifts = new Dictionary<string, HashSet<string>>();
+        /// <summary>"gameId/tier" -> that tier's pot.</summary>
+        private readonly Dictionary<string, JackpotPot> _jackpotPots = new Dictionary<string, JackpotPot>();
 
         partial void RegisterBonusRoutes()
         {
@@ -56,10 +71,25 @@ namespace SeamServerStub
                     _settings.SimpleBonuses[key] = new SeamServerSettings.SimpleBonus { IntervalMinutes = (double?)config["value"]?["interval"]?["value"] ?? 60, ReadyAtStart = true };
             }
 
+            // The bonus features' switches and the machine's progression, unless server-data.json already sets them.
+            foreach (var feature in _bonusData.FeatureConfig.Properties())
+                if (_settings.FeatureConfig[feature.Name] == null) _settings.FeatureConfig[feature.Name] = feature.Value;
+            if (_settings.FeatureConfig["freeMedallions.config"] == null)
+                _settings.FeatureConfig["freeMedallions.config"] = new JArray(_bonusData.FreeMedallions.Select(m => new JObject
+                    { ["location"] = m["location"], ["date"] = Iso(DateTime.UtcNow.Date), ["giftId"] = m["giftId"] })).ToString(Formatting.None);
+            foreach (var progression in _bonusData.Progressions)
+                if (!_settings.Progressions.ContainsKey(progression.Key)) _settings.Progressions[progression.Key] = progression.Value;
+            foreach (JObject game in _bonusData.Jackpots)
+                foreach (JObject tier in game["tiers"])
+                    _jackpotPots[(string)game["gameId"] + "/" + (string)tier["tier"]] = new JackpotPot { Config = tier, Amount = (long)tier["seed"], StartDate = DateTime.UtcNow };
+
             Map("POST", "/bonus/v1/simpleoption/{type}", ClaimSimpleBonus);
             Map("GET", "/bonus/v1/configuration/{key}", c => new Reply(200, BonusConfig(c.PathParams["key"])));
             Map("GET", "/gift/v1/claim/{key}", ClaimGift);
             Map("GET", "/gift/v1/search", SearchGifts);
+            Map("GET", "/jackpots/v1/config/{gameId}", c => { RequireUser(c); return new Reply(200, JackpotGame(c.PathParams["gameId"], JackpotConfigTier)); });
+            Map("GET", "/jackpots/v1/status/{gameId}", c => { RequireUser(c); return new Reply(200, JackpotGame(c.PathParams["gameId"], JackpotStatusTier)); });
+            Map("POST", "/jackpots/v1/claim/{gameId}/{tier}", ClaimJackpot);
         }
 
         /// <summary>bonus-data.json beside the running assembly, else beside this source file.</summary>
@@ -161,6 +191,63 @@ namespace SeamServerStub
             {
                 ["skip"] = skip, ["limit"] = limit, ["count"] = page.Count, ["total"] = _bonusData.Gifts.Count, ["data"] = new JArray(page)
             });
+        }
+
+        /// <summary>A game's jackpot in the jackpot service's shape ({_id, gameId, tiers}), one entry per tier.</summary>
+        private JObject JackpotGame(string gameId, Func<JackpotPot, JObject> tierShape)
+        {
+            JObject game = _bonusData.Jackpots.FirstOrDefault(g => (string)g["gameId"] == gameId);
+            if (game == null) throw new SeamFault(404, ErrorCodes.NotFound, $"No jackpot for game '{gameId}'");
+            var tiers = new JArray(game["tiers"].Select(t => tierShape(_jackpotPots[gameId + "/" + (string)t["tier"]])));
+            return new JObject { ["_id"] = "jackpot-" + gameId, ["gameId"] = gameId, ["tiers"] = tiers };
+        }
+
+        private static JObject JackpotConfigTier(JackpotPot pot)
+        {
+            var tier = (JObject)pot.Config.DeepClone();
+            tier["amount"] = pot.Amount;
+            tier["startDate"] = Iso(pot.StartDate);
+            tier["currentDate"] = Iso(DateTime.UtcNow);
+            tier["qualified"] ??= new JObject();
+            return tier;
+        }
+
+        private static JObject JackpotStatusTier(JackpotPot pot) => new JObject
+        {
+            ["tier"] = pot.Config["tier"], ["amount"] = pot.Amount, ["startDate"] = Iso(pot.StartDate),
+            ["currentDate"] = Iso(DateTime.UtcNow), ["winner"] = pot.Winner?.DeepClone()
+        };
+
+        /// <summary>
+        /// Claims a tier's pot: approved when the claim names the pot's current start date (no one won it since the
+        /// client read it); the pot is credited in tokens, the winner recorded and the pot starts again at its seed.
+        /// A claim naming an older pot is answered not approved and credits nothing.
+        /// </summary>
+        private Reply ClaimJackpot(Call c)
+        {
+            User user = RequireUser(c);
+            string gameId = c.PathParams["gameId"], tierName = c.PathParams["tier"];
+            if (!_jackpotPots.TryGetValue(gameId + "/" + tierName, out JackpotPot pot))
+                throw new SeamFault(404, ErrorCodes.NotFound, $"No jackpot tier '{tierName}' for game '{gameId}'");
+            DateTime? claimedStart = (DateTime?)c.Json()["startDate"];
+            if (claimedStart == null) throw new SeamFault(400, ErrorCodes.BadRequest, "startDate is required");
+            var now = DateTime.UtcNow;
+            bool approved = Math.Abs((claimedStart.Value.ToUniversalTime() - pot.StartDate).TotalSeconds) < 1;
+            long amount = approved ? pot.Amount : 0;
+            var answer = new JObject
+            {
+                ["_id"] = "claim-" + Guid.NewGuid().ToString("N"), ["gameId"] = gameId, ["tier"] = tierName, ["amount"] = amount,
+                ["startDate"] = Iso(pot.StartDate), ["approved"] = approved, ["locked"] = false
+            };
+            if (approved)
+            {
+                Credit(user, "token", amount);
+                pot.Winner = new JObject { ["name"] = (string)user.Profile["name"] ?? user.Id, ["amountWon"] = amount, ["winDate"] = Iso(now) };
+                pot.Amount = (long)pot.Config["seed"];
+                pot.StartDate = now;
+            }
+            answer["nextDate"] = Iso(pot.StartDate);
+            return new Reply(200, answer);
         }
 
         /// <summary>Adds to a user's balance of one type, as a balance adjustment does.</summary>

@@ -28,6 +28,27 @@ namespace SeamServerStub
                 if (!_settings.StoreCategories.ContainsKey(category.Key)) _settings.StoreCategories[category.Key] = category.Value;
 
             Map("PUT", "/progression/v1/user", Contribute);
+            Map("POST", "/users/logout", Logout);
+
+            // A progression's levels (the map read) carry the reward ids its levels give (lobby-data.json's levelRewards).
+            var read = _routes.First(r => r.Method == "GET" && string.Join("/", r.Segments) == "progression/v1/progression/read/{id}");
+            var plain = read.Handler;
+            read.Handler = c =>
+            {
+                Reply reply = plain(c);
+                if (reply.Body is JObject body && body["levels"] is JArray levels)
+                    foreach (JObject level in levels)
+                        level["rewards"] = new JArray(LevelRewardIds(c.PathParams["id"], (int)level["level"]));
+                return reply;
+            };
+        }
+
+        /// <summary>Ends the calling session: its token is refused from then on.</summary>
+        private Reply Logout(Call c)
+        {
+            RequireUser(c);
+            _sessions.Remove(c.SessionToken);
+            return new Reply(200, new JObject());
         }
 
         /// <summary>lobby-data.json beside the running assembly, else beside this source file.</summary>

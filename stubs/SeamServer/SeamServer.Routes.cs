@@ -119,6 +119,8 @@ namespace SeamServerStub
             RegisterLobbyRoutes();
             RegisterSlotGameRoutes();
             RegisterClassicRoutes();
+            RegisterSlotFeatureRoutes();
+            RegisterMoreSlotGameRoutes();
         }
 
         partial void RegisterBonusRoutes();
@@ -130,6 +132,8 @@ namespace SeamServerStub
         partial void RegisterLobbyRoutes();
         partial void RegisterSlotGameRoutes();
         partial void RegisterClassicRoutes();
+        partial void RegisterSlotFeatureRoutes();
+        partial void RegisterMoreSlotGameRoutes();
 
         // ---- users ----
 
@@ -389,7 +393,7 @@ namespace SeamServerStub
             string key = c.PathParams["key"];
             if (!_settings.StoreCategories.TryGetValue(key, out JArray products))
                 throw new SeamFault(404, ErrorCodes.NotFound, $"Unknown store category '{key}'");
-            return new Reply(200, products);
+            return new Reply(200, new JArray(products.OfType<JObject>().Select(ProductJson)));
         }
 
         // ---- progression ----

@@ -1,4 +1,4 @@
-// Stand-in for the Seam slots backend: game init (reel strips, paylines, paytable, bets) and spins drawn over the reel strips in slots-data.json.
+// Stand-in for the Seam slots backend: game init (reel strips, paylines, paytable, bets) and spins drawn over the reel strips in slots-data.json and the games' slotgames*-data.json files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,8 @@ namespace SeamServerStub
     public sealed partial class SeamServer
     {
         public const string SlotsDataFileName = "slots-data.json";
+        /// <summary>The games' own data files beside slots-data.json (slotgames-data.json, slotgames-more-data.json), read in name order.</summary>
+        public const string SlotGamesDataFilePattern = "slotgames*-data.json";
 
         /// <summary>Game id -> its data from slots-data.json and the random its stops are drawn with.</summary>
         private Dictionary<string, SlotGame> _slotGames;
@@ -34,8 +36,7 @@ namespace SeamServerStub
         private static Dictionary<string, SlotGame> LoadSlotGames()
         {
             var games = new Dictionary<string, SlotGame>();
-            string path = FindBeside(SlotsDataFileName);
-            if (path == null) return games;
+            foreach (string path in new[] { FindBeside(SlotsDataFileName) }.Where(p => p != null).Concat(SlotGamesDataFiles()))
             foreach (var entry in (JObject)JObject.Parse(File.ReadAllText(path))["games"])
             {
                 var data = (JObject)entry.Value;
@@ -62,6 +63,13 @@ namespace SeamServerStub
                 if (File.Exists(candidate)) return candidate;
             }
             return null;
+        }
+
+        /// <summary>The games' own data files (<see cref="SlotGamesDataFilePattern"/>) beside slots-data.json, in name order.</summary>
+        private static IEnumerable<string> SlotGamesDataFiles()
+        {
+            string slotsData = FindBeside(SlotsDataFileName);
+            return slotsData == null ? Enumerable.Empty<string>() : Directory.GetFiles(Path.GetDirectoryName(slotsData), SlotGamesDataFilePattern).OrderBy(p => p, StringComparer.Ordinal);
         }
 
         private SlotGame SlotGameOf(Call c)
@@ -126,11 +134,8 @@ namespace SeamServerStub
                 }
             }
 
-            balance.Value += won - bet;
-            balance.Version++;
-            balance.Updated = DateTime.UtcNow;
             string gameId = c.PathParams["gameId"];
-            return new Reply(200, new JObject
+            var reply = new JObject
             {
                 ["gameId"] = gameId,
                 ["data"] = new JObject
@@ -141,11 +146,27 @@ namespace SeamServerStub
                     ["gameSessionWin"] = won,
                     ["results"] = results
                 },
-                ["tokensBet"] = bet,
-                ["tokensWon"] = won,
-                ["tokenBalance"] = balance.Value
-            });
+                ["tokensBet"] = bet
+            };
+            foreach (var addFeatures in SpinFeatures)
+            {
+                addFeatures(gameId, game.Data, reply, game.Random);
+            }
+            won = (long)reply["data"]["gameSessionWin"];
+            balance.Value += won - bet;
+            balance.Version++;
+            balance.Updated = DateTime.UtcNow;
+            reply["tokensWon"] = won;
+            reply["tokenBalance"] = balance.Value;
+            return new Reply(200, reply);
         }
+
+        /// <summary>
+        /// What the game features' own files (SeamServer.SlotFeatures.cs, SeamServer.SlotGames.cs) add to a spin reply,
+        /// added in their Register*Routes: (game id, the game's data, the reply, the game's random). They run before the
+        /// balance is paid, which pays the reply's data.gameSessionWin.
+        /// </summary>
+        private readonly List<Action<string, JObject, JObject, Random>> SpinFeatures = new List<Action<string, JObject, JObject, Random>>();
 
         private static void SetFreeSpinValues(JObject result, int awarded, int remaining, long runningTotal)
         {

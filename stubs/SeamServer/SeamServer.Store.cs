@@ -16,6 +16,8 @@ namespace SeamServerStub
         {
             /// <summary>Category key -> its products, in the store's product shape.</summary>
             [JsonProperty("storeCategories")] public Dictionary<string, JArray> StoreCategories = new Dictionary<string, JArray>();
+            /// <summary>The promotions answered as the current ones unless server-data.json gives some.</summary>
+            [JsonProperty("promotions")] public JArray Promotions = new JArray();
         }
 
         private sealed class Order
@@ -42,6 +44,7 @@ namespace SeamServerStub
             var data = JsonConvert.DeserializeObject<StoreData>(File.ReadAllText(StoreDataFile()));
             foreach (var category in data.StoreCategories)
                 _settings.StoreCategories[category.Key] = category.Value;
+            if (_settings.Promotions.Count == 0) _settings.Promotions = data.Promotions;
 
             Map("GET", "/store/v1/products", c => { RequireUser(c); return new Reply(200, new JArray(CatalogueProducts().Select(ProductJson))); });
             Map("GET", "/store/v1/product/{sku}", c => { RequireUser(c); return new Reply(200, ProductJson(CatalogueProduct(c.PathParams["sku"]))); });

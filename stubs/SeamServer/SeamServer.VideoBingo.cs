@@ -58,6 +58,17 @@ namespace SeamServerStub
             Map("POST", "/videobingo/minigame", UpdateMiniGame);
             Map("PUT", "/videobingo/minigame", UpdateMiniGame);
             Map("DELETE", "/videobingo/gamestate", c => { BingoPlayerOf(RequireUser(c)).Round = null; return new Reply(200, new JObject()); });
+
+            // The video bingo machine (videobingo-data.json's "machines") joins the store category the lobby lists machines from.
+            var category = _routes.First(r => r.Method == "GET" && string.Join("/", r.Segments) == "store/v1/category/{key}/products");
+            var plain = category.Handler;
+            category.Handler = c =>
+            {
+                Reply reply = plain(c);
+                if (_bingoData["machines"]?[c.PathParams["key"]] is JArray machines && reply.Body is JArray products)
+                    return new Reply(reply.Status, new JArray(products.Concat(machines.Select(m => m.DeepClone()))));
+                return reply;
+            };
         }
 
         private static Reply BingoResult(JToken result)
@@ -81,6 +92,7 @@ namespace SeamServerStub
                 ["betOptions"] = _bingoData["betOptions"]?.DeepClone(),
                 ["patterns"] = _bingoData["patterns"]?.DeepClone(),
                 ["payTable"] = _bingoData["payTable"]?.DeepClone(),
+                ["payTables"] = _bingoData["payTables"]?.DeepClone(),
                 ["miniGameEngines"] = (_bingoData["miniGameEngines"] ?? new JArray()).ToString(Formatting.None),
                 ["clientConfig"] = _bingoData["clientConfig"]?.DeepClone()
             };

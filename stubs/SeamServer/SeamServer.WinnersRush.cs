@@ -19,6 +19,7 @@ namespace SeamServerStub
             [JsonProperty("tierDownPositionLimit")] public int TierDownPositionLimit;
             [JsonProperty("startRewards")] public JObject StartRewards = new JObject();
             [JsonProperty("rewardDefinitions")] public JArray RewardDefinitions = new JArray();
+            [JsonProperty("featureConfig")] public JObject FeatureConfig = new JObject();
         }
 
         private RushData _rushData;
@@ -29,6 +30,8 @@ namespace SeamServerStub
         partial void RegisterWinnersRushRoutes()
         {
             _rushData = JsonConvert.DeserializeObject<RushData>(File.ReadAllText(RushDataFile()));
+            foreach (var entry in _rushData.FeatureConfig)
+                if (!_settings.FeatureConfig.ContainsKey(entry.Key)) _settings.FeatureConfig[entry.Key] = entry.Value.DeepClone();
             Map("GET", "/winnerrush/v1/conf/client", c =>
             {
                 RequireUser(c);
@@ -41,6 +44,37 @@ namespace SeamServerStub
             });
             Map("POST", "/winnerrush/v1/ranks/user", AddRushScore);
             Map("GET", "/winnerrush/v1/ranks", RushRanks);
+            Map("GET", "/rewards/v1/user/{status}/{skip}/{limit}", UserRewards);
+        }
+
+        /// <summary>Rewards assigned to players when a rush ended (their position's token reward), per user id.</summary>
+        private readonly Dictionary<string, List<JObject>> _assignedRewards = new Dictionary<string, List<JObject>>();
+
+        /// <summary>A page of the session user's rewards in that status (ASSIGNED until claimed).</summary>
+        private Reply UserRewards(Call c)
+        {
+            User user = RequireUser(c);
+            int skip = int.TryParse(c.PathParams["skip"], out int s) ? s : 0, limit = int.TryParse(c.PathParams["limit"], out int l) ? l : 100;
+            var mine = _assignedRewards.TryGetValue(user.Id, out var list) ? list : new List<JObject>();
+            return new Reply(200, new JArray(mine.Where(r => (string)r["status"] == c.PathParams["status"]).Skip(skip).Take(limit).Select(r => r.DeepClone())));
+        }
+
+        /// <summary>At a rush's end, each player whose position a reward definition covers is assigned its token amount.</summary>
+        private void AssignRushRewards(DateTime earnedOn)
+        {
+            var ranked = _rushScores.Select((e, joined) => (e, joined)).OrderByDescending(x => x.e.Value).ThenBy(x => x.joined).Select(x => x.e.Key).ToList();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                var definition = _rushData.RewardDefinitions.OfType<JObject>().FirstOrDefault(d => (int)d["startPosition"] <= i + 1 && i + 1 <= (int)d["endPosition"]);
+                if (definition == null) continue;
+                if (!_assignedRewards.TryGetValue(ranked[i], out var list)) _assignedRewards[ranked[i]] = list = new List<JObject>();
+                list.Add(new JObject
+                {
+                    ["rewardId"] = (string)definition["rewardName"], ["assignedId"] = NewId(24), ["status"] = "ASSIGNED",
+                    ["product"] = new JObject { ["balanceType"] = "token", ["balanceAmount"] = ((long)definition["amount"]).ToString() },
+                    ["metadata"] = new JObject { ["position"] = i + 1, ["earnedOn"] = Iso(earnedOn) }
+                });
+            }
         }
 
         private static string RushDataFile([CallerFilePath] string sourceFile = "")
@@ -104,6 +138,7 @@ namespace SeamServerStub
         {
             if (DateTime.UtcNow >= _rushEnd)
             {
+                AssignRushRewards(_rushEnd);
                 _rushScores.Clear();
                 _rushEnd = DateTime.UtcNow.AddMinutes(_rushData.DurationMinutes);
             }

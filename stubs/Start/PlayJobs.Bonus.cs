@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using Frame.Authentication;
 using Raltero.Modules.DailyBonus;
+using Raltero.Modules.FreeMedallions;
 using Raltero.Modules.HourlyBonus;
+using Raltero.Modules.MillionaireMachine;
 using Raltero.Services.DeepLinks;
 
 namespace Start
@@ -49,12 +51,50 @@ namespace Start
             {
                 var before = tokens();
                 var done = false;
-                app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "Redeem", ["Value"] = "welcome_tokens" },
+                app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "Redeem", ["Value"] = "lobby_tokens" },
                     () => done = true, DeepLinkSource.PushNotification);
                 ok &= app.RunUntil(() => done, "gift redeemed", 10);
-                Console.WriteLine($"[play] gift welcome_tokens: tokens {before} -> {tokens()}");
+                Console.WriteLine($"[play] gift lobby_tokens: tokens {before} -> {tokens()}");
                 ok &= tokens() > before;
             }
+
+            // The Millionaire Machine, opened by its lobby link.
+            var mm = app.Resolve<IMillionaireMachineService>();
+            app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "OpenMillionaireMachine" }, null, DeepLinkSource.AppInternal);
+            ok &= app.RunUntil(() => app.State == "MILLIONAIRE_MACHINE", "MILLIONAIRE_MACHINE", 30);
+            Console.WriteLine($"[play] Millionaire Machine: state {app.State}, active {mm.IsActive}, jackpot {mm.JackpotName} {mm.JackpotValue} (enabled {mm.JackpotIsEnabled}), medallions {mm.NumberOfTriesLeft}");
+
+            // A free medallion.
+            {
+                var medallions = app.Server.GetBalance(userId, "medallion");
+                var done = false;
+                long gotTokens = 0, gotMedallions = 0;
+                app.Resolve<IFreeMedallionsService>().ConsumeMedallion("stars_and_sevens", (t, m) => { gotTokens = t; gotMedallions = m; done = true; }, () => done = true);
+                ok &= app.RunUntil(() => done, "free medallion", 10);
+                Console.WriteLine($"[play] free medallion: got {gotMedallions} medallion(s), {gotTokens} tokens; medallions {medallions} -> {app.Server.GetBalance(userId, "medallion")}");
+                ok &= gotMedallions == 1 && app.Server.GetBalance(userId, "medallion") == medallions + 1;
+            }
+
+            // A medallion drop: the machine's drop button once the machine is up, then the reward paid.
+            var machine = UnityEngine.Object.FindObjectOfType<WinomaticMiniGame>();
+            if (machine == null)
+            {
+                Console.WriteLine("[play] no Millionaire Machine screen shown: no drop");
+                ok = false;
+            }
+            else
+            {
+                ok &= app.RunUntil(() => !machine.starting, "the machine ready for a drop", 20);
+                var before = tokens();
+                var medallions = app.Server.GetBalance(userId, "medallion");
+                typeof(WinomaticMiniGame).GetMethod("OnDropButtonClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(machine, null);
+                ok &= app.RunUntil(() => tokens() > before, "the drop paid", 30);
+                Console.WriteLine($"[play] medallion drop: medallions {medallions} -> {app.Server.GetBalance(userId, "medallion")}, tokens {before} -> {tokens()}");
+            }
+
+            // Back to the lobby, as the top bar's lobby button does.
+            app.Resolve<Frame.Orchestration.IOrchestrator>().Fire(Raltero.WelveTro.GrandTrigger.LOAD_DASHBOARD_INTERNAL);
+            ok &= app.RunUntil(() => app.State == "DASHBOARD", "back at DASHBOARD", 30);
             return ok;
         }
     }

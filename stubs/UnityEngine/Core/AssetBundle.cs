@@ -126,8 +126,9 @@ namespace UnityEngine
                 asset = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
             else if (file != null && NaturalType(file) == typeof(GameObject) && (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type)))
             {
-                var prefab = Prefab.Build(file);
-                asset = type.IsAssignableFrom(typeof(GameObject)) ? prefab : prefab.GetComponent(type);
+                // One prefab asset per file: a component request takes it from the GameObject asset.
+                asset = type.IsAssignableFrom(typeof(GameObject)) ? Prefab.Build(file, (n, t) => LoadAsset(n, t))
+                    : ((GameObject)Load(file, null, typeof(GameObject))).GetComponent(type);
             }
             else
                 asset = Placeholder(type == typeof(Object) ? typeof(GameObject) : type, file != null ? Path.GetFileNameWithoutExtension(file) : missingName);

@@ -12,21 +12,26 @@ namespace UnityEngine
     /// <summary>
     /// Builds a prefab (an asset GameObject, inactive outside any scene) from
     /// <c>{ "components": ["Full.Type.Name"], "fields": { "Full.Type.Name": { "field": value } }, "children": [ { "name": ..., ... } ] }</c>.
-    /// A field value naming a Unity object is the path of an object in the prefab ("" = the root); a UnityEvent's value is
+    /// A field value naming a Unity object is the path of an object in the prefab ("" = the root, "Texts/a" = child "a" of
+    /// child "Texts"), or "@name" for another asset of the same bundle (e.g. "@card" = card.prefab; the field's type picks the
+    /// GameObject or its component). An array or list field of Unity objects takes a JSON array of these, e.g.
+    /// <c>"slotsText": ["Texts/a", "Texts/b"]</c>, <c>"cardPrefabs": ["@card", "@card_gold"]</c>. A UnityEvent's value is
     /// its persistent calls, <c>[ { "target": path, "component": "Full.Type.Name", "method": "Name" } ]</c>. Serialized fields
     /// still null afterwards get what Unity's serializer gives: "" for strings, empty arrays and lists, new
     /// [Serializable] values, and a blank placeholder for Unity objects (a child GameObject named after the
-    /// field carrying that component, or a blank asset).
+    /// field carrying that component, or a blank asset). A ScriptableObject field's value (or list item) is the asset itself,
+    /// <c>{ "type": "Full.Type.Name", "fields": { ... } }</c> (or, of the field's own type, just its fields); a [Serializable] value's object sets its serialized fields.
     /// </summary>
     static class Prefab
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static GameObject Build(string file)
+        /// <param name="bundleAsset">Loads another asset of the same bundle by name and type (for "@name" values).</param>
+        internal static GameObject Build(string file, Func<string, Type, Object> bundleAsset)
         {
             var data = new Dictionary<GameObject, JObject>();
             var root = Create(JObject.Parse(File.ReadAllText(file)), Path.GetFileNameWithoutExtension(file), null, data);
-            foreach (var pair in data) SetFields(pair.Key, pair.Value, root);
+            foreach (var pair in data) SetFields(pair.Key, pair.Value, root, bundleAsset);
             foreach (var c in root.GetComponentsInChildren<Component>(true).ToList()) FillDefaults(c, 0);
             return root;
         }
@@ -43,7 +48,7 @@ namespace UnityEngine
             return go;
         }
 
-        static void SetFields(GameObject go, JObject data, GameObject root)
+        static void SetFields(GameObject go, JObject data, GameObject root, Func<string, Type, Object> bundleAsset)
         {
             foreach (var byType in (data["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
             {
@@ -51,12 +56,12 @@ namespace UnityEngine
                 foreach (var value in ((JObject)byType.Value).Properties())
                 {
                     var field = SerializedFields(component.GetType()).First(f => f.Name == value.Name);
-                    field.SetValue(component, Convert(value.Value, field.FieldType, root));
+                    field.SetValue(component, Convert(value.Value, field.FieldType, root, bundleAsset));
                 }
             }
         }
 
-        static object Convert(JToken value, Type type, GameObject root)
+        static object Convert(JToken value, Type type, GameObject root, Func<string, Type, Object> bundleAsset)
         {
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type) && value is JArray calls)
             {
@@ -64,15 +69,41 @@ namespace UnityEngine
                 var unityEvent = (Events.UnityEventBase)Activator.CreateInstance(type);
                 foreach (var call in calls.OfType<JObject>())
                 {
-                    var target = (Object)Convert(call["target"] ?? "", call["component"] == null ? typeof(GameObject) : FindType((string)call["component"]), root);
+                    var target = (Object)Convert(call["target"] ?? "", call["component"] == null ? typeof(GameObject) : FindType((string)call["component"]), root, bundleAsset);
                     unityEvent.AddPersistentCall(target, (string)call["method"]);
                 }
                 return unityEvent;
             }
+            if (typeof(ScriptableObject).IsAssignableFrom(type) && value is JObject asset)
+            {
+                // A ScriptableObject asset the prefab refers to (e.g. a configuration installer): { "type": "Full.Type.Name", "fields": { ... } }.
+                var instance = ScriptableObject.CreateInstance(asset["type"] == null ? type : FindType((string)asset["type"]));
+                foreach (var v in (asset["type"] == null ? asset : asset["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+                {
+                    var field = SerializedFields(instance.GetType()).First(f => f.Name == v.Name);
+                    field.SetValue(instance, Convert(v.Value, field.FieldType, root, bundleAsset));
+                }
+                FillDefaults(instance, 1);
+                return instance;
+            }
+            var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            if (element != null && typeof(Object).IsAssignableFrom(element) && value is JArray items)
+            {
+                var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                foreach (var item in items) list.Add(Convert(item, element, root, bundleAsset));
+                if (!type.IsArray) return list;
+                var array = Array.CreateInstance(element, list.Count);
+                list.CopyTo(array, 0);
+                return array;
+            }
+            if ((value is JObject || value is JArray) && !typeof(Object).IsAssignableFrom(type) && (element == null || !typeof(Object).IsAssignableFrom(element)))
+                return JsonUtility.FromJson(value.ToString(), type); // a [Serializable] value: its serialized fields, private ones too
             if (typeof(Object).IsAssignableFrom(type) && value.Type == JTokenType.String)
             {
                 var path = (string)value;
-                var target = path.Length == 0 ? root.transform : root.transform.Find(path);
+                if (path.StartsWith("@")) return bundleAsset(path.Substring(1), type);
+                var target = (path.Length == 0 ? root.transform : root.transform.Find(path))
+                    ?? throw new ArgumentException($"Prefab {root.name}: no child at path {path}");
                 return type == typeof(GameObject) ? target.gameObject : target.GetComponent(type);
             }
             return value.ToObject(type);
@@ -122,9 +153,11 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type))
                 return type.IsAbstract ? null : AssetBundle.Placeholder(type, name);
             if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(IEnumerable).IsAssignableFrom(type)
-                && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+                && !typeof(Delegate).IsAssignableFrom(type) && !type.IsAbstract)
             {
-                var value = Activator.CreateInstance(type);
+                // As Unity's serializer: the parameterless constructor when there is one, else no constructor at all.
+                var value = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
                 FillDefaults(value, depth + 1);
                 return value;
             }

@@ -1,47 +1,35 @@
 using System;
+using Frame.Authentication;
 using Raltero.Modules.HourlyBonus;
-using Raltero.Tests.Lobby;
+using Raltero.Tests.App;
 using Xunit;
 
 namespace Raltero.Tests.Bonus
 {
-    public class HourlyBonusTests : IDisposable
+    public class HourlyBonusTests
     {
-        readonly LobbyScene _scene = new LobbyScene();
-        readonly string _userId;
-
-        public HourlyBonusTests()
-        {
-            _userId = _scene.LoginAsGuest();
-        }
-
-        public void Dispose() => _scene.Dispose();
-
         [Fact]
         public void Claiming_the_hourly_bonus_credits_the_balance_sets_the_next_time_and_a_second_claim_is_refused()
         {
-            var service = _scene.Container.Resolve<IHourlyBonusService>();
-            var model = _scene.Container.Resolve<IHourlyBonusDataModel>();
-            var before = _scene.Server.GetBalance(_userId, "token");
-
-            var fetched = false;
-            service.GetBonusStatus(true, () => fetched = true);
-            _scene.RunUntil(() => fetched);
+            using var app = AppHarness.Boot();
+            var service = app.Resolve<IHourlyBonusService>();
+            var model = app.Resolve<IHourlyBonusDataModel>();
+            var userId = app.Resolve<IUserModel>().User.Id;
+            var before = app.App.Server.GetBalance(userId, "token");
             Assert.True(model.Ready);
 
             var claimed = false;
             service.ClaimBonus(() => claimed = true, () => throw new Exception("claim failed"));
-            _scene.RunUntil(() => claimed);
-            Assert.True(model.Ready);
+            Assert.True(app.App.RunUntil(() => claimed, "hourly bonus claimed"));
             Assert.True(model.AwardedBonus > 0);
-            Assert.Equal(before + model.AwardedBonus, _scene.Server.GetBalance(_userId, "token"));
+            Assert.Equal(before + model.AwardedBonus, app.App.Server.GetBalance(userId, "token"));
             Assert.InRange((model.NextBonusTime - model.CurrentTime).TotalMinutes, 59, 60.01);
 
             claimed = false;
             service.ClaimBonus(() => claimed = true, () => throw new Exception("claim failed"));
-            _scene.RunUntil(() => claimed);
+            Assert.True(app.App.RunUntil(() => claimed, "second hourly claim answered"));
             Assert.False(model.Ready);
-            Assert.Equal(before + 2500, _scene.Server.GetBalance(_userId, "token"));
+            Assert.Equal(before + 2500, app.App.Server.GetBalance(userId, "token"));
         }
     }
 }

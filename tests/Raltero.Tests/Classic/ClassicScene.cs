@@ -4,6 +4,22 @@ using UnityEngine;
 
 namespace Raltero.Tests.Classic
 {
+    /// <summary>
+    /// The card machines' clip events, as the scenes' clips send them when they end: a card flip shows the
+    /// face then completes, a shrink completes. One clip ends per frame.
+    /// </summary>
+    public class CardClips : MonoBehaviour
+    {
+        void Update()
+        {
+            foreach (var clips in FindObjectsOfType<Animation>())
+            {
+                if (clips.IsPlaying("CardFlipIn")) { clips.Stop(); clips.SendMessage("FlipCardUp"); clips.SendMessage("FlipComplete"); return; }
+                if (clips.IsPlaying("CardShrink")) { clips.Stop(); clips.SendMessage("ShrinkComplete"); return; }
+            }
+        }
+    }
+
     /// <summary>Builds scene objects as a classic game's scene holds them: under an inactive root until wired.</summary>
     public static class ClassicScene
     {

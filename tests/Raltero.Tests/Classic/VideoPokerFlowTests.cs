@@ -1,7 +1,7 @@
 using System.Linq;
 using Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Generic;
 using Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker;
-using Raltero.Tests.Slots;
+using Raltero.Tests.App;
 using UnityEngine;
 using Xunit;
 using static Raltero.Tests.Classic.ClassicScene;
@@ -13,19 +13,16 @@ namespace Raltero.Tests.Classic
         /// <summary>Presses an NGUI button: the UI camera sends OnPress(true) to the pressed object.</summary>
         static void Press(Component button) => button.gameObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 
-        static void RunUntilState(string state)
+        static void RunUntilState(AppHarness app, string state)
         {
-            SlotsHarness.RunUntil(() => CardsStatesController.CurrentState == state);
+            Assert.True(app.App.RunUntil(() => CardsStatesController.CurrentState == state, state, 10));
         }
 
         [Fact]
         public void A_hand_dealt_held_and_drawn_is_paid_by_the_paytable_against_the_bet()
         {
-            using var h = new SlotsHarness();
-            h.LoginAsGuest();
-            long loaded = -1; // the app's bootstrap fetches the balances before any game opens
-            h.SceneContainer.Resolve<Raltero.Services.NetworkServices.IBalanceService>().LoadBalanceAsync((b, _) => loaded = b);
-            SlotsHarness.RunUntil(() => loaded > 0);
+            using var app = AppHarness.Boot();
+            var user = app.Resolve<Frame.Authentication.IUserModel>().User.Id;
 
             var root = new GameObject("ClassicPokerScene");
             root.SetActive(false);
@@ -58,21 +55,21 @@ namespace Raltero.Tests.Classic
             Set(deal, "target", poker.gameObject);
             Set(deal, "function", "Deal");
             foreach (var component in root.GetComponentsInChildren<MonoBehaviour>(true)) Fill(component);
-            h.SceneContainer.InjectGameObject(root);
+            app.App.Scene.Container.InjectGameObject(root);
             root.SetActive(true);
 
-            RunUntilState("BetPhase");
+            RunUntilState(app, "BetPhase");
             long bet = poker.GetBet();
-            long balance = h.Server.GetBalance(h.UserId, "token");
+            long balance = app.App.Server.GetBalance(user, "token");
 
             Press(deal);
-            RunUntilState("HoldPhase");
+            RunUntilState(app, "HoldPhase");
             var first = ((Card[])Get(poker, "hand")).ToArray();
             foreach (var i in new[] { 0, 2 }) poker.gameObject.SendMessage("ToggleCardHold", holdButtons[i]);
             Assert.True(first[0].Hold && !first[1].Hold && first[2].Hold);
 
             Press(deal);
-            SlotsHarness.RunUntil(() => CardsStatesController.CurrentState == "BetPhase" || CardsStatesController.CurrentState == "DONPopup");
+            Assert.True(app.App.RunUntil(() => CardsStatesController.CurrentState == "BetPhase" || CardsStatesController.CurrentState == "DONPopup", "hand drawn", 10));
             var drawn = (Card[])Get(poker, "hand");
             Assert.Same(first[0], drawn[0]);
             Assert.Same(first[2], drawn[2]);
@@ -84,7 +81,7 @@ namespace Raltero.Tests.Classic
             long payout = ClassicPoker.GetPokerResultModifier(result) * bet;
             Assert.Equal(result >= PokerHandResult.JacksOrBetter ? "DONPopup" : "BetPhase", CardsStatesController.CurrentState);
             Assert.Equal(ClassicPoker.GetPokerResultName(result), ((UILabel)Get(poker, "results")).text);
-            SlotsHarness.RunUntil(() => h.Server.GetBalance(h.UserId, "token") == balance - bet + payout);
+            Assert.True(app.App.RunUntil(() => app.App.Server.GetBalance(user, "token") == balance - bet + payout, "hand paid", 10));
         }
 
         static PayRow PayRowWithPrizes(string name, Transform parent)

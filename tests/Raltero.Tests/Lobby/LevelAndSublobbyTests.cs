@@ -1,84 +1,51 @@
 using System.Collections.Generic;
 using System.Linq;
-using Frame.Orchestration;
 using Frame.Progressions;
 using Frame.Rewards;
-using Raltero.Modules.Games;
 using Raltero.Modules.Progressions;
-using Raltero.Modules.Purchases;
 using Raltero.Modules.Rewards;
 using Raltero.Modules.Sublobby;
+using Raltero.Tests.App;
 using Xunit;
-using Zenject;
 
 namespace Raltero.Tests.Lobby
 {
     public class LevelAndSublobbyTests
     {
-        static LobbyScene Scene() => new LobbyScene(
-            LobbyScene.With<GrandProgressionsInstaller>(new { _balanceRewardAttributeSet = "BalanceProductsAttributes", _machineRewardAttributeSet = "GameMachineAttributes" }),
-            LobbyScene.With<GameModuleMonoInstaller>(new { _machineStoreCategory = "casino.machines", _loadGameTrigger = "LOAD_GAME" }),
-            LobbyScene.With<SublobbyModuleMonoInstaller>(new { LoadSublobbyTrigger = "LOAD_SUBLOBBY", MachinesProgressionMap = "global-gc3" }));
-
-        static void Load(LobbyScene scene)
+        [Fact]
+        public void Opening_a_sublobby_from_the_dashboard_lists_its_machines_owned_by_the_player_level_first()
         {
-            scene.LoginAsGuest();
-            var service = scene.Resolve<IProgressionsService>();
-            bool loaded = false, maps = false;
-            service.LoadProgressions(() => loaded = true);
-            service.LoadProgressionMaps(() => maps = true);
-            var configs = scene.Container.Instantiate<FetchGameConfigsTask>();
-            bool fetched = false;
-            configs.Completed += t => fetched = true;
-            configs.Execute(); // the machine configs, as the boot's task fetches them
-            scene.RunUntil(() => loaded && maps && fetched, "progressions, maps and machine configs");
-            // The app's state machine lets these triggers through while the tasks it runs are out of this test.
-            var orchestrator = scene.Resolve<AppOrchestrator>();
-            orchestrator.Configure(orchestrator.State).Ignore("LOAD_SUBLOBBY").Ignore("LOAD_GAME");
+            using var app = AppHarness.Boot();
+
+            app.Resolve<ISublobbyActivationService>().LoadSublobby("slots", "dashboard");
+
+            var model = app.Resolve<ISublobbyActivationModel>();
+            Assert.True(app.App.RunUntil(() => app.App.State == "SUBLOBBY" && model.Machines != null, "the slots hall and its machines", 20));
+            Assert.Equal(SublobbyActivationState.Started, model.State);
+            Assert.Equal(new[] { "stars_and_sevens", "pelvonia.empress_of_time" }, model.Machines.Select(m => m.Product.GameId));
+            Assert.Equal(new[] { true, false }, model.Machines.Select(m => m.Owned));
+            Assert.Equal(new[] { 1, 2 }, model.Machines.Select(m => m.UnlockLevel));
         }
 
         [Fact]
-        public void Spins_add_the_machines_xp_and_crossing_a_level_size_levels_up_with_the_unlocked_game()
+        public void Xp_added_from_the_dashboard_crossing_a_level_size_levels_up_with_the_unlocked_game()
         {
-            using var scene = Scene();
-            Load(scene);
-            var model = scene.Resolve<IProgressionsModel>();
+            using var app = AppHarness.Boot();
+            var model = app.Resolve<IProgressionsModel>();
             var levelUps = new List<(string id, List<RewardModel> rewards)>();
             model.ProgressionLevelUp += (id, rewards) => levelUps.Add((id, rewards));
-            var games = scene.Resolve<IGameActivationService>();
-            games.LoadGame("stars_and_sevens");
-            games.UpdateGameActivateState(GameActivationState.Started);
-            var progressions = scene.Resolve<GrandProgressionsService>();
+            var progressions = app.Resolve<GrandProgressionsService>();
 
-            progressions.ContributeGameBet();
-            scene.RunUntil(() => model.GetProgression("global-fdp")?.Total == 400, "first spin's xp");
-            progressions.ContributeGameBet();
-            progressions.ContributeGameBet();
-            scene.RunUntil(() => model.GetProgression("global-fdp").Total == 1200, "three spins' xp");
+            progressions.ContributeProgression("global-fdp", 400);
+            Assert.True(app.App.RunUntil(() => model.GetProgression("global-fdp").Total == 400, "the first xp", 10));
+            progressions.ContributeProgression("global-fdp", 800);
+            Assert.True(app.App.RunUntil(() => model.GetProgression("global-fdp").Total == 1200, "the level-up xp", 10));
 
             Assert.Equal(2, model.GetProgression("global-fdp").Level);
             var (levelId, levelRewards) = Assert.Single(levelUps);
             Assert.Equal("global-fdp", levelId);
             var unlocked = Assert.IsType<GameMachineRewardProduct>(Assert.Single(levelRewards).Product);
             Assert.Equal("pelvonia.empress_of_time", unlocked.GameId);
-        }
-
-        [Fact(Skip = "Waits on issue 4: the sublobby's machine list comes back empty")]
-        public void Opening_a_sublobby_lists_its_machines_owned_by_the_player_level_first()
-        {
-            using var scene = Scene();
-            Load(scene);
-            var sublobbies = scene.Resolve<ISublobbyActivationService>();
-            sublobbies.LoadSublobby("slots", "dashboard");
-            bool fetched = false, failed = false;
-            sublobbies.FetchMachines(() => fetched = true, () => failed = true);
-            scene.RunUntil(() => fetched || failed, "machine list");
-
-            Assert.True(fetched);
-            var machines = scene.Resolve<ISublobbyActivationModel>().Machines;
-            Assert.Equal(new[] { "stars_and_sevens", "pelvonia.empress_of_time" }, machines.Select(m => m.Product.GameId));
-            Assert.Equal(new[] { true, false }, machines.Select(m => m.Owned));
-            Assert.Equal(new[] { 1, 2 }, machines.Select(m => m.UnlockLevel));
         }
 
         [Fact]

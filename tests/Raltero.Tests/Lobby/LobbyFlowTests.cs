@@ -1,18 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Frame.Authentication;
 using Frame.Device;
-using Frame.Networking;
 using Frame.FeatureConfig;
 using Frame.Orchestration;
+using Frame.ScreenManagement;
 using Raltero.Modules.ForceUpgrade;
 using Raltero.Modules.Messaging.LocalNotifications;
+using Raltero.Modules.RefreshAppService;
 using Raltero.Modules.Settings;
-using Raltero.Services.AppCommands;
+using Raltero.Modules.Sublobby;
 using Raltero.Services.DeepLinks;
+using Raltero.Tests.App;
 using UnityEngine;
 using Xunit;
-using Zenject;
+using Object = UnityEngine.Object;
 
 namespace Raltero.Tests.Lobby
 {
@@ -20,68 +24,76 @@ namespace Raltero.Tests.Lobby
     {
         const string NotificationsKey = "localNotifications.isEnabled";
 
-        static void FetchCommonConfig(LobbyScene scene)
+        static void FetchCommonConfig(AppHarness app)
         {
             bool done = false;
             string error = null;
-            scene.Resolve<IFeatureConfigFetchService>().FetchCommonFeatureConfigValuesAsync(() => done = true, e => error = e);
-            scene.RunUntil(() => done || error != null, "common feature config");
+            app.Resolve<IFeatureConfigFetchService>().FetchCommonFeatureConfigValuesAsync(() => done = true, e => error = e);
+            Assert.True(app.App.RunUntil(() => done || error != null, "common feature config", 10));
             Assert.Null(error);
         }
 
-        static bool RunForceUpgrade(LobbyScene scene, string minVersion)
+        static bool RunForceUpgrade(AppHarness app, string minVersion)
         {
-            scene.Server.Settings.FeatureConfig["minVersion"] = minVersion;
-            FetchCommonConfig(scene);
+            app.App.Server.Settings.FeatureConfig["minVersion"] = minVersion;
+            FetchCommonConfig(app);
             var aborted = new AbortRecorder();
-            var task = scene.Container.Instantiate<ForceUpgradeTask>(new object[] { aborted });
+            var task = app.App.Scene.Container.Instantiate<ForceUpgradeTask>(new object[] { aborted });
             var completed = false;
             task.Completed += t => completed = true;
             task.Execute();
+            app.App.RunUntil(() => completed, "the force-upgrade check", 1);
             Assert.False(aborted.Aborted);
             return completed;
         }
 
+        static MultiusePopUpView ShownPopup() => Object.FindObjectsOfType<MultiusePopUpView>().SingleOrDefault(p => p.gameObject.activeInHierarchy);
+
         [Fact]
         public void The_force_upgrade_check_passes_an_app_at_the_servers_minimum_version()
         {
-            using var scene = new LobbyScene();
-            Assert.True(RunForceUpgrade(scene, Application.version));
+            using var app = AppHarness.Boot();
+            Assert.True(RunForceUpgrade(app, Application.version));
+            Assert.Null(ShownPopup());
         }
 
-        [Fact(Skip = "Waits on issue 3: the iris the command closes is made by a boot step that has not run")]
-        public void The_force_upgrade_check_holds_an_app_older_than_the_servers_minimum_version()
+        [Fact]
+        public void The_force_upgrade_check_holds_an_app_older_than_the_servers_minimum_version_behind_its_popup()
         {
-            using var scene = new LobbyScene();
-            Assert.False(RunForceUpgrade(scene, "99.0.0"));
+            using var app = AppHarness.Boot();
+            Assert.False(RunForceUpgrade(app, "99.0.0"));
+            Assert.NotNull(ShownPopup());
         }
 
         [Fact]
         public void The_feedback_form_opens_with_the_device_and_the_seam_user()
         {
-            using var scene = new LobbyScene();
-            scene.LoginAsGuest();
+            using var app = AppHarness.Boot();
             Application.OpenedURLs.Clear();
 
-            scene.Resolve<IWufooHelper>().OpenFeedbackUrl();
+            app.Resolve<IWufooHelper>().OpenFeedbackUrl();
 
             var url = Assert.Single(Application.OpenedURLs);
-            Assert.Contains("field44=" + scene.Resolve<INativeInterface>().SEAMUserId + "&", url);
-            Assert.False(string.IsNullOrEmpty(scene.Resolve<INativeInterface>().SEAMUserId));
+            var seamUser = app.Resolve<INativeInterface>().SEAMUserId;
+            Assert.False(string.IsNullOrEmpty(seamUser));
+            Assert.Contains("field44=" + seamUser + "&", url);
             Assert.Contains("field47=" + Application.version, url);
         }
 
         [Fact]
         public void A_local_notification_is_stored_once_per_message_when_the_feature_is_on()
         {
-            using var scene = new LobbyScene(
-                LobbyScene.With<SeamMonoInstaller>(new { commonFeatureConfigs = new[] { NotificationsKey } }),
-                LobbyScene.With<LocalNotificationInstaller>(new { IsActiveKey = NotificationsKey, DailyBonusChannel = "daily", HourlyBonusChannel = "hourly", WinnersRushChannel = "winners_rush" }));
-            scene.Server.Settings.FeatureConfig[NotificationsKey] = true;
-            FetchCommonConfig(scene);
+            using var app = AppHarness.Boot(editSettings: settings =>
+            {
+                ((Newtonsoft.Json.Linq.JArray)settings["installers"]["Frame.Networking.SeamMonoInstaller"]["commonFeatureConfigs"]).Add(NotificationsKey);
+                settings["installers"]["Raltero.Modules.Messaging.LocalNotifications.LocalNotificationInstaller"] = Newtonsoft.Json.Linq.JObject.FromObject(
+                    new { IsActiveKey = NotificationsKey, DailyBonusChannel = "daily", HourlyBonusChannel = "hourly", WinnersRushChannel = "winners_rush" });
+            });
+            app.App.Server.Settings.FeatureConfig[NotificationsKey] = true;
+            FetchCommonConfig(app);
             var folder = Path.Combine(Application.persistentDataPath, "Notifications");
             if (Directory.Exists(folder)) Directory.Delete(folder, true);
-            var notifications = scene.Resolve<ILocalNotificationService>();
+            var notifications = app.Resolve<ILocalNotificationService>();
             Assert.True(notifications.IsActive);
 
             var first = new LocalNotificationData("Free chips", "Your chips are ready", DateTime.UtcNow.AddHours(1), notifications.HourlyBonusChannel);
@@ -96,15 +108,11 @@ namespace Raltero.Tests.Lobby
             Assert.Equal(second.UtcFireTime, read.UtcFireTime);
         }
 
-        [Fact(Skip = "Waits on issue 3: the popup's asset list is filled by a boot step that has not run")]
-        public void A_deep_link_names_its_type_in_any_case_and_routes_to_its_command_signal()
+        [Fact]
+        public void A_deep_link_names_its_type_in_any_case_and_opens_the_sublobby_it_names()
         {
-            using var scene = new LobbyScene();
-            var bus = scene.Resolve<SignalBus>();
-            var opened = new List<string>();
-            bus.Subscribe<OpenSubLobbySignal>(s => opened.Add(s.sublobby));
-            var links = new DeepLinkService();
-            links.Init(bus, scene.Resolve<IOrchestrator>(), null);
+            using var app = AppHarness.Boot();
+            var links = app.Resolve<IDeepLinkService>();
 
             links.StoreDeepLink(new Dictionary<string, string> { ["Type"] = "NoSuchType", ["Value"] = "x" }, DeepLinkSource.PushNotification, "push", 1);
             Assert.False(links.AreLinksPending);
@@ -112,8 +120,37 @@ namespace Raltero.Tests.Lobby
             Assert.True(links.AreLinksPending);
             links.ExecutePendingLink(null);
 
-            Assert.Equal(new[] { "slots" }, opened);
             Assert.False(links.AreLinksPending);
+            Assert.True(app.App.RunUntil(() => app.App.State == "SUBLOBBY", "the linked sublobby", 20));
+            Assert.Equal("slots", app.Resolve<ISublobbyActivationModel>().SublobbyId);
+        }
+
+        [Fact]
+        public void Logging_out_from_the_dashboard_goes_back_to_the_login_screen_and_the_guest_logs_in_again()
+        {
+            using var app = AppHarness.Boot();
+            var states = new List<string>();
+            app.Resolve<AppOrchestrator>().OnTransitioned(t => states.Add(t.Destination));
+            var session = app.Resolve<IAuthenticationService>().CurrentSession.SessionToken;
+
+            app.Resolve<IUserService>().Logout(false, null, null, null);
+
+            Assert.True(app.App.RunUntil(() => states.Contains("LOGOUT") && app.App.State == "DASHBOARD", "logout and the dashboard again", 30));
+            Assert.Equal(new[] { "LOGOUT", "LOADING_DASHBOARD", "DASHBOARD" }, states);
+            Assert.NotEqual(session, app.Resolve<IAuthenticationService>().CurrentSession.SessionToken);
+        }
+
+        [Fact]
+        public void A_reload_from_the_dashboard_restarts_and_comes_back_to_the_dashboard()
+        {
+            using var app = AppHarness.Boot();
+            var states = new List<string>();
+            app.Resolve<AppOrchestrator>().OnTransitioned(t => states.Add(t.Destination));
+
+            app.Resolve<IRefreshAppService>().ForceRestart();
+
+            Assert.True(app.App.RunUntil(() => states.Contains("RESTART") && app.App.State == "DASHBOARD", "restart and the dashboard again", 30));
+            Assert.DoesNotContain("LOGOUT", states);
         }
 
         sealed class AbortRecorder : IAbortable

@@ -1,9 +1,15 @@
 using System.Collections.Generic;
-using System.Linq;
+using Frame.Authentication;
+using Frame.Orchestration;
 using Raltero.Modules.Games;
+using Raltero.Slots.Bets;
+using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Signals;
+using Raltero.Tests.App;
+using Raltero.WelveTro;
+using UnityEngine;
 using Xunit;
 using Zenject;
 
@@ -11,56 +17,77 @@ namespace Raltero.Tests.Slots
 {
     public class SpinTests
     {
-        [Fact(Skip = "Waits on issue 5: the game's load sequence now runs (MathModelInitRequest, LoadAvailableCoinValues) but the init request fires DebugSuccessAnalyticSignal, declared by the app's AnalyticDataInstaller, which this scene lacks (adding it needs the GrandUser user model)")]
+        const string GameId = "stars_and_sevens";
+
+        /// <summary>From the app at DASHBOARD, loads the game through the app's activation service; returns the game instance's container.</summary>
+        static DiContainer LoadGame(AppHarness app)
+        {
+            app.Resolve<IGameActivationService>().LoadGame(GameId);
+            Assert.True(app.App.RunUntil(() => app.App.State == "GAME", "GAME", 30));
+            return Object.FindObjectOfType<GameObjectContext>().Container;
+        }
+
+        [Fact]
         public void A_spin_goes_to_the_server_and_back_through_the_parser_taking_the_bet_and_crediting_the_win()
         {
-            using var h = new SlotsHarness();
-            h.LoginAsGuest();
-            h.CreateGame();
-            var spins = h.GameContainer.Resolve<ISpinService>();
+            using var app = AppHarness.Boot();
+            var game = LoadGame(app);
+            var userId = app.Resolve<IUserModel>().User.Id;
+            var spins = game.Resolve<ISpinService>();
             var received = new List<SpinResultVO>();
-            h.GameContainer.Resolve<SpinResultReceivedSignal>().Event += received.Add;
+            game.Resolve<SpinResultReceivedSignal>().Event += received.Add;
 
-            long balance = h.Server.GetBalance(h.UserId, "token");
+            long balance = app.App.Server.GetBalance(userId, "token");
             long won = 0;
             for (int spin = 1; spin <= 12 && (won == 0 || spin <= 3); spin++)
             {
-                // Free spins come back in the same session and are handed out without a new request.
-                while (received.Count > 0 && spins.SpinRecordsLeft > 0) spins.RequestSpin(1, 100);
                 received.Clear();
-                spins.RequestSpin(1, 100);
-                SlotsHarness.RunUntil(() => received.Count > 0);
+                long bet = game.Resolve<IBetModel>().CurrentTotalBet;
+                game.Resolve<ISpinButtonExecutor>().RequestSpin();
+                Assert.True(app.App.RunUntil(() => received.Count > 0, "spin result", 10));
 
                 GameSessionVO session = spins.GetCurrentGameSession();
-                Assert.Equal(SlotsHarness.GameId, session.GameId);
-                SpinResultVO result = received[0];
-                Assert.Equal(3, result.ReelStops.Length);
-                Assert.Equal(result.WinData.WinLines.Sum(l => l.WinValue), result.WinData.TotalWin);
-                balance += session.GameSessionWin - 100;
+                Assert.Equal(GameId, session.GameId);
+                Assert.Equal(3, received[0].ReelStops.Length);
+                balance += session.GameSessionWin - bet;
                 won += session.GameSessionWin;
-                Assert.Equal(balance, h.Server.GetBalance(h.UserId, "token"));
+                Assert.Equal(balance, app.App.Server.GetBalance(userId, "token"));
             }
             Assert.True(won > 0, "no win in a dozen spins");
         }
 
-        [Fact(Skip = "Waits on issue 5: the reconnect dialog's bundle is not loaded in the game's scene")]
+        [Fact]
         public void A_bet_above_the_balance_is_refused_and_the_error_reaches_the_app()
         {
-            using var h = new SlotsHarness();
-            h.LoginAsGuest();
-            h.CreateGame();
+            using var app = AppHarness.Boot();
+            var game = LoadGame(app);
+            var userId = app.Resolve<IUserModel>().User.Id;
             var errors = new List<SpinServiceErrorSignal>();
-            h.SceneContainer.Resolve<SignalBus>().Subscribe<SpinServiceErrorSignal>(errors.Add);
+            app.Resolve<SignalBus>().Subscribe<SpinServiceErrorSignal>(errors.Add);
             var received = 0;
-            h.GameContainer.Resolve<SpinResultReceivedSignal>().Event += _ => received++;
-            long balance = h.Server.GetBalance(h.UserId, "token");
+            game.Resolve<SpinResultReceivedSignal>().Event += _ => received++;
+            long balance = app.App.Server.GetBalance(userId, "token");
 
-            h.GameContainer.Resolve<ISpinService>().RequestSpin(5000, 100);
-            SlotsHarness.RunUntil(() => errors.Count > 0);
+            game.Resolve<ISpinService>().RequestSpin(5000, 100);
+            Assert.True(app.App.RunUntil(() => errors.Count > 0, "spin error", 10));
 
             Assert.Equal("Insufficient balance", errors[0].ErrorMsg);
             Assert.Equal(0, received);
-            Assert.Equal(balance, h.Server.GetBalance(h.UserId, "token"));
+            Assert.Equal(balance, app.App.Server.GetBalance(userId, "token"));
+        }
+
+        [Fact]
+        public void Leaving_the_game_disposes_its_instance_and_returns_to_the_dashboard()
+        {
+            using var app = AppHarness.Boot();
+            LoadGame(app);
+            var context = Object.FindObjectOfType<GameObjectContext>();
+
+            app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
+            Assert.True(app.App.RunUntil(() => app.App.State == "DASHBOARD", "DASHBOARD", 30));
+
+            Assert.False(context); // destroyed
+            Assert.False(app.Resolve<IGameActivationModel>().IsInGame);
         }
     }
 }

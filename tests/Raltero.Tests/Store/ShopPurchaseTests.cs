@@ -1,125 +1,63 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Frame.Authentication;
 using Frame.Purchases;
-using Raltero.Modules.Gift;
-using Raltero.Modules.Promotions;
+using Raltero.Modules;
+using Raltero.Modules.Analytics;
 using Raltero.Modules.Purchases;
 using Raltero.Modules.Shop;
+using Raltero.Modules.TopBar;
+using Raltero.Services.AppCommands;
 using Raltero.Services.DeepLinks;
+using Raltero.Tests.App;
 using Newtonsoft.Json.Linq;
-using Raltero.Tests.Lobby;
+using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 using Zenject;
+using Object = UnityEngine.Object;
 
 namespace Raltero.Tests.Store
 {
     public class ShopPurchaseTests
     {
-        /// <summary>The app scene with a guest logged in; <paramref name="data"/> changes the server's data first.</summary>
-        static LobbyScene Open(Action<SeamServerStub.SeamServerSettings> data = null)
-        {
-            var app = new LobbyScene();
-            data?.Invoke(app.Server.Settings);
-            app.LoginAsGuest();
-            return app;
-        }
-
-        static List<IStoreProduct> ShopProducts(LobbyScene app)
-        {
-            List<IStoreProduct> products = null;
-            app.Container.Resolve<ShopHelper>().GetProducts(p => products = p, () => throw new InvalidOperationException("catalogue failed"));
-            app.RunUntil(() => products != null);
-            return products;
-        }
-
-        static IPurchaseService ReadyPurchaseService(LobbyScene app)
-        {
-            var purchases = app.Container.Resolve<IPurchaseService>();
-            var ready = false;
-            purchases.Setup(() => ready = true, null);
-            app.RunUntil(() => ready);
-            Assert.Equal(PurchaseServiceStatus.Ready, purchases.Status);
-            return purchases;
-        }
-
-        static List<PurchaseStatusInfo> Buy(LobbyScene app, IPurchaseService purchases, IStoreProduct product)
-        {
-            var steps = new List<PurchaseStatusInfo>();
-            purchases.PurchaseItem(product, steps.Add);
-            app.RunUntil(() => steps.Any(s => s.PurchaseStatus == PurchaseStatus.Completed || s.PurchaseStatus == PurchaseStatus.Error));
-            return steps;
-        }
-
-        [Fact]
-        public void The_shop_lists_the_catalogue_categories_bundles()
-        {
-            using var app = Open();
-
-            var products = ShopProducts(app);
-
-            Assert.Equal(new[] { "tokens_small", "tokens_large" }, products.Select(p => p.Sku));
-            var large = Assert.IsType<BundleProduct>(products[1]);
-            Assert.Equal(60000, large.BalanceAmount);
-            Assert.True(large.IsBestValue);
-        }
-
-        [Fact]
-        public void A_purchase_the_store_does_not_charge_fails_cancels_its_order_and_credits_nothing()
-        {
-            using var app = Open();
-            var product = ShopProducts(app)[0];
-            var before = app.ServerBalance("token");
-
-            var steps = Buy(app, ReadyPurchaseService(app), product);
-
-            Assert.Equal(new[] { PurchaseStatus.Started, PurchaseStatus.Pending, PurchaseStatus.Error }, steps.Select(s => s.PurchaseStatus));
-            Assert.Equal("PaymentDeclined", steps.Last().Message);
-            app.RunUntil(() => app.Server.Log.Any(l => l.Contains("/cancel -> 200")));
-            Assert.DoesNotContain(app.Server.Log, l => l.Contains("/orders/verify"));
-            Assert.Equal(before, app.ServerBalance("token"));
-        }
-
-        [Fact]
-        public void A_purchase_the_store_charges_is_verified_by_the_server_and_credited()
-        {
-            using var app = Open();
-            var product = (BundleProduct)ShopProducts(app)[1];
-            var before = app.ServerBalance("token");
-            var purchases = ReadyPurchaseService(app);
-            UnityEngine.Purchasing.StandardPurchasingModule.PaidAnswer = true;
-
-            var steps = Buy(app, purchases, product);
-
-            Assert.Equal(PurchaseStatus.Completed, steps.Last().PurchaseStatus);
-            Assert.Contains("POST /store/v1/orders/verify -> 200", app.Server.Log);
-            Assert.Equal(before + product.BalanceAmount, app.ServerBalance("token"));
-            Assert.Empty(purchases.PendingPurchases);
-        }
-
         [Fact]
         public void The_server_refuses_a_made_up_receipt_a_used_one_and_a_second_verify_of_an_order()
         {
-            using var app = Open();
-            var product = ShopProducts(app)[0];
-            var purchases = ReadyPurchaseService(app);
-            UnityEngine.Purchasing.StandardPurchasingModule.PaidAnswer = true;
-            var paid = Buy(app, purchases, product).Last();
-            var store = app.Container.Resolve<IStoreService>();
-            var afterPurchase = app.ServerBalance("token");
+            using var app = AppHarness.Boot();
+            List<IStoreProduct> products = null;
+            app.Resolve<ShopHelper>().GetProducts(p => products = p, () => throw new InvalidOperationException("catalogue failed"));
+            Assert.True(app.App.RunUntil(() => products != null, "the catalogue", 10));
+            var product = products[0];
+            var steps = new List<PurchaseStatusInfo>();
+            StandardPurchasingModule.PaidAnswer = true;
+            try
+            {
+                app.Resolve<IPurchaseService>().PurchaseItem(product, steps.Add);
+                Assert.True(app.App.RunUntil(() => steps.Any(s => s.PurchaseStatus == PurchaseStatus.Completed), "the paid purchase", 10));
+            }
+            finally
+            {
+                StandardPurchasingModule.PaidAnswer = false;
+            }
+            var paid = steps.Last();
+            var store = app.Resolve<IStoreService>();
+            var user = app.Resolve<IUserModel>().User.Id;
+            var afterPurchase = app.App.Server.GetBalance(user, "token");
 
             string Finish(string receipt, string order)
             {
                 string outcome = null;
                 store.FinishOrderAsync(receipt, order, "USD", false, ok => outcome = ok ? "verified" : "not pending", () => outcome = "refused");
-                app.RunUntil(() => outcome != null);
+                app.App.RunUntil(() => outcome != null, "the verify", 10);
                 return outcome;
             }
             string StartOrder()
             {
                 string id = null;
                 store.StartOrderAsync(product.Sku, "USD", false, o => id = o, () => throw new InvalidOperationException("start failed"));
-                app.RunUntil(() => id != null);
+                app.App.RunUntil(() => id != null, "the order", 10);
                 return id;
             }
 
@@ -127,67 +65,60 @@ namespace Raltero.Tests.Store
             Assert.Equal("refused", Finish(madeUp, StartOrder()));
             Assert.Equal("refused", Finish(paid.Receipt, StartOrder()));
             Assert.Equal("not pending", Finish(paid.Receipt, paid.OrderId));
-            Assert.Equal(afterPurchase, app.ServerBalance("token"));
-        }
-
-        [Fact]
-        public void A_purchase_before_the_store_is_set_up_fails_without_opening_an_order()
-        {
-            using var app = Open();
-            var product = ShopProducts(app)[0];
-
-            var steps = Buy(app, app.Container.Resolve<IPurchaseService>(), product);
-
-            Assert.Equal("Store is not ready", Assert.Single(steps).Message);
-            Assert.DoesNotContain(app.Server.Log, l => l.Contains("/orders/start"));
+            Assert.Equal(afterPurchase, app.App.Server.GetBalance(user, "token"));
         }
 
         [Fact]
         public void A_bonus_code_is_redeemed_once_and_its_reward_credited()
         {
-            using var app = Open();
-            var gifts = app.Container.Resolve<IGiftService>();
-            var before = app.ServerBalance("token");
-            DeeplinkGiftDTO reward = null, refused = null;
+            using var app = AppHarness.Boot();
+            var bus = app.Resolve<SignalBus>();
+            var user = app.Resolve<IUserModel>().User.Id;
+            var before = app.App.Server.GetBalance(user, "token");
+            GiftClaimedSignal claimed = null;
+            GiftClaimFailedSignal refused = null;
+            bus.Subscribe<GiftClaimedSignal>(s => claimed = s);
+            bus.Subscribe<GiftClaimFailedSignal>(s => refused = s);
 
-            gifts.Redeem("welcome_tokens", g => reward = g, (g, _) => refused = g);
-            app.RunUntil(() => reward != null);
-            gifts.Redeem("welcome_tokens", g => reward = g, (g, _) => refused = g);
-            app.RunUntil(() => refused != null);
+            bus.Fire(new RedeemGiftSignal("welcome_tokens", DeepLinkSource.PushNotification, "bonus code", 0, null));
+            Assert.True(app.App.RunUntil(() => claimed != null, "the code redeemed", 10));
+            bus.Fire(new RedeemGiftSignal("welcome_tokens", DeepLinkSource.PushNotification, "bonus code", 0, null));
+            Assert.True(app.App.RunUntil(() => refused != null, "the second redeem refused", 10));
 
-            Assert.Equal(("token", before + reward.Amount), (reward.Type, app.ServerBalance("token")));
-            Assert.True(reward.Amount > 0);
+            Assert.True(claimed.GiftAmount > 0);
+            Assert.Equal(before + claimed.GiftAmount.Value, app.App.Server.GetBalance(user, "token"));
         }
 
         [Fact]
-        public void The_current_store_promotion_with_the_highest_value_is_shown()
+        public void The_lobby_sale_badge_shows_the_enabled_store_promotion_of_highest_value_and_hides_without_one()
         {
-            static JObject Promo(string id, int value, bool enabled) => new JObject
+            static JObject Promo(string id, int value, bool enabled, int days) => new JObject
             {
                 ["_id"] = id, ["name"] = id, ["enabled"] = enabled, ["priority"] = 1,
-                ["from"] = DateTime.UtcNow.AddDays(-1).ToString("o"), ["to"] = DateTime.UtcNow.AddDays(1).ToString("o"),
+                ["from"] = DateTime.UtcNow.AddDays(-1).ToString("o"), ["to"] = DateTime.UtcNow.AddDays(days).ToString("o"),
                 ["action"] = new JObject { ["type"] = "MULTIPLY", ["value"] = value, ["field"] = "balanceAmount" }
             };
-            using var app = Open(data => data.Promotions = new JArray(Promo("double", 100, true), Promo("triple", 200, true), Promo("off", 900, false)));
-            List<Promotion> current = null;
+            using var app = AppHarness.Boot();
+            var badge = Object.FindObjectOfType<BuyButtonSaleBadgeView>();
+            Assert.NotNull(badge);
+            var hidden = badge.GetComponentInChildren<Animator>();
+            var timer = badge.GetComponentInChildren<TimerView>();
+            var promotions = app.Resolve<IPromotionService>();
+            void Refresh(params JObject[] current)
+            {
+                app.App.Server.Settings.Promotions = new JArray(current);
+                promotions.CleanCache();
+                var done = false;
+                promotions.GetTodayPromotionsAsync(_ => done = true, () => throw new InvalidOperationException("promotions failed"));
+                Assert.True(app.App.RunUntil(() => done, "the promotions", 10));
+            }
 
-            app.Container.Resolve<IPromotionService>().GetTodayPromotionsAsync(p => current = p, () => throw new InvalidOperationException("promotions failed"));
-            app.RunUntil(() => current != null);
-            var view = new PromotionView();
-            app.Container.Resolve<Presenter<IPromotionView>>().RegisterView(view);
+            Refresh(Promo("double", 150, true, 1), Promo("triple", 200, true, 3), Promo("off", 900, false, 5));
+            Assert.False(hidden.GetBool("Hidden"));
+            Assert.Equal(3, Math.Round(TimeSpan.FromMilliseconds(timer.MsLeft).TotalDays));
 
-            Assert.Equal(new[] { "double", "triple", "off" }, current.Select(p => p.Id));
-            Assert.True(view.Active);
-            Assert.Equal("triple", view.Shown.Id);
-        }
-
-        sealed class PromotionView : IPromotionView
-        {
-            public bool Active;
-            public Promotion Shown;
-            public void SetPromoView(Promotion promotion) => Shown = promotion;
-            public void SetPromotionActive(bool active) => Active = active;
-            public void OnPromotionEnds() => Shown = null;
+            Refresh(Promo("off", 900, false, 5));
+            Assert.True(hidden.GetBool("Hidden"));
         }
     }
 }

@@ -1,28 +1,15 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using Frame.Networking;
+using Frame.Authentication;
 using Frame.ScreenManagement;
 using Raltero.Modules.WinnersRush;
-using Raltero.Tests.Lobby;
+using Raltero.Tests.App;
 using Xunit;
 
 namespace Raltero.Tests.WinnersRush
 {
-    public class WinnersRushTests : IDisposable
+    public class WinnersRushTests
     {
-        readonly LobbyScene _app = new LobbyScene(
-            LobbyScene.With<SeamMonoInstaller>(new { userFeatureConfigs = new[] { "winnersRush.isEnabled" } }),
-            LobbyScene.With<WinnersRushInstaller>(new
-            {
-                _featureConfigKey = "winnersRush.isEnabled",
-                _winnersRushInstallerConfig = new { UpdateRateInMs = 60000, UnlockLevel = 0, ImageFolderName = "winnersrush", FirstWinnersRushIdKey = "wr.first", TierKey = "wr.tier", TierPlusKey = "wr.tierPlus" }
-            }));
-
-        public WinnersRushTests() => _app.Server.Settings.FeatureConfig["winnersRush.isEnabled"] = true;
-
-        public void Dispose() => _app.Dispose();
-
         sealed class RanksView : IWinnersRushView
         {
             public List<RankedUserDataModel> Users;
@@ -41,16 +28,17 @@ namespace Raltero.Tests.WinnersRush
         [Fact]
         public void The_rush_screen_shows_the_ranks_made_of_the_players_contributions()
         {
-            var user = _app.LoginAsGuest();
-            var rush = _app.Resolve<IWinnersRushService>();
+            using var app = AppHarness.Boot();
+            var user = app.Resolve<IUserModel>().User.Id;
+            var rush = app.Resolve<IWinnersRushService>();
             int contributed = 0;
             rush.Contribute(300, () => contributed++);
             rush.Contribute(400, () => contributed++);
-            _app.RunUntil(() => contributed == 2, "both contributions");
+            Assert.True(app.App.RunUntil(() => contributed == 2, "both contributions", 10));
 
             var view = new RanksView();
-            _app.Resolve<Presenter<IWinnersRushView>>().RegisterView(view);
-            _app.RunUntil(() => view.Users != null, "the ranks");
+            app.Resolve<Presenter<IWinnersRushView>>().RegisterView(view);
+            Assert.True(app.App.RunUntil(() => view.Users != null, "the ranks", 10));
 
             var self = Assert.Single(view.Users);
             Assert.Equal((1, 700L, user), (self.Position, self.Score, self.UserId));

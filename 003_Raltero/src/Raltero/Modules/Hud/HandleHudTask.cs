@@ -15,5 +15,19 @@ namespace Raltero.Modules.Hud
             _hud = hud;
             _show = show;
         }
+
+        public override void Execute()
+        {
+            base.Execute();
+            if (_show)
+            {
+                _hud.Show();
+                Complete();
+            }
+            else
+            {
+                _hud.Hide(Complete);
+            }
+        }
     }
 }

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using Frame.Authentication;
+using Raltero.Modules.MillionaireMachine;
+using Raltero.Services.DeepLinks;
+using Raltero.Services.ProgressiveJackpot;
+using Raltero.Tests.App;
+using Xunit;
+
+namespace Raltero.Tests.Bonus
+{
+    public class MillionaireMachineTests
+    {
+        static void Open(AppHarness app)
+        {
+            app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "OpenMillionaireMachine" }, null, DeepLinkSource.AppInternal);
+            Assert.True(app.App.RunUntil(() => app.App.State == "MILLIONAIRE_MACHINE", "MILLIONAIRE_MACHINE"));
+        }
+
+        [Fact]
+        public void The_lobby_link_loads_the_machine_with_its_jackpot()
+        {
+            using var app = AppHarness.Boot();
+            Open(app);
+            var mm = app.Resolve<IMillionaireMachineService>();
+            Assert.True(mm.IsActive);
+            Assert.True(app.Resolve<IProgressiveJackpotService>().IsJackpotAvailable(mm.JackpotName));
+            Assert.Contains("GET /jackpots/v1/status/millionaire_machine -> 200", app.App.Server.Log);
+        }
+
+        [Fact]
+        public void A_jackpot_claim_credits_the_pot_and_the_status_names_the_winner()
+        {
+            using var app = AppHarness.Boot();
+            Open(app);
+            var jackpots = app.Resolve<IProgressiveJackpotService>();
+            var userId = app.Resolve<IUserModel>().User.Id;
+            var before = app.App.Server.GetBalance(userId, "token");
+
+            long? won = null;
+            jackpots.ClaimMMJackpot("millionaire_machine", "grand", false, amount => won = amount, () => won = -1);
+            Assert.True(app.App.RunUntil(() => won != null, "jackpot claim"));
+            Assert.Equal(1000000, won);
+            Assert.Equal(before + 1000000, app.App.Server.GetBalance(userId, "token"));
+
+            ProgressiveJackpotStatusModel status = null;
+            jackpots.GetJackpotStatus("millionaire_machine", s => status = s);
+            Assert.True(app.App.RunUntil(() => status != null, "jackpot status"));
+            Assert.Equal(1000000, status.TierStatus[0].LastWinner.Amount);
+        }
+    }
+}
