@@ -48,6 +48,7 @@ namespace Firebase.Crashlytics
         public static void LogException(Exception exception)
         {
             lock (Gate) LoggedExceptions.Add(exception);
+            System.Console.WriteLine($"[crashlytics] handled exception: {exception.GetType().Name}: {exception.Message}\n        {exception.StackTrace?.Split('\n')[0].Trim()}");
         }
 
         public static void SetUserId(string identifier)

@@ -10,6 +10,11 @@ namespace SeamServerStub
         /// <summary>Lists each game of the slotgames*-data.json files among the supported games and as a slot machine of the lobby (sublobby "slots").</summary>
         partial void RegisterSlotGameRoutes()
         {
+            foreach (var route in _routes.Where(r => string.Join("/", r.Segments) == "slots/v1/games/{gameId}/init"))
+            {
+                var plain = route.Handler;
+                route.Handler = c => AddInitData(c, plain(c));
+            }
             if (!_settings.StoreCategories.TryGetValue("casino.machines", out JArray machines))
                 _settings.StoreCategories["casino.machines"] = machines = new JArray();
             int order = machines.Count;
@@ -35,6 +40,14 @@ namespace SeamServerStub
                     }
                 });
             }
+        }
+
+        /// <summary>A game's "init" data (its own init parsers' keys, e.g. Buffalo's presentationData) joins the framework's init data.</summary>
+        private Reply AddInitData(Call c, Reply reply)
+        {
+            if (_slotGames.TryGetValue(c.PathParams["gameId"], out SlotGame game) && game.Data["init"] is JObject init)
+                ((JObject)((JObject)reply.Body)["data"]).Merge(init.DeepClone());
+            return reply;
         }
     }
 }

@@ -15,6 +15,9 @@ namespace SeamServerStub
         /// <summary>The key OnClickPlayBingoCommand decodes the ball call list with.</summary>
         private const string BallCallKey = "BALL_CALL_KEY_PLACEHOLDER";
 
+        /// <summary>The key UpdateGuaranteedDaubCommand decodes the guaranteed-daub ball groups with.</summary>
+        private const string BallListKey = "YOUR_BALL_LIST_KEY";
+
         private static readonly string[] ColumnLetters = { "B", "I", "N", "G", "O" };
 
         private JObject _bingoData;
@@ -135,6 +138,7 @@ namespace SeamServerStub
 
             var round = new BingoRound { BetUnit = betUnit, CardCount = cardCount };
             for (int i = 0; i < cardCount; i++) round.Cards.Add(DealCard());
+            var collectibles = round.Cards.Select(_ => DealCollectibles()).ToList();
             var order = Enumerable.Range(1, 75).OrderBy(_ => _bingoRandom.Next()).ToList();
             int ballsPerRound = (int?)_bingoData["ballsPerRound"] ?? 30;
             int extraBalls = (int?)_bingoData["extraBalls"] ?? 0;
@@ -148,10 +152,10 @@ namespace SeamServerStub
             var result = SpinResultJson(user, new JArray(), 0);
             result["validFTUE"] = (bool?)body["applyFTUE"] ?? false;
             result["extraBallPowerUpCount"] = round.Extra.Count;
-            result["cards"] = new JArray(round.Cards.Select(CardJson));
+            result["cards"] = new JArray(round.Cards.Select((card, i) => CardJson(card, collectibles[i])));
             result["ballsToCall"] = EncodeBalls(round.Called);
             result["purchasableBallsToCall"] = EncodeBalls(round.Extra);
-            result["guaranteedDaubBallsToCall"] = EncodeBalls(new int[0]);
+            result["guaranteedDaubBallsToCall"] = EncodeDaubGroups(new int[0]);
             return BingoResult(result);
         }
 
@@ -165,12 +169,22 @@ namespace SeamServerStub
             return card;
         }
 
-        private static JObject CardJson(int[][] card)
+        /// <summary>The card's collectibles, indexed like the card: videobingo-data.json's collectibleId on collectiblesPerCard cells other than the centre, 0 elsewhere.</summary>
+        private int[][] DealCollectibles()
+        {
+            var grid = Enumerable.Range(0, 5).Select(_ => new int[5]).ToArray();
+            int id = (int?)_bingoData["collectibleId"] ?? 0;
+            foreach (int cell in Enumerable.Range(0, 25).Where(c => c != 12).OrderBy(_ => _bingoRandom.Next()).Take((int?)_bingoData["collectiblesPerCard"] ?? 0))
+                grid[cell / 5][cell % 5] = id;
+            return grid;
+        }
+
+        private static JObject CardJson(int[][] card, int[][] collectibles)
         {
             return new JObject
             {
                 ["card"] = new JArray(card.Select(col => new JArray(col.Select(n => n == 0 ? "" : n.ToString())))),
-                ["collectibles"] = new JArray(card.Select(col => new JArray(col.Select(_ => 0))))
+                ["collectibles"] = new JArray(collectibles.Select(col => new JArray(col)))
             };
         }
 
@@ -184,6 +198,15 @@ namespace SeamServerStub
                 ["award"] = 0
             });
             return EncryptionUtilXTea.Encryptstring(new JArray(list).ToString(Formatting.None), BallCallKey);
+        }
+
+        /// <summary>The guaranteed-daub balls as a list of ball groups (one group: the balls of this power-up), encoded with the ball list key.</summary>
+        private static string EncodeDaubGroups(IEnumerable<int> balls)
+        {
+            var group = new JArray(balls.Select(n => new JObject { ["ballType"] = "normal", ["ballNumber"] = n.ToString(), ["award"] = 0 }));
+            var groups = new JArray();
+            if (group.Count > 0) groups.Add(group);
+            return EncryptionUtilXTea.Encryptstring(groups.ToString(Formatting.None), BallListKey);
         }
 
         private JObject SpinResultJson(User user, JArray outcomes, long totalPayout)
@@ -235,7 +258,7 @@ namespace SeamServerStub
             var result = SpinResultJson(user, new JArray(), 0);
             result["extraBallPowerUpCount"] = round.Extra.Count;
             result["purchasableBallsToCall"] = EncodeBalls((bool?)body["applyExtraBall"] == true ? added.Take(1) : new int[0]);
-            result["guaranteedDaubBallsToCall"] = EncodeBalls(added.Skip((bool?)body["applyExtraBall"] == true ? 1 : 0));
+            result["guaranteedDaubBallsToCall"] = EncodeDaubGroups(added.Skip((bool?)body["applyExtraBall"] == true ? 1 : 0));
             return BingoResult(result);
         }
 
@@ -284,7 +307,8 @@ namespace SeamServerStub
                     {
                         ["multiplier"] = multiplier,
                         ["cardId"] = cardId,
-                        ["patternType"] = type,
+                        // The payout kind the results panel reads (ENUM_PAYOUT_BINGO_TYPE): standard bingos by count, bonus, extra as Prize.
+                        ["patternType"] = type == "bonus" ? "Bonus" : type == "extra" ? "Prize" : new[] { "Single", "Double", "Triple" }.ElementAtOrDefault(count - 1) ?? "Mega",
                         ["payout"] = payout,
                         ["type"] = (string)pay["id"]
                     });

@@ -87,13 +87,15 @@ namespace Start
                 ok &= app.RunUntil(() => !machine.starting, "the machine ready for a drop", 20);
                 var before = tokens();
                 var medallions = app.Server.GetBalance(userId, "medallion");
-                typeof(WinomaticMiniGame).GetMethod("OnDropButtonClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(machine, null);
+                // The drop button is a collider button: Unity sends it the mouse down and up.
+                machine.dropButton.SendMessage("OnMouseDown");
+                machine.dropButton.SendMessage("OnMouseUp");
                 ok &= app.RunUntil(() => tokens() > before, "the drop paid", 30);
                 Console.WriteLine($"[play] medallion drop: medallions {medallions} -> {app.Server.GetBalance(userId, "medallion")}, tokens {before} -> {tokens()}");
             }
 
-            // Back to the lobby, as the top bar's lobby button does.
-            app.Resolve<Frame.Orchestration.IOrchestrator>().Fire(Raltero.WelveTro.GrandTrigger.LOAD_DASHBOARD_INTERNAL);
+            // Back to the lobby by the top bar's lobby button.
+            UnityEngine.Object.FindObjectOfType<Raltero.Modules.TopBar.TopBarLobbyButton>().OnBackButtonPressed();
             ok &= app.RunUntil(() => app.State == "DASHBOARD", "back at DASHBOARD", 30);
             return ok;
         }

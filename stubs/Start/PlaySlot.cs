@@ -5,7 +5,9 @@ using Frame.Authentication;
 using Frame.Orchestration;
 using Raltero.Modules.Games;
 using Raltero.Slots.Bets;
+using Raltero.Slots.GameStates;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
+using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.WelveTro;
@@ -27,6 +29,7 @@ namespace Start
 
             var game = Object.FindObjectOfType<GameObjectContext>().Container;
             var bets = game.Resolve<IBetModel>();
+            var fsm = game.Resolve<GameFlowFSMWithoutEnum>();
             var received = new List<SpinResultVO>();
             game.Resolve<SpinResultReceivedSignal>().Event += received.Add;
             bool won = false, lost = false, ok = true;
@@ -37,16 +40,17 @@ namespace Start
                     bets.DecreaseBet();
                     Console.WriteLine($"[play] bet lowered to {bets.CurrentTotalBet} (coin value {bets.CurrentCoinValue})");
                 }
+                if (!app.RunUntil(() => fsm.State.Name == "IDLE", "IDLE", 10)) return false; // the user presses spin when the game is idle again
                 var before = Balance();
                 var bet = bets.CurrentTotalBet;
                 received.Clear();
                 game.Resolve<ISpinButtonExecutor>().RequestSpin(); // what the spin button does
-                if (!app.RunUntil(() => received.Count > 0, "spin result", 10)) return false;
+                if (!app.RunUntil(() => received.Count > 0, "spin result", 10)) { Console.WriteLine($"[play] state {fsm.State.Name}"); return false; }
                 var result = received[0];
-                var win = result.WinData?.TotalWin ?? 0;
+                var win = game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin; // the session's win: features and free spins included
                 won |= win > 0;
                 lost |= win == 0;
-                ok &= Balance() == before - bet + win || received.Count > 1;
+                ok &= Balance() == before - bet + win;
                 Console.WriteLine($"[play] spin {spin}: bet {bet}, stops [{string.Join(",", result.ReelStops)}], win {win}, balance {before} -> {Balance()}");
             }
 

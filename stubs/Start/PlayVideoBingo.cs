@@ -49,8 +49,9 @@ namespace Start
         private static int Calls(AppStart app, string prefix) => app.Server.Log.Count(l => l.StartsWith(prefix));
 
         /// <summary>
-        /// Chooses the bet and cards as the bet panel does, presses play (OnClickPlayBingo), daubs every called number on
-        /// the cards as the cells' clicks do, and ends the round (GameEndCallSignal: the bingo verified and paid).
+        /// Chooses the bet and cards as the bet panel does, presses play (OnClickPlayBingo), calls the balls as the hopper
+        /// does, daubs every called number on the cards as the cells' clicks do (OnDaub: daubs on collectables are reported,
+        /// the collection step of the meta game), and ends the round (GameEndCallSignal: the bingo verified and paid).
         /// </summary>
         /// <returns>Whether the round won (null: a step failed or the balance did not add up).</returns>
         public static bool? Round(AppStart app, DiContainer game, int betIndex, int cards)
@@ -66,32 +67,42 @@ namespace Start
             int verifies = Calls(app, "PUT /videobingo/verifybingo");
             game.Resolve<OnClickPlayBingo>().Dispatch();
             if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays && caller.ballsToCall?.Count > 0 && cardsModel.numCards == cards, "the round's balls and cards", 20)) return null;
-            var balls = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
+            var main = MainGame();
+            if (main == null)
+            {
+                Console.WriteLine("[play] the main game is not loaded: no OnDaub or GameEndCallSignal for the round");
+                return null;
+            }
+            // Each ball called as the ball hopper calls it (CallerModel.GetNextBall), and its number clicked on the cards
+            // while it is the current ball (OnDaub, as a card's cell click).
+            var balls = new List<int>();
+            int collectables = Calls(app, "PUT /videobingo/collectable");
+            for (var ball = caller.GetNextBall(); ball != null; ball = caller.GetNextBall())
+            {
+                balls.Add(int.Parse(ball.ballNumber));
+                for (int card = 0; card < cards; card++)
+                {
+                    int cell = cardsModel.GetCellsDataForCard(card).IndexOf(balls[balls.Count - 1]);
+                    if (cell >= 0) main.Resolve<OnDaub>().Dispatch(new DaubVO(card, cell, ENUM_DAUB_TYPE.NORMAL));
+                }
+            }
             Console.WriteLine($"[play] balls called: {string.Join(" ", balls)}");
             for (int card = 0; card < cards; card++)
             {
                 var cells = cardsModel.GetCellsDataForCard(card);
-                var daubed = new List<int>();
-                for (int cell = 0; cell < cells.Count; cell++)
-                {
-                    if (!balls.Contains(cells[cell])) continue;
-                    cardsModel.Daub(card, cell, ENUM_DAUB_TYPE.NORMAL);
-                    daubed.Add(cells[cell]);
-                }
-                Console.WriteLine($"[play] card {card}: daubed {string.Join(" ", daubed)}");
+                var daubed = Enumerable.Range(0, cells.Count).Where(c => cardsModel.IsCellDaubed(card, c) && cells[c] > 0).Select(c => cells[c] + (cardsModel.IsCollectibleCell(card, c) ? "*" : ""));
+                Console.WriteLine($"[play] card {card}: daubed {string.Join(" ", daubed)} (* a collectable)");
             }
-            var main = MainGame();
-            if (main == null)
-            {
-                Console.WriteLine("[play] the main game is not loaded: no GameEndCallSignal to end the round");
-                return null;
-            }
+            if (!app.RunUntil(() => game.Resolve<GameModel>().numofCollectiblesRequestPending <= 0, "the collectables reported", 10)) return null;
+            Console.WriteLine($"[play] collectables: {Calls(app, "PUT /videobingo/collectable") - collectables} reported to the server, {game.Resolve<CollectionsModel>().GetCollectiblesCount()} held in the collection");
             var over = new GameOverDataVO(false, true, 2f, GameOverExitType.PLAY_AGAIN);
             main.Resolve<GameEndCallSignal>().Dispatch(over);
             if (!app.RunUntil(() => Calls(app, "PUT /videobingo/verifybingo") > verifies && over.tokenBalance != 0, "the bingo verified", 20)) return null;
             long after = Tokens(app);
             Console.WriteLine($"[play] result: payout {over.totalPayout}, bingo {over.hasBingo}, balance {before} -> {after} (app {game.Resolve<IContainerManager>().GetTokenBalance()})");
-            return after == before - model.betPerCard * cards + over.totalPayout ? over.hasBingo : (bool?)null;
+            var dialog = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
+            Console.WriteLine($"[play] results dialog shown: {dialog.gameObject.activeInHierarchy}, \"{dialog.dialogVO?.Header}\" {dialog.dialogVO?.Info}");
+            return after == before - model.betPerCard * cards + over.totalPayout && dialog.dialogVO?.CoinBalance == over.totalPayout ? over.hasBingo : (bool?)null;
         }
     }
 }

@@ -43,11 +43,11 @@ namespace JackpotParty
             for (var reelIndex = 0; reelIndex < _reelsModel.GetNumberOfReels(); reelIndex++)
             {
                 List<int> gridSymbolIndexes = new List<int>(3);
-                // Rows above and below wrap around: stop 0 takes the last index, a stop at the end
-                // takes 0; these bounds come from the grid's reel count, not the strip length.
-                gridSymbolIndexes.Add((reelStops[reelIndex] > 0) ? reelStops[reelIndex] - 1 : reelGridSymbols.Count - 1);
+                // Rows above and below wrap around: stop 0 takes the strip's last index, a stop at
+                // the strip's end takes 0.
+                gridSymbolIndexes.Add((reelStops[reelIndex] > 0) ? reelStops[reelIndex] - 1 : _reelsModel.GetNumberOfSymbolsOnReel(reelIndex) - 1);
                 gridSymbolIndexes.Add(reelStops[reelIndex]);
-                gridSymbolIndexes.Add((reelStops[reelIndex] < reelGridSymbols.Count - 1) ? reelStops[reelIndex] + 1 : 0);
+                gridSymbolIndexes.Add((reelStops[reelIndex] < _reelsModel.GetNumberOfSymbolsOnReel(reelIndex) - 1) ? reelStops[reelIndex] + 1 : 0);
 
                 for (int index = 0; index < _reelsModel.GetNumberOfSymbolsOnReel(reelIndex); index++)
                 {

@@ -20,7 +20,8 @@ namespace UnityEngine
     /// still null afterwards get what Unity's serializer gives: "" for strings, empty arrays and lists, new
     /// [Serializable] values, and a blank placeholder for Unity objects (a child GameObject named after the
     /// field carrying that component, or a blank asset). A ScriptableObject field's value (or list item) is the asset itself,
-    /// <c>{ "type": "Full.Type.Name", "fields": { ... } }</c> (or, of the field's own type, just its fields); a [Serializable] value's object sets its serialized fields.
+    /// <c>{ "type": "Full.Type.Name", "fields": { ... } }</c> (or, of the field's own type, just its fields); a [Serializable] value's object sets its serialized fields
+    /// (references inside it as above, e.g. a symbol's <c>"prefab": "@tile"</c>; unset ones stay null), its other fields Unity's defaults.
     /// </summary>
     static class Prefab
     {
@@ -87,7 +88,7 @@ namespace UnityEngine
                 return instance;
             }
             var element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (element != null && typeof(Object).IsAssignableFrom(element) && value is JArray items)
+            if (element != null && (typeof(Object).IsAssignableFrom(element) || IsSerializableValue(element)) && value is JArray items)
             {
                 var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
                 foreach (var item in items) list.Add(Convert(item, element, root, bundleAsset));
@@ -95,6 +96,20 @@ namespace UnityEngine
                 var array = Array.CreateInstance(element, list.Count);
                 list.CopyTo(array, 0);
                 return array;
+            }
+            if (value is JObject fields && IsSerializableValue(type))
+            {
+                // A [Serializable] value field by field, so references to objects and assets inside it resolve too.
+                var instance = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                foreach (var v in fields.Properties())
+                {
+                    var field = SerializedFields(type).FirstOrDefault(f => f.Name == v.Name);
+                    field?.SetValue(instance, Convert(v.Value, field.FieldType, root, bundleAsset));
+                }
+                foreach (var field in SerializedFields(type)) // unset references inside a value stay null
+                    if (field.GetValue(instance) == null && !typeof(Object).IsAssignableFrom(field.FieldType)) field.SetValue(instance, Default(field.FieldType, field.Name, null, 1));
+                return instance;
             }
             if ((value is JObject || value is JArray) && !typeof(Object).IsAssignableFrom(type) && (element == null || !typeof(Object).IsAssignableFrom(element)))
                 return JsonUtility.FromJson(value.ToString(), type); // a [Serializable] value: its serialized fields, private ones too
@@ -119,6 +134,9 @@ namespace UnityEngine
                     if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized)
                         yield return f;
         }
+
+        static bool IsSerializableValue(Type t) => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !IsEngineType(t)
+            && !typeof(Object).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
 
         static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace.StartsWith("TMPro"));
 

@@ -36,7 +36,17 @@ namespace UnityEngine.UI
             set { m_Color = value; }
         }
 
-        public virtual Material material { get; set; }
+        private Material m_Material;
+        private static Material s_DefaultGraphicMaterial;
+
+        /// <summary>The material set, else the shared default UI material (never null, as in Unity).</summary>
+        public virtual Material material
+        {
+            get { return m_Material != null ? m_Material : defaultGraphicMaterial; }
+            set { m_Material = value; }
+        }
+
+        public static Material defaultGraphicMaterial => s_DefaultGraphicMaterial != null ? s_DefaultGraphicMaterial : (s_DefaultGraphicMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" });
         public virtual Material materialForRendering => material;
         public virtual bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Frame.Authentication;
 using Raltero.Modules.MillionaireMachine;
+using Raltero.Modules.TopBar;
+using Raltero.Modules.UI.Iris;
 using Raltero.Services.DeepLinks;
 using Raltero.Services.ProgressiveJackpot;
 using Raltero.Tests.App;
@@ -14,6 +16,45 @@ namespace Raltero.Tests.Bonus
         {
             app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "OpenMillionaireMachine" }, null, DeepLinkSource.AppInternal);
             Assert.True(app.App.RunUntil(() => app.App.State == "MILLIONAIRE_MACHINE", "MILLIONAIRE_MACHINE"));
+        }
+
+        static WinomaticMiniGame Ready(AppHarness app)
+        {
+            var machine = UnityEngine.Object.FindObjectOfType<WinomaticMiniGame>();
+            Assert.True(app.App.RunUntil(() => !machine.starting && app.Resolve<IMillionaireMachineService>().UserCanDrop, "the machine ready for a drop", 20));
+            return machine;
+        }
+
+        [Fact]
+        public void A_medallion_drop_plays_the_ball_and_pays_the_slot_it_lands_in()
+        {
+            using var app = AppHarness.Boot();
+            Open(app);
+            var machine = Ready(app);
+            var userId = app.Resolve<IUserModel>().User.Id;
+            long Balance(string id) => app.App.Server.GetBalance(userId, id);
+            long tokens = Balance("token"), medallions = Balance("medallion");
+
+            machine.dropButton.SendMessage("OnMouseDown");
+            machine.dropButton.SendMessage("OnMouseUp");
+            Assert.True(app.App.RunUntil(() => Balance("token") > tokens, "the drop paid", 30));
+
+            Assert.Equal(medallions - 1, Balance("medallion"));
+            Assert.Contains((int)(Balance("token") - tokens), app.Resolve<IMillionaireMachineModel>().CurrentMachineConfig.Rewards);
+        }
+
+        [Fact]
+        public void The_lobby_button_returns_to_the_dashboard_and_the_machine_no_longer_listens_to_the_iris()
+        {
+            using var app = AppHarness.Boot();
+            Open(app);
+            Ready(app);
+
+            UnityEngine.Object.FindObjectOfType<TopBarLobbyButton>().OnBackButtonPressed();
+            Assert.True(app.App.RunUntil(() => app.App.State == "DASHBOARD", "back at DASHBOARD"));
+
+            Assert.Null(UnityEngine.Object.FindObjectOfType<WinomaticMiniGame>());
+            app.Resolve<IUIIrisService>().Close();
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService;
@@ -8,31 +9,36 @@ namespace Raltero.Tests.SlotFeatures
     public class FreeSpinsTests
     {
         [Fact]
-        public void Scatters_award_free_spins_that_are_played_from_the_session_without_a_bet_and_end_on_the_running_total()
+        public void Scatters_award_multiplied_free_spins_that_retrigger_and_are_played_from_the_session_without_a_bet()
         {
             using var g = new FeatureGame();
             var freeSpins = g.Container.Resolve<IFreeSpinsModel>();
             var spins = g.Container.Resolve<ISpinService>();
-            for (int spin = 0; spin < 400 && !freeSpins.IsEnteringFreespins; spin++) g.Spin();
-            Assert.True(freeSpins.IsEnteringFreespins, "no free spins in 400 spins");
-
-            var session = spins.GetCurrentGameSession();
-            long balance = g.Server.GetBalance(g.UserId, "token");
-            int awarded = freeSpins.TotalFreeSpins;
-            Assert.True(awarded > 0);
-            Assert.Equal(awarded, spins.SpinRecordsLeft);
-            for (int left = awarded - 1; left > 0; left--)
+            var basePays = new Dictionary<(string, int), long>(); // what a line pays in the base game
+            for (int round = 0; round < 12; round++)
             {
-                g.Spin();
-                Assert.True(freeSpins.IsInFreespins);
-                Assert.Equal(left, freeSpins.RemainingFreeSpins);
-                Assert.False(freeSpins.IsRetriggeringFreespins);
+                for (int spin = 0; spin < 400 && !freeSpins.IsEnteringFreespins; spin++)
+                    foreach (var line in g.Spin().WinData.WinLines) basePays[(line.SymbolID, line.WinCoordinates.Length)] = line.WinValue;
+                Assert.True(freeSpins.IsEnteringFreespins, "no free spins in 400 spins");
+                Assert.Equal(2, freeSpins.FreeSpinsMultiplier);
+                var session = spins.GetCurrentGameSession();
+                long balance = g.Server.GetBalance(g.UserId, "token");
+                int played = 0;
+                bool retriggered = false;
+                do
+                {
+                    foreach (var line in g.Spin().WinData.WinLines)
+                        if (basePays.TryGetValue((line.SymbolID, line.WinCoordinates.Length), out long pay)) Assert.Equal(2 * pay, line.WinValue);
+                    played++;
+                    retriggered |= freeSpins.IsRetriggeringFreespins;
+                    Assert.Equal(freeSpins.TotalFreeSpins - played, freeSpins.RemainingFreeSpins);
+                } while (!freeSpins.IsExitingFreeSpins);
+                Assert.Equal(0, spins.SpinRecordsLeft);
+                Assert.Equal(session.GameSessionWin, freeSpins.GetRunningTotalWin());
+                Assert.Equal(balance, g.Server.GetBalance(g.UserId, "token")); // the free spins took no bet
+                if (retriggered) return;
             }
-            g.Spin();
-            Assert.True(freeSpins.IsExitingFreeSpins);
-            Assert.Equal(0, freeSpins.RemainingFreeSpins);
-            Assert.Equal(session.GameSessionWin, freeSpins.GetRunningTotalWin());
-            Assert.Equal(balance, g.Server.GetBalance(g.UserId, "token")); // the free spins took no bet
+            Assert.Fail("no retrigger in 12 free-spin rounds");
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Raltero.Slots.GameFeatures.Anticipation;
 using Raltero.Slots.GameFeatures.Anticipation.Conditions;
+using Raltero.Services.ProgressiveJackpot;
 using Raltero.Slots.ProgressiveJackpot;
 using Raltero.Slots.Services.Providers;
 using Xunit;
@@ -39,6 +40,28 @@ namespace Raltero.Tests.SlotFeatures
             Assert.True(jackpot.isMet());
             g.SpinForced(FeatureGame.Session(FeatureGame.Result("BASEGAME", "BASEGAME", null, ("SEVEN", 3, 1000, false))));
             Assert.False(jackpot.isMet());
+        }
+
+        [Fact]
+        public void A_line_of_the_jackpot_symbols_claims_the_pot_which_replaces_the_line_win_and_is_paid()
+        {
+            using var g = new FeatureGame(c => ((JArray)c["configs"].First(x => (string)x["type"] == "Raltero.Slots.GameStates.GenericGameStateModuleInstaller")
+                ["fields"]["SerializableStateMachine"]["States"][0]["onEntrySequence"]["tasks"]).Add(new JObject { ["Id"] = "InitializeProgressiveJackpot" }));
+            var jackpots = g.App.Resolve<IProgressiveJackpotService>();
+            g.RunUntil(() => jackpots.IsJackpotAvailable(FeatureGame.GameId), "jackpot configuration");
+            var wins = new System.Collections.Generic.List<ProgressiveJackpotWinSignal>();
+            g.App.Resolve<Zenject.SignalBus>().Subscribe<ProgressiveJackpotWinSignal>(wins.Add);
+            var spins = g.Container.Resolve<Raltero.Slots.Services.SpinService.ISpinService>();
+            for (int spin = 0; spin < 300 && wins.Count == 0; spin++)
+            {
+                var result = g.Spin();
+                if (wins.Count == 0) continue;
+                var line = result.WinData.WinLines.Single(l => l.SymbolID == "SEVEN" && l.WinCoordinates.Length == 3);
+                Assert.Equal(wins[0].JackpotAmountWin, line.WinValue);
+                Assert.True(wins[0].JackpotAmountWin >= 50000);
+                Assert.Equal(result.WinData.TotalWin, spins.GetCurrentGameSession().GameSessionWin);
+            }
+            Assert.Single(wins);
         }
 
         [Fact]

@@ -1,4 +1,7 @@
+using System;
 using Raltero.Modules.Games;
+using Raltero.Slots.Keypad.BaseGame.SpinButton;
+using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Tests.App;
 using UnityEngine;
 using Zenject;
@@ -13,6 +16,27 @@ namespace Raltero.Tests.SlotGames
             app.Resolve<IGameActivationService>().LoadGame(gameId);
             Assert(app.App.RunUntil(() => app.App.State == "GAME", "GAME", 30), gameId + " did not reach GAME");
             return app.Resolve<IGameActivationModel>().GameInstance.GetComponent<GameObjectContext>().Container;
+        }
+
+        /// <summary>
+        /// Spins (what the spin button does, pressed each frame until the game in IDLE takes it) until <paramref name="ran"/>
+        /// holds, at most <paramref name="spins"/> spins; each spin's result must come from the server. True when it ran.
+        /// </summary>
+        public static bool SpinUntil(AppHarness app, DiContainer game, Func<bool> ran, int spins = 40)
+        {
+            var results = 0;
+            game.Resolve<SpinResultReceivedSignal>().Event += _ => results++;
+            var spinButton = game.Resolve<ISpinButtonExecutor>();
+            for (var spin = 1; spin <= spins && !ran(); spin++)
+            {
+                var before = results;
+                Assert(app.App.RunUntil(() =>
+                {
+                    if (results == before && !ran()) spinButton.RequestSpin();
+                    return results > before || ran();
+                }, "spin " + spin, 10), "no result for spin " + spin);
+            }
+            return ran();
         }
 
         public static System.Type TypeOf(string fullName) => typeof(Raltero.Slots.Installers.MasterInstaller).Assembly.GetType(fullName, true);

@@ -88,6 +88,88 @@ namespace Raltero.Tests.VideoBingo
             Assert.Equal(start - 800 + over.totalPayout, over.tokenBalance);
             Assert.Equal(over.tokenBalance, Tokens);
             Assert.Equal(Tokens, game.Resolve<IContainerManager>().GetTokenBalance());
+            // The results: the play-again dialog is the one shown, with the round's payout.
+            var dialog = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
+            Assert.True(dialog.gameObject.activeInHierarchy);
+            Assert.Equal(over.totalPayout, dialog.dialogVO.CoinBalance);
+            Assert.Equal(over.totalPayout > 0 ? "You Win!" : "Try Again", dialog.dialogVO.Header);
+        }
+
+        [Fact]
+        public void GuaranteedDaubCallsANumberOfTheCardsAndDaubsIt()
+        {
+            var game = Load();
+            var model = game.Resolve<GameModel>();
+            var caller = game.Resolve<CallerModel>();
+            var cards = game.Resolve<CardsModel>();
+            model.betIndex = 0;
+            model.cardsSelected = 1;
+            game.Resolve<OnClickPlayBingo>().Dispatch();
+            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && cards.numCards == 1, "the round's balls and cards", 10));
+            var called = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
+
+            // As the single-daub boost does once bought: the power-up call, then its ball list and the daub.
+            VBSpinResult powerUp = null;
+            game.Resolve<IVBNetworkService>().UseGuaranteedSingleDaub(new VBSpinParameters(model.betPerCard, 1), r => powerUp = r);
+            Assert.True(_app.App.RunUntil(() => powerUp != null, "the power-up answered", 10));
+            var main = Object.FindObjectsOfType<VBGameObjectContext>().First(c => c.GetComponent<MainGameInstaller>() != null).Container;
+            main.Resolve<UpdateGuaranteedDaub>().Dispatch(powerUp);
+            main.Resolve<ApplyGuaranteedDaub>().Dispatch(ENUM_DAUB_TYPE.SINGLEDAUB_BOOST);
+
+            int number = Assert.Single(caller.numbersToAutodaub);
+            Assert.DoesNotContain(number, called);
+            int cell = cards.GetCellsDataForCard(0).IndexOf(number);
+            Assert.True(cell >= 0);
+            Assert.True(cards.IsCellDaubed(0, cell));
+        }
+
+        [Fact]
+        public void DaubsOnCollectablesAreCollectedAndReportedToTheServer()
+        {
+            var game = Load();
+            var model = game.Resolve<GameModel>();
+            var caller = game.Resolve<CallerModel>();
+            var cards = game.Resolve<CardsModel>();
+            model.betIndex = 0;
+            model.cardsSelected = 4;
+            game.Resolve<OnClickPlayBingo>().Dispatch();
+            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && cards.numCards == 4, "the round's balls and cards", 10));
+            var main = Object.FindObjectsOfType<VBGameObjectContext>().First(c => c.GetComponent<MainGameInstaller>() != null).Container;
+
+            // Each ball called as the hopper calls it, and its number clicked on the cards while it is the current ball.
+            int collected = 0;
+            for (var ball = caller.GetNextBall(); ball != null; ball = caller.GetNextBall())
+                for (int card = 0; card < 4; card++)
+                {
+                    int cell = cards.GetCellsDataForCard(card).IndexOf(int.Parse(ball.ballNumber));
+                    if (cell < 0) continue;
+                    main.Resolve<OnDaub>().Dispatch(new DaubVO(card, cell, ENUM_DAUB_TYPE.NORMAL));
+                    if (cards.IsCollectibleCell(card, cell)) collected++;
+                }
+            Assert.True(_app.App.RunUntil(() => model.numofCollectiblesRequestPending == 0, "the collectables reported", 10));
+
+            Assert.True(collected > 0);
+            Assert.Equal(collected, game.Resolve<CollectionsModel>().GetCollectiblesCount());
+            Assert.Equal(collected, _app.App.Server.Log.Count(l => l == "PUT /videobingo/collectable -> 200"));
+        }
+
+        [Fact]
+        public void BetAboveTheAppBalanceIsRefusedBeforeTheServerIsAsked()
+        {
+            var game = Load();
+            bool adjusted = false;
+            _app.Resolve<Frame.Balance.IBalanceService>().UpdateBalanceAsync("token", 100 - Tokens, _ => adjusted = true);
+            Assert.True(_app.App.RunUntil(() => adjusted, "the balance brought down to 100", 10));
+            var model = game.Resolve<GameModel>();
+            model.betIndex = 4;
+            model.cardsSelected = 4;
+
+            game.Resolve<OnClickPlayBingo>().Dispatch();
+            _app.App.RunUntil(() => false, "a few frames", 0.5f);
+
+            Assert.DoesNotContain(_app.App.Server.Log, l => l.StartsWith("POST /videobingo/playbingo"));
+            Assert.Empty(game.Resolve<CallerModel>().ballsToCall ?? new List<CallerBall>());
+            Assert.Equal(100, Tokens);
         }
 
         [Fact]

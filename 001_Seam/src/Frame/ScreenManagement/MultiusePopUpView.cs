@@ -271,16 +271,16 @@ namespace Frame.ScreenManagement
             if (buttonPositive != null)
                 buttonPositive.GetComponentInChildren<TextMeshProUGUI>().text = _currentParams.PositiveButtonText;
             if (buttonNegative != null)
-                buttonNegative.GetComponentInChildren<TextMeshProUGUI>().text = _currentParams.NegativeButtonText;
+                buttonNegative.GetComponentInChildren<TextMeshProUGUI>(true).text = _currentParams.NegativeButtonText;
             if (buttonSmall1 != null)
-                buttonSmall1.GetComponentInChildren<TextMeshProUGUI>().text = _currentParams.SmallButton1Text;
+                buttonSmall1.GetComponentInChildren<TextMeshProUGUI>(true).text = _currentParams.SmallButton1Text;
             if (buttonSmall2 != null)
-                buttonSmall2.GetComponentInChildren<TextMeshProUGUI>().text = _currentParams.SmallButton2Text;
+                buttonSmall2.GetComponentInChildren<TextMeshProUGUI>(true).text = _currentParams.SmallButton2Text;
             
             //SET INPUT TEXT
             if (popUpInputText != null)
             {
-                var inputField = popUpInputText.GetComponentInChildren<TMP_InputField>();
+                var inputField = popUpInputText.GetComponentInChildren<TMP_InputField>(true);
                 inputField.text = _currentParams.InputText;
                 var placeholder = inputField.placeholder as TMP_Text;
                 if (placeholder != null)

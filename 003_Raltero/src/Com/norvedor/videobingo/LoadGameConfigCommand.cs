@@ -10,12 +10,16 @@ namespace com.norvedor.videobingo
     {
         [Inject] private IVBNetworkService networkService;
         [Inject] public ConfigModel configModel { get; set; }
+        [Inject] public PatternsModel patternsModel { get; set; }
+        [Inject] public CollectionsModel collectionsModel { get; set; }
         [Inject] public LoadScreenSignal loadScreenSignal { get; set; }
 
         public override void Execute()
         {
             base.Execute();
             configModel.LoadData(networkService.GetVBConfig<IVbEngineConfig>());
+            patternsModel.InitWithData(networkService.GetVBConfig<IVbEngineConfig>().GetPatterns());
+            collectionsModel.UpdateData((networkService.GetVBConfig<IVbEngineConfig>().GetClientConfig() as VBClientConfig)?.collectibles);
             VBLog.LeaveBreadcrumb("[LoadGameConfigCommand]: LoadScreen MAIN_GAME");
             loadScreenSignal.Dispatch(ENUM_SCREEN_TYPE.MAIN_GAME);
         }

@@ -1,0 +1,59 @@
+// Stand-in for the Seam slots backend's game features: free-spin retriggers and the free-spin multiplier, on the free spins the slot spin draws (keys under the game's "freeSpins" in slots-data.json).
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace SeamServerStub
+{
+    public sealed partial class SeamServer
+    {
+        partial void RegisterSlotFeatureRoutes()
+        {
+            SpinFeatures.Add(FreeSpinRetriggersAndMultiplier);
+            // A line's "jackpot" flag is sent only when set: the app adds it to a line whose jackpot claim was approved (a flag already there makes that throw).
+            SpinFeatures.Add((gameId, data, reply, random) =>
+            {
+                foreach (var pattern in reply["data"]["results"].SelectMany(r => r["winData"]["winPatterns"]).OfType<JObject>())
+                    if (pattern["jackpot"]?.Type == JTokenType.Boolean && !(bool)pattern["jackpot"]) pattern.Remove("jackpot");
+            });
+        }
+
+        /// <summary>
+        /// Replays the free spins of a spin that entered them: each free spin's wins are multiplied by
+        /// freeSpins.multiplier (shown on every free-spin result), and a free spin showing freeSpins.retrigger.count
+        /// scatters adds freeSpins.retrigger.spins to the spins left (more spins are drawn as needed). The remaining
+        /// counts, the running total and the session win follow.
+        /// </summary>
+        private void FreeSpinRetriggersAndMultiplier(string gameId, JObject data, JObject reply, Random random)
+        {
+            var freeSpins = data["freeSpins"];
+            var results = (JArray)reply["data"]["results"];
+            if (freeSpins == null || (freeSpins["multiplier"] == null && freeSpins["retrigger"] == null) || (string)results[0]["nextGameState"] != "FREESPINS")
+            {
+                return;
+            }
+            int multiplier = (int?)freeSpins["multiplier"] ?? 1;
+            int retriggerCount = (int?)freeSpins["retrigger"]?["count"] ?? int.MaxValue, retriggerSpins = (int?)freeSpins["retrigger"]?["spins"] ?? 0;
+            string scatter = (string)freeSpins["symbol"];
+            int awarded = (int)freeSpins["spins"], left = awarded, coinValue = (int)reply["data"]["coinValue"];
+            long won = (long)results[0]["winData"]["winAmount"];
+            if (freeSpins["multiplier"] != null) results[0]["gameSpecificKeyValues"]["multiplier"] = multiplier;
+
+            for (int index = 1; left > 0; index++)
+            {
+                if (index == results.Count) results.Add(SpinOnce(_slotGames[gameId], coinValue, "FREESPINS", index).Result);
+                var result = (JObject)results[index];
+                var winData = (JObject)result["winData"];
+                foreach (var pattern in winData["winPatterns"]) pattern["winAmount"] = (long)pattern["winAmount"] * multiplier;
+                winData["winAmount"] = (long)winData["winAmount"] * multiplier;
+                won += (long)winData["winAmount"];
+                left--;
+                if (result["reelGridState"].Sum(reel => reel.Count(s => (string)s == scatter)) >= retriggerCount) left += retriggerSpins;
+                result["nextGameState"] = left == 0 ? "BASEGAME" : "FREESPINS";
+                SetFreeSpinValues(result, awarded, left, won);
+                if (freeSpins["multiplier"] != null) result["gameSpecificKeyValues"]["multiplier"] = multiplier;
+            }
+            reply["data"]["gameSessionWin"] = won;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System.Reflection;
+using Raltero.Slots.Services.SpinService;
+using Raltero.Slots.Wof10x.Features.PrizeWheel.Model;
+using Raltero.Slots.Wof10x.Features.PrizeWheel.Views;
+using Raltero.Slots.Wof3d.Features.MoneyWheel.Model;
+using Raltero.Slots.Wof3d.Features.MoneyWheel.View;
+using Raltero.Slots.WofClassic.Features.PrizeWheel.Model;
+using Raltero.Slots.WofClassic.Features.PrizeWheel.Views;
+using Raltero.Tests.App;
+using UnityEngine;
+using Xunit;
+
+namespace Raltero.Tests.SlotGames
+{
+    /// <summary>The wheel games: a spin whose result carries a wheel runs the game's wheel feature from its own state machine.</summary>
+    public class WofTests
+    {
+        static Transform Wheel(Component view, string field) => (Transform)view.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+
+        static bool TurnedTo(Transform wheel, Quaternion expected) => Quaternion.Angle(wheel.localRotation, expected) < 0.01f;
+
+        [Fact]
+        public void Wof3d_money_wheel_turns_to_the_drawn_prize_which_the_session_pays()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof3d");
+            var wheel = Wheel(Object.FindObjectOfType<MoneyWheelView>(), "_moneyWheelTransform");
+            var model = game.Resolve<IMoneyWheelModel>();
+
+            var result = GameSpins.SpinUntil(app, game, r => r.Value("moneyWheel") != null);
+
+            Assert.True(app.App.RunUntil(() => TurnedTo(wheel, Quaternion.Euler(0, 360 / model.NumberOfPrizesInWheel * model.Index, 0)), "money wheel turned", 5));
+            Assert.True(model.Payout > 0);
+            Assert.Equal(result.WinData.TotalWin + model.Payout, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+        }
+
+        [Fact]
+        public void WofClassic_prize_wheel_spins_once_per_prize_drawn_until_none_remain()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof_classic");
+            var wheel = Wheel(Object.FindObjectOfType<PrizeWheelView>(), "_prizeWheelTransform");
+            var model = game.Resolve<IPrizeWheelModel>();
+
+            GameSpins.SpinUntil(app, game, r => r.Value("prizes") != null);
+
+            Assert.True(app.App.RunUntil(() => model.PrizesRemaining == 0, "prize wheel spins", 5));
+            Assert.True(model.TotalPrizes >= 1);
+            Assert.True(TurnedTo(wheel, Quaternion.Euler(0, 0, 360 / model.NumberOfWheelPrizes * model.CurrentPrizeWheelSpin.id)));
+            Assert.Equal(model.CurrentMultiplier * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentCoinValue, model.CurrentPrizeWheelSpin.prize);
+        }
+
+        [Fact]
+        public void Wof10x_prize_wheel_turns_to_the_triggered_prize()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof10x");
+            var wheel = Wheel(Object.FindObjectOfType<Wof2x4xPrizeWheelView>(), "_prizeWheelTransform");
+            var model = game.Resolve<Wof2x4xIPrizeWheelModel>();
+
+            GameSpins.SpinUntil(app, game, r => r.Value("wheelTrigger") != null);
+
+            Assert.True(app.App.RunUntil(() => model.PrizesRemaining == 0, "prize wheel spin", 5));
+            Assert.True(TurnedTo(wheel, Quaternion.Euler(0, 0, 360 / (model.NumberOfWheelPrizes - 1) * (model.CurrentPrizeWheelSpin.id - 1))));
+            Assert.Equal(model.CurrentMultiplier * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentCoinValue, model.TotalWin);
+        }
+    }
+}
