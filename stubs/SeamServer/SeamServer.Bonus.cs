@@ -221,7 +221,8 @@ namespace SeamServerStub
         /// <summary>
         /// Claims a tier's pot: approved when the claim names the pot's current start date (no one won it since the
         /// client read it); the pot is credited in tokens, the winner recorded and the pot starts again at its seed.
-        /// A claim naming an older pot is answered not approved and credits nothing.
+        /// A claim naming an older pot is answered not approved and credits nothing. A claim from a slot spin (its session
+        /// under data.data) has the pot replace the qualifying line's win, which the spin already paid: that much less is credited.
         /// </summary>
         private Reply ClaimJackpot(Call c)
         {
@@ -241,7 +242,10 @@ namespace SeamServerStub
             };
             if (approved)
             {
-                Credit(user, "token", amount);
+                var qualified = pot.Config["qualified"];
+                var line = c.Json()["data"]?["data"]?["results"]?[0]?["winData"]?["winPatterns"]?.FirstOrDefault(p =>
+                    (string)p["symbol"] == (string)qualified?["symbol"] && p["winCoords"].Count() == ((int?)qualified?["size"] ?? -1));
+                Credit(user, "token", amount - ((long?)line?["winAmount"] ?? 0));
                 pot.Winner = new JObject { ["name"] = (string)user.Profile["name"] ?? user.Id, ["amountWon"] = amount, ["winDate"] = Iso(now) };
                 pot.Amount = (long)pot.Config["seed"];
                 pot.StartDate = now;

@@ -1,5 +1,7 @@
-// Stand-in for the Seam slots backend's game features: free-spin retriggers and the free-spin multiplier, on the free spins the slot spin draws (keys under the game's "freeSpins" in slots-data.json).
+// Stand-in for the Seam slots backend's game features: free-spin retriggers and the free-spin multiplier, on the free spins the slot spin draws (keys under the game's "freeSpins" in slots-data.json);
+// the token fairy's configuration in a game's init data (slotfeatures-data.json).
 using System;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -10,12 +12,19 @@ namespace SeamServerStub
         partial void RegisterSlotFeatureRoutes()
         {
             SpinFeatures.Add(FreeSpinRetriggersAndMultiplier);
-            // A line's "jackpot" flag is sent only when set: the app adds it to a line whose jackpot claim was approved (a flag already there makes that throw).
-            SpinFeatures.Add((gameId, data, reply, random) =>
+            // A game's init data carries its "mtf" section (the token fairy's award configuration) when slotfeatures-data.json has one for it.
+            string file = FindBeside("slotfeatures-data.json");
+            var mtf = file == null ? new JObject() : (JObject)JObject.Parse(File.ReadAllText(file))["mtf"];
+            foreach (var route in _routes.Where(r => string.Join("/", r.Segments) == "slots/v1/games/{gameId}/init"))
             {
-                foreach (var pattern in reply["data"]["results"].SelectMany(r => r["winData"]["winPatterns"]).OfType<JObject>())
-                    if (pattern["jackpot"]?.Type == JTokenType.Boolean && !(bool)pattern["jackpot"]) pattern.Remove("jackpot");
-            });
+                var init = route.Handler;
+                route.Handler = c =>
+                {
+                    var reply = init(c);
+                    if (reply.Body is JObject body && body["data"] is JObject data && mtf[c.PathParams["gameId"]] != null) data["mtf"] = mtf[c.PathParams["gameId"]].DeepClone();
+                    return reply;
+                };
+            }
         }
 
         /// <summary>

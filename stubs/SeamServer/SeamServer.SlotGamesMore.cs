@@ -1,5 +1,6 @@
-// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, and the claim of an offered prize.
+// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize, and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -15,6 +16,12 @@ namespace SeamServerStub
         partial void RegisterMoreSlotGameRoutes()
         {
             Map("POST", "/slots/v1/games/{gameId}/claim", ClaimPrize);
+            foreach (var route in _routes.Where(r => string.Join("/", r.Segments) == "slots/v1/games/{gameId}/init"))
+            {
+                var plain = route.Handler;
+                route.Handler = c => High5InitData(c, plain(c));
+            }
+            SpinFeatures.Add(AddHigh5SpinRecords);
             SpinFeatures.Add((gameId, game, reply, random) =>
             {
                 if (!(game["features"] is JArray features)) return;
@@ -120,6 +127,88 @@ namespace SeamServerStub
                 balance.Updated = DateTime.UtcNow;
             }
             return new Reply(200, new JObject { ["tokenBalance"] = balance.Value });
+        }
+
+        /// <summary>A High5 game (its data lists "symbols"; a symbol's id and basic type are its index there) answers init with the symbols and numeric reel strips its init parser reads.</summary>
+        private Reply High5InitData(Call c, Reply reply)
+        {
+            if (!_slotGames.TryGetValue(c.PathParams["gameId"], out SlotGame game) || !(game.Data["symbols"] is JArray symbols)) return reply;
+            var names = symbols.Select(s => (string)s).ToList();
+            var data = (JObject)((JObject)reply.Body)["data"];
+            data["responseId"] = ++_high5ResponseId;
+            data["success"] = true;
+            data["errorCode"] = 0;
+            data["symbols"] = new JArray(names.Select((name, id) => new JObject { ["id"] = id, ["basicType"] = id, ["name"] = name }));
+            data["reelStrips"] = new JArray(game.Strips.Select(strip => new JArray(strip.Select(s => names.IndexOf(s)))));
+            return reply;
+        }
+
+        private int _high5ResponseId;
+
+        /// <summary>
+        /// A High5 game's spin answers spin records: one per drawn result, paying its paylines as outcomes; with "tumbling" in the data a
+        /// record that wins tumbles: its winning cells go, the cells above drop, the top of a newly drawn window falls in, and the next
+        /// record (new stops) pays that grid, until one wins nothing. The tumbles' wins join the session's win.
+        /// </summary>
+        private void AddHigh5SpinRecords(string gameId, JObject gameData, JObject reply, Random random)
+        {
+            if (!(gameData["symbols"] is JArray symbols)) return;
+            var names = symbols.Select(s => (string)s).ToList();
+            SlotGame game = _slotGames[gameId];
+            var data = (JObject)reply["data"];
+            long coinValue = (long)data["coinValue"], tumbleWins = 0, sessionWin = 0;
+            var records = new JArray();
+            foreach (JObject result in data["results"])
+            {
+                bool bonus = (string)result["gameState"] == "FREESPINS", triggered = !bonus && (string)result["nextGameState"] == "FREESPINS";
+                int[] stops = result["stopPositions"].Select(s => (int)s).ToArray();
+                string[][] grid = result["reelGridState"].Select(reel => reel.Select(s => (string)s).ToArray()).ToArray();
+                for (bool first = true; ; first = false)
+                {
+                    var outcomes = new JArray();
+                    var won = new HashSet<(int Reel, int Row)>();
+                    long credits = 0;
+                    for (int line = 0; line < game.Paylines.Length; line++)
+                    {
+                        int[] rows = game.Paylines[line];
+                        int count = 1;
+                        while (count < rows.Length && grid[count][rows[count]] == grid[0][rows[0]]) count++;
+                        var pay = (gameData["paytable"][grid[0][rows[0]]] as JArray)?.Where(p => (int)p["amount"] <= count).OrderByDescending(p => (int)p["amount"]).FirstOrDefault();
+                        if (pay == null) continue;
+                        credits += (long)pay["pay"] * coinValue;
+                        for (int reel = 0; reel < count; reel++) won.Add((reel, rows[reel]));
+                        outcomes.Add(new JObject
+                        {
+                            ["type"] = "PaylineOutcome", ["winningType"] = names.IndexOf(grid[0][rows[0]]), ["ofAKindCount"] = count,
+                            ["paylineIndex"] = line, ["creditsValue"] = (long)pay["pay"] * coinValue
+                        });
+                    }
+                    bool tumbles = (bool?)gameData["tumbling"] == true && won.Count > 0;
+                    records.Add(new JObject
+                    {
+                        ["stops"] = new JArray(stops), ["replacement"] = new JArray(), ["outcomes"] = outcomes, ["creditsWon"] = credits,
+                        ["bonus"] = bonus, ["bonusTriggered"] = first && triggered, ["spinsWon"] = first && triggered ? result["gameSpecificKeyValues"]["freespins"] : 0,
+                        ["tumblingOccurs"] = tumbles
+                    });
+                    sessionWin += credits;
+                    if (!first) tumbleWins += credits;
+                    if (!tumbles) break;
+                    stops = game.Strips.Select(strip => random.Next(strip.Length)).ToArray();
+                    grid = grid.Select((reel, x) =>
+                    {
+                        int gone = reel.Where((_, y) => won.Contains((x, y))).Count();
+                        return Enumerable.Range(0, gone).Select(y => game.Strips[x][(stops[x] + y) % game.Strips[x].Length])
+                            .Concat(reel.Where((_, y) => !won.Contains((x, y)))).ToArray();
+                    }).ToArray();
+                }
+            }
+            data["gameSessionWin"] = (long)data["gameSessionWin"] + tumbleWins;
+            data["responseId"] = ++_high5ResponseId;
+            data["success"] = true;
+            data["errorCode"] = 0;
+            data["spinRecords"] = records;
+            data["totalCreditsWon"] = sessionWin;
+            data["totalSpinsWon"] = records.Sum(r => (int)r["spinsWon"]);
         }
     }
 }

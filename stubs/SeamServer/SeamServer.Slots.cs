@@ -210,7 +210,6 @@ namespace SeamServerStub
                     ["symbol"] = symbol,
                     ["paylineId"] = line.ToString(),
                     ["winAmount"] = amount,
-                    ["jackpot"] = false,
                     ["winCoords"] = new JArray(Enumerable.Range(0, paidCount).Select(reel => new JObject { ["x"] = reel, ["y"] = rows[reel] }))
                 });
             }

@@ -19,7 +19,7 @@ namespace Start
             var game = Game();
             Console.WriteLine($"[play] video bingo loaded: bet options {string.Join(",", game.Resolve<ConfigModel>().betOptions)}");
             var first = Round(app, game, 0, 2);
-            var second = first.HasValue ? Round(app, game, 4, 4) : null;
+            var second = first.HasValue ? Round(app, game, 4, 4, true) : null;
             if (first == null || second == null) return false;
             Console.WriteLine($"[play] rounds: {(first.Value ? "a win" : "no win")}, then {(second.Value ? "a win" : "no win")}");
             // Leaving as the game's exit does (IContainerManager.ReturnToDashboard).
@@ -49,12 +49,13 @@ namespace Start
         private static int Calls(AppStart app, string prefix) => app.Server.Log.Count(l => l.StartsWith(prefix));
 
         /// <summary>
-        /// Chooses the bet and cards as the bet panel does, presses play (OnClickPlayBingo), calls the balls as the hopper
+        /// Chooses the bet and cards as the bet panel does, presses play (OnClickPlayBingo; after a round, the results
+        /// dialog's Continue, which closes it and plays again), calls the balls as the hopper
         /// does, daubs every called number on the cards as the cells' clicks do (OnDaub: daubs on collectables are reported,
         /// the collection step of the meta game), and ends the round (GameEndCallSignal: the bingo verified and paid).
         /// </summary>
         /// <returns>Whether the round won (null: a step failed or the balance did not add up).</returns>
-        public static bool? Round(AppStart app, DiContainer game, int betIndex, int cards)
+        public static bool? Round(AppStart app, DiContainer game, int betIndex, int cards, bool again = false)
         {
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
@@ -65,7 +66,8 @@ namespace Start
             Console.WriteLine($"[play] round: {cards} cards x {model.betPerCard}, balance {before}");
             int plays = Calls(app, "POST /videobingo/playbingo");
             int verifies = Calls(app, "PUT /videobingo/verifybingo");
-            game.Resolve<OnClickPlayBingo>().Dispatch();
+            if (!again) game.Resolve<OnClickPlayBingo>().Dispatch();
+            else if (!app.RunUntil(() => app.Press(typeof(PlayAgainDialogView), "continueBtn"), "the results dialog's Continue pressed", 10)) return null;
             if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays && caller.ballsToCall?.Count > 0 && cardsModel.numCards == cards, "the round's balls and cards", 20)) return null;
             var main = MainGame();
             if (main == null)

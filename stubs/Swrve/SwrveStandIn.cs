@@ -26,7 +26,8 @@ public class SwrveComponent : MonoBehaviour
         }
     }
 
-    public SwrveSDK SDK;
+    /// <summary>An SDK not yet started (Initialised false) until Init replaces it.</summary>
+    public SwrveSDK SDK = new SwrveSDK(0, null, new SwrveConfig());
 
     public void Init(int appId, string apiKey, SwrveConfig config = null)
     {

@@ -59,6 +59,14 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
+        private static Material s_DefaultSpriteMaterial;
+
+        /// <summary>A new sprite renderer draws with the shared default sprite material, as in Unity.</summary>
+        public SpriteRenderer()
+        {
+            sharedMaterial = s_DefaultSpriteMaterial != null ? s_DefaultSpriteMaterial : (s_DefaultSpriteMaterial = new Material(Shader.Find("Sprites/Default")) { name = "Sprites-Default" });
+        }
+
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }

@@ -54,12 +54,14 @@ namespace Raltero.Tests.SlotFeatures
             var spins = g.Container.Resolve<Raltero.Slots.Services.SpinService.ISpinService>();
             for (int spin = 0; spin < 300 && wins.Count == 0; spin++)
             {
+                long balance = g.Server.GetBalance(g.UserId, "token");
                 var result = g.Spin();
                 if (wins.Count == 0) continue;
                 var line = result.WinData.WinLines.Single(l => l.SymbolID == "SEVEN" && l.WinCoordinates.Length == 3);
                 Assert.Equal(wins[0].JackpotAmountWin, line.WinValue);
                 Assert.True(wins[0].JackpotAmountWin >= 50000);
                 Assert.Equal(result.WinData.TotalWin, spins.GetCurrentGameSession().GameSessionWin);
+                Assert.Equal(balance - 100 + result.WinData.TotalWin, g.Server.GetBalance(g.UserId, "token")); // the pot paid once, in place of the line
             }
             Assert.Single(wins);
         }

@@ -1,6 +1,7 @@
 using System;
 using Raltero.Modules.Games;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
+using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Tests.App;
 using UnityEngine;
@@ -38,6 +39,18 @@ namespace Raltero.Tests.SlotGames
             }
             return ran();
         }
+
+        /// <summary>Spins as above until a result the server sent carries the feature; returns that result.</summary>
+        public static SpinResultVO SpinUntil(AppHarness app, DiContainer game, Func<SpinResultVO, bool> carriesFeature, int spins = 40)
+        {
+            SpinResultVO found = null;
+            game.Resolve<SpinResultReceivedSignal>().Event += result => { if (found == null && carriesFeature(result)) found = result; };
+            Assert(SpinUntil(app, game, () => found != null, spins), "no spin of " + spins + " carried the feature");
+            return found;
+        }
+
+        /// <summary>The value a result carries under key, null when it carries none.</summary>
+        public static object Value(this SpinResultVO result, string key) => result.GameSpecificValues != null && result.GameSpecificValues.TryGetValue(key, out var value) ? value : null;
 
         public static System.Type TypeOf(string fullName) => typeof(Raltero.Slots.Installers.MasterInstaller).Assembly.GetType(fullName, true);
 

@@ -27,7 +27,7 @@ namespace Raltero.Tests.SlotGames
             var wheel = Wheel(Object.FindObjectOfType<MoneyWheelView>(), "_moneyWheelTransform");
             var model = game.Resolve<IMoneyWheelModel>();
 
-            var result = GameSpins.SpinUntil(app, game, r => r.Value("moneyWheel") != null);
+            var result = GameLoad.SpinUntil(app, game, r => r.Value("moneyWheel") != null);
 
             Assert.True(app.App.RunUntil(() => TurnedTo(wheel, Quaternion.Euler(0, 360 / model.NumberOfPrizesInWheel * model.Index, 0)), "money wheel turned", 5));
             Assert.True(model.Payout > 0);
@@ -42,7 +42,7 @@ namespace Raltero.Tests.SlotGames
             var wheel = Wheel(Object.FindObjectOfType<PrizeWheelView>(), "_prizeWheelTransform");
             var model = game.Resolve<IPrizeWheelModel>();
 
-            GameSpins.SpinUntil(app, game, r => r.Value("prizes") != null);
+            GameLoad.SpinUntil(app, game, r => r.Value("prizes") != null);
 
             Assert.True(app.App.RunUntil(() => model.PrizesRemaining == 0, "prize wheel spins", 5));
             Assert.True(model.TotalPrizes >= 1);
@@ -58,7 +58,7 @@ namespace Raltero.Tests.SlotGames
             var wheel = Wheel(Object.FindObjectOfType<Wof2x4xPrizeWheelView>(), "_prizeWheelTransform");
             var model = game.Resolve<Wof2x4xIPrizeWheelModel>();
 
-            GameSpins.SpinUntil(app, game, r => r.Value("wheelTrigger") != null);
+            GameLoad.SpinUntil(app, game, r => r.Value("wheelTrigger") != null);
 
             Assert.True(app.App.RunUntil(() => model.PrizesRemaining == 0, "prize wheel spin", 5));
             Assert.True(TurnedTo(wheel, Quaternion.Euler(0, 0, 360 / (model.NumberOfWheelPrizes - 1) * (model.CurrentPrizeWheelSpin.id - 1))));

@@ -3,6 +3,7 @@ using Frame.Authentication;
 using Frame.Orchestration;
 using Raltero.Modules.Games;
 using Raltero.Slots.Bets;
+using Raltero.Slots.GameStates;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
@@ -41,6 +42,7 @@ namespace Raltero.Tests.Slots
             long won = 0;
             for (int spin = 1; spin <= 12 && (won == 0 || spin <= 3); spin++)
             {
+                Assert.True(app.App.RunUntil(() => game.Resolve<GameFlowFSMWithoutEnum>().State.Name == "IDLE", "IDLE", 10)); // spin pressed once the game is idle again
                 received.Clear();
                 long bet = game.Resolve<IBetModel>().CurrentTotalBet;
                 game.Resolve<ISpinButtonExecutor>().RequestSpin();

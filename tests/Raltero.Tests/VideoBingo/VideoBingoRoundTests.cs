@@ -87,12 +87,14 @@ namespace Raltero.Tests.VideoBingo
             Assert.Equal(over.bingoPayouts.Values.Sum(p => p.bingoWinning), over.totalPayout);
             Assert.Equal(start - 800 + over.totalPayout, over.tokenBalance);
             Assert.Equal(over.tokenBalance, Tokens);
-            Assert.Equal(Tokens, game.Resolve<IContainerManager>().GetTokenBalance());
             // The results: the play-again dialog is the one shown, with the round's payout.
             var dialog = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
             Assert.True(dialog.gameObject.activeInHierarchy);
             Assert.Equal(over.totalPayout, dialog.dialogVO.CoinBalance);
             Assert.Equal(over.totalPayout > 0 ? "You Win!" : "Try Again", dialog.dialogVO.Header);
+            // Its coins counted into the balance once, when its Continue shows.
+            Assert.True(_app.App.RunUntil(() => dialog.continueBtn.IsActive(), "the results dialog's Continue shown", 10));
+            Assert.Equal(Tokens, game.Resolve<IContainerManager>().GetTokenBalance());
         }
 
         [Fact]

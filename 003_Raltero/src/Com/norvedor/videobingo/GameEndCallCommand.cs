@@ -6,7 +6,7 @@ namespace com.norvedor.videobingo
     /// <summary>
     /// Ends the round on the server: the daubed cells of the played cards are sent to be verified
     /// against the called balls, the verified payout and balance go into the game-over data, the
-    /// balance is updated and the game-over dialog shown.
+    /// balance before the win is set and the game-over dialog shown (it adds the win).
     /// </summary>
     public class GameEndCallCommand : VBCommand
     {
@@ -56,7 +56,8 @@ namespace com.norvedor.videobingo
                     if (result.state != null)
                     {
                         vo.tokenBalance = result.state.TokenBalance;
-                        setTokenBalanceSignal.Dispatch(result.state.TokenBalance, false);
+                        // The win is left out: the results dialog adds it when its coins land.
+                        setTokenBalanceSignal.Dispatch(result.state.TokenBalance - vo.totalPayout, false);
                     }
                 }
                 VBLog.LeaveBreadcrumb("[GameEndCallCommand]: payout " + vo.totalPayout);
