@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -34,18 +33,12 @@ namespace SeamServerStub
 
         partial void RegisterAdsRoutes()
         {
-            _adsData = JsonConvert.DeserializeObject<AdsData>(File.ReadAllText(AdsDataFile()));
+            _adsData = JsonConvert.DeserializeObject<AdsData>(File.ReadAllText(SeamServerSettings.FindDataFile("ads-data.json")));
             foreach (var entry in _adsData.FeatureConfig)
                 if (!_settings.FeatureConfig.ContainsKey(entry.Key)) _settings.FeatureConfig[entry.Key] = entry.Value.DeepClone();
 
             Map("POST", "/ads/v1/reward/request/{id}", RequestRewardId);
             Map("POST", "/ads/v1/reward/claim/{id}", ClaimAdReward);
-        }
-
-        private static string AdsDataFile([CallerFilePath] string sourceFile = "")
-        {
-            string beside = Path.Combine(AppContext.BaseDirectory, "ads-data.json");
-            return File.Exists(beside) ? beside : Path.Combine(Path.GetDirectoryName(sourceFile), "ads-data.json");
         }
 
         /// <summary>A new reward id for the session user and the placement in the path; the answer is the id as a JSON string.</summary>

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -62,7 +61,7 @@ namespace SeamServerStub
 
         partial void RegisterBonusRoutes()
         {
-            _bonusData = JsonConvert.DeserializeObject<BonusData>(File.ReadAllText(BonusDataFile()));
+            _bonusData = JsonConvert.DeserializeObject<BonusData>(File.ReadAllText(SeamServerSettings.FindDataFile("bonus-data.json")));
             // Each configured timed bonus gets a timer (new users may collect at once) unless server-data.json already sets one.
             foreach (JObject config in _bonusData.BonusConfigs)
             {
@@ -90,13 +89,6 @@ namespace SeamServerStub
             Map("GET", "/jackpots/v1/config/{gameId}", c => { RequireUser(c); return new Reply(200, JackpotGame(c.PathParams["gameId"], JackpotConfigTier)); });
             Map("GET", "/jackpots/v1/status/{gameId}", c => { RequireUser(c); return new Reply(200, JackpotGame(c.PathParams["gameId"], JackpotStatusTier)); });
             Map("POST", "/jackpots/v1/claim/{gameId}/{tier}", ClaimJackpot);
-        }
-
-        /// <summary>bonus-data.json beside the running assembly, else beside this source file.</summary>
-        private static string BonusDataFile([CallerFilePath] string sourceFile = "")
-        {
-            string beside = Path.Combine(AppContext.BaseDirectory, "bonus-data.json");
-            return File.Exists(beside) ? beside : Path.Combine(Path.GetDirectoryName(sourceFile), "bonus-data.json");
         }
 
         /// <summary>A configuration in the bonus service's shape; its interval is the one the claims use.</summary>

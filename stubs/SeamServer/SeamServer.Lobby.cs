@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -23,7 +22,7 @@ namespace SeamServerStub
 
         partial void RegisterLobbyRoutes()
         {
-            _lobbyData = JsonConvert.DeserializeObject<LobbyData>(File.ReadAllText(LobbyDataFile()));
+            _lobbyData = JsonConvert.DeserializeObject<LobbyData>(File.ReadAllText(SeamServerSettings.FindDataFile("lobby-data.json")));
             foreach (var category in _lobbyData.StoreCategories)
                 if (!_settings.StoreCategories.ContainsKey(category.Key)) _settings.StoreCategories[category.Key] = category.Value;
 
@@ -49,13 +48,6 @@ namespace SeamServerStub
             RequireUser(c);
             _sessions.Remove(c.SessionToken);
             return new Reply(200, new JObject());
-        }
-
-        /// <summary>lobby-data.json beside the running assembly, else beside this source file.</summary>
-        private static string LobbyDataFile([CallerFilePath] string sourceFile = "")
-        {
-            string beside = Path.Combine(AppContext.BaseDirectory, "lobby-data.json");
-            return File.Exists(beside) ? beside : Path.Combine(Path.GetDirectoryName(sourceFile), "lobby-data.json");
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace SeamServerStub
         {
             SpinFeatures.Add(FreeSpinRetriggersAndMultiplier);
             // A game's init data carries its "mtf" section (the token fairy's award configuration) when slotfeatures-data.json has one for it.
-            string file = FindBeside("slotfeatures-data.json");
+            string file = SeamServerSettings.FindBeside("slotfeatures-data.json");
             var mtf = file == null ? new JObject() : (JObject)JObject.Parse(File.ReadAllText(file))["mtf"];
             foreach (var route in _routes.Where(r => string.Join("/", r.Segments) == "slots/v1/games/{gameId}/init"))
             {

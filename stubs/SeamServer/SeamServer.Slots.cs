@@ -36,7 +36,7 @@ namespace SeamServerStub
         private static Dictionary<string, SlotGame> LoadSlotGames()
         {
             var games = new Dictionary<string, SlotGame>();
-            foreach (string path in new[] { FindBeside(SlotsDataFileName) }.Where(p => p != null).Concat(SlotGamesDataFiles()))
+            foreach (string path in new[] { SeamServerSettings.FindBeside(SlotsDataFileName) }.Where(p => p != null).Concat(SlotGamesDataFiles()))
             foreach (var entry in (JObject)JObject.Parse(File.ReadAllText(path))["games"])
             {
                 var data = (JObject)entry.Value;
@@ -52,23 +52,11 @@ namespace SeamServerStub
             return games;
         }
 
-        /// <summary>A data file next to the running assembly, else in stubs/SeamServer in the nearest folder above it.</summary>
-        private static string FindBeside(string fileName)
-        {
-            string beside = Path.Combine(AppContext.BaseDirectory, fileName);
-            if (File.Exists(beside)) return beside;
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string candidate = Path.Combine(dir.FullName, "stubs", "SeamServer", fileName);
-                if (File.Exists(candidate)) return candidate;
-            }
-            return null;
-        }
 
         /// <summary>The games' own data files (<see cref="SlotGamesDataFilePattern"/>) beside slots-data.json, in name order.</summary>
         private static IEnumerable<string> SlotGamesDataFiles()
         {
-            string slotsData = FindBeside(SlotsDataFileName);
+            string slotsData = SeamServerSettings.FindBeside(SlotsDataFileName);
             return slotsData == null ? Enumerable.Empty<string>() : Directory.GetFiles(Path.GetDirectoryName(slotsData), SlotGamesDataFilePattern).OrderBy(p => p, StringComparer.Ordinal);
         }
 

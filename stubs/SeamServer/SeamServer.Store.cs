@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -41,7 +40,7 @@ namespace SeamServerStub
         partial void RegisterStoreRoutes()
         {
             // The catalogue is kept in store-data.json; its categories replace those of the same key in server-data.json.
-            var data = JsonConvert.DeserializeObject<StoreData>(File.ReadAllText(StoreDataFile()));
+            var data = JsonConvert.DeserializeObject<StoreData>(File.ReadAllText(SeamServerSettings.FindDataFile("store-data.json")));
             foreach (var category in data.StoreCategories)
                 _settings.StoreCategories[category.Key] = category.Value;
             if (_settings.Promotions.Count == 0) _settings.Promotions = data.Promotions;
@@ -52,13 +51,6 @@ namespace SeamServerStub
             Map("POST", "/store/v1/orders/verify", VerifyOrder);
             Map("POST", "/store/v1/orders/{id}/cancel", CancelOrder);
             Map("POST", "/store/v1/orders/{id}/confirm", ConfirmOrder);
-        }
-
-        /// <summary>store-data.json beside the running assembly, else beside this source file.</summary>
-        private static string StoreDataFile([CallerFilePath] string sourceFile = "")
-        {
-            string beside = Path.Combine(AppContext.BaseDirectory, "store-data.json");
-            return File.Exists(beside) ? beside : Path.Combine(Path.GetDirectoryName(sourceFile), "store-data.json");
         }
 
         /// <summary>Every enabled product of every category, once each.</summary>

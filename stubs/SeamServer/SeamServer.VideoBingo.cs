@@ -48,7 +48,7 @@ namespace SeamServerStub
 
         partial void RegisterVideoBingoRoutes()
         {
-            string path = FindBeside(VideoBingoDataFileName);
+            string path = SeamServerSettings.FindBeside(VideoBingoDataFileName);
             _bingoData = path != null ? JObject.Parse(File.ReadAllText(path)) : new JObject();
             _bingoRandom = new Random((int?)_bingoData["seed"] ?? 0);
             Map("GET", "/videobingo/engineconfig", c => { RequireUser(c); return BingoResult(EngineConfig()); });

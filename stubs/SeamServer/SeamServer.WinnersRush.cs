@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -29,7 +28,7 @@ namespace SeamServerStub
 
         partial void RegisterWinnersRushRoutes()
         {
-            _rushData = JsonConvert.DeserializeObject<RushData>(File.ReadAllText(RushDataFile()));
+            _rushData = JsonConvert.DeserializeObject<RushData>(File.ReadAllText(SeamServerSettings.FindDataFile("winnersrush-data.json")));
             foreach (var entry in _rushData.FeatureConfig)
                 if (!_settings.FeatureConfig.ContainsKey(entry.Key)) _settings.FeatureConfig[entry.Key] = entry.Value.DeepClone();
             Map("GET", "/winnerrush/v1/conf/client", c =>
@@ -75,12 +74,6 @@ namespace SeamServerStub
                     ["metadata"] = new JObject { ["position"] = i + 1, ["earnedOn"] = Iso(earnedOn) }
                 });
             }
-        }
-
-        private static string RushDataFile([CallerFilePath] string sourceFile = "")
-        {
-            string beside = Path.Combine(AppContext.BaseDirectory, "winnersrush-data.json");
-            return File.Exists(beside) ? beside : Path.Combine(Path.GetDirectoryName(sourceFile), "winnersrush-data.json");
         }
 
         /// <summary>Adds the sent whole, non-negative score to the session user's total in the running rush.</summary>

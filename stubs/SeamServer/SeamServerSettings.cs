@@ -84,20 +84,30 @@ namespace SeamServerStub
             return Load(FindDataFile());
         }
 
-        /// <summary>
-        /// server-data.json next to the running assembly, else stubs/SeamServer/server-data.json in the
-        /// nearest folder above it (the repository root when run from a build output folder).
-        /// </summary>
-        public static string FindDataFile()
+        /// <summary>server-data.json, found by <see cref="FindBeside"/>.</summary>
+        public static string FindDataFile() => FindDataFile(FileName);
+
+        /// <summary>The data file of that name found by <see cref="FindBeside"/>; throws when there is none.</summary>
+        public static string FindDataFile(string fileName)
         {
-            string beside = Path.Combine(AppContext.BaseDirectory, FileName);
+            return FindBeside(fileName)
+                ?? throw new FileNotFoundException($"{fileName} not found beside {AppContext.BaseDirectory} nor in a stubs/SeamServer folder above it");
+        }
+
+        /// <summary>
+        /// A data file next to the running assembly, else in stubs/SeamServer in the nearest folder above it
+        /// (the repository root when run from a build output folder); null when there is none.
+        /// </summary>
+        public static string FindBeside(string fileName)
+        {
+            string beside = Path.Combine(AppContext.BaseDirectory, fileName);
             if (File.Exists(beside)) return beside;
             for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             {
-                string candidate = Path.Combine(dir.FullName, "stubs", "SeamServer", FileName);
+                string candidate = Path.Combine(dir.FullName, "stubs", "SeamServer", fileName);
                 if (File.Exists(candidate)) return candidate;
             }
-            throw new FileNotFoundException($"{FileName} not found beside {AppContext.BaseDirectory} nor in a stubs/SeamServer folder above it");
+            return null;
         }
     }
 }
