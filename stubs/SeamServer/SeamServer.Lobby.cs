@@ -1,4 +1,4 @@
-// Stand-in for the Seam game backend (lobby side): player XP contributions with level-ups and level rewards, and the machine configurations of the sublobbies.
+// Stand-in for the Seam game backend (lobby side): player XP contributions with level-ups and level rewards, the machine configurations of the sublobbies, and the host's feature config.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +16,8 @@ namespace SeamServerStub
             [JsonProperty("storeCategories")] public Dictionary<string, JArray> StoreCategories = new Dictionary<string, JArray>();
             /// <summary>Progression id -> level number -> reward ids given on reaching that level.</summary>
             [JsonProperty("levelRewards")] public Dictionary<string, Dictionary<int, List<string>>> LevelRewards = new Dictionary<string, Dictionary<int, List<string>>>();
+            /// <summary>Feature config values added to the ones of server-data.json (host notifications).</summary>
+            [JsonProperty("featureConfig")] public JObject FeatureConfig = new JObject();
         }
 
         private LobbyData _lobbyData;
@@ -25,6 +27,8 @@ namespace SeamServerStub
             _lobbyData = JsonConvert.DeserializeObject<LobbyData>(File.ReadAllText(SeamServerSettings.FindDataFile("lobby-data.json")));
             foreach (var category in _lobbyData.StoreCategories)
                 if (!_settings.StoreCategories.ContainsKey(category.Key)) _settings.StoreCategories[category.Key] = category.Value;
+            foreach (var entry in _lobbyData.FeatureConfig)
+                if (!_settings.FeatureConfig.ContainsKey(entry.Key)) _settings.FeatureConfig[entry.Key] = entry.Value.DeepClone();
 
             Map("PUT", "/progression/v1/user", Contribute);
             Map("POST", "/users/logout", Logout);
@@ -40,6 +44,13 @@ namespace SeamServerStub
                         level["rewards"] = new JArray(LevelRewardIds(c.PathParams["id"], (int)level["level"]));
                 return reply;
             };
+        }
+
+        /// <summary>The user's status (optin, optout, required) for the current version of a legal document.</summary>
+        public string LegalStatus(string userId, string type)
+        {
+            var version = _settings.LegalDocuments.First(d => d.Type == type).Version;
+            return _opts.TryGetValue(userId, out var opts) ? (string)opts.LastOrDefault(o => (string)o["type"] == type && (string)o["version"] == version)?["status"] ?? "required" : "required";
         }
 
         /// <summary>Ends the calling session: its token is refused from then on.</summary>

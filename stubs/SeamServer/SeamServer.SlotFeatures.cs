@@ -1,5 +1,5 @@
 // Stand-in for the Seam slots backend's game features: free-spin retriggers and the free-spin multiplier, on the free spins the slot spin draws (keys under the game's "freeSpins" in slots-data.json);
-// the token fairy's configuration in a game's init data (slotfeatures-data.json).
+// the token fairy's configuration in a game's init data and its token award on a spin (slotfeatures-data.json).
 using System;
 using System.IO;
 using System.Linq;
@@ -14,7 +14,9 @@ namespace SeamServerStub
             SpinFeatures.Add(FreeSpinRetriggersAndMultiplier);
             // A game's init data carries its "mtf" section (the token fairy's award configuration) when slotfeatures-data.json has one for it.
             string file = SeamServerSettings.FindBeside("slotfeatures-data.json");
-            var mtf = file == null ? new JObject() : (JObject)JObject.Parse(File.ReadAllText(file))["mtf"];
+            var features = file == null ? new JObject() : JObject.Parse(File.ReadAllText(file));
+            var mtf = (JObject)features["mtf"] ?? new JObject();
+            SpinFeatures.Add((gameId, game, reply, random) => TokenFairyTokenAward(mtf[gameId], features["tokenAward"]?[gameId], reply, random));
             foreach (var route in _routes.Where(r => string.Join("/", r.Segments) == "slots/v1/games/{gameId}/init"))
             {
                 var init = route.Handler;
@@ -25,6 +27,27 @@ namespace SeamServerStub
                     return reply;
                 };
             }
+        }
+
+        /// <summary>
+        /// The token fairy's token award: on a base-game spin without a win (the app's no-win condition leaves such a spin to the fairy), with tokenAward.chance,
+        /// 1 to tokenAward.maxTokens tokens, each drawn in one of the game's award categories (its range in bets, an open
+        /// range up to twice its minimum), sent as the result's "mtf" value and paid with the session's win.
+        /// </summary>
+        private static void TokenFairyTokenAward(JToken mtf, JToken award, JObject reply, Random random)
+        {
+            var results = (JArray)reply["data"]["results"];
+            if (mtf == null || award == null || results.Count > 1 || (long)results[0]["winData"]["winAmount"] > 0 || random.NextDouble() >= (double)award["chance"]) return;
+            var ranges = mtf["tokenAwardConfig"]["rewardsCategory"].SelectMany(group => ((JObject)group).Properties().Select(p => p.Value)).ToList();
+            long bet = (long)reply["tokensBet"];
+            var tokens = Enumerable.Range(0, 1 + random.Next((int)award["maxTokens"])).Select(_ =>
+            {
+                var range = ranges[random.Next(ranges.Count)];
+                int min = (int)range["RangeMin"];
+                return bet * random.Next(min, (int?)range["RangeMax"] ?? 2 * min);
+            }).ToList();
+            results[0]["gameSpecificKeyValues"]["mtf"] = new JObject { ["award"] = "TOKEN", ["token"] = new JArray(tokens) };
+            reply["data"]["gameSessionWin"] = (long)reply["data"]["gameSessionWin"] + tokens.Sum();
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
-// Stand-in for the Seam slots backend's side of the slot games (issue 6): their entries in the supported games list and the lobby's machine configurations, from the slotgames*-data.json files.
-using System.IO;
+// Stand-in for the Seam slots backend's side of the slot games (issue 6): their entries in the supported games list and the lobby's machine configurations, from the slot games' data LoadSlotGames read.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -7,7 +6,7 @@ namespace SeamServerStub
 {
     public sealed partial class SeamServer
     {
-        /// <summary>Lists each game of the slotgames*-data.json files among the supported games and as a slot machine of the lobby (sublobby "slots").</summary>
+        /// <summary>Lists each slot game of the server's data among the supported games and as a slot machine of the lobby (sublobby "slots").</summary>
         partial void RegisterSlotGameRoutes()
         {
             foreach (var route in _routes.Where(r => string.Join("/", r.Segments) == "slots/v1/games/{gameId}/init"))
@@ -15,13 +14,20 @@ namespace SeamServerStub
                 var plain = route.Handler;
                 route.Handler = c => AddInitData(c, plain(c));
             }
+            SpinFeatures.Add((gameId, game, reply, random) =>
+            {
+                // A game whose paylines have names (its data's "paylineIds", by line index) sends those names as the patterns' paylineId.
+                if (game["paylineIds"] is JArray ids)
+                    foreach (var pattern in reply["data"]["results"].SelectMany(r => r["winData"]["winPatterns"]))
+                        pattern["paylineId"] = ids[int.Parse((string)pattern["paylineId"])];
+            });
+            SpinFeatures.Add(AddDoorBonus);
             if (!_settings.StoreCategories.TryGetValue("casino.machines", out JArray machines))
                 _settings.StoreCategories["casino.machines"] = machines = new JArray();
             int order = machines.Count;
-            foreach (string path in SlotGamesDataFiles())
-            foreach (var entry in (JObject)JObject.Parse(File.ReadAllText(path))["games"])
+            foreach (var entry in _slotGames)
             {
-                var game = (JObject)entry.Value;
+                var game = entry.Value.Data;
                 if (!_settings.Games.Any(g => (string)g["gameId"] == entry.Key))
                     _settings.Games.Add(new JObject { ["gameId"] = entry.Key, ["defaultCoinValue"] = 1, ["defaultBaseBet"] = game["baseBet"] });
                 if (machines.Any(m => (string)m["attributeSet"]?["attributes"]?["gameId"] == entry.Key)) continue;
@@ -40,6 +46,27 @@ namespace SeamServerStub
                     }
                 });
             }
+        }
+
+        /// <summary>
+        /// A game with a "doorBonus" (symbol, count, door values as bet multiples): when the first result shows the symbol count
+        /// times or more, the doors' values (times one more per extra symbol) are shuffled with the game's random; the first is
+        /// the player's pick, paid as that many bets, the others are what the other doors hid ("bonus" in gameSpecificKeyValues).
+        /// </summary>
+        private static void AddDoorBonus(string gameId, JObject game, JObject reply, System.Random random)
+        {
+            if (!(game["doorBonus"] is JObject doors)) return;
+            var data = (JObject)reply["data"];
+            var first = (JObject)data["results"][0];
+            int extra = first["reelGridState"].Sum(reel => reel.Count(s => (string)s == (string)doors["symbol"])) - (int)doors["count"] + 1;
+            if (extra < 1) return;
+            var values = doors["values"].Select(v => (int)v * extra).OrderBy(_ => random.Next()).ToList();
+            long won = values[0] * (long)reply["tokensBet"];
+            first["gameSpecificKeyValues"]["bonus"] = new JObject
+            {
+                ["totalWin"] = won, ["pick"] = values[0], ["extraMultiplier"] = extra, ["remaining"] = new JArray(values.Skip(1))
+            };
+            data["gameSessionWin"] = (long)data["gameSessionWin"] + won;
         }
 
         /// <summary>A game's "init" data (its own init parsers' keys, e.g. Buffalo's presentationData) joins the framework's init data.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize, and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
+// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, envelopes, pointers, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize, and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,6 +81,20 @@ namespace SeamServerStub
                                 ["prizeIndex"] = prizeIndex, ["prizeValue"] = prize,
                                 ["multiplierIndex"] = multiplierIndex, ["multiplierValue"] = multipliers[multiplierIndex], ["payout"] = won
                             };
+                            break;
+                        }
+                        case "envelope": // Wof3d: a credit envelope, paying a drawn multiple of the total bet
+                        {
+                            long multiplier = wheel[random.Next(wheel.Length)];
+                            won = multiplier * coinValue * (long)data["baseBet"];
+                            values["envelope"] = new JObject { ["result"] = new JObject { ["multiplier"] = multiplier, ["wildBonus"] = false }, ["payout"] = won };
+                            break;
+                        }
+                        case "multiPointer": // WofVegas: 2 to 5 pointers at a drawn index pay that many wheel values, from the index back
+                        {
+                            int count = random.Next(2, 6), index = random.Next(wheel.Length);
+                            won = Enumerable.Range(0, count).Sum(i => wheel[(index - i + wheel.Length) % wheel.Length]) * coinValue;
+                            values["MULTI_POINTER"] = new JObject { ["count"] = count, ["index"] = index, ["payout"] = won };
                             break;
                         }
                         case "prizeChoice": // RocknReel: a coin prize (drawn from the wheel) or free spins, one of which the player claims

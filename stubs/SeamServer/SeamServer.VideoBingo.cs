@@ -32,6 +32,10 @@ namespace SeamServerStub
             public BingoRound Round;
             public Dictionary<int, int> Collectables = new Dictionary<int, int>();
             public JObject MiniGame = new JObject();
+            /// <summary>The meta bingo card: symbol ids and daubs (1 daubed), [row][column]; null until first played.</summary>
+            public int[][] MetaCard, MetaDaubs;
+            public int MetaBingos;
+            public List<int> MetaPatterns = new List<int>();
         }
 
         private sealed class BingoRound
@@ -57,7 +61,7 @@ namespace SeamServerStub
             Map("PUT", "/videobingo/powerup", PowerUp);
             Map("PUT", "/videobingo/verifybingo", VerifyBingo);
             Map("PUT", "/videobingo/collectable", Collectable);
-            Map("GET", "/videobingo/minigame", c => BingoResult(BingoPlayerOf(RequireUser(c)).MiniGame.DeepClone()));
+            Map("GET", "/videobingo/minigame", c => BingoResult(PlayMetaBingo(RequireUser(c))));
             Map("POST", "/videobingo/minigame", UpdateMiniGame);
             Map("PUT", "/videobingo/minigame", UpdateMiniGame);
             Map("DELETE", "/videobingo/gamestate", c => { BingoPlayerOf(RequireUser(c)).Round = null; return new Reply(200, new JObject()); });
@@ -82,6 +86,9 @@ namespace SeamServerStub
         private BingoPlayer BingoPlayerOf(User user)
         {
             if (!_bingoPlayers.TryGetValue(user.Id, out BingoPlayer player)) _bingoPlayers[user.Id] = player = new BingoPlayer();
+            // The mini-game state names the data's meta game engine (VBMiniGameSpinParams: type, engineName).
+            if (!player.MiniGame.HasValues && _bingoData["miniGameEngines"]?.FirstOrDefault() is JObject engine)
+                player.MiniGame = new JObject { ["type"] = engine["type"]?.DeepClone(), ["engineName"] = engine["id"]?.DeepClone() };
             return player;
         }
 
@@ -110,6 +117,8 @@ namespace SeamServerStub
                 ["tokenBalance"] = BalanceOf(user, "token").Value,
                 ["gamePlayCounter"] = player.GamePlayCounter,
                 ["winsThisSession"] = player.WinsThisSession,
+                ["collectibles"] = JObject.FromObject(player.Collectables),
+                ["collectiblesRequired"] = _bingoData["collectiblesRequired"]?.DeepClone() ?? 0,
                 ["miniGameState"] = player.MiniGame.DeepClone()
             };
         }
@@ -350,13 +359,89 @@ namespace SeamServerStub
             return BingoResult(new JObject { ["id"] = id.Value, ["count"] = held + count });
         }
 
-        /// <summary>Merges the request's fields into the user's mini-game state and answers the whole state.</summary>
+        /// <summary>Saves the request's mini-game state (request.state.miniGameState) into the user's and answers the meta result with no new daubs.</summary>
         private Reply UpdateMiniGame(Call c)
         {
-            BingoPlayer player = BingoPlayerOf(RequireUser(c));
+            User user = RequireUser(c);
+            BingoPlayer player = BingoPlayerOf(user);
             if (!(c.Json()["request"] is JObject request)) throw new SeamFault(400, ErrorCodes.BadRequest, "A request object is required");
-            player.MiniGame.Merge(request, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
-            return BingoResult(player.MiniGame.DeepClone());
+            if (request["state"]?["miniGameState"] is JObject state)
+                player.MiniGame.Merge(state, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
+            return BingoResult(MetaResult(user, new JArray(), 0, 0));
+        }
+
+        /// <summary>
+        /// Plays the held collectables on the meta bingo card (the first miniGameEngines entry): each daubs a random
+        /// open cell; each of the engine's bingoPatterns newly completed pays winPerBingo, and a completed card is dealt again.
+        /// </summary>
+        private JObject PlayMetaBingo(User user)
+        {
+            BingoPlayer player = BingoPlayerOf(user);
+            var engine = _bingoData["miniGameEngines"]?.FirstOrDefault();
+            if (engine == null) throw new SeamFault(404, ErrorCodes.NotFound, "No mini-game in this game");
+            if (player.MetaCard == null) DealMetaCard(player);
+            int id = (int?)_bingoData["collectibleId"] ?? 0;
+            player.Collectables.TryGetValue(id, out int held);
+            player.Collectables[id] = 0;
+            var before = player.MetaDaubs.Select(r => r.ToArray()).ToArray();
+            var daubs = new JArray();
+            var open = Enumerable.Range(0, 25).Where(cell => player.MetaDaubs[cell / 5][cell % 5] == 0).OrderBy(_ => _bingoRandom.Next()).Take(held);
+            foreach (int cell in open)
+            {
+                player.MetaDaubs[cell / 5][cell % 5] = 1;
+                daubs.Add(new JObject { ["rowIndex"] = cell / 5, ["columnIndex"] = cell % 5 });
+            }
+            // A pattern's overlay is [column][row], as the main game's.
+            var matched = engine["bingoPatterns"].Where(pattern => !player.MetaPatterns.Contains((int)pattern["patternId"])
+                && Enumerable.Range(0, 25).All(cell => (int)pattern["overlay"][cell % 5][cell / 5] == 0 || player.MetaDaubs[cell / 5][cell % 5] == 1))
+                .Select(pattern => (int)pattern["patternId"]).ToList();
+            player.MetaPatterns.AddRange(matched);
+            player.MetaBingos += matched.Count;
+            long won = matched.Count * ((long?)engine["winPerBingo"] ?? 0);
+            var batch = new JObject
+            {
+                ["daubConfig"] = new JArray(before.Select(r => new JArray(r))),
+                ["daubList"] = daubs,
+                ["anticipationCell"] = new JArray(),
+                ["isPatternMatch"] = matched.Count > 0,
+                ["matchedPatternIds"] = new JArray(matched),
+                ["cardConfig"] = new JArray(player.MetaCard.Select(r => new JArray(r.Select(n => n.ToString())))),
+                ["tokensEarned"] = won,
+                ["currentBingoCount"] = player.MetaBingos
+            };
+            if (player.MetaDaubs.All(r => r.All(d => d == 1))) DealMetaCard(player);
+            return MetaResult(user, new JArray(batch), won, held);
+        }
+
+        private void DealMetaCard(BingoPlayer player)
+        {
+            var symbols = Enumerable.Range(1, 25).OrderBy(_ => _bingoRandom.Next()).ToList();
+            player.MetaCard = Enumerable.Range(0, 5).Select(r => symbols.Skip(r * 5).Take(5).ToArray()).ToArray();
+            player.MetaDaubs = Enumerable.Range(0, 5).Select(_ => new int[5]).ToArray();
+            player.MetaPatterns.Clear();
+        }
+
+        /// <summary>The VBMetaBingoSpinResultVO shape; pays won into the token balance first.</summary>
+        private JObject MetaResult(User user, JArray wins, long won, int collectibles)
+        {
+            Balance balance = BalanceOf(user, "token");
+            if (won > 0)
+            {
+                balance.Value += won;
+                balance.Version++;
+                balance.Updated = DateTime.UtcNow;
+            }
+            BingoPlayer player = BingoPlayerOf(user);
+            int max = (int?)_bingoData["miniGameEngines"]?.FirstOrDefault()?["maxBingoCount"] ?? 0;
+            return new JObject
+            {
+                ["totalPayout"] = won,
+                ["collectibleCount"] = collectibles,
+                ["metaGameWins"] = wins,
+                ["preProcessBingoCount"] = player.MetaBingos - (int)(wins.FirstOrDefault()?["matchedPatternIds"]?.Count() ?? 0),
+                ["metaGameCompletionTriggered"] = max > 0 && player.MetaBingos >= max,
+                ["newGameState"] = BingoState(user)
+            };
         }
     }
 }

@@ -2,11 +2,15 @@
 using System;
 using System.Collections.Generic;
 using Frame.Authentication;
+using Frame.Balance;
 using Raltero.Modules.DailyBonus;
 using Raltero.Modules.FreeMedallions;
+using Raltero.Modules.GrandUsers;
 using Raltero.Modules.HourlyBonus;
 using Raltero.Modules.MillionaireMachine;
 using Raltero.Services.DeepLinks;
+using Zenject;
+using Object = UnityEngine.Object;
 
 namespace Start
 {
@@ -31,20 +35,29 @@ namespace Start
                 ok &= claim == 1 ? hourlyModel.Ready && tokens() == before + hourlyModel.AwardedBonus : !hourlyModel.Ready && tokens() == before;
             }
 
-            // Daily bonus: its configuration, then the claim twice on the same day.
+            // Daily bonus: the dashboard's task shows its popup (for a player past its first-time intro), which spins,
+            // pays and closes; a claim again the same day is refused.
             var daily = app.Resolve<IDailyBonusService>();
-            var configured = false;
-            daily.GetDailyBonusConfig(() => configured = true, () => configured = true);
-            ok &= app.RunUntil(() => configured, "daily bonus config", 10);
-            Console.WriteLine($"[play] daily bonus multipliers: {string.Join(", ", daily.DailyBonusConfig?.DailyMultipliers ?? new List<double>())}");
-            for (var claim = 1; claim <= 2; claim++)
             {
+                app.Resolve<IGrandUser>().CompleteFTUE("dailyBonus");
                 var before = tokens();
+                var hudBefore = app.Resolve<IBalanceModel>().GetBalance("token");
                 var done = false;
+                var task = app.Resolve<DiContainer>().Instantiate<ShowDailyBonusTask>();
+                task.Completed += _ => done = true;
+                task.Execute();
+                ok &= app.RunUntil(() => Object.FindObjectOfType<DailyBonusView>() != null, "the daily bonus popup", 10);
+                ok &= app.RunUntil(() => done && Object.FindObjectOfType<DailyBonusView>() == null, "the daily bonus paid and closed", 20);
+                var hud = app.Resolve<IBalanceModel>().GetBalance("token");
+                Console.WriteLine($"[play] daily bonus popup: multipliers {string.Join(", ", daily.DailyBonusConfig?.DailyMultipliers ?? new List<double>())}, streak {daily.DailyBonus.Streak}, awarded {daily.DailyBonus.AwardedBonus}, tokens {before} -> {tokens()}, HUD {hudBefore} -> {hud}");
+                ok &= tokens() == before + daily.DailyBonus.AwardedBonus && hud == hudBefore + daily.DailyBonus.AwardedBonus;
+
+                before = tokens();
+                done = false;
                 daily.FetchDailyBonus(() => done = true, () => done = true);
-                ok &= app.RunUntil(() => done, $"daily bonus claim {claim}", 10);
-                Console.WriteLine($"[play] daily bonus claim {claim}: ready {daily.DailyBonus.Ready}, streak {daily.DailyBonus.Streak}, awarded {daily.DailyBonus.AwardedBonus}, tokens {before} -> {tokens()}");
-                ok &= claim == 1 ? daily.DailyBonus.Ready && tokens() == before + daily.DailyBonus.AwardedBonus : !daily.DailyBonus.Ready && tokens() == before;
+                ok &= app.RunUntil(() => done, "daily bonus claim again", 10);
+                Console.WriteLine($"[play] daily bonus claim again: ready {daily.DailyBonus.Ready}, tokens {before} -> {tokens()}");
+                ok &= !daily.DailyBonus.Ready && tokens() == before;
             }
 
             // A gift link (as a banner or push notification hands it over).
@@ -76,7 +89,7 @@ namespace Start
             }
 
             // A medallion drop: the machine's drop button once the machine is up, then the reward paid.
-            var machine = UnityEngine.Object.FindObjectOfType<WinomaticMiniGame>();
+            var machine = Object.FindObjectOfType<WinomaticMiniGame>();
             if (machine == null)
             {
                 Console.WriteLine("[play] no Millionaire Machine screen shown: no drop");
@@ -95,7 +108,7 @@ namespace Start
             }
 
             // Back to the lobby by the top bar's lobby button.
-            UnityEngine.Object.FindObjectOfType<Raltero.Modules.TopBar.TopBarLobbyButton>().OnBackButtonPressed();
+            Object.FindObjectOfType<Raltero.Modules.TopBar.TopBarLobbyButton>().OnBackButtonPressed();
             ok &= app.RunUntil(() => app.State == "DASHBOARD", "back at DASHBOARD", 30);
             return ok;
         }

@@ -2,11 +2,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Frame.Analytics;
 using Frame.Authentication;
 using Frame.Balance;
 using Frame.Orchestration;
 using Frame.Progressions;
+using Raltero.Modules.Analytics;
 using Raltero.Modules.Games;
+using Raltero.Modules.GrandUsers;
+using Raltero.Modules.HostNotifications;
 using Raltero.Modules.Hud;
 using Raltero.Modules.Progressions;
 using Raltero.Modules.RefreshAppService;
@@ -14,6 +18,7 @@ using Raltero.Modules.Settings;
 using Raltero.Modules.Sublobby;
 using Raltero.Services.DeepLinks;
 using Raltero.WelveTro;
+using Zenject;
 
 namespace Start
 {
@@ -79,13 +84,20 @@ namespace Start
             Console.WriteLine($"[play] analytics events at the server's postEvent: {app.Server.AnalyticsEvents.Count}");
             ok &= app.Server.AnalyticsEvents.Count > 0;
 
-            // Logout (as the settings panel's OK does) back to the login screen, and the guest logs in again.
+            // The server publishes new terms: after the logout (as the settings panel's OK does) back to the login screen the guest
+            // logs in again and the terms are asked again (the play part accepts them).
+            var termsShown = 0;
+            app.Resolve<SignalBus>().Subscribe<ToSPopupOpenedSignal>(() => termsShown++);
+            app.Server.Settings.LegalDocuments.First(d => d.Type == "ToS").Version = "2";
             var userBefore = UserId();
             states.Clear();
             app.Resolve<IUserService>().Logout(false, null, null, null);
             var back = app.RunUntil(() => states.Contains(GrandState.LOGOUT) && app.State == GrandState.DASHBOARD, "logout and login again", 30);
             Console.WriteLine($"[play] logout: states {string.Join(" > ", states)}; user {userBefore} -> {UserId()}");
             ok &= back;
+            ok &= app.RunUntil(() => app.Server.LegalStatus(UserId(), "ToS") == "optin", "the new terms accepted", 10);
+            Console.WriteLine($"[play] legal re-check: terms popup shown {termsShown} time(s), server status of terms v2: {app.Server.LegalStatus(UserId(), "ToS")}");
+            ok &= termsShown == 1;
 
             // Reload (RESTART).
             states.Clear();
@@ -93,6 +105,21 @@ namespace Start
             var restarted = app.RunUntil(() => states.Contains(GrandState.RESTART) && app.State == GrandState.DASHBOARD, "the reload", 30);
             Console.WriteLine($"[play] reload: states {string.Join(" > ", states)}; balance {balance.GetBalance()}");
             ok &= restarted;
+
+            // The server turns the host on; after a reload the host's first-dashboard intro pages through and takes the player to its game.
+            var hostTexts = new List<string>();
+            app.Resolve<SignalBus>().Subscribe<HostShownSignal>(s => hostTexts.Add(s.Message));
+            app.Server.Settings.FeatureConfig["hostNotifications.isEnabled"] = true;
+            states.Clear();
+            app.Resolve<IRefreshAppService>().ForceRestart();
+            ok &= app.RunUntil(() => hostTexts.Count == 1, "the host's intro after a reload", 30);
+            Console.WriteLine($"[play] host intro: \"{hostTexts.FirstOrDefault()}\"");
+            var presses = 0;
+            app.RunUntil(() => !app.Press(typeof(HostNotificationView), "nextPage") || ++presses > 10, "the intro read to its end", 20);
+            var user = app.Resolve<IGrandUser>();
+            var toGame = app.RunUntil(() => app.Resolve<IGameActivationModel>().GameId == "dond_slots", "the intro's game asked for", 5);
+            Console.WriteLine($"[play] host intro: {presses} page(s) read; FTUEs dashboardFirst {user.IsFTUEComplete("dashboardFirst")}, tokens reward {user.IsFTUEComplete("newUserTokensReward")}; game asked for: {app.Resolve<IGameActivationModel>().GameId}; states {string.Join(" > ", states)}");
+            ok &= presses == 4 && user.IsFTUEComplete("dashboardFirst") && toGame;
             return ok;
         }
     }

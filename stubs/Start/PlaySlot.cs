@@ -1,16 +1,26 @@
-// Stand-in for the user playing the slot game named by --slot from the lobby: load, spin, change the bet, back to the lobby.
+// Stand-in for the user playing the slot game named by --slot from the lobby: spins (quick stop, skip, win tiers, feature states), bet, paytable, autoplay, back to the lobby.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Frame.Authentication;
 using Frame.Orchestration;
 using Raltero.Modules.Games;
 using Raltero.Slots.Bets;
+using Raltero.Slots.GameFeatures.Paytable;
 using Raltero.Slots.GameStates;
+using Raltero.Slots.Keypad.BaseGame.AutoPlay;
+using Raltero.Slots.Keypad.BaseGame.Paytable;
+using Raltero.Slots.Keypad.BaseGame.SkipWinPresentation;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
+using Raltero.Slots.Keypad.BaseGame.StopButton;
+using Raltero.Slots.Reels.Views;
+using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Signals;
+using Raltero.Slots.WinTiersSystem;
 using Raltero.WelveTro;
+using TMPro;
 using Zenject;
 using Object = UnityEngine.Object;
 
@@ -18,7 +28,13 @@ namespace Start
 {
     internal static class PlaySlot
     {
-        /// <summary>Plays the slot game named by --slot from the lobby: load, spin, change the bet, back to the lobby; true when each step did what it should.</summary>
+        static readonly string[] BaseStates = { "LOADING", "IDLE", "SPINNING", "WIN_PRESENTATION", "NOT_ENOUGH_COINS" };
+
+        /// <summary>
+        /// Plays the slot game named by --slot from the lobby: spins (up to 40) until it has a win, a loss and, where the
+        /// game's state machine has feature states, one of them visited; quick stop, skip, paytable, autoplay; back to the
+        /// lobby. True when each step did what it should.
+        /// </summary>
         public static bool Run(AppStart app, string gameId)
         {
             var userId = app.Resolve<IUserModel>().User.Id;
@@ -30,35 +46,111 @@ namespace Start
             var game = Object.FindObjectOfType<GameObjectContext>().Container;
             var bets = game.Resolve<IBetModel>();
             var fsm = game.Resolve<GameFlowFSMWithoutEnum>();
+            bool Idle() => fsm.State.Name == "IDLE";
+            var featureStates = fsm.SerializableStateMachine.States.Select(s => s.Name).Except(BaseStates).ToList();
+            var visited = new List<string>();
+            fsm.OnTransitioned(t => visited.Add(t.Destination.Name));
             var received = new List<SpinResultVO>();
             game.Resolve<SpinResultReceivedSignal>().Event += received.Add;
-            bool won = false, lost = false, ok = true;
-            for (var spin = 1; spin <= 12 && (spin <= 4 || !(won && lost)); spin++)
+            var tiers = Object.FindObjectOfType<WinTiersView>();
+            var skip = Object.FindObjectOfType<SkipWinPresentationButton>();
+            var tierSteps = 0;
+            foreach (var idle in tiers == null ? new WinTiersIdleMechanimEvent[0] : tiers.WinTiersAnimator.GetBehaviours<WinTiersIdleMechanimEvent>())
+                idle.OnStateEntered += (a, s, l) => tierSteps++;
+            bool won = false, lost = false, feature = featureStates.Count == 0, skipped = false, ok = true;
+            for (var spin = 1; spin <= 40 && (spin <= 4 || !(won && lost && feature)); spin++)
             {
                 if (spin == 4)
                 {
                     bets.DecreaseBet();
                     Console.WriteLine($"[play] bet lowered to {bets.CurrentTotalBet} (coin value {bets.CurrentCoinValue})");
                 }
-                if (!app.RunUntil(() => fsm.State.Name == "IDLE", "IDLE", 10)) return false; // the user presses spin when the game is idle again
+                if (!app.RunUntil(Idle, "IDLE", 60)) return false; // the user presses spin when the game is idle again
                 var before = Balance();
                 var bet = bets.CurrentTotalBet;
                 received.Clear();
+                visited.Clear();
+                tierSteps = 0;
                 game.Resolve<ISpinButtonExecutor>().RequestSpin(); // what the spin button does
                 if (!app.RunUntil(() => received.Count > 0, "spin result", 10)) { Console.WriteLine($"[play] state {fsm.State.Name}"); return false; }
-                var result = received[0];
+                if (spin == 2) ok &= QuickStop(app, game);
                 var win = game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin; // the session's win: features and free spins included
-                won |= win > 0;
+                var lineWin = game.Resolve<IWinDataProvider>().TotalWin; // what the win presentation shows (the session's win may add feature awards)
+                var skipping = lineWin > 0 && tiers != null && skip != null && !skipped; // the first win's presentation is skipped
+                if (skipping)
+                {
+                    ok &= skipped = app.RunUntil(() => game.Resolve<WinTiersPresentation>().IsShowingWin, "win presentation", 10);
+                    skip.SkipWinPresentation(); // what the skip button does
+                    ok &= app.RunUntil(Idle, "IDLE after the skip", 2);
+                    Console.WriteLine($"[play] skipped the win presentation: {tiers._amountText.text} shown");
+                }
+                if (!app.RunUntil(Idle, "IDLE", 60)) return false;
+                won |= win > 0 && !skipping;
                 lost |= win == 0;
                 ok &= Balance() == before - bet + win;
-                Console.WriteLine($"[play] spin {spin}: bet {bet}, stops [{string.Join(",", result.ReelStops)}], win {win}, balance {before} -> {Balance()}");
+                Console.WriteLine($"[play] spin {spin}: bet {bet}, stops [{string.Join(",", received[0].ReelStops)}], win {win}, balance {before} -> {Balance()}");
+                if (lineWin > 0 && tiers != null && !skipping)
+                    Console.WriteLine($"[play] win tier {game.Resolve<WinTiersModel>().GetTierForWin((float)lineWin / bet)}: {tierSteps} tier steps, {tiers._amountText.text} shown");
+                foreach (var state in visited.Where(featureStates.Contains).Distinct())
+                {
+                    feature = true;
+                    Console.WriteLine($"[play] feature {state}");
+                }
             }
+            ok &= Paytable(app, game) && Autoplay(app, game, received, Idle);
 
             Console.WriteLine("[play] back to the lobby");
             app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
             ok &= app.RunUntil(() => app.State == "DASHBOARD", "DASHBOARD", 30);
-            Console.WriteLine($"[play] balance {Balance()}, won {(won ? "yes" : "no")}, lost {(lost ? "yes" : "no")}");
-            return ok && won && lost;
+            Console.WriteLine($"[play] balance {Balance()}, won {(won ? "yes" : "no")}, lost {(lost ? "yes" : "no")}" +
+                (featureStates.Count > 0 ? $", feature state {(feature ? "visited" : "not visited")}" : ""));
+            return ok && won && lost && feature;
+        }
+
+        /// <summary>The stop button pressed while the reels spin: they stop at once (within a few frames).</summary>
+        static bool QuickStop(AppStart app, DiContainer game)
+        {
+            var reels = game.Resolve<ISpinScheduler>();
+            if (!reels.IsSpinning()) return true; // already stopped: nothing to stop
+            game.Resolve<IStopSpinButtonPM>().RequestStopSpin();
+            var frames = 0;
+            var stopped = app.RunUntil(() => { frames++; return !reels.IsSpinning(); }, "reels stopped", 2);
+            Console.WriteLine($"[play] quick stop: reels stopped {frames} frames after the stop button");
+            return stopped && reels.WasQuickStopRequested();
+        }
+
+        /// <summary>The paytable button: the paytable shows the server's pays page by page (spin disabled), then closes.</summary>
+        static bool Paytable(AppStart app, DiContainer game)
+        {
+            var view = Object.FindObjectOfType<PaytableView>(true);
+            var button = Object.FindObjectOfType<PaytableButton>(true);
+            if (view == null || button == null) return true; // no paytable in this game
+            button.OpenPaytable(); // what the paytable button does
+            app.RunUntil(() => true, "a frame", 1);
+            var ok = view.gameObject.activeSelf && game.Resolve<IPaytableExecutor>().IsShowing;
+            string Page() => string.Join(", ", view.GetComponentsInChildren<TMP_Text>().Select(t => $"{t.name} {t.text}"));
+            Console.WriteLine($"[play] paytable shown: {Page()}");
+            view.GetComponentInChildren<PaytablePageForwardButtonView>().OnViewTouch();
+            Console.WriteLine($"[play] paytable next page: {Page()}");
+            view.GetComponentInChildren<PaytableCloseButtonView>().OnButtonClicked();
+            app.RunUntil(() => true, "a frame", 1);
+            Console.WriteLine($"[play] paytable closed: {!view.gameObject.activeSelf}");
+            return ok && !view.gameObject.activeSelf;
+        }
+
+        /// <summary>Autoplay started from the keypad spins on its own; cancelled, the game stays idle.</summary>
+        static bool Autoplay(AppStart app, DiContainer game, List<SpinResultVO> received, Func<bool> idle)
+        {
+            received.Clear();
+            var autoplay = game.Resolve<IAutoSpinButtonPM>();
+            autoplay.RequestStartAutoSpins(10);
+            var ok = app.RunUntil(() => received.Count >= 3, "three auto spins", 60);
+            autoplay.RequestCancelAutoPlay();
+            ok &= app.RunUntil(idle, "IDLE after cancelling autoplay", 60);
+            var spins = received.Count;
+            app.RunUntil(() => false, "nothing more", 2);
+            Console.WriteLine($"[play] autoplay: {spins} spins on their own, cancelled; {received.Count - spins} more after that");
+            return ok && received.Count == spins;
         }
     }
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.norvedor.videobingo;
+using com.norvedor.videobingo.meta;
 using com.norvedor.videobingo.zenject;
 using Raltero.Modules.Games;
 using Zenject;
@@ -12,7 +13,7 @@ namespace Start
 {
     internal static class PlayVideoBingo
     {
-        /// <summary>Plays the video bingo from the lobby: load, two rounds (one a win, one not), back to the lobby; true when each step did what it should.</summary>
+        /// <summary>Plays the video bingo from the lobby: load, two rounds (one a win, one not) with the meta game the first opens between them, back to the lobby; true when each step did what it should.</summary>
         public static bool Run(AppStart app, string argument)
         {
             if (!Load(app)) return false;
@@ -49,6 +50,22 @@ namespace Start
         private static int Calls(AppStart app, string prefix) => app.Server.Log.Count(l => l.StartsWith(prefix));
 
         /// <summary>
+        /// After Continue, the meta game the collection opened (or none: the round starts): its result played on the
+        /// meta bingo card (the held collectables daubed), then its Back to Bingo, which starts the next round.
+        /// </summary>
+        /// <returns>The tokens the meta game paid (null: a step failed).</returns>
+        private static long? MetaStep(AppStart app, DiContainer game, int plays)
+        {
+            MetaBingoTheme1Model Meta() => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<MetaGameInstaller>() != null)?.Container.Resolve<MetaBingoTheme1Model>();
+            if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays || Meta()?.resultVo?.metaDaubData.Count == 0, "the meta game's result played, or the next round", 30)) return null;
+            if (Meta() == null) return 0;
+            var result = Meta().resultVo;
+            var daubed = Object.FindObjectOfType<MetaBingoCardView>().GetComponentsInChildren<MetaBingoCellView>(true).Where(c => c.stateDaubed.transform.localScale.x > 0).Select(c => c.id);
+            Console.WriteLine($"[play] meta bingo: cells daubed {string.Join(" ", daubed)}, bingos before {result.preProcessBingoCount}, won {result.totalPayout}; collection {game.Resolve<CollectionsModel>().GetCollectiblesCount()}");
+            return app.RunUntil(() => app.Press(typeof(MetaGameObjectRefs), "backToBingoBtn"), "the meta game's Back to Bingo pressed", 10) ? result.totalPayout : (long?)null;
+        }
+
+        /// <summary>
         /// Chooses the bet and cards as the bet panel does, presses play (OnClickPlayBingo; after a round, the results
         /// dialog's Continue, which closes it and plays again), calls the balls as the hopper
         /// does, daubs every called number on the cards as the cells' clicks do (OnDaub: daubs on collectables are reported,
@@ -68,6 +85,9 @@ namespace Start
             int verifies = Calls(app, "PUT /videobingo/verifybingo");
             if (!again) game.Resolve<OnClickPlayBingo>().Dispatch();
             else if (!app.RunUntil(() => app.Press(typeof(PlayAgainDialogView), "continueBtn"), "the results dialog's Continue pressed", 10)) return null;
+            long? metaWon = again ? MetaStep(app, game, plays) : 0;
+            if (metaWon == null) return null;
+            before += metaWon.Value;
             if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays && caller.ballsToCall?.Count > 0 && cardsModel.numCards == cards, "the round's balls and cards", 20)) return null;
             var main = MainGame();
             if (main == null)

@@ -55,9 +55,17 @@ namespace Zenject
             _normalInstallerTypes.Add(installerType);
         }
 
-        /// <summary>Runs the installers in Zenject's order: plain ones, plain types, scriptable objects, then components.</summary>
+        /// <summary>Binds the ZenjectBinding components under this context, then runs the installers in Zenject's order: plain ones, plain types, scriptable objects, then components.</summary>
         protected void InstallInstallers()
         {
+            foreach (var binding in GetComponentsInChildren<ZenjectBinding>(true).Where(b => b.GetComponentInParent<Context>(true) == this))
+            {
+                foreach (var component in binding.Components.Where(c => c != null))
+                {
+                    Container.Bind(component.GetType()).FromInstance(component);
+                }
+            }
+
             foreach (var installer in _normalInstallers)
             {
                 Container.Inject(installer);

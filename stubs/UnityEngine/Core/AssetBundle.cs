@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// A bundle is a sub-folder of <see cref="LocalFolder"/> whose files are its assets (text-like files load as
-    /// TextAsset, *.prefab as GameObject built from its JSON data (see Prefab); other requested types get a blank instance named after the file).
+    /// TextAsset, *.prefab as GameObject built from its JSON data (see Prefab), *.asset as the ScriptableObject its JSON fields give; other requested types get a blank instance named after the file).
     /// A bundle or asset that is not there gives a blank placeholder (an empty bundle; a new GameObject for a
     /// GameObject request, a blank instance otherwise), so loads complete.
     /// </summary>
@@ -130,6 +130,8 @@ namespace UnityEngine
                 asset = type.IsAssignableFrom(typeof(GameObject)) ? Prefab.Build(file, (n, t) => LoadAsset(n, t))
                     : ((GameObject)Load(file, null, typeof(GameObject))).GetComponent(type);
             }
+            else if (file != null && Path.GetExtension(file).ToLowerInvariant() == ".asset" && typeof(ScriptableObject).IsAssignableFrom(type))
+                asset = Prefab.Asset(file, type, (n, t) => LoadAsset(n, t)); // a data asset: its JSON fields (see Prefab)
             else
                 asset = Placeholder(type == typeof(Object) ? typeof(GameObject) : type, file != null ? Path.GetFileNameWithoutExtension(file) : missingName);
             if (asset != null) m_Assets[key] = asset;

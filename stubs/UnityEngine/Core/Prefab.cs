@@ -14,14 +14,15 @@ namespace UnityEngine
     /// <c>{ "components": ["Full.Type.Name"], "fields": { "Full.Type.Name": { "field": value } }, "children": [ { "name": ..., ... } ] }</c>.
     /// A field value naming a Unity object is the path of an object in the prefab ("" = the root, "Texts/a" = child "a" of
     /// child "Texts"), or "@name" for another asset of the same bundle (e.g. "@card" = card.prefab; the field's type picks the
-    /// GameObject or its component). An array or list field of Unity objects takes a JSON array of these, e.g.
+    /// GameObject or its component; "path#Full.Type.Name" picks that component, e.g. for a Component field). An array or list field of Unity objects takes a JSON array of these, e.g.
     /// <c>"slotsText": ["Texts/a", "Texts/b"]</c>, <c>"cardPrefabs": ["@card", "@card_gold"]</c>. A UnityEvent's value is
     /// its persistent calls, <c>[ { "target": path, "component": "Full.Type.Name", "method": "Name" } ]</c>. Serialized fields
     /// still null afterwards get what Unity's serializer gives: "" for strings, empty arrays and lists, new
     /// [Serializable] values, and a blank placeholder for Unity objects (a child GameObject named after the
     /// field carrying that component, or a blank asset). A ScriptableObject field's value (or list item) is the asset itself,
     /// <c>{ "type": "Full.Type.Name", "fields": { ... } }</c> (or, of the field's own type, just its fields); a [Serializable] value's object sets its serialized fields
-    /// (references inside it as above, e.g. a symbol's <c>"prefab": "@tile"</c>; unset ones stay null), its other fields Unity's defaults.
+    /// (references inside it as above, e.g. a symbol's <c>"prefab": "@tile"</c>; unset ones stay null), its other fields Unity's defaults; then an ISerializationCallbackReceiver gets OnAfterDeserialize, and only after it are fields of object type set
+    /// (which Unity does not serialize, e.g. a task's <c>"Parameters": ["basegame"]</c>; its serialized form <c>"SerializedParameters"</c> is read by the callback). An Animator's states: see Animator.
     /// </summary>
     static class Prefab
     {
@@ -35,6 +36,14 @@ namespace UnityEngine
             foreach (var pair in data) SetFields(pair.Key, pair.Value, root, bundleAsset);
             foreach (var c in root.GetComponentsInChildren<Component>(true).ToList()) FillDefaults(c, 0);
             return root;
+        }
+
+        /// <summary>A bundle's data asset (*.asset): a ScriptableObject of the requested type, its fields as a ScriptableObject field's value above.</summary>
+        internal static Object Asset(string file, Type type, Func<string, Type, Object> bundleAsset)
+        {
+            var asset = (Object)Convert(JObject.Parse(File.ReadAllText(file)), type, null, bundleAsset);
+            asset.name = Path.GetFileNameWithoutExtension(file);
+            return asset;
         }
 
         static GameObject Create(JObject data, string name, Transform parent, Dictionary<GameObject, JObject> all)
@@ -102,13 +111,19 @@ namespace UnityEngine
                 // A [Serializable] value field by field, so references to objects and assets inside it resolve too.
                 var instance = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                     ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-                foreach (var v in fields.Properties())
+                void Set(bool ofObjects) // fields of object type (e.g. List<object>), which Unity does not serialize, are set after the callback
                 {
-                    var field = SerializedFields(type).FirstOrDefault(f => f.Name == v.Name);
-                    field?.SetValue(instance, Convert(v.Value, field.FieldType, root, bundleAsset));
+                    foreach (var v in fields.Properties())
+                    {
+                        var field = SerializedFields(type).FirstOrDefault(f => f.Name == v.Name);
+                        if (field != null && OfObjects(field.FieldType) == ofObjects) field.SetValue(instance, Convert(v.Value, field.FieldType, root, bundleAsset));
+                    }
                 }
+                Set(false);
                 foreach (var field in SerializedFields(type)) // unset references inside a value stay null
                     if (field.GetValue(instance) == null && !typeof(Object).IsAssignableFrom(field.FieldType)) field.SetValue(instance, Default(field.FieldType, field.Name, null, 1));
+                (instance as ISerializationCallbackReceiver)?.OnAfterDeserialize(); // as Unity's serializer does once the value is read
+                Set(true);
                 return instance;
             }
             if ((value is JObject || value is JArray) && !typeof(Object).IsAssignableFrom(type) && (element == null || !typeof(Object).IsAssignableFrom(element)))
@@ -116,6 +131,8 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type) && value.Type == JTokenType.String)
             {
                 var path = (string)value;
+                int hash = path.IndexOf('#'); // "Refs#Full.Type.Name": that component of Refs
+                if (hash >= 0) (type, path) = (FindType(path.Substring(hash + 1)), path.Substring(0, hash));
                 if (path.StartsWith("@")) return bundleAsset(path.Substring(1), type);
                 var target = (path.Length == 0 ? root.transform : root.transform.Find(path))
                     ?? throw new ArgumentException($"Prefab {root.name}: no child at path {path}");
@@ -137,6 +154,8 @@ namespace UnityEngine
 
         static bool IsSerializableValue(Type t) => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !IsEngineType(t)
             && !typeof(Object).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
+
+        static bool OfObjects(Type t) => t == typeof(object) || t == typeof(object[]) || t.IsGenericType && t.GetGenericArguments().Contains(typeof(object));
 
         static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace.StartsWith("TMPro"));
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine (Unity engine) animation: Animator, AnimatorStateInfo, RuntimeAnimatorController,
 // StateMachineBehaviour, AnimationClip, Animation, AnimationState, AnimationEvent, AnimationCurve, Keyframe.
-// Animators keep parameter values and the current state; nothing is animated on screen.
+// Animators keep parameter values and run a plain model of their states (see Animator); nothing is animated on screen.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,12 +54,11 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The controller asset: its parameters, the states' behaviours and its clips.</summary>
+    /// <summary>The controller asset: its parameters and its clips (states and behaviours: see Animator).</summary>
     public class RuntimeAnimatorController : Object
     {
         // Stand-in: what the controller asset holds, filled by whoever builds the controller.
         public List<AnimatorControllerParameter> parameters = new List<AnimatorControllerParameter>();
-        public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         public List<AnimationClip> clips = new List<AnimationClip>();
 
         public AnimationClip[] animationClips => clips.ToArray();
@@ -89,6 +88,9 @@ namespace UnityEngine
 
     public class StateMachineBehaviour : ScriptableObject
     {
+        /// <summary>Stand-in: the name of the state this behaviour sits on (set by the prefab data).</summary>
+        [SerializeField] internal string m_State;
+
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
@@ -101,13 +103,50 @@ namespace UnityEngine
             Animations.AnimatorControllerPlayable controller) { }
     }
 
+    /// <summary>
+    /// Stand-in: a state of the animator's controller, as a prefab lists it in the Animator's <c>m_States</c>
+    /// (the first is the default state). A state runs <c>length</c> seconds, then (unless it loops) goes on to
+    /// <c>next</c> (else the default state). <c>when</c> names what enters it: a trigger, or "Param=value" for an int or
+    /// bool parameter set to that value (bools as true/false); without it, the trigger of its own name.
+    /// </summary>
+    [Serializable]
+    public class AnimatorStateData
+    {
+        public string name;
+        public string tag;
+        public string when;
+        public string next;
+        public float length = 1f;
+        public bool loop;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+    }
+
+    /// <summary>
+    /// A plain model of the controller: Play/CrossFade enter the named state at once; SetTrigger("X") enters
+    /// the state listed with when "X" (else a state "X") at the animator's next update (one trigger per update, in
+    /// the order set; ResetTrigger cancels one still pending); SetInteger/SetBool do the same for a state listed
+    /// with when "Param=value". A state runs its length (1 s unless <c>m_States</c> says otherwise): each frame its
+    /// normalizedTime advances, its animation events are sent to the GameObject and OnStateUpdate runs; once
+    /// normalizedTime passes 1 a non-looping state exits to its next state, else the default state (or no state). Entering/leaving
+    /// calls OnStateEnter/OnStateExit of the behaviours on that state: a prefab lists them in <c>m_Behaviours</c>,
+    /// each naming its state in <c>m_State</c>; each Animator works on its own copies of them. Active enabled
+    /// animators update once per frame after the scripts' Update (EngineLoop), entering the default state first.
+    /// </summary>
     public class Animator : Behaviour
     {
+        [SerializeField] internal List<AnimatorStateData> m_States;
+        [SerializeField] internal List<StateMachineBehaviour> m_Behaviours;
+        private static readonly List<Animator> s_All = new List<Animator>();
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Animator, StateMachineBehaviour[]> s_Live =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<Animator, StateMachineBehaviour[]>();
         private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
         private readonly Dictionary<int, int> _ints = new Dictionary<int, int>();
         private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
-        private readonly HashSet<int> _triggers = new HashSet<int>();
+        private readonly List<int> _triggers = new List<int>();
         private AnimatorStateInfo _state;
+        private bool _started;
+
+        public Animator() { s_All.Add(this); }
 
         public float speed { get; set; } = 1f;
         public AnimatorCullingMode cullingMode { get; set; }
@@ -139,18 +178,33 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) => _triggers.Add(id);
+        public void SetTrigger(int id) { if (!_triggers.Contains(id)) _triggers.Add(id); }
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
         public void ResetTrigger(int id) => _triggers.Remove(id);
-        /// <summary>Stand-in: whether a trigger is set and not yet reset.</summary>
+        /// <summary>Stand-in: whether a trigger is set and not yet used or reset.</summary>
         public bool IsTriggerSet(string name) => _triggers.Contains(StringToHash(name));
 
-        public void SetBool(string name, bool value) => _bools[StringToHash(name)] = value;
+        public void SetBool(string name, bool value)
+        {
+            _bools[StringToHash(name)] = value;
+            Condition(name + "=" + (value ? "true" : "false"));
+        }
         public void SetBool(int id, bool value) => _bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => _bools.TryGetValue(id, out var v) ? v : Default(id).defaultBool;
 
-        public void SetInteger(string name, int value) => _ints[StringToHash(name)] = value;
+        public void SetInteger(string name, int value)
+        {
+            _ints[StringToHash(name)] = value;
+            Condition(name + "=" + value);
+        }
+
+        /// <summary>A parameter value that a listed state is entered on works as that state's trigger.</summary>
+        private void Condition(string when)
+        {
+            if (m_States != null && m_States.Any(s => s.when == when))
+                SetTrigger(when);
+        }
         public void SetInteger(int id, int value) => _ints[id] = value;
         public int GetInteger(string name) => GetInteger(StringToHash(name));
         public int GetInteger(int id) => _ints.TryGetValue(id, out var v) ? v : Default(id).defaultInt;
@@ -164,13 +218,14 @@ namespace UnityEngine
         private AnimatorControllerParameter Default(int id) =>
             parameters.FirstOrDefault(p => p.nameHash == id) ?? new AnimatorControllerParameter();
 
-        public bool HasState(int layerIndex, int stateID) => _state.m_FullPath == stateID || _state.m_ShortName == stateID;
+        public bool HasState(int layerIndex, int stateID) => _state.m_ShortName == stateID || Find(stateID) != null;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
             Play(StringToHash(stateName), layer, normalizedTime);
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
+            _started = true;
             EnterState(stateNameHash, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
         }
 
@@ -180,19 +235,36 @@ namespace UnityEngine
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) =>
             Play(stateName, layer, 0f);
 
+        private AnimatorStateData Find(int hash) => m_States?.FirstOrDefault(s => StringToHash(s.name) == hash);
+
+        /// <summary>The state a trigger (or parameter value) enters.</summary>
+        private int Target(int trigger)
+        {
+            var data = m_States?.FirstOrDefault(s => StringToHash(s.when ?? s.name) == trigger);
+            return data != null ? StringToHash(data.name) : trigger;
+        }
+
+        private StateMachineBehaviour[] Live => s_Live.GetValue(this, a =>
+            (a.m_Behaviours ?? new List<StateMachineBehaviour>()).Select(b => (StateMachineBehaviour)Instantiate(b)).ToArray());
+
+        private IEnumerable<StateMachineBehaviour> On(int hash) => Live.Where(b => StringToHash(b.m_State) == hash).ToList();
+
+        /// <summary>Leaves the current state (exit callbacks) and enters the given one (0: no state).</summary>
         private void EnterState(int hash, float normalizedTime)
         {
             var previous = _state;
-            bool hadState = previous.m_FullPath != 0;
-            if (hadState)
-                foreach (var behaviour in GetBehaviours<StateMachineBehaviour>())
+            if (previous.m_ShortName != 0)
+                foreach (var behaviour in On(previous.m_ShortName))
                     behaviour.OnStateExit(this, previous, 0);
-            _state = new AnimatorStateInfo
+            var data = Find(hash);
+            _state = hash == 0 ? default : new AnimatorStateInfo
             {
-                m_FullPath = hash, m_ShortName = hash, m_NormalizedTime = normalizedTime, m_Speed = speed, m_Length = 0f
+                m_FullPath = hash, m_ShortName = hash, m_NormalizedTime = normalizedTime, m_Speed = speed,
+                m_Length = data != null ? data.length : 1f, m_Loop = data != null && data.loop, m_Tag = StringToHash(data?.tag)
             };
-            foreach (var behaviour in GetBehaviours<StateMachineBehaviour>())
-                behaviour.OnStateEnter(this, _state, 0);
+            if (hash != 0)
+                foreach (var behaviour in On(hash))
+                    behaviour.OnStateEnter(this, _state, 0);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => _state;
@@ -201,8 +273,7 @@ namespace UnityEngine
 
         public T GetBehaviour<T>() where T : StateMachineBehaviour => GetBehaviours<T>().FirstOrDefault();
 
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour =>
-            runtimeAnimatorController != null ? runtimeAnimatorController.behaviours.OfType<T>().ToArray() : new T[0];
+        public T[] GetBehaviours<T>() where T : StateMachineBehaviour => Live.OfType<T>().ToArray();
 
         /// <summary>Clears the parameters and the current state, as rebinding to the controller's defaults does.</summary>
         public void Rebind()
@@ -212,20 +283,57 @@ namespace UnityEngine
             _bools.Clear();
             _triggers.Clear();
             _state = default;
+            _started = false;
         }
 
         public void StopPlayback() { }
         public void StartPlayback() { }
 
-        /// <summary>Advances the current state's normalised time and runs the state behaviours' update.</summary>
+        /// <summary>Updates every active enabled animator (the frame loop calls this after the scripts' Update).</summary>
+        internal static void UpdateAll(float deltaTime)
+        {
+            s_All.RemoveAll(a => IsNull(a));
+            foreach (var animator in s_All.ToList())
+                if (!IsNull(animator) && animator.isActiveAndEnabled)
+                    animator.Update(deltaTime);
+        }
+
+        /// <summary>One animator step: default state, a pending trigger's state, then time, events, OnStateUpdate and the end.</summary>
         public void Update(float deltaTime)
         {
-            if (_state.m_FullPath == 0)
+            int home = m_States != null && m_States.Count > 0 ? StringToHash(m_States[0].name) : 0;
+            if (!_started)
+            {
+                _started = true;
+                if (_state.m_ShortName == 0 && home != 0)
+                    EnterState(home, 0f);
+            }
+            if (_triggers.Count > 0)
+            {
+                int target = Target(_triggers[0]);
+                _triggers.RemoveAt(0);
+                if (target != _state.m_ShortName || Find(target) == null)
+                    EnterState(target, 0f);
+            }
+            if (_state.m_ShortName == 0)
                 return;
+            float before = _state.m_NormalizedTime * _state.m_Length;
             if (_state.m_Length > 0f)
                 _state.m_NormalizedTime += deltaTime * speed / _state.m_Length;
-            foreach (var behaviour in GetBehaviours<StateMachineBehaviour>())
+            else
+                _state.m_NormalizedTime = 1f;
+            float now = _state.m_NormalizedTime * _state.m_Length;
+            int current = _state.m_ShortName;
+            foreach (var e in Find(current)?.events ?? new List<AnimationEvent>())
+                if ((e.time > before || e.time == 0f && before == 0f) && e.time <= now)
+                    gameObject.SendMessage(e.functionName, string.IsNullOrEmpty(e.stringParameter) ? null : e.stringParameter, SendMessageOptions.DontRequireReceiver);
+            if (_state.m_ShortName != current)
+                return;
+            foreach (var behaviour in On(current))
                 behaviour.OnStateUpdate(this, _state, 0);
+            int next = Find(current)?.next is string name ? StringToHash(name) : home;
+            if (_state.m_ShortName == current && !_state.m_Loop && _state.m_NormalizedTime >= 1f && current != next)
+                EnterState(next, 0f);
         }
     }
 

@@ -29,7 +29,7 @@ namespace Raltero.Tests.SlotFeatures
         public string UserId => App.Resolve<Frame.Authentication.IUserModel>().User.Id;
         readonly string _bundles = Path.Combine(Path.GetTempPath(), "feature-bundles-" + Guid.NewGuid().ToString("N"));
 
-        public FeatureGame(Action<JObject> editConfigs = null, params (Type installer, JObject fields)[] prefabInstallers)
+        public FeatureGame(Action<JObject> editConfigs = null, Action<JObject> editSettings = null, params (Type installer, JObject fields)[] prefabInstallers)
         {
             var source = new DirectoryInfo(Path.Combine(AppContext.BaseDirectory, "Bundles"));
             foreach (var file in source.GetFiles("*", SearchOption.AllDirectories))
@@ -48,7 +48,7 @@ namespace Raltero.Tests.SlotFeatures
             }
             File.WriteAllText(prefabFile, prefab.ToString());
 
-            App = AppHarness.Boot(editSettings: s => s["assetBundleFolder"] = _bundles);
+            App = AppHarness.Boot(editSettings: s => { s["assetBundleFolder"] = _bundles; editSettings?.Invoke(s); });
             Assert.True(App.App.Reached, "no DASHBOARD");
             App.Resolve<Raltero.Modules.Games.IGameActivationService>().LoadGame(GameId);
             RunUntil(() => App.App.State == "GAME", "GAME", 30);

@@ -14,7 +14,7 @@ namespace Raltero.Tests.SlotFeatures
         [Fact]
         public void Anticipation_is_met_when_the_drawn_grid_holds_the_scatter_on_every_trigger_reel()
         {
-            using var g = new FeatureGame(null, (typeof(AnticipationMonoInstaller), JObject.Parse(
+            using var g = new FeatureGame(null, null, (typeof(AnticipationMonoInstaller), JObject.Parse(
                 "{ 'anticipationConfigurations': [ { 'symbol': 'STAR', 'reelIndexesTriggeringAnticipation': [0, 1] } ] }")));
             var condition = g.Container.Resolve<HasFreespinsOnReelsCondition>();
             bool seenMet = false, seenUnmet = false;

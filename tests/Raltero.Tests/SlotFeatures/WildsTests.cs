@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.StickyWilds;
 using Raltero.Slots.GameFeatures.ExpandingWild;
+using Raltero.Slots.GameFeatures.SlidingWild;
 using Raltero.Slots.Reels.Models;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,33 @@ namespace Raltero.Tests.SlotFeatures
             UnityEngine.EngineLoop.RunFrame();
             Assert.False(sticky.ContainsWildAt(new Vector2(0, 1)));
             Assert.True(kept == null); // destroyed
+        }
+
+        [Fact]
+        public void A_sliding_wild_moves_one_reel_left_per_slide_and_leaves_the_grid_after_the_first_reel()
+        {
+            using var g = new FeatureGame(c => { FeatureGame.Set(c, Win, "HasSlidingWild", true);
+                FeatureGame.Set(c, Win, "SlidingWildConfigVo", JObject.Parse("{ 'slidingWildVO': {}, 'audioClipMap': {} }")); });
+            g.Container.Resolve<SlidingWildVO>().SlidingCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1));
+            var grid = g.Container.Resolve<ITilesGridInfoModel>();
+            for (uint reel = 0; reel < 3; reel++) grid.RegisterReelCenterPointWorldPosition(reel, new Vector2(2 * reel, 0)); // as the reel views do
+            grid.RegisterTileWidth(2);
+            var wild = new GameObject("sliding_wild");
+            wild.AddComponent<Animator>();
+            var view = wild.AddComponent<SlidingWildView>();
+            g.Container.InjectGameObject(wild);
+            view.Initialise(1);
+            wild.transform.position = new Vector3(2, 0, 0); // on reel 1
+            int slides = 0, left = 0;
+            view.OnSlideComplete += _ => slides++;
+            view.OnWildLeavesGrid += _ => left++;
+
+            view.SlideWild(0);
+            g.RunUntil(() => slides == 1);
+            Assert.Equal((0f, 0, 0), (wild.transform.position.x, view.CurrentReelIndex, left));
+            view.SlideWild(0.2f);
+            g.RunUntil(() => slides == 2);
+            Assert.Equal((-2f, 1), (wild.transform.position.x, left));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Raltero.Modules.Games;
+using Raltero.Slots.GameStates;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Signals;
@@ -48,6 +49,9 @@ namespace Raltero.Tests.SlotGames
             Assert(SpinUntil(app, game, () => found != null, spins), "no spin of " + spins + " carried the feature");
             return found;
         }
+
+        /// <summary>The game state machine's current state.</summary>
+        public static string State(DiContainer game) => game.Resolve<GameFlowFSMWithoutEnum>().State.Name;
 
         /// <summary>The value a result carries under key, null when it carries none.</summary>
         public static object Value(this SpinResultVO result, string key) => result.GameSpecificValues != null && result.GameSpecificValues.TryGetValue(key, out var value) ? value : null;

@@ -2,6 +2,8 @@ using System.Reflection;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Wof10x.Features.PrizeWheel.Model;
 using Raltero.Slots.Wof10x.Features.PrizeWheel.Views;
+using Raltero.Slots.Keypad.BaseGame.Win;
+using Raltero.Slots.Wof3d.Features.Envelope.Model;
 using Raltero.Slots.Wof3d.Features.MoneyWheel.Model;
 using Raltero.Slots.Wof3d.Features.MoneyWheel.View;
 using Raltero.Slots.WofClassic.Features.PrizeWheel.Model;
@@ -32,6 +34,23 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => TurnedTo(wheel, Quaternion.Euler(0, 360 / model.NumberOfPrizesInWheel * model.Index, 0)), "money wheel turned", 5));
             Assert.True(model.Payout > 0);
             Assert.Equal(result.WinData.TotalWin + model.Payout, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+        }
+
+        [Fact]
+        public void Wof3d_credit_envelope_pays_its_multiple_of_the_bet_in_the_win_box_and_a_spin_without_one_clears_it()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof3d");
+            var envelope = game.Resolve<IEnvelopeModel>();
+            long shown = -1;
+            game.Resolve<IWinBoxPM>().OnShowWinAmount += amount => shown = amount;
+
+            GameLoad.SpinUntil(app, game, r => r.Value("envelope") != null);
+
+            Assert.True(app.App.RunUntil(() => shown == envelope.Payout, "envelope credits shown", 5));
+            Assert.Equal((long)envelope.Multiplier * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentTotalBet, envelope.Payout);
+            GameLoad.SpinUntil(app, game, r => r.Value("envelope") == null);
+            Assert.False(envelope.HasEnvelope);
         }
 
         [Fact]

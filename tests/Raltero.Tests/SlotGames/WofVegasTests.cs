@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Games.ScriptsOnly.Scripts.Features.DoubleWheel;
+using Games.ScriptsOnly.Scripts.Features.MultiPointer;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Tests.App;
 using UnityEngine;
@@ -8,7 +10,7 @@ using Xunit;
 
 namespace Raltero.Tests.SlotGames
 {
-    /// <summary>WofVegas: a spin whose result carries a double spin turns both wheels to the drawn prize and multiplier.</summary>
+    /// <summary>WofVegas: a spin whose result carries a double spin turns both wheels to the drawn prize and multiplier; one carrying pointers waits for the envelope pick.</summary>
     public class WofVegasTests
     {
         [Fact]
@@ -28,7 +30,29 @@ namespace Raltero.Tests.SlotGames
                 && Quaternion.Angle(Group("_multiWheelGroup").localRotation, Quaternion.Euler(0, 0, -360 / config.multiplierWheelValues.Count * multiplierIndex)) < 0.01f, "wheels turned", 5));
             long payout = System.Convert.ToInt64(spin["payout"]);
             Assert.Equal(System.Convert.ToInt64(spin["prizeValue"]) * System.Convert.ToInt64(spin["multiplierValue"]), payout);
-            Assert.Equal(result.WinData.TotalWin + payout, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+            long pointers = result.Value("MULTI_POINTER") is Dictionary<string, object> pointer ? System.Convert.ToInt64(pointer["payout"]) : 0; // the same spin's pointers pay too
+            Assert.Equal(result.WinData.TotalWin + payout + pointers, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+        }
+
+        [Fact]
+        public void Multi_pointer_waits_for_the_envelope_pick_then_turns_the_wheel_and_pays_the_values_under_its_pointers()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof_vegas");
+            var values = game.Resolve<MultiPointerConfigVO>().wheelValues;
+            int n = values.Count;
+            var pointer = (Dictionary<string, object>)GameLoad.SpinUntil(app, game, r => r.Value("MULTI_POINTER") != null).Value("MULTI_POINTER");
+            int count = System.Convert.ToInt32(pointer["count"]), index = System.Convert.ToInt32(pointer["index"]);
+            var envelopes = Object.FindObjectsOfType<MultiPointerEnvelopeView>();
+            bool Red(MultiPointerEnvelopeView e) => e.GetComponent<Animator>().GetBool("BoolRed");
+
+            Assert.False(app.App.RunUntil(() => envelopes.Any(Red), "envelopes revealed before the pick", 1));
+            envelopes[0].SendMessage("OnMouseDown");
+
+            var wheel = Object.FindObjectOfType<MultiPointerView>()._wheelGroup;
+            Assert.True(app.App.RunUntil(() => Quaternion.Angle(wheel.localRotation, Quaternion.Euler(0, 0, -360 / n * ((index - count / 2 + n) % n))) < 0.01f, "wheel turned", 5));
+            Assert.Equal(new[] { false, true, true }, envelopes.Select(Red));
+            Assert.Equal(Enumerable.Range(0, count).Sum(i => values[(index - i + n) % n]) * (long)game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentCoinValue, System.Convert.ToInt64(pointer["payout"]));
         }
     }
 }

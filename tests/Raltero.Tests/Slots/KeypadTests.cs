@@ -1,12 +1,20 @@
 using System.Collections.Generic;
 using Raltero.Modules.Analytics;
 using Raltero.Slots.GameStates;
+using Raltero.Slots.Bets;
+using Raltero.Slots.GameFeatures.Paytable;
 using Raltero.Slots.Keypad.BaseGame.AutoPlay;
+using Raltero.Slots.Keypad.BaseGame.Paytable;
+using Raltero.Slots.Keypad.BaseGame.SkipWinPresentation;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Keypad.BaseGame.StopButton;
 using Raltero.Slots.Reels.Views;
 using Raltero.Slots.Services.SpinService.Data;
+using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService.Signals;
+using Raltero.Slots.Utils;
+using Raltero.Slots.WinTiersSystem;
+using TMPro;
 using Raltero.Tests.App;
 using UnityEngine;
 using Xunit;
@@ -14,7 +22,7 @@ using Zenject;
 
 namespace Raltero.Tests.Slots
 {
-    /// <summary>The game's own keypad paths from the app at DASHBOARD: not enough coins, stop, autoplay.</summary>
+    /// <summary>The game's own keypad paths from the app at DASHBOARD: not enough coins, stop, autoplay, win tiers, skip, paytable.</summary>
     public class KeypadTests
     {
         const string GameId = "stars_and_sevens";
@@ -29,6 +37,21 @@ namespace Raltero.Tests.Slots
         }
 
         static string State(DiContainer game) => game.Resolve<GameFlowFSMWithoutEnum>().State.Name;
+
+        /// <summary>Spins until a spin has a line win; returns it as soon as the result is in (the reels still spinning).</summary>
+        static long SpinUntilWin(AppHarness app, DiContainer game)
+        {
+            var received = 0;
+            game.Resolve<SpinResultReceivedSignal>().Event += _ => received++;
+            for (var spin = 1; spin <= 20; spin++)
+            {
+                Assert.True(app.App.RunUntil(() => State(game) == "IDLE", "IDLE", 30));
+                game.Resolve<ISpinButtonExecutor>().RequestSpin();
+                Assert.True(app.App.RunUntil(() => received == spin, "spin result", 10));
+                if (game.Resolve<IWinDataProvider>().TotalWin > 0) return game.Resolve<IWinDataProvider>().TotalWin;
+            }
+            throw new Xunit.Sdk.XunitException("no win in 20 spins");
+        }
 
         [Fact]
         public void A_spin_above_the_balance_goes_through_not_enough_coins_to_the_out_of_tokens_shop()
@@ -97,6 +120,57 @@ namespace Raltero.Tests.Slots
 
             Assert.Equal(afterCancel, received);
             Assert.Equal("IDLE", State(game));
+        }
+    
+        [Fact]
+        public void A_win_plays_its_tiers_flow_steps_on_the_animator_counts_up_to_the_win_and_returns_to_idle()
+        {
+            using var app = AppHarness.Boot();
+            var game = LoadGame(app);
+            var view = Object.FindObjectOfType<WinTiersView>();
+            var steps = 0;
+            foreach (var idle in view.WinTiersAnimator.GetBehaviours<WinTiersIdleMechanimEvent>()) idle.OnStateEntered += (a, s, l) => steps++;
+
+            var win = SpinUntilWin(app, game);
+            double multiple = (double)win / game.Resolve<IBetModel>().CurrentTotalBet;
+            Assert.True(app.App.RunUntil(() => State(game) == "IDLE", "IDLE", 10));
+
+            Assert.Equal(multiple < 1 ? 1 : multiple < 3 ? 2 : 3, steps); // the prefab's tiers: below 1x one step, below 3x two, else three
+            Assert.Equal(FormattingTools.FormatCoins(win, CoinFormat.PlainOver10K), view._amountText.text);
+        }
+
+        [Fact]
+        public void The_skip_button_ends_the_win_presentation_at_once_showing_the_whole_win()
+        {
+            using var app = AppHarness.Boot();
+            var game = LoadGame(app);
+            var win = SpinUntilWin(app, game);
+            Assert.True(app.App.RunUntil(() => game.Resolve<WinTiersPresentation>().IsShowingWin, "win presentation", 10));
+
+            Object.FindObjectOfType<SkipWinPresentationButton>().SkipWinPresentation();
+            var frames = 0;
+            Assert.True(app.App.RunUntil(() => { frames++; return State(game) == "IDLE"; }, "IDLE", 10));
+
+            Assert.True(frames <= 2, $"idle {frames} frames after the skip");
+            Assert.Equal(FormattingTools.FormatCoins(win, CoinFormat.PlainOver10K), Object.FindObjectOfType<WinTiersView>()._amountText.text);
+        }
+
+        [Fact]
+        public void The_paytable_shows_the_servers_pays_page_by_page_and_closes()
+        {
+            using var app = AppHarness.Boot();
+            LoadGame(app);
+            var view = Object.FindObjectOfType<PaytableView>(true);
+            string Text(string path) => view.transform.Find(path).GetComponent<TMP_Text>().text;
+
+            Object.FindObjectOfType<PaytableButton>().OpenPaytable();
+            Assert.True(view.gameObject.activeSelf);
+            Assert.Equal(("1000", "300", "1 / 2"), (Text("Page1/SEVEN3"), Text("Page1/BAR3"), Text("Progress"))); // slots-data.json's pays
+            view.GetComponentInChildren<PaytablePageForwardButtonView>().OnViewTouch();
+            Assert.Equal((false, true, "150", "2 / 2"), (view.transform.Find("Page1").gameObject.activeSelf, view.transform.Find("Page2").gameObject.activeSelf, Text("Page2/CHERRY3"), Text("Progress")));
+            view.GetComponentInChildren<PaytableCloseButtonView>().OnButtonClicked();
+
+            Assert.False(view.gameObject.activeSelf);
         }
     }
 }

@@ -92,6 +92,7 @@ namespace com.norvedor.videobingo
             Container.Bind<OnShowWagerScreen>().AsSingle();
             Container.Bind<OnShowMainGame>().AsSingle();
             Container.Bind<OnShowMetaGame>().AsSingle();
+            Container.Bind<OnMetaGameProgressUpdate>().AsSingle();
             Container.Bind<OnBackToBingo>().AsSingle();
 
             // Bingo to Metagame interactions

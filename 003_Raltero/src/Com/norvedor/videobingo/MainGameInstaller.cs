@@ -82,8 +82,6 @@ namespace com.norvedor.videobingo
             Container.Bind<OnExtraBallsUpdatedSignal>().AsSingle();
             Container.Bind<ToggleSwipe>().AsSingle();
 
-            Container.Bind<OnMetaGameProgressUpdate>().AsSingle();
-
         }
 
         protected override void InstallCommands()

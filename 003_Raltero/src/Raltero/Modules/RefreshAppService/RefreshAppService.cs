@@ -142,6 +142,7 @@ namespace Raltero.Modules.RefreshAppService
         private System.Collections.IEnumerator RestartApp()
         {
             // Waits one frame at a time until the orchestrator reaches one of the allowed states.
+            yield return null; // not at once: ForceRestart stores the handle this clears below only after the first step
             while (_allowedRestartStates.IndexOf(_orchestrator.State) == -1)
             {
                 yield return null;

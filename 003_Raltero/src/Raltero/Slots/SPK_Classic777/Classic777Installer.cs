@@ -1,5 +1,6 @@
 using Raltero.Slots.Installers;
 using Assets.Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers;
+using Raltero.Slots.WinPresentation.Features.WinLines;
 
 namespace Raltero.Slots.SPK_Classic777
 {
@@ -13,6 +14,7 @@ namespace Raltero.Slots.SPK_Classic777
 		public override void InstallBindings()
 		{
 			Container.Bind<IClassic777FanFare>().To<Classic777FanFare>().AsSingle();
+			Container.Bind<IPaylinesHighlightPresenter>().To<PaylinesHighlightPresenter>().AsSingle();
 		}
 	}
 }

@@ -35,5 +35,30 @@ namespace Raltero.Modules.Messaging.Announcements
         {
             _currentExecution = 0;
         }
+
+        /// <summary>
+        /// Shows the carousel from the first valid announcement, at most the allowed number of times a
+        /// session, and completes when it closes; with none to show it completes at once.
+        /// </summary>
+        public override void Execute()
+        {
+            base.Execute();
+            var first = _announcementService.GetFirstAnnouncement();
+            if (first == null || _currentExecution >= _maxNumberOfExecutions)
+            {
+                Complete();
+                return;
+            }
+
+            _currentExecution++;
+            _announcementService.AnnouncementsClosedEvent += AnnouncementsClosed;
+            _announcementService.ShowAnnouncements(first);
+        }
+
+        private void AnnouncementsClosed()
+        {
+            _announcementService.AnnouncementsClosedEvent -= AnnouncementsClosed;
+            Complete();
+        }
     }
 }

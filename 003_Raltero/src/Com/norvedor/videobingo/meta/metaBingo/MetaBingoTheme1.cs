@@ -59,11 +59,8 @@ namespace com.norvedor.videobingo.meta.metaBingo
         /// </summary>
         private void BindSignals()
         {
-            container.Bind<OnUpdateDaubbedData>().AsSingle();
             container.Bind<PlayMetaBingoAutoDaub>().AsSingle();
-            container.Bind<OnPlayAutoDaubCellComplete>().AsSingle();
             container.Bind<PlayMetaBingoAnimation>().AsSingle();
-            container.Bind<MetaBingoResetCard>().AsSingle();
             container.Bind<UpdateMetaDaubCount>().AsSingle();
             container.Bind<UpdateMetaBingoCount>().AsSingle();
             container.Bind<ShowAnticipationHighlightSignal>().AsSingle();
