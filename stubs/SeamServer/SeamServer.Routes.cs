@@ -121,6 +121,7 @@ namespace SeamServerStub
             RegisterClassicRoutes();
             RegisterSlotFeatureRoutes();
             RegisterMoreSlotGameRoutes();
+            RegisterSlotGames4Routes();
         }
 
         partial void RegisterBonusRoutes();
@@ -134,6 +135,7 @@ namespace SeamServerStub
         partial void RegisterClassicRoutes();
         partial void RegisterSlotFeatureRoutes();
         partial void RegisterMoreSlotGameRoutes();
+        partial void RegisterSlotGames4Routes();
 
         // ---- users ----
 

@@ -1,5 +1,6 @@
 // Stand-in for the Seam slots backend's game features: free-spin retriggers and the free-spin multiplier, on the free spins the slot spin draws (keys under the game's "freeSpins" in slots-data.json);
-// the token fairy's configuration in a game's init data and its token award on a spin (slotfeatures-data.json).
+// the token fairy's configuration in a game's init data and its token award on a spin (slotfeatures-data.json);
+// respins with locking stacked reels and the pick bonus (a game's "respins" and "picks" in slotgames-features-data.json).
 using System;
 using System.IO;
 using System.Linq;
@@ -12,6 +13,8 @@ namespace SeamServerStub
         partial void RegisterSlotFeatureRoutes()
         {
             SpinFeatures.Add(FreeSpinRetriggersAndMultiplier);
+            SpinFeatures.Add(Respins);
+            SpinFeatures.Add(PickBonus);
             // A game's init data carries its "mtf" section (the token fairy's award configuration) when slotfeatures-data.json has one for it.
             string file = SeamServerSettings.FindBeside("slotfeatures-data.json");
             var features = file == null ? new JObject() : JObject.Parse(File.ReadAllText(file));
@@ -86,6 +89,97 @@ namespace SeamServerStub
                 if (freeSpins["multiplier"] != null) result["gameSpecificKeyValues"]["multiplier"] = multiplier;
             }
             reply["data"]["gameSessionWin"] = won;
+        }
+
+        /// <summary>
+        /// Respins: a first result whose reel 0 shows respins.symbol on every row enters them ("RESPIN" results). Reel 0 and each
+        /// reel that lands fully stacked (the first new one per respin, sent as respinStack) keep their stops; the other reels are
+        /// drawn again. respins.spins respins, renewed by each new locked reel, until none are left or every reel is locked.
+        /// </summary>
+        private void Respins(string gameId, JObject data, JObject reply, Random random)
+        {
+            var results = (JArray)reply["data"]["results"];
+            string symbol = (string)data["respins"]?["symbol"];
+            bool Stacked(JToken result, int reel) => result["reelGridState"][reel].All(s => (string)s == symbol);
+            if (symbol == null || !Stacked(results[0], 0)) return;
+            var game = _slotGames[gameId];
+            int spins = (int)data["respins"]["spins"], left = spins, coinValue = (int)reply["data"]["coinValue"];
+            long won = (long)reply["data"]["gameSessionWin"];
+            var locked = new System.Collections.Generic.List<int> { 0 };
+            var last = (JObject)results[0];
+            while (true)
+            {
+                var values = (JObject)last["gameSpecificKeyValues"];
+                values["respinsRemaining"] = left;
+                values["runningTotalWin"] = won;
+                last["nextGameState"] = left > 0 ? "RESPIN" : "BASEGAME";
+                if (left == 0) break;
+                var held = new HeldStops(last["stopPositions"].Select(s => (int)s).ToArray(), locked, random);
+                var respin = SpinOnce(new SlotGame { Data = game.Data, Strips = game.Strips, Rows = game.Rows, Paylines = game.Paylines, Random = held }, coinValue, "RESPIN", results.Count);
+                last = respin.Result;
+                results.Add(last);
+                won += respin.Won;
+                left--;
+                int stack = Enumerable.Range(0, game.Strips.Length).FirstOrDefault(reel => !locked.Contains(reel) && Stacked(last, reel), -1);
+                if (stack < 0) continue;
+                locked.Add(stack);
+                last["gameSpecificKeyValues"]["respinStack"] = new JObject { ["reel"] = stack };
+                left = locked.Count == game.Strips.Length ? 0 : spins;
+            }
+            reply["data"]["gameSessionWin"] = won;
+        }
+
+        /// <summary>Draws the stops of a respin: a locked reel keeps its stop, the others are drawn with the game's random.</summary>
+        private sealed class HeldStops : Random
+        {
+            private readonly int[] _stops;
+            private readonly System.Collections.Generic.List<int> _locked;
+            private readonly Random _random;
+            private int _reel;
+            public HeldStops(int[] stops, System.Collections.Generic.List<int> locked, Random random) { _stops = stops; _locked = locked; _random = random; }
+            public override int Next(int maxValue) { int reel = _reel++; return _locked.Contains(reel) ? _stops[reel] : _random.Next(maxValue); }
+        }
+
+        /// <summary>
+        /// The pick bonus: a first result showing picks.symbol picks.count times or more gets "picks": the boxes the player opens, in
+        /// order (kinds drawn by picks.weights, never a foul first, at most picks.boxes, ending at a foul), each with its values
+        /// (prizes as bet multiples: a prize, a star's running count, a foul's prize and the 3 it hid, a party saver's 4 hidden,
+        /// the DJ's 3 rounds of a prize and 2 hidden, the balloons' prize and 4 hidden then a multiplier 1-5 and 4 hidden),
+        /// and the total: every box's pay plus the star bonus of each picks.stars tier reached, paid with the session's win.
+        /// </summary>
+        private static void PickBonus(string gameId, JObject data, JObject reply, Random random)
+        {
+            var picks = data["picks"];
+            var first = (JObject)reply["data"]["results"][0];
+            if (picks == null || first["reelGridState"].Sum(reel => reel.Count(s => (string)s == (string)picks["symbol"])) < (int)picks["count"]) return;
+            long bet = (long)reply["tokensBet"];
+            var prizes = picks["prizes"].Select(p => bet * (long)p).ToList();
+            long Prize() => prizes[random.Next(prizes.Count)];
+            JArray Prizes(int count) => new JArray(Enumerable.Range(0, count).Select(_ => Prize()));
+            JObject Round(int missed) => new JObject { ["tokens"] = Prize(), ["tokens_missed"] = Prizes(missed) };
+            var kinds = ((JObject)picks["weights"]).Properties().ToList();
+            var order = new JArray();
+            long total = 0;
+            int stars = 0;
+            string kind = null;
+            while (order.Count < (int)picks["boxes"] && kind != "FOUL")
+            {
+                int draw = random.Next(kinds.Sum(k => (int)k.Value));
+                kind = kinds.First(k => (draw -= (int)k.Value) < 0).Name;
+                if (kind == "FOUL" && order.Count == 0) { kind = null; continue; }
+                var box = kind == "STAR" ? new JObject { ["count"] = ++stars }
+                    : kind == "PRIZE" ? new JObject { ["tokens"] = Prize() }
+                    : kind == "FOUL" ? Round(3)
+                    : kind == "FAKE_FOUL" ? new JObject { ["missedTokens"] = Prizes(4) }
+                    : kind == "DJ_BONUS" ? new JObject { ["rounds"] = new JArray(Round(2), Round(2), Round(2)) }
+                    : new JObject { ["rounds"] = new JArray(Round(4), new JObject { ["multiplier"] = 1 + random.Next(5), ["multipliers_missed"] = new JArray(Enumerable.Range(0, 4).Select(_ => 1 + random.Next(5))) }) };
+                long pay = box["tokens"] != null ? (long)box["tokens"] : box["rounds"]?.Sum(r => (long?)r["tokens"] ?? 0) ?? 0;
+                total += pay * ((long?)box["rounds"]?.Last["multiplier"] ?? 1);
+                order.Add(new JObject { [kind] = box });
+            }
+            total += ((JObject)picks["stars"]).Properties().Where(tier => stars >= int.Parse(tier.Name)).Sum(tier => bet * (long)tier.Value);
+            first["gameSpecificKeyValues"]["picks"] = new JObject { ["totalWin"] = total, ["pickOrder"] = order };
+            reply["data"]["gameSessionWin"] = (long)reply["data"]["gameSessionWin"] + total;
         }
     }
 }

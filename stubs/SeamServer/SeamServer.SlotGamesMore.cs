@@ -1,4 +1,4 @@
-// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, envelopes, pointers, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize, and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
+// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, envelopes, pointers, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize (RocknReel's choice, DoND's deal), and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,11 +100,33 @@ namespace SeamServerStub
                         case "prizeChoice": // RocknReel: a coin prize (drawn from the wheel) or free spins, one of which the player claims
                         {
                             won = 0; // paid when claimed
+                            string offered = Guid.NewGuid().ToString("N");
                             values["options"] = new JObject
                             {
-                                ["coinPrize"] = OfferPrize(gameId, "coins", wheel[random.Next(wheel.Length)] * coinValue),
-                                ["freespinPrize"] = OfferPrize(gameId, "freespins", (long)feature["spins"])
+                                ["coinPrize"] = OfferPrize(gameId, "coins", wheel[random.Next(wheel.Length)] * coinValue, offered),
+                                ["freespinPrize"] = OfferPrize(gameId, "freespins", (long)feature["spins"], offered)
                             };
+                            break;
+                        }
+                        case "dond": // DoND: the cases hold the wheel's multiples of the coin value, shuffled, the first the player's; each phase opens its
+                        {            // count of the others, the banker offering 3/4 of the unopened cases' mean, the last phase the player's own case
+                            var cases = wheel.OrderBy(_ => random.Next()).Select(m => m * coinValue).ToList();
+                            var phases = new JArray();
+                            string round = Guid.NewGuid().ToString("N");
+                            int opened = 1, last = feature["phases"].Count();
+                            foreach (int count in feature["phases"])
+                            {
+                                var open = cases.Skip(opened).Take(count).ToList();
+                                opened += count;
+                                long offer = phases.Count + 1 == last ? cases[0]
+                                    : Math.Max(1, (long)Math.Round(cases.Skip(opened).Append(cases[0]).Average() * 0.75 / coinValue)) * coinValue;
+                                phases.Add(new JObject
+                                {
+                                    ["offer"] = offer, ["openCases"] = new JArray(open), ["phaseId"] = "phase" + (phases.Count + 1), ["phaseNumber"] = phases.Count + 1,
+                                    ["hash"] = OfferPrize(gameId, "coins", offer, round)["hash"] // the offer taken is claimed, paid then
+                                });
+                            }
+                            values["dondGame"] = new JObject { ["myCase"] = cases[0], ["phases"] = phases };
                             break;
                         }
                         default:
@@ -115,24 +137,24 @@ namespace SeamServerStub
             });
         }
 
-        /// <summary>Prizes offered by spins and not yet claimed: claim hash -> (game id, prize id, offer).</summary>
-        private readonly System.Collections.Generic.Dictionary<string, (string GameId, string Id, long Offer)> _offeredPrizes = new System.Collections.Generic.Dictionary<string, (string, string, long)>();
+        /// <summary>Prizes offered by spins and not yet claimed: claim hash -> (game id, prize id, offer, the offer's round: one prize of a round is claimed).</summary>
+        private readonly System.Collections.Generic.Dictionary<string, (string GameId, string Id, long Offer, string Round)> _offeredPrizes = new System.Collections.Generic.Dictionary<string, (string, string, long, string)>();
 
-        private JObject OfferPrize(string gameId, string id, long offer)
+        private JObject OfferPrize(string gameId, string id, long offer, string round)
         {
             string hash = Guid.NewGuid().ToString("N");
-            _offeredPrizes[hash] = (gameId, id, offer);
+            _offeredPrizes[hash] = (gameId, id, offer, round);
             return new JObject { ["id"] = id, ["offer"] = offer, ["hash"] = hash };
         }
 
-        /// <summary>Claims an offered prize by its hash, once: a coin prize is credited to the token balance; answers the balance.</summary>
+        /// <summary>Claims an offered prize by its hash, once, voiding the other prizes of its round: a coin prize is credited to the token balance; answers the balance.</summary>
         private Reply ClaimPrize(Call c)
         {
             User user = RequireUser(c);
             string hash = (string)c.Json()["claimHash"];
             if (hash == null || !_offeredPrizes.TryGetValue(hash, out var prize) || prize.GameId != c.PathParams["gameId"])
                 throw new SeamFault(400, ErrorCodes.BadRequest, "No such prize to claim");
-            _offeredPrizes.Remove(hash);
+            foreach (string other in _offeredPrizes.Where(p => p.Value.Round == prize.Round).Select(p => p.Key).ToList()) _offeredPrizes.Remove(other);
             Balance balance = BalanceOf(user, "token");
             if (prize.Id == "coins")
             {

@@ -103,7 +103,7 @@ namespace SeamServerStub
                 ["patterns"] = _bingoData["patterns"]?.DeepClone(),
                 ["payTable"] = _bingoData["payTable"]?.DeepClone(),
                 ["payTables"] = _bingoData["payTables"]?.DeepClone(),
-                ["miniGameEngines"] = (_bingoData["miniGameEngines"] ?? new JArray()).ToString(Formatting.None),
+                ["miniGameEngines"] = _bingoData["miniGameEngines"]?.DeepClone() ?? new JArray(),
                 ["clientConfig"] = _bingoData["clientConfig"]?.DeepClone()
             };
         }

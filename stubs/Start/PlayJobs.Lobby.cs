@@ -7,11 +7,16 @@ using Frame.Authentication;
 using Frame.Balance;
 using Frame.Orchestration;
 using Frame.Progressions;
+using Frame.ScreenManagement;
+using Frame.AudioManager;
+using Frame.Utils;
 using Raltero.Modules.Analytics;
 using Raltero.Modules.Games;
 using Raltero.Modules.GrandUsers;
 using Raltero.Modules.HostNotifications;
 using Raltero.Modules.Hud;
+using Raltero.Modules.Messaging;
+using Raltero.Modules.Messaging.Announcements;
 using Raltero.Modules.Progressions;
 using Raltero.Modules.RefreshAppService;
 using Raltero.Modules.Settings;
@@ -91,7 +96,15 @@ namespace Start
             app.Server.Settings.LegalDocuments.First(d => d.Type == "ToS").Version = "2";
             var userBefore = UserId();
             states.Clear();
-            app.Resolve<IUserService>().Logout(false, null, null, null);
+            // The settings panel, opened as the top bar's settings button opens it: the music switched off, then its logout and OK.
+            UnityEngine.Object.FindObjectsOfType<OpenPopupProxy>().First(p => p.name == "SettingsButton").OpenPopup();
+            ok &= app.RunUntil(() => UnityEngine.Object.FindObjectOfType<SettingsPanelView>() != null, "the settings panel", 10);
+            var panel = UnityEngine.Object.FindObjectOfType<SettingsPanelView>();
+            panel.OnMusicToggled(false);
+            Console.WriteLine($"[play] settings panel: {panel.GetComponentInChildren<TMPro.TMP_Text>(true).text}; music muted {app.Resolve<IAudioManagerService>().IsGroupMuted("Music")}");
+            ok &= app.Resolve<IAudioManagerService>().IsGroupMuted("Music");
+            panel.Logout();
+            ok &= app.RunUntil(() => app.Press(typeof(MultiusePopUpView), "buttonPositive"), "the logout's OK", 10);
             var back = app.RunUntil(() => states.Contains(GrandState.LOGOUT) && app.State == GrandState.DASHBOARD, "logout and login again", 30);
             Console.WriteLine($"[play] logout: states {string.Join(" > ", states)}; user {userBefore} -> {UserId()}");
             ok &= back;
@@ -120,6 +133,29 @@ namespace Start
             var toGame = app.RunUntil(() => app.Resolve<IGameActivationModel>().GameId == "dond_slots", "the intro's game asked for", 5);
             Console.WriteLine($"[play] host intro: {presses} page(s) read; FTUEs dashboardFirst {user.IsFTUEComplete("dashboardFirst")}, tokens reward {user.IsFTUEComplete("newUserTokensReward")}; game asked for: {app.Resolve<IGameActivationModel>().GameId}; states {string.Join(" > ", states)}");
             ok &= presses == 4 && user.IsFTUEComplete("dashboardFirst") && toGame;
+            // The intro's game, once loaded, is left for the lobby.
+            if (app.RunUntil(() => app.State == GrandState.GAME, "the intro's game", 15))
+            {
+                app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, string.Empty, string.Empty);
+            }
+            ok &= app.RunUntil(() => app.State == GrandState.DASHBOARD, "the dashboard after the intro", 30);
+
+            // Swrve turned on: after a reload the announcements carousel shows Swrve's campaigns by priority; swiped to the next,
+            // its Play button's deep link opens the hall.
+            // (The host's second dashboard intro is taken as read: it waits on a camera tilt and a tutorial prefab not written yet.)
+            user.CompleteFTUE("dashboardSecond");
+            app.Server.Settings.FeatureConfig["swrve.isEnabled"] = true;
+            app.Resolve<IRefreshAppService>().ForceRestart();
+            ok &= app.RunUntil(() => UnityEngine.Object.FindObjectOfType<AnnouncementCarousel>() != null, "the announcements", 30);
+            var carousel = UnityEngine.Object.FindObjectOfType<AnnouncementCarousel>();
+            var shown = SwrveComponent.Instance.SDK.ShownFormats;
+            carousel?.ShowNext();
+            app.RunUntil(() => shown.Count > 1, "the next announcement", 5);
+            var play = carousel?.transform.Find("Main/Button").GetComponent<UnityEngine.UI.Button>();
+            play?.onClick.Invoke();
+            var hall = app.RunUntil(() => app.State == GrandState.SUBLOBBY && UnityEngine.Object.FindObjectOfType<AnnouncementCarousel>() == null, "the announcement's hall", 20);
+            Console.WriteLine($"[play] announcements: campaigns shown {string.Join(", ", shown.Select(f => f.Message.Campaign.Id))} of {app.Resolve<IAnnouncementService>().AnnouncementCount}; Play pressed: hall {(hall ? app.Resolve<ISublobbyActivationModel>().SublobbyId : "NOT opened")}");
+            ok &= hall;
             return ok;
         }
     }

@@ -1,13 +1,16 @@
-// Stand-in for the user playing the slot game named by --slot from the lobby: spins (quick stop, skip, win tiers, feature states), bet, paytable, autoplay, back to the lobby.
+// Stand-in for the user playing the slot game named by --slot from the lobby: spins (quick stop, skip, win tiers, feature states, presses where a feature waits for the player, claimed prizes), bet, paytable, autoplay, back to the lobby (also after a failed game).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Frame.Authentication;
 using Frame.Orchestration;
+using OrchestrationInitializer = Raltero.Common.Orchestration.OrchestrationInitializer;
 using Raltero.Modules.Games;
 using Raltero.Slots.Bets;
 using Raltero.Slots.GameFeatures.Paytable;
 using Raltero.Slots.GameStates;
+using Raltero.Slots.Keypad;
 using Raltero.Slots.Keypad.BaseGame.AutoPlay;
 using Raltero.Slots.Keypad.BaseGame.Paytable;
 using Raltero.Slots.Keypad.BaseGame.SkipWinPresentation;
@@ -21,6 +24,8 @@ using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Slots.WinTiersSystem;
 using Raltero.WelveTro;
 using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
 using Zenject;
 using Object = UnityEngine.Object;
 
@@ -28,7 +33,7 @@ namespace Start
 {
     internal static class PlaySlot
     {
-        static readonly string[] BaseStates = { "LOADING", "IDLE", "SPINNING", "WIN_PRESENTATION", "NOT_ENOUGH_COINS" };
+        static readonly string[] BaseStates = { "LOADING", "IDLE", "SPINNING", "WIN_INTRO", "WIN_PRESENTATION", "NOT_ENOUGH_COINS" };
 
         /// <summary>
         /// Plays the slot game named by --slot from the lobby: spins (up to 40) until it has a win, a loss and, where the
@@ -37,16 +42,35 @@ namespace Start
         /// </summary>
         public static bool Run(AppStart app, string gameId)
         {
+            if (Play(app, gameId)) return true;
+            // A failed game: back to the lobby before the next --slot. A load that never ends is cancelled as the loading
+            // popup's Cancel does (the loading sequence's abort runs its own way back); a game already shown, by the lobby button.
+            if (app.State == "LOADING_GAME")
+            {
+                var init = app.Scene.Container.ResolveAll<IInitializable>().OfType<OrchestrationInitializer>().Single();
+                object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+                ((List<TaskSequence>)Field(Field(init, "_monitor"), "_registeredSequence")).Single(s => s.Id == "loadingGameSequence").Abort();
+            }
+            else if (app.State == "GAME") app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
+            app.RunUntil(() => app.State == "DASHBOARD", "DASHBOARD after the failed game", 30);
+            return false;
+        }
+
+        static bool Play(AppStart app, string gameId)
+        {
             var userId = app.Resolve<IUserModel>().User.Id;
             long Balance() => app.Server.GetBalance(userId, "token");
             Console.WriteLine($"[play] balance {Balance()}; loading {gameId}");
             app.Resolve<IGameActivationService>().LoadGame(gameId);
             if (!app.RunUntil(() => app.State == "GAME", "GAME", 30)) return false;
 
-            var game = Object.FindObjectOfType<GameObjectContext>().Container;
+            var context = Object.FindObjectOfType<GameObjectContext>();
+            var game = context.Container;
             var bets = game.Resolve<IBetModel>();
             var fsm = game.Resolve<GameFlowFSMWithoutEnum>();
             bool Idle() => fsm.State.Name == "IDLE";
+            var lobby = Clickables().ToHashSet(); // what the player could press before the game: not the game's to press
+            Func<bool> Player(Func<bool> done) => Pressing(fsm, context.transform, lobby, done);
             var featureStates = fsm.SerializableStateMachine.States.Select(s => s.Name).Except(BaseStates).ToList();
             var visited = new List<string>();
             fsm.OnTransitioned(t => visited.Add(t.Destination.Name));
@@ -68,6 +92,7 @@ namespace Start
                 if (!app.RunUntil(Idle, "IDLE", 60)) return false; // the user presses spin when the game is idle again
                 var before = Balance();
                 var bet = bets.CurrentTotalBet;
+                var calls = app.Server.Log.Count;
                 received.Clear();
                 visited.Clear();
                 tierSteps = 0;
@@ -84,11 +109,17 @@ namespace Start
                     ok &= app.RunUntil(Idle, "IDLE after the skip", 2);
                     Console.WriteLine($"[play] skipped the win presentation: {tiers._amountText.text} shown");
                 }
-                if (!app.RunUntil(Idle, "IDLE", 60)) return false;
+                if (!app.RunUntil(Player(Idle), "IDLE", 60)) return false;
                 won |= win > 0 && !skipping;
                 lost |= win == 0;
-                ok &= Balance() == before - bet + win;
-                Console.WriteLine($"[play] spin {spin}: bet {bet}, stops [{string.Join(",", received[0].ReelStops)}], win {win}, balance {before} -> {Balance()}");
+                // A prize the spin offered (RocknReel's coin prize) is credited when the game claims it through /claim.
+                var offer = received[0].GameSpecificValues.TryGetValue("options", out var o) && o is Dictionary<string, object> options
+                    && options.TryGetValue("coinPrize", out var p) && p is Dictionary<string, object> prize ? Convert.ToInt64(prize["offer"]) : 0;
+                bool Claimed() => app.Server.Log.Skip(calls).Any(l => l.EndsWith("/claim -> 200"));
+                var claimed = offer > 0 && app.RunUntil(Claimed, "the prize claimed", 5) && Balance() == before - bet + win + offer ? offer : 0;
+                ok &= Balance() == before - bet + win + claimed;
+                Console.WriteLine($"[play] spin {spin}: bet {bet}, stops [{string.Join(",", received[0].ReelStops)}], win {win}" +
+                    (claimed > 0 ? $", prize claimed {claimed}" : "") + $", balance {before} -> {Balance()}");
                 if (lineWin > 0 && tiers != null && !skipping)
                     Console.WriteLine($"[play] win tier {game.Resolve<WinTiersModel>().GetTierForWin((float)lineWin / bet)}: {tierSteps} tier steps, {tiers._amountText.text} shown");
                 foreach (var state in visited.Where(featureStates.Contains).Distinct())
@@ -97,7 +128,7 @@ namespace Start
                     Console.WriteLine($"[play] feature {state}");
                 }
             }
-            ok &= Paytable(app, game) && Autoplay(app, game, received, Idle);
+            ok &= Paytable(app, game) && Autoplay(app, game, received, Player(Idle), Player(() => received.Count >= 3));
 
             Console.WriteLine("[play] back to the lobby");
             app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
@@ -139,12 +170,12 @@ namespace Start
         }
 
         /// <summary>Autoplay started from the keypad spins on its own; cancelled, the game stays idle.</summary>
-        static bool Autoplay(AppStart app, DiContainer game, List<SpinResultVO> received, Func<bool> idle)
+        static bool Autoplay(AppStart app, DiContainer game, List<SpinResultVO> received, Func<bool> idle, Func<bool> threeSpins)
         {
             received.Clear();
             var autoplay = game.Resolve<IAutoSpinButtonPM>();
             autoplay.RequestStartAutoSpins(10);
-            var ok = app.RunUntil(() => received.Count >= 3, "three auto spins", 60);
+            var ok = app.RunUntil(threeSpins, "three auto spins", 60);
             autoplay.RequestCancelAutoPlay();
             ok &= app.RunUntil(idle, "IDLE after cancelling autoplay", 60);
             var spins = received.Count;
@@ -152,5 +183,32 @@ namespace Start
             Console.WriteLine($"[play] autoplay: {spins} spins on their own, cancelled; {received.Count - spins} more after that");
             return ok && received.Count == spins;
         }
+
+        /// <summary>
+        /// The player while the game waits on them: once a feature state holds a second (again every 3 s), presses one thing not pressed yet that
+        /// the game offers: a clickable view (OnMouseDown) or a button (a click), of the game or come with the feature.
+        /// </summary>
+        static Func<bool> Pressing(GameFlowFSMWithoutEnum fsm, Transform game, HashSet<Component> lobby, Func<bool> done)
+        {
+            var pressed = new HashSet<Component>();
+            string state = null;
+            var frames = 0;
+            return () =>
+            {
+                if (done()) return true;
+                if (fsm.State.Name != state) { state = fsm.State.Name; frames = 0; }
+                if (++frames % 180 != 60 || BaseStates.Contains(state)) return false; // after a second, then every 3 s
+                var target = Clickables().FirstOrDefault(c => (c.transform.IsChildOf(game) || !lobby.Contains(c)) && pressed.Add(c));
+                if (target == null) return false;
+                Console.WriteLine($"[play] {state} waits: pressing {target.GetType().Name} {target.name}");
+                if (target is Button button) button.OnPointerClick(null);
+                else target.SendMessage("OnMouseDown");
+                return false;
+            };
+        }
+
+        static IEnumerable<Component> Clickables()
+            => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled && b.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+                .Concat<Component>(Object.FindObjectsOfType<Button>().Where(b => b.IsInteractable() && b.GetComponentInParent<BaseKeypadElement>() == null)); // not the keypad's
     }
 }

@@ -1,8 +1,13 @@
 // Stand-in for the Swrve Unity SDK (engagement/analytics and in-app messages): SwrveComponent, SwrveSDK, SwrveConfig,
 // in-app message types (campaigns, messages, formats, buttons, images, triggers, Point) and RESTResponse.
-// No Swrve service is reachable here: the SDK starts with no campaigns, finds no message for an event and keeps sent events in a local list.
+// No Swrve service is reachable here: the SDK starts with the campaigns of swrve-data.json (the Swrve dashboard's; with the service stand-ins' data in stubs/SeamServer),
+// finds a campaign's first message for an event it triggers on and keeps sent events in a local list.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SwrveUnity;
 using SwrveUnity.Messaging;
 using UnityEngine;
@@ -45,7 +50,6 @@ public class SwrveSDK
     public readonly List<KeyValuePair<string, Dictionary<string, string>>> QueuedEvents = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
     private readonly List<SwrveBaseCampaign> _campaigns = new List<SwrveBaseCampaign>();
-    private SwrveMessageFormat _displayedFormat;
 
     public SwrveSDK(int appId, string apiKey, SwrveConfig config)
     {
@@ -61,6 +65,7 @@ public class SwrveSDK
     public void Start(string userId)
     {
         UserId = userId;
+        LoadCampaigns();
         Initialised = true;
         config.ResourcesUpdatedCallback?.Invoke();
     }
@@ -89,20 +94,68 @@ public class SwrveSDK
 
     public void SendQueuedEvents() => QueuedEvents.Clear();
 
-    public void MessageWasShownToUser(SwrveMessageFormat format) => _displayedFormat = format;
+    /// <summary>Impressions: the formats the app reported shown, in order.</summary>
+    public readonly List<SwrveMessageFormat> ShownFormats = new List<SwrveMessageFormat>();
+
+    public void MessageWasShownToUser(SwrveMessageFormat format) => ShownFormats.Add(format);
 
     public void ButtonWasPressedByUser(SwrveButton button)
     {
     }
 
-    public bool IsMessageDisplaying() => _displayedFormat != null;
+    /// <summary>The SDK renders no message itself (the app shows campaigns in its own popups), so none is ever displaying.</summary>
+    public bool IsMessageDisplaying() => false;
 
-    public void DismissMessage() => _displayedFormat = null;
+    public void DismissMessage()
+    {
+    }
 
     public string GetAppStoreLink(int appId) => null;
 
-    /// <summary>No image is cached locally, so there is nothing to load.</summary>
-    public Texture2D LoadImage(string fileName) => null;
+    /// <summary>A blank texture for an asset in the campaigns' cache, else null.</summary>
+    public Texture2D LoadImage(string fileName) => File.Exists(Path.Combine(CacheFolder, fileName)) ? new Texture2D(2, 2) : null;
+
+    private static string CacheFolder => Path.Combine(Application.persistentDataPath, "swrve");
+
+    /// <summary>
+    /// Reads the campaigns from swrve-data.json (a button's action object as its JSON text); their button images are "downloaded" blank into the cache folder, which
+    /// "{cache}" in the data names (as a file URL).
+    /// </summary>
+    private void LoadCampaigns()
+    {
+        Directory.CreateDirectory(CacheFolder);
+        var text = File.ReadAllText(SeamServerStub.SeamServerSettings.FindDataFile("swrve-data.json"));
+        var data = JObject.Parse(text.Replace("{cache}", new Uri(CacheFolder).AbsoluteUri));
+        Point P(JToken xy) => xy == null ? default : new Point((int)xy[0], (int)xy[1]);
+        string Asset(JToken name)
+        {
+            if (name != null && !File.Exists(Path.Combine(CacheFolder, (string)name))) File.WriteAllBytes(Path.Combine(CacheFolder, (string)name), new byte[0]);
+            return (string)name;
+        }
+
+        _campaigns.Clear();
+        foreach (var c in data["campaigns"])
+        {
+            var campaign = new SwrveMessagesCampaign { Id = (int)c["id"], StartDate = (DateTime)c["start"], EndDate = (DateTime)c["end"] };
+            campaign.Triggers.AddRange(c["triggers"].Select(t => new SwrveTrigger((string)t)));
+            foreach (var m in c["messages"])
+            {
+                var message = new SwrveMessage { Campaign = campaign };
+                foreach (var f in m["formats"])
+                {
+                    var format = new SwrveMessageFormat { Message = message, Orientation = Enum.Parse<SwrveOrientation>((string)f["orientation"]), Size = P(f["size"]) };
+                    format.Buttons.AddRange(f["buttons"].Select(b => new SwrveButton
+                    {
+                        Name = (string)b["name"], Action = b["action"]?.ToString(Formatting.None),
+                        ActionType = Enum.Parse<SwrveActionType>((string)b["type"]), Image = Asset(b["image"]), Position = P(b["position"]), Size = P(b["size"]), Message = message
+                    }));
+                    message.Formats.Add(format);
+                }
+                campaign.Messages.Add(message);
+            }
+            _campaigns.Add(campaign);
+        }
+    }
 
     public void SessionEnd()
     {

@@ -135,11 +135,11 @@ namespace Zenject
 
         protected abstract void RunInternal();
 
-        protected void StartKernel(DiContainer container)
+        protected void StartKernel(DiContainer container, bool initializeOnStart = false)
         {
             container.ResolveRoots();
             _kernel = gameObject.AddComponent<MonoKernel>();
-            _kernel.Initialize(container);
+            _kernel.Initialize(container, initializeOnStart);
         }
     }
 
@@ -275,7 +275,8 @@ namespace Zenject
             BindSelf<GameObjectContext>(_container);
             InstallInstallers();
             QueueInjectables(_container, gameObject, this);
-            StartKernel(_container);
+            // As Zenject: a game object context initializes on its kernel's Start, once active.
+            StartKernel(_container, true);
         }
     }
 }

@@ -45,16 +45,23 @@ namespace Zenject
         private List<ILateDisposable> _lateDisposables = new List<ILateDisposable>();
         private bool _initialized;
         private bool _disposed;
+        private DiContainer _startContainer;
 
         public bool IsDestroyed
         {
             get { return _disposed; }
         }
 
-        public void Initialize(DiContainer container)
+        /// <summary>Resolves and initializes the container's own IInitializables now, or on this kernel's Start.</summary>
+        public void Initialize(DiContainer container, bool onStart = false)
         {
             if (_initialized)
             {
+                return;
+            }
+            if (onStart)
+            {
+                _startContainer = container;
                 return;
             }
             _initialized = true;
@@ -87,6 +94,14 @@ namespace Zenject
             }
             // A stable sort, so equal orders keep the binding order.
             return result.OrderBy(item => container.GetExecutionOrder(item)).ToList();
+        }
+
+        public virtual void Start()
+        {
+            if (_startContainer != null)
+            {
+                Initialize(_startContainer);
+            }
         }
 
         public virtual void Update()

@@ -152,7 +152,7 @@ namespace UnityEngine
             var list = new List<GameObject>();
             void Collect(GameObject g)
             {
-                if (!g.m_ActiveSelf) return;
+                if (g != root && !g.m_ActiveSelf) return;
                 list.Add(g);
                 foreach (var c in g.transform.m_Children.ToList()) Collect(c.gameObject);
             }

@@ -27,6 +27,8 @@ namespace UnityEngine.Events
             public Object target;
             public string methodName;
             public UnityEventCallState callState = UnityEventCallState.RuntimeOnly;
+            public PersistentListenerMode mode = PersistentListenerMode.Void; // Int: the method takes intArgument (as set in the inspector)
+            public int intArgument;
         }
 
         [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
@@ -39,15 +41,16 @@ namespace UnityEngine.Events
             foreach (var p in m_PersistentCalls.ToArray())
             {
                 if (p.callState == UnityEventCallState.Off || p.target == null) continue;
-                var method = p.target.GetType().GetMethod(p.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
+                var method = p.target.GetType().GetMethod(p.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, p.mode == PersistentListenerMode.Int ? new[] { typeof(int) } : Type.EmptyTypes, null);
                 if (method == null) { Debug.LogError($"Invalid method {p.methodName} on {p.target.GetType().Name} for a persistent call"); continue; }
+                if (p.mode == PersistentListenerMode.Int) { method.Invoke(p.target, new object[] { p.intArgument }); continue; }
                 ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), p.target, method))();
             }
             foreach (var d in m_Listeners.ToArray()) call(d);
         }
 
         /// <summary>Adds a persistent call, as the inspector does.</summary>
-        internal void AddPersistentCall(Object target, string methodName) => m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        internal void AddPersistentCall(Object target, string methodName, int? intArgument = null) => m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, mode = intArgument == null ? PersistentListenerMode.Void : PersistentListenerMode.Int, intArgument = intArgument ?? 0 });
 
         public void RemoveAllListeners() => m_Listeners.Clear();
         public int GetPersistentEventCount() => m_PersistentCalls.Count;

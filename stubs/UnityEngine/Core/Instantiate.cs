@@ -146,7 +146,7 @@ namespace UnityEngine
                     if (!serialized) return e;
                     var copy = (UnityEventBase)Activator.CreateInstance(e.GetType());
                     foreach (var p in e.m_PersistentCalls)
-                        copy.m_PersistentCalls.Add(new UnityEventBase.PersistentCall { target = (Object)CopyValue(p.target, typeof(Object), true, map, depth), methodName = p.methodName, callState = p.callState });
+                        copy.m_PersistentCalls.Add(new UnityEventBase.PersistentCall { target = (Object)CopyValue(p.target, typeof(Object), true, map, depth), methodName = p.methodName, callState = p.callState, mode = p.mode, intArgument = p.intArgument });
                     return copy;
                 }
             }

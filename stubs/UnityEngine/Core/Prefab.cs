@@ -16,7 +16,7 @@ namespace UnityEngine
     /// child "Texts"), or "@name" for another asset of the same bundle (e.g. "@card" = card.prefab; the field's type picks the
     /// GameObject or its component; "path#Full.Type.Name" picks that component, e.g. for a Component field). An array or list field of Unity objects takes a JSON array of these, e.g.
     /// <c>"slotsText": ["Texts/a", "Texts/b"]</c>, <c>"cardPrefabs": ["@card", "@card_gold"]</c>. A UnityEvent's value is
-    /// its persistent calls, <c>[ { "target": path, "component": "Full.Type.Name", "method": "Name" } ]</c>. Serialized fields
+    /// its persistent calls, <c>[ { "target": path, "component": "Full.Type.Name", "method": "Name" } ]</c> (a call with an int argument: <c>"int": 1</c>). Serialized fields
     /// still null afterwards get what Unity's serializer gives: "" for strings, empty arrays and lists, new
     /// [Serializable] values, and a blank placeholder for Unity objects (a child GameObject named after the
     /// field carrying that component, or a blank asset). A ScriptableObject field's value (or list item) is the asset itself,
@@ -80,7 +80,7 @@ namespace UnityEngine
                 foreach (var call in calls.OfType<JObject>())
                 {
                     var target = (Object)Convert(call["target"] ?? "", call["component"] == null ? typeof(GameObject) : FindType((string)call["component"]), root, bundleAsset);
-                    unityEvent.AddPersistentCall(target, (string)call["method"]);
+                    unityEvent.AddPersistentCall(target, (string)call["method"], (int?)call["int"]);
                 }
                 return unityEvent;
             }

@@ -552,7 +552,7 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        private List<Keyframe> _keys = new List<Keyframe>();
+        [SerializeField] private List<Keyframe> _keys = new List<Keyframe>(); // read from prefab data as "_keys": [ {"time":0,"value":0}, ... ]
 
         public AnimationCurve() { }
 

@@ -264,7 +264,8 @@ namespace UnityEngine.UI
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent(); // a prefab's persistent calls, as Unity serializes them
+        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
 
         /// <summary>A click on an active, interactable button invokes onClick.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)

@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Frame.AudioManager;
 using Frame.Authentication;
 using Frame.Device;
 using Frame.FeatureConfig;
 using Frame.Orchestration;
 using Frame.ScreenManagement;
+using Frame.Utils;
+using Raltero.Modules.Analytics;
 using Raltero.Modules.ForceUpgrade;
 using Raltero.Modules.Messaging.LocalNotifications;
 using Raltero.Modules.RefreshAppService;
@@ -16,6 +19,7 @@ using Raltero.Services.DeepLinks;
 using Raltero.Tests.App;
 using UnityEngine;
 using Xunit;
+using Zenject;
 using Object = UnityEngine.Object;
 
 namespace Raltero.Tests.Lobby
@@ -126,14 +130,24 @@ namespace Raltero.Tests.Lobby
         }
 
         [Fact]
-        public void Logging_out_from_the_dashboard_goes_back_to_the_login_screen_and_the_guest_logs_in_again()
+        public void The_settings_panel_from_the_top_bar_mutes_the_music_and_its_logout_goes_back_to_the_login_screen_and_the_guest_logs_in_again()
         {
             using var app = AppHarness.Boot();
             var states = new List<string>();
             app.Resolve<AppOrchestrator>().OnTransitioned(t => states.Add(t.Destination));
             var session = app.Resolve<IAuthenticationService>().CurrentSession.SessionToken;
+            var opened = new List<SettingsScreenOpenSignal>();
+            app.Resolve<SignalBus>().Subscribe<SettingsScreenOpenSignal>(opened.Add);
 
-            app.Resolve<IUserService>().Logout(false, null, null, null);
+            Object.FindObjectsOfType<OpenPopupProxy>().Single(p => p.name == "SettingsButton").OpenPopup();
+            Assert.True(app.App.RunUntil(() => Object.FindObjectOfType<SettingsPanelView>() != null, "the settings panel", 10));
+            Assert.Equal("top_bar", opened.Single().Trigger);
+            var panel = Object.FindObjectOfType<SettingsPanelView>();
+            panel.OnMusicToggled(false);
+            Assert.True(app.Resolve<IAudioManagerService>().IsGroupMuted("Music"));
+            Assert.False(app.Resolve<IAudioManagerService>().IsGroupMuted("FX"));
+            panel.Logout();
+            Assert.True(app.App.RunUntil(() => app.App.Press(typeof(MultiusePopUpView), "buttonPositive"), "the logout's OK", 10));
 
             Assert.True(app.App.RunUntil(() => states.Contains("LOGOUT") && app.App.State == "DASHBOARD", "logout and the dashboard again", 30));
             Assert.Equal(new[] { "LOGOUT", "LOADING_DASHBOARD", "DASHBOARD" }, states);

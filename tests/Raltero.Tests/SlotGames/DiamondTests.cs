@@ -1,4 +1,5 @@
 using System.Linq;
+using Diamond;
 using Diamond.Minigame;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService;
@@ -28,6 +29,29 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 10));
             Assert.Equal(new[] { bonus.remaining[0] / bonus.extraMultiplier + "x", bonus.pick + "x", bonus.remaining[1] / bonus.extraMultiplier + "x" }, texts.Select(t => t.text));
             Assert.Equal(bonus.totalWin + game.Resolve<IWinDataProvider>().TotalWin, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+        }
+    
+
+        /// <summary>A line win without the door bonus (the player picks a door when one comes) enters COINS: the coin spawner launches the win's coins (Normal: its normalCoinAmount) one after another, and the state ends when the last has flown.</summary>
+        [Fact]
+        public void A_win_without_the_door_bonus_launches_the_coins_then_ends()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "diamond");
+            var coins = game.Resolve<DiamonCoinSpawnContainerPM>();
+            DRCoinSpawner.Quantity? asked = null;
+            int launched = -1;
+            coins.CreateCoins += quantity => asked = quantity;
+            coins.Completed += () => launched = Object.FindObjectOfType<DRCoinSpawner>().GetComponentsInChildren<Rigidbody>(true).Length;
+
+            Assert.True(GameLoad.SpinUntil(app, game, () =>
+            {
+                Object.FindObjectOfType<MinigameControlller>()?.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke(); // a door bonus on the way: the player picks
+                return launched >= 0;
+            }));
+            Assert.Equal(DRCoinSpawner.Quantity.Normal, asked);
+            Assert.Equal(3, launched);
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 5));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Frame.Authentication;
+using Raltero.Slots.GameStates;
+using Raltero.Slots.Pelvonia.TopBar;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Parsers;
@@ -32,10 +34,24 @@ namespace Raltero.Tests.SlotGames
                 }
             };
 
+            var visited = new List<string>();
+            game.Resolve<GameFlowFSMWithoutEnum>().OnTransitioned(t => visited.Add(t.Destination.Name));
+
             Assert.True(GameLoad.SpinUntil(app, game, () => tumble >= 0 && results.Count > tumble + 1), "no tumble");
+            Assert.Contains("TUMBLING", visited); // the game's state machine played the tumble's record on its own
             Assert.NotEmpty(results[tumble].WinData.WinLines);
             Assert.Equal(balanceAtTumble, app.App.Server.GetBalance(user, "token"));
             Assert.Same(results[tumble + 1].High5SpinRecord, game.Resolve<IHigh5SpinResult>().GetCurrentHigh5SpinRecord());
+        }
+
+        /// <summary>The game's IDLE state asks the top bar for the TITLE message; its animator shows that message's state.</summary>
+        [Fact]
+        public void The_top_bar_shows_the_title_when_the_game_is_idle()
+        {
+            using var app = AppHarness.Boot();
+            GameLoad.Load(app, "pelvonia.empress_of_time");
+            var bar = UnityEngine.Object.FindObjectOfType<High5TopBarView>().GetComponent<UnityEngine.Animator>();
+            Assert.True(app.App.RunUntil(() => bar.GetCurrentAnimatorStateInfo(0).IsName("Title"), "title shown", 2));
         }
     }
 }

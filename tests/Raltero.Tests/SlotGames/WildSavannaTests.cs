@@ -1,4 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
+using Raltero.Slots.Bets;
+using Raltero.Slots.Keypad.BaseGame.SpinButton;
+using Raltero.Slots.Reels.Models;
+using Raltero.Slots.Services.Providers;
+using Raltero.Slots.Utils;
 using Raltero.Tests.App;
+using TMPro;
+using UnityEngine;
 using WildSavanna;
 using Xunit;
 
@@ -20,6 +29,59 @@ namespace Raltero.Tests.SlotGames
             Assert.True(GameLoad.SpinUntil(app, game, () => ended > 0));
             Assert.InRange(lions, 3, 15);
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 5));
+        }
+
+        /// <summary>A reel stopped all wild (W) gets an expanded wild over each of its tiles, placed at the tiles' positions; the next spin clears them.</summary>
+        [Fact]
+        public void A_reel_stopped_all_wild_expands_a_wild_over_each_tile_until_the_next_spin()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_savanna");
+            var view = Object.FindObjectOfType<ExpandingWildView>().transform;
+            var at = new List<Vector2>();
+            game.Resolve<IExpandingWildContainerPM>().ExpandWildAtPosition += at.Add;
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => at.Count > 0));
+            int reel = (int)at[0].x;
+            Assert.All(game.Resolve<ISpinDataProvider>().GetReelGridSymbols()[reel], symbol => Assert.Equal("W", symbol));
+            Assert.Equal(new[] { new Vector2(reel, 0), new Vector2(reel, 1), new Vector2(reel, 2) }, at);
+            var wilds = Enumerable.Range(0, view.childCount).Select(view.GetChild).ToList();
+            var tiles = game.Resolve<ITilesGridInfoModel>();
+            Assert.Equal(at.Select(tiles.GetTileWorldPosition), wilds.Select(w => (Vector2)w.position));
+
+            GameLoad.SpinUntil(app, game, () => false, 1);
+            Assert.All(wilds, w => Assert.True(w == null));
+        }
+
+        /// <summary>A win of the bet or more starts the coin shower (the coins' animator gets HasCoins); the next spin stops it.</summary>
+        [Fact]
+        public void A_win_of_the_bet_or_more_showers_coins_until_the_next_spin()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_savanna");
+            var coins = Object.FindObjectOfType<CoinsAnimationSignalHandler>().GetComponent<Animator>();
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => coins.GetBool("HasCoins")));
+            Assert.True(game.Resolve<IWinDataProvider>().TotalWin >= game.Resolve<IBetModel>().CurrentTotalBet);
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 30));
+            game.Resolve<ISpinButtonExecutor>().RequestSpin();
+            Assert.True(app.App.RunUntil(() => !coins.GetBool("HasCoins"), "coins stopped", 5));
+        }
+
+        /// <summary>Three scatters (S) start free spins: the win boxes' label reads TOTAL WIN and the free-spins win box counts up to the free spins' running total, played without a bet.</summary>
+        [Fact]
+        public void Free_spins_count_the_running_total_up_in_the_free_spins_win_box()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_savanna");
+            var freeSpins = game.Resolve<IFreeSpinsModel>();
+            var texts = Object.FindObjectOfType<WinBoxController>().GetComponentsInChildren<TMP_Text>(true);
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => freeSpins.IsEnteringFreespins));
+            long balance = app.App.Server.GetBalance(app.Resolve<Frame.Authentication.IUserModel>().User.Id, "token");
+            Assert.True(app.App.RunUntil(() => freeSpins.IsExitingFreeSpins && GameLoad.State(game) == "IDLE", "free spins played", 60));
+            Assert.Equal(new[] { "TOTAL WIN", "TOTAL WIN", freeSpins.GetRunningTotalWin().FormatCoins(CoinFormat.Plain) }, texts.Select(t => t.text));
+            Assert.Equal(balance, app.App.Server.GetBalance(app.Resolve<Frame.Authentication.IUserModel>().User.Id, "token"));
         }
     }
 }

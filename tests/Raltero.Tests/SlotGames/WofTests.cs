@@ -4,6 +4,7 @@ using Raltero.Slots.Wof10x.Features.PrizeWheel.Model;
 using Raltero.Slots.Wof10x.Features.PrizeWheel.Views;
 using Raltero.Slots.Keypad.BaseGame.Win;
 using Raltero.Slots.Wof3d.Features.Envelope.Model;
+using Raltero.Slots.Wof3d.Features.FreePlaySelector.Views;
 using Raltero.Slots.Wof3d.Features.MoneyWheel.Model;
 using Raltero.Slots.Wof3d.Features.MoneyWheel.View;
 using Raltero.Slots.WofClassic.Features.PrizeWheel.Model;
@@ -82,6 +83,26 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => model.PrizesRemaining == 0, "prize wheel spin", 5));
             Assert.True(TurnedTo(wheel, Quaternion.Euler(0, 0, 360 / (model.NumberOfWheelPrizes - 1) * (model.CurrentPrizeWheelSpin.id - 1))));
             Assert.Equal(model.CurrentMultiplier * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentCoinValue, model.TotalWin);
+        }
+
+        [Fact]
+        public void Wof3d_free_play_pick_waits_for_the_players_pick_then_the_free_spins_awarded_are_played_to_idle()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof3d");
+            var freeSpins = game.Resolve<Raltero.Slots.Services.Providers.IFreeSpinsModel>();
+            int played = 0;
+            game.Resolve<Raltero.Slots.GameStates.GameFlowFSMWithoutEnum>().OnTransitioned(t => played += t.Destination.Name == "FREESPINS" ? 1 : 0);
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => GameLoad.State(game) == "FREE_PLAY_PICK", 60));
+            for (var frame = 0; frame < 30; frame++) EngineLoop.RunFrame();
+            Assert.Equal("FREE_PLAY_PICK", GameLoad.State(game)); // nothing happens until the player picks
+            var pick = Object.FindObjectsOfType<FreePlaySelectionView>()[1];
+            var awarded = freeSpins.FreeSpinsAwarded;
+            pick.SendMessage("OnMouseDown"); // the player's click
+
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "free spins played", 20));
+            Assert.Equal(awarded, played);
         }
     }
 }
