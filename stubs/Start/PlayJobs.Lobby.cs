@@ -140,10 +140,21 @@ namespace Start
             }
             ok &= app.RunUntil(() => app.State == GrandState.DASHBOARD, "the dashboard after the intro", 30);
 
+            // The next visit: the host's second dashboard intro, read to its end, reveals the halls.
+            hostTexts.Clear();
+            app.Resolve<IRefreshAppService>().ForceRestart();
+            ok &= app.RunUntil(() => hostTexts.Count == 1, "the host's second intro", 30);
+            ok &= app.Press(typeof(HostNotificationView), "nextPage");
+            // On its last page the popup closes itself; the tutorial's reveal then plays. The director stand-in evaluates no
+            // timeline and never stops, so the reveal is taken as ended once it plays.
+            UnityEngine.Playables.PlayableDirector Reveal() => UnityEngine.Object.FindObjectOfType<RALTERO.Modules.HostNotifications.FTUESublobbiesTutorialController>()?.GetComponentInChildren<UnityEngine.Playables.PlayableDirector>(true);
+            var revealing = app.RunUntil(() => Reveal()?.state == UnityEngine.Playables.PlayState.Playing, "the halls' reveal", 10);
+            Console.WriteLine($"[play] host second intro: \"{hostTexts.FirstOrDefault()}\"; halls' reveal playing {revealing}");
+            ok &= revealing;
+            user.CompleteFTUE("dashboardSecond");
+
             // Swrve turned on: after a reload the announcements carousel shows Swrve's campaigns by priority; swiped to the next,
             // its Play button's deep link opens the hall.
-            // (The host's second dashboard intro is taken as read: it waits on a camera tilt and a tutorial prefab not written yet.)
-            user.CompleteFTUE("dashboardSecond");
             app.Server.Settings.FeatureConfig["swrve.isEnabled"] = true;
             app.Resolve<IRefreshAppService>().ForceRestart();
             ok &= app.RunUntil(() => UnityEngine.Object.FindObjectOfType<AnnouncementCarousel>() != null, "the announcements", 30);

@@ -112,11 +112,10 @@ namespace Start
                 if (!app.RunUntil(Player(Idle), "IDLE", 60)) return false;
                 won |= win > 0 && !skipping;
                 lost |= win == 0;
-                // A prize the spin offered (RocknReel's coin prize) is credited when the game claims it through /claim.
-                var offer = received[0].GameSpecificValues.TryGetValue("options", out var o) && o is Dictionary<string, object> options
-                    && options.TryGetValue("coinPrize", out var p) && p is Dictionary<string, object> prize ? Convert.ToInt64(prize["offer"]) : 0;
+                // A prize the spin offered (RocknReel's coin prize, DoND's banker offers) is credited when the game claims one through /claim.
+                var offers = Offers(received[0].GameSpecificValues).ToList();
                 bool Claimed() => app.Server.Log.Skip(calls).Any(l => l.EndsWith("/claim -> 200"));
-                var claimed = offer > 0 && app.RunUntil(Claimed, "the prize claimed", 5) && Balance() == before - bet + win + offer ? offer : 0;
+                var claimed = offers.Count > 0 && app.RunUntil(Claimed, "the prize claimed", 5) ? offers.FirstOrDefault(x => Balance() == before - bet + win + x) : 0;
                 ok &= Balance() == before - bet + win + claimed;
                 Console.WriteLine($"[play] spin {spin}: bet {bet}, stops [{string.Join(",", received[0].ReelStops)}], win {win}" +
                     (claimed > 0 ? $", prize claimed {claimed}" : "") + $", balance {before} -> {Balance()}");
@@ -184,31 +183,51 @@ namespace Start
             return ok && received.Count == spins;
         }
 
+        /// <summary>Coin prizes a spin offers for a claim (an "offer" with its claim "hash"; not RocknReel's free-spins choice).</summary>
+        static IEnumerable<long> Offers(object value)
+            => value is Dictionary<string, object> d ? (d.ContainsKey("offer") && d.ContainsKey("hash") ? new[] { Convert.ToInt64(d["offer"]) } : new long[0])
+                    .Concat(d.Where(e => e.Key != "freespinPrize").SelectMany(e => Offers(e.Value)))
+                : value is IEnumerable<object> list ? list.SelectMany(Offers) : new long[0];
+
+        /// <summary>The player's answer where a feature state asks for a decision: the decision view (Execute) of that name.</summary>
+        static readonly Dictionary<string, string> Decisions = new Dictionary<string, string> { ["DOND_BANKER_OFFER"] = "Deal", ["DOND_SWAP"] = "Swap", ["DOND_PEEK"] = "Peek" };
+
         /// <summary>
-        /// The player while the game waits on them: once a feature state holds a second (again every 3 s), presses one thing not pressed yet that
-        /// the game offers: a clickable view (OnMouseDown) or a button (a click), of the game or come with the feature.
+        /// The player while the game waits on them: once a feature state holds a second, answers its decision (once) and presses, one a frame,
+        /// what the game offers: a button (a click; each once), a clickable view (OnMouseDown / OnMouseUpAsButton; again once all were pressed),
+        /// of the game or come with the feature.
         /// </summary>
         static Func<bool> Pressing(GameFlowFSMWithoutEnum fsm, Transform game, HashSet<Component> lobby, Func<bool> done)
         {
             var pressed = new HashSet<Component>();
+            var shown = new HashSet<string>();
             string state = null;
             var frames = 0;
             return () =>
             {
                 if (done()) return true;
                 if (fsm.State.Name != state) { state = fsm.State.Name; frames = 0; }
-                if (++frames % 180 != 60 || BaseStates.Contains(state)) return false; // after a second, then every 3 s
-                var target = Clickables().FirstOrDefault(c => (c.transform.IsChildOf(game) || !lobby.Contains(c)) && pressed.Add(c));
-                if (target == null) return false;
-                Console.WriteLine($"[play] {state} waits: pressing {target.GetType().Name} {target.name}");
+                if (++frames < 60 || BaseStates.Contains(state)) return false; // after a second
+                if (frames == 60 && Decisions.TryGetValue(state, out var answer))
+                {
+                    Console.WriteLine($"[play] {state} waits: {answer}");
+                    game.GetComponentsInChildren<MonoBehaviour>().FirstOrDefault(b => b.name == answer && b.GetType().GetMethod("Execute") != null)?.SendMessage("Execute");
+                }
+                var target = Clickables().FirstOrDefault(c => (c.transform.IsChildOf(game) || !lobby.Contains(c)) && !pressed.Contains(c));
+                if (target == null) { pressed.RemoveWhere(c => !(c is Button)); return false; }
+                pressed.Add(target);
+                if (shown.Add(state + target.GetType().Name)) Console.WriteLine($"[play] {state} waits: pressing {target.GetType().Name} {target.name}");
                 if (target is Button button) button.OnPointerClick(null);
-                else target.SendMessage("OnMouseDown");
+                else target.SendMessage(Click(target));
                 return false;
             };
         }
 
         static IEnumerable<Component> Clickables()
-            => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled && b.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
-                .Concat<Component>(Object.FindObjectsOfType<Button>().Where(b => b.IsInteractable() && b.GetComponentInParent<BaseKeypadElement>() == null)); // not the keypad's
+            => Object.FindObjectsOfType<Button>().Where(b => b.IsInteractable() && b.GetComponentInParent<BaseKeypadElement>() == null) // not the keypad's
+                .Concat<Component>(Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled && Click(b) != null && b.GetType().GetMethod("Execute") == null)); // not a decision view
+
+        static string Click(Component view) => new[] { "OnMouseDown", "OnMouseUpAsButton" }
+            .FirstOrDefault(m => view.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
     }
 }

@@ -13,14 +13,14 @@ namespace Start
 {
     internal static class PlayVideoBingo
     {
-        /// <summary>Plays the video bingo from the lobby: load, two rounds (one a win, one not) with the meta game the first opens between them, back to the lobby; true when each step did what it should.</summary>
+        /// <summary>Plays the video bingo from the lobby: load, two rounds (the free first-time round, then a paid one; one a win, one not) with the meta game between them if the first's Continue opens one, back to the lobby; true when each step did what it should.</summary>
         public static bool Run(AppStart app, string argument)
         {
             if (!Load(app)) return false;
             var game = Game();
             Console.WriteLine($"[play] video bingo loaded: bet options {string.Join(",", game.Resolve<ConfigModel>().betOptions)}");
             var first = Round(app, game, 0, 2);
-            var second = first.HasValue ? Round(app, game, 4, 4, true) : null;
+            var second = first.HasValue ? Round(app, game, 4, 1, true) : null;
             if (first == null || second == null) return false;
             Console.WriteLine($"[play] rounds: {(first.Value ? "a win" : "no win")}, then {(second.Value ? "a win" : "no win")}");
             // Leaving as the game's exit does (IContainerManager.ReturnToDashboard).
@@ -34,7 +34,8 @@ namespace Start
         public static bool Load(AppStart app)
         {
             app.Resolve<IGameActivationService>().LoadGame(VBGameConstants.VB_GAME_ID, "bingo_sublobby", 0);
-            return app.RunUntil(() => app.State == "GAME" && Game()?.Resolve<ConfigModel>().betOptions != null, "video bingo loaded with its engine config", 30);
+            return app.RunUntil(() => app.State == "GAME" && Game()?.Resolve<ConfigModel>().betOptions != null && !string.IsNullOrEmpty(Game().Resolve<GameModel>().tlcName),
+                "video bingo loaded with its engine config and meta session state", 30);
         }
 
         /// <summary>The container of the loaded video bingo's common game (CommonGameInstaller's context).</summary>
@@ -89,6 +90,9 @@ namespace Start
             if (metaWon == null) return null;
             before += metaWon.Value;
             if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays && caller.ballsToCall?.Count > 0 && cardsModel.numCards == cards, "the round's balls and cards", 20)) return null;
+            // A new player's first round is the free first-time round (the app sends applyFTUE; its results dialog clears the flag).
+            long cost = game.Resolve<PlayerModel>().IsFirstTimeUser ? 0 : model.betPerCard * cards;
+            Console.WriteLine($"[play] round started: {(cost == 0 ? "the free first-time round" : "cost " + cost)}");
             var main = MainGame();
             if (main == null)
             {
@@ -124,7 +128,7 @@ namespace Start
             Console.WriteLine($"[play] result: payout {over.totalPayout}, bingo {over.hasBingo}, balance {before} -> {after} (app {game.Resolve<IContainerManager>().GetTokenBalance()})");
             var dialog = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
             Console.WriteLine($"[play] results dialog shown: {dialog.gameObject.activeInHierarchy}, \"{dialog.dialogVO?.Header}\" {dialog.dialogVO?.Info}");
-            return after == before - model.betPerCard * cards + over.totalPayout && dialog.dialogVO?.CoinBalance == over.totalPayout ? over.hasBingo : (bool?)null;
+            return after == before - cost + over.totalPayout && dialog.dialogVO?.CoinBalance == over.totalPayout ? over.hasBingo : (bool?)null;
         }
     }
 }

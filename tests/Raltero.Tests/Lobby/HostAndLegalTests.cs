@@ -53,6 +53,20 @@ namespace Raltero.Tests.Lobby
         }
 
         [Fact]
+        public void The_second_dashboard_intro_stills_the_tilting_camera_and_plays_the_halls_reveal_once_its_text_closes_itself()
+        {
+            using var app = AppHarness.Boot();
+            app.Resolve<IGrandUser>().CompleteFTUE("dashboardFirst");
+            var shown = HostOnAfterReload(app);
+
+            Assert.Equal("dashboardSecond", shown[0].FTUEId);
+            Assert.False(UnityEngine.Object.FindObjectOfType<AcelerometerCameraRotation>().enabled);
+            Assert.True(app.App.Press(typeof(HostNotificationView), "nextPage"));
+            var reveal = UnityEngine.Object.FindObjectOfType<RALTERO.Modules.HostNotifications.FTUESublobbiesTutorialController>().GetComponentInChildren<UnityEngine.Playables.PlayableDirector>(true);
+            Assert.True(app.App.RunUntil(() => reveal.state == UnityEngine.Playables.PlayState.Playing, "the halls' reveal", 10));
+        }
+
+        [Fact]
         public void While_the_host_shows_a_note_another_is_dropped_without_its_callback_and_an_unknown_key_calls_back_at_once()
         {
             using var app = AppHarness.Boot();

@@ -25,12 +25,19 @@ namespace Raltero.Tests.SlotFeatures
             var game = GameLoad.Load(app, "jackpot_boogie");
             var respins = new List<SpinResultVO>();
             SpinResultVO trigger = null;
-            game.Resolve<SpinResultReceivedSignal>().Event += r => { if (r.GameState == "RESPIN") respins.Add(r); else if (r.NextGameState == "RESPIN") trigger = r; };
+            long balance = 0; // the server's balance once the trigger's session (bet, respins, win) is paid
+            var user = app.Resolve<Frame.Authentication.IUserModel>().User.Id;
+            game.Resolve<SpinResultReceivedSignal>().Event += r =>
+            {
+                if (r.GameState == "RESPIN") respins.Add(r);
+                else if (r.NextGameState == "RESPIN") { trigger = r; balance = app.App.Server.GetBalance(user, "token"); }
+            };
             SpinUntil(app, game, () => trigger != null);
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "respins played", 60));
 
             Assert.Equal(0, game.Resolve<ISpinService>().SpinRecordsLeft); // every respin the server sent was played
             Assert.Equal("BASEGAME", respins.Last().NextGameState);
+            Assert.Equal(balance, app.App.Server.GetBalance(user, "token")); // the respins sent no spin request: no other bet taken
             var held = new List<int> { 0 };
             var stops = trigger.ReelStops;
             foreach (var respin in respins)
@@ -61,22 +68,24 @@ namespace Raltero.Tests.SlotFeatures
             Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token"));
         }
 
-        /// <summary>What the player does while the gift picks wait: presses play on the intro, then any box or item ready to open.</summary>
-        /// <summary>Presses spin whenever the game is idle (playing any bonus round on the way), until <paramref name="done"/> holds; at most 40 spins.</summary>
+        /// <summary>Presses spin when the game is idle and waits for that spin's result (playing any bonus round on the way), until <paramref name="done"/> holds; at most 40 spins.</summary>
         static void SpinUntil(AppHarness app, Zenject.DiContainer game, Func<bool> done)
         {
             var spinButton = game.Resolve<Raltero.Slots.Keypad.BaseGame.SpinButton.ISpinButtonExecutor>();
+            int results = 0;
+            game.Resolve<SpinResultReceivedSignal>().Event += _ => results++;
             for (int spin = 0; spin < 40 && !done(); spin++)
             {
                 Assert.True(app.App.RunUntil(() => PlayBonus(game) && GameLoad.State(game) == "IDLE", "IDLE", 120));
-                Assert.True(app.App.RunUntil(() => { spinButton.RequestSpin(); return GameLoad.State(game) != "IDLE"; }, "spin", 10));
-                Assert.True(app.App.RunUntil(() => game.Resolve<ISpinService>().GetCurrentGameSession() != null, "result", 10));
+                int before = results;
+                Assert.True(app.App.RunUntil(() => { if (GameLoad.State(game) == "IDLE") spinButton.RequestSpin(); return results > before; }, "result", 10));
             }
             Assert.True(done());
         }
 
         static readonly HashSet<BonusGameItemView> Tapped = new HashSet<BonusGameItemView>();
 
+        /// <summary>What the player does while the gift picks wait: presses play on the intro, then any box or item ready to open.</summary>
         static bool PlayBonus(Zenject.DiContainer game)
         {
             if (GameLoad.State(game) != "BONUS_GAME") return true;

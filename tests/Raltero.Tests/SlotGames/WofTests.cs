@@ -100,6 +100,7 @@ namespace Raltero.Tests.SlotGames
             var pick = Object.FindObjectsOfType<FreePlaySelectionView>()[1];
             var awarded = freeSpins.FreeSpinsAwarded;
             pick.SendMessage("OnMouseDown"); // the player's click
+            Assert.Equal(awarded.ToString(), ((TMPro.TextMeshPro)pick.GetType().GetField("_textMeshPro", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pick)).text);
 
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "free spins played", 20));
             Assert.Equal(awarded, played);

@@ -37,7 +37,8 @@ namespace Raltero.Tests.VideoBingo
         private DiContainer Load()
         {
             _app.Resolve<IGameActivationService>().LoadGame(VBGameConstants.VB_GAME_ID, "bingo_sublobby", 0);
-            Assert.True(_app.App.RunUntil(() => _app.App.State == "GAME" && Game() != null && _app.App.Server.Log.Contains("GET /videobingo/engineconfig -> 200"), "video bingo loaded", 30));
+            Assert.True(_app.App.RunUntil(() => _app.App.State == "GAME" && Game() != null && _app.App.Server.Log.Contains("GET /videobingo/engineconfig -> 200")
+                && !string.IsNullOrEmpty(Game().Resolve<GameModel>().tlcName), "video bingo loaded with its meta session state", 30));
             return Game();
         }
 
@@ -68,7 +69,8 @@ namespace Raltero.Tests.VideoBingo
             model.cardsSelected = 4;
             game.Resolve<OnClickPlayBingo>().Dispatch();
             Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && cards.numCards == 4, "the round's balls and cards", 10));
-            Assert.Equal(start - 800, Tokens);
+            // A new player's first round is the free first-time round: nothing is charged.
+            Assert.Equal(start, Tokens);
             var called = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
             Assert.Equal(called.Count, called.Distinct().Count());
 
@@ -85,7 +87,7 @@ namespace Raltero.Tests.VideoBingo
             Assert.True(_app.App.RunUntil(() => over.tokenBalance != 0, "the bingo verified", 10));
 
             Assert.Equal(over.bingoPayouts.Values.Sum(p => p.bingoWinning), over.totalPayout);
-            Assert.Equal(start - 800 + over.totalPayout, over.tokenBalance);
+            Assert.Equal(start + over.totalPayout, over.tokenBalance);
             Assert.Equal(over.tokenBalance, Tokens);
             // The results: the play-again dialog is the one shown, with the round's payout.
             var dialog = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
@@ -165,6 +167,8 @@ namespace Raltero.Tests.VideoBingo
             var model = game.Resolve<GameModel>();
             model.betIndex = 4;
             model.cardsSelected = 4;
+            // Past the free first-time round, as its results dialog leaves the player.
+            game.Resolve<PlayerModel>().IsFirstTimeUser = false;
 
             game.Resolve<OnClickPlayBingo>().Dispatch();
             _app.App.RunUntil(() => false, "a few frames", 0.5f);

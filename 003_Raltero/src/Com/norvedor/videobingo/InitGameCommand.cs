@@ -9,12 +9,14 @@ namespace com.norvedor.videobingo
     public class InitGameCommand : VBCommand
     {
         [Inject] public UpdateSessionState updateSessionState { get; set; }
+        [Inject] public UpdateMetaGameSessionState updateMetaGameSessionState { get; set; }
 
         public override void Execute()
         {
             base.Execute();
             VBLog.LeaveBreadcrumb("[InitGameCommand]: UpdateSessionState");
             updateSessionState.Dispatch();
+            updateMetaGameSessionState.Dispatch();
         }
     }
 }

@@ -3,7 +3,7 @@ using Zenject;
 namespace com.norvedor.videobingo
 {
     /// <summary>
-    /// Takes the bet options and pay tables from the engine config the server sent, then asks for
+    /// Takes the bet options, pay tables and boost prices from the engine config the server sent, then asks for
     /// the main game screen to be loaded.
     /// </summary>
     public class LoadGameConfigCommand : VBCommand
@@ -12,6 +12,7 @@ namespace com.norvedor.videobingo
         [Inject] public ConfigModel configModel { get; set; }
         [Inject] public PatternsModel patternsModel { get; set; }
         [Inject] public CollectionsModel collectionsModel { get; set; }
+        [Inject] public ProductPurchaseConfigModel productPurchaseConfigModel { get; set; }
         [Inject] public LoadScreenSignal loadScreenSignal { get; set; }
 
         public override void Execute()
@@ -19,7 +20,10 @@ namespace com.norvedor.videobingo
             base.Execute();
             configModel.LoadData(networkService.GetVBConfig<IVbEngineConfig>());
             patternsModel.InitWithData(networkService.GetVBConfig<IVbEngineConfig>().GetPatterns());
-            collectionsModel.UpdateData((networkService.GetVBConfig<IVbEngineConfig>().GetClientConfig() as VBClientConfig)?.collectibles);
+            var clientConfig = networkService.GetVBConfig<IVbEngineConfig>().GetClientConfig() as VBClientConfig;
+            collectionsModel.UpdateData(clientConfig?.collectibles);
+            // The boosts' prices per bet (the wager screen's credits and the boost purchases read them).
+            productPurchaseConfigModel.LoadDataFromList(clientConfig?.purchaseData ?? new System.Collections.Generic.List<PurchaseProduct>());
             VBLog.LeaveBreadcrumb("[LoadGameConfigCommand]: LoadScreen MAIN_GAME");
             loadScreenSignal.Dispatch(ENUM_SCREEN_TYPE.MAIN_GAME);
         }
