@@ -122,6 +122,8 @@ namespace SeamServerStub
             RegisterSlotFeatureRoutes();
             RegisterMoreSlotGameRoutes();
             RegisterSlotGames4Routes();
+            RegisterVideoBingoMetaRoutes();
+            RegisterSlotGames3Routes();
         }
 
         partial void RegisterBonusRoutes();
@@ -136,6 +138,8 @@ namespace SeamServerStub
         partial void RegisterSlotFeatureRoutes();
         partial void RegisterMoreSlotGameRoutes();
         partial void RegisterSlotGames4Routes();
+        partial void RegisterVideoBingoMetaRoutes();
+        partial void RegisterSlotGames3Routes();
 
         // ---- users ----
 

@@ -35,7 +35,7 @@ namespace SeamServerStub
         /// <summary>
         /// The token fairy's token award: on a base-game spin without a win (the app's no-win condition leaves such a spin to the fairy), with tokenAward.chance,
         /// 1 to tokenAward.maxTokens tokens, each drawn in one of the game's award categories (its range in bets, an open
-        /// range up to twice its minimum), sent as the result's "mtf" value and paid with the session's win.
+        /// range up to twice its minimum), sent as the result's "mtf" value and as its win, paid with the session's win.
         /// </summary>
         private static void TokenFairyTokenAward(JToken mtf, JToken award, JObject reply, Random random)
         {
@@ -50,6 +50,7 @@ namespace SeamServerStub
                 return bet * random.Next(min, (int?)range["RangeMax"] ?? 2 * min);
             }).ToList();
             results[0]["gameSpecificKeyValues"]["mtf"] = new JObject { ["award"] = "TOKEN", ["token"] = new JArray(tokens) };
+            results[0]["winData"]["winAmount"] = tokens.Sum(); // the spin's win the app credits when its session completes
             reply["data"]["gameSessionWin"] = (long)reply["data"]["gameSessionWin"] + tokens.Sum();
         }
 

@@ -22,6 +22,7 @@ namespace SeamServerStub
                         pattern["paylineId"] = ids[int.Parse((string)pattern["paylineId"])];
             });
             SpinFeatures.Add(AddDoorBonus);
+            SpinFeatures.Add(AddRevealedFreeSpins);
             if (!_settings.StoreCategories.TryGetValue("casino.machines", out JArray machines))
                 _settings.StoreCategories["casino.machines"] = machines = new JArray();
             int order = machines.Count;
@@ -67,6 +68,46 @@ namespace SeamServerStub
                 ["totalWin"] = won, ["pick"] = values[0], ["extraMultiplier"] = extra, ["remaining"] = new JArray(values.Skip(1))
             };
             data["gameSessionWin"] = (long)data["gameSessionWin"] + won;
+        }
+
+        /// <summary>
+        /// A game with "reveals" (jackpotSymbol, hugeWinBets, spins and multipliers to draw from): a first result without a door bonus
+        /// that pays a line of the jackpot symbol (sent first), or wins hugeWinBets bets or more, enters free spins: their count and
+        /// multiplier are drawn with the game's random (sent as freespins and multiplier), and they are played at no bet, wins multiplied.
+        /// </summary>
+        private void AddRevealedFreeSpins(string gameId, JObject game, JObject reply, System.Random random)
+        {
+            if (!(game["reveals"] is JObject reveals)) return;
+            var data = (JObject)reply["data"];
+            var results = (JArray)data["results"];
+            var first = (JObject)results[0];
+            var patterns = (JArray)first["winData"]["winPatterns"];
+            var jackpot = patterns.FirstOrDefault(p => (string)p["symbol"] == (string)reveals["jackpotSymbol"]);
+            long won = (long)data["gameSessionWin"];
+            if (first["gameSpecificKeyValues"]["bonus"] != null || results.Count > 1
+                || (jackpot == null && won < (long)reveals["hugeWinBets"] * (long)reply["tokensBet"])) return;
+            if (jackpot != null)
+            {
+                jackpot.Remove();
+                patterns.Insert(0, jackpot);
+            }
+            int spins = (int)reveals["spins"][random.Next(reveals["spins"].Count())];
+            int multiplier = (int)reveals["multipliers"][random.Next(reveals["multipliers"].Count())];
+            first["nextGameState"] = "FREESPINS";
+            SetFreeSpinValues(first, spins, spins, won);
+            first["gameSpecificKeyValues"]["multiplier"] = multiplier;
+            for (int left = spins - 1; left >= 0; left--)
+            {
+                var free = SpinOnce(_slotGames[gameId], (int)data["coinValue"], "FREESPINS", results.Count).Result;
+                foreach (var pattern in free["winData"]["winPatterns"]) pattern["winAmount"] = (long)pattern["winAmount"] * multiplier;
+                free["winData"]["winAmount"] = (long)free["winData"]["winAmount"] * multiplier;
+                won += (long)free["winData"]["winAmount"];
+                if (left == 0) free["nextGameState"] = "BASEGAME";
+                SetFreeSpinValues(free, spins, left, won);
+                free["gameSpecificKeyValues"]["multiplier"] = multiplier;
+                results.Add(free);
+            }
+            data["gameSessionWin"] = won;
         }
 
         /// <summary>A game's "init" data (its own init parsers' keys, e.g. Buffalo's presentationData) joins the framework's init data.</summary>

@@ -94,25 +94,10 @@ namespace SeamServerStub
         {
             var game = _slotGames[gameId];
             var grid = result["reelGridState"].Select(reel => reel.Select(s => (string)s).ToArray()).ToArray();
-            long coinValue = (long)reply["data"]["coinValue"], won = 0;
-            var patterns = new JArray();
-            for (int line = 0; line < game.Paylines.Length; line++)
-            {
-                int[] rows = game.Paylines[line];
-                bool Wild(int reel) => wild(reel, grid[reel][rows[reel]]);
-                int first = Enumerable.Range(0, rows.Length).FirstOrDefault(reel => !Wild(reel));
-                string symbol = grid[first][rows[first]];
-                int count = 0;
-                while (count < rows.Length && (Wild(count) || grid[count][rows[count]] == symbol)) count++;
-                var pay = (game.Data["paytable"][symbol] as JArray)?.Where(p => (int)p["amount"] <= count).OrderByDescending(p => (int)p["amount"]).FirstOrDefault();
-                if (pay == null) continue;
-                won += (long)pay["pay"] * coinValue;
-                patterns.Add(new JObject
-                {
-                    ["symbol"] = symbol, ["paylineId"] = line.ToString(), ["winAmount"] = (long)pay["pay"] * coinValue,
-                    ["winCoords"] = new JArray(Enumerable.Range(0, (int)pay["amount"]).Select(reel => new JObject { ["x"] = reel, ["y"] = rows[reel] }))
-                });
-            }
+            long coinValue = (long)reply["data"]["coinValue"];
+            var wins = PayLines(game, grid, wild);
+            long won = wins.Sum(w => w.Pay * coinValue);
+            var patterns = new JArray(wins.Select(w => w.Pattern(coinValue)));
             reply["data"]["gameSessionWin"] = (long)reply["data"]["gameSessionWin"] + won - (long)result["winData"]["winAmount"];
             result["winData"] = new JObject { ["winAmount"] = won, ["winPatterns"] = patterns };
         }

@@ -184,7 +184,8 @@ namespace SeamServerStub
         /// <summary>
         /// A High5 game's spin answers spin records: one per drawn result, paying its paylines as outcomes; with "tumbling" in the data a
         /// record that wins tumbles: its winning cells go, the cells above drop, the top of a newly drawn window falls in, and the next
-        /// record (new stops) pays that grid, until one wins nothing. The tumbles' wins join the session's win.
+        /// record (new stops) pays that grid, until one wins nothing. The tumbles' wins join the session's win; a spin triggering free spins
+        /// is marked so on its last record, where its tumbles end.
         /// </summary>
         private void AddHigh5SpinRecords(string gameId, JObject gameData, JObject reply, Random random)
         {
@@ -204,26 +205,21 @@ namespace SeamServerStub
                     var outcomes = new JArray();
                     var won = new HashSet<(int Reel, int Row)>();
                     long credits = 0;
-                    for (int line = 0; line < game.Paylines.Length; line++)
+                    foreach (var win in PayLines(game, grid))
                     {
-                        int[] rows = game.Paylines[line];
-                        int count = 1;
-                        while (count < rows.Length && grid[count][rows[count]] == grid[0][rows[0]]) count++;
-                        var pay = (gameData["paytable"][grid[0][rows[0]]] as JArray)?.Where(p => (int)p["amount"] <= count).OrderByDescending(p => (int)p["amount"]).FirstOrDefault();
-                        if (pay == null) continue;
-                        credits += (long)pay["pay"] * coinValue;
-                        for (int reel = 0; reel < count; reel++) won.Add((reel, rows[reel]));
+                        credits += win.Pay * coinValue;
+                        for (int reel = 0; reel < win.Count; reel++) won.Add((reel, win.Rows[reel]));
                         outcomes.Add(new JObject
                         {
-                            ["type"] = "PaylineOutcome", ["winningType"] = names.IndexOf(grid[0][rows[0]]), ["ofAKindCount"] = count,
-                            ["paylineIndex"] = line, ["creditsValue"] = (long)pay["pay"] * coinValue
+                            ["type"] = "PaylineOutcome", ["winningType"] = names.IndexOf(win.Symbol), ["ofAKindCount"] = win.Count,
+                            ["paylineIndex"] = win.Line, ["creditsValue"] = win.Pay * coinValue
                         });
                     }
                     bool tumbles = (bool?)gameData["tumbling"] == true && won.Count > 0;
                     records.Add(new JObject
                     {
                         ["stops"] = new JArray(stops), ["replacement"] = new JArray(), ["outcomes"] = outcomes, ["creditsWon"] = credits,
-                        ["bonus"] = bonus, ["bonusTriggered"] = first && triggered, ["spinsWon"] = first && triggered ? result["gameSpecificKeyValues"]["freespins"] : 0,
+                        ["bonus"] = bonus, ["bonusTriggered"] = !tumbles && triggered, ["spinsWon"] = !tumbles && triggered ? result["gameSpecificKeyValues"]["freespins"] : 0,
                         ["tumblingOccurs"] = tumbles
                     });
                     sessionWin += credits;

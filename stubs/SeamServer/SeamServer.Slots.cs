@@ -171,6 +171,44 @@ namespace SeamServerStub
             public int Scatters;
         }
 
+        /// <summary>A payline paid: its index and rows, the line's symbol, the run's length, and the paytable entry's amount and pay.</summary>
+        private sealed class LineWin
+        {
+            public int Line;
+            public int[] Rows;
+            public string Symbol;
+            public int Count;
+            public int Paid;
+            public long Pay;
+
+            public JObject Pattern(long coinValue) => new JObject
+            {
+                ["symbol"] = Symbol, ["paylineId"] = Line.ToString(), ["winAmount"] = Pay * coinValue,
+                ["winCoords"] = new JArray(Enumerable.Range(0, Paid).Select(reel => new JObject { ["x"] = reel, ["y"] = Rows[reel] }))
+            };
+        }
+
+        /// <summary>
+        /// Pays each payline of a grid (reels of rows) for the run of its leftmost symbol, left to right, by the paytable's longest
+        /// entry the run reaches; with a wild test (reel, symbol), wild cells join the run of the line's first other symbol.
+        /// </summary>
+        private static List<LineWin> PayLines(SlotGame game, string[][] grid, Func<int, string, bool> wild = null)
+        {
+            var wins = new List<LineWin>();
+            for (int line = 0; line < game.Paylines.Length; line++)
+            {
+                int[] rows = game.Paylines[line];
+                bool Wild(int reel) => wild != null && wild(reel, grid[reel][rows[reel]]);
+                int first = Enumerable.Range(0, rows.Length).FirstOrDefault(reel => !Wild(reel));
+                string symbol = grid[first][rows[first]];
+                int count = 0;
+                while (count < rows.Length && count < grid.Length && (Wild(count) || grid[count][rows[count]] == symbol)) count++;
+                var pay = (game.Data["paytable"][symbol] as JArray)?.Where(p => (int)p["amount"] <= count).OrderByDescending(p => (int)p["amount"]).FirstOrDefault();
+                if (pay != null) wins.Add(new LineWin { Line = line, Rows = rows, Symbol = symbol, Count = count, Paid = (int)pay["amount"], Pay = (long)pay["pay"] });
+            }
+            return wins;
+        }
+
         /// <summary>Draws one stop per reel and pays each payline for the run of its leftmost symbol, left to right.</summary>
         private static DrawnSpin SpinOnce(SlotGame game, int coinValue, string state, int spinId)
         {
@@ -178,29 +216,9 @@ namespace SeamServerStub
             string[][] grid = game.Strips.Select((strip, reel) =>
                 Enumerable.Range(0, game.Rows).Select(row => strip[(stops[reel] + row) % strip.Length]).ToArray()).ToArray();
 
-            var paytable = (JObject)game.Data["paytable"];
-            var patterns = new JArray();
-            long won = 0;
-            for (int line = 0; line < game.Paylines.Length; line++)
-            {
-                int[] rows = game.Paylines[line];
-                string symbol = grid[0][rows[0]];
-                int count = 1;
-                while (count < rows.Length && count < grid.Length && grid[count][rows[count]] == symbol) count++;
-                var pays = paytable[symbol] as JArray;
-                var pay = pays?.Where(p => (int)p["amount"] <= count).OrderByDescending(p => (int)p["amount"]).FirstOrDefault();
-                if (pay == null) continue;
-                int paidCount = (int)pay["amount"];
-                long amount = (long)pay["pay"] * coinValue;
-                won += amount;
-                patterns.Add(new JObject
-                {
-                    ["symbol"] = symbol,
-                    ["paylineId"] = line.ToString(),
-                    ["winAmount"] = amount,
-                    ["winCoords"] = new JArray(Enumerable.Range(0, paidCount).Select(reel => new JObject { ["x"] = reel, ["y"] = rows[reel] }))
-                });
-            }
+            var wins = PayLines(game, grid);
+            long won = wins.Sum(w => w.Pay * coinValue);
+            var patterns = new JArray(wins.Select(w => w.Pattern(coinValue)));
 
             string scatter = (string)game.Data["freeSpins"]?["symbol"];
             return new DrawnSpin

@@ -45,6 +45,8 @@ namespace SeamServerStub
             /// <summary>Per card, columns B..O of five numbers each; 0 is the free centre.</summary>
             public List<int[][]> Cards = new List<int[][]>();
             public List<int> Called = new List<int>();
+            /// <summary>The caller's list: the round's balls, then the extra balls bought, in calling order.</summary>
+            public List<int> Caller = new List<int>();
             /// <summary>Balls kept back for the extra-ball power-up, in calling order.</summary>
             public Queue<int> Extra = new Queue<int>();
             public bool Verified;
@@ -152,6 +154,7 @@ namespace SeamServerStub
             int ballsPerRound = (int?)_bingoData["ballsPerRound"] ?? 30;
             int extraBalls = (int?)_bingoData["extraBalls"] ?? 0;
             round.Called.AddRange(order.Take(ballsPerRound));
+            round.Caller.AddRange(round.Called);
             foreach (int ball in order.Skip(ballsPerRound).Take(extraBalls)) round.Extra.Enqueue(ball);
 
             BingoPlayer player = BingoPlayerOf(user);
@@ -198,7 +201,7 @@ namespace SeamServerStub
         }
 
         /// <summary>A CallerBall list as JSON, encoded with the ball call key.</summary>
-        private static string EncodeBalls(IEnumerable<int> balls)
+        private static string EncodeBalls(IEnumerable<int> balls, string key = BallCallKey)
         {
             var list = balls.Select(n => new JObject
             {
@@ -206,7 +209,7 @@ namespace SeamServerStub
                 ["ballNumber"] = n.ToString(),
                 ["award"] = 0
             });
-            return EncryptionUtilXTea.Encryptstring(new JArray(list).ToString(Formatting.None), BallCallKey);
+            return EncryptionUtilXTea.Encryptstring(new JArray(list).ToString(Formatting.None), key);
         }
 
         /// <summary>The guaranteed-daub balls as a list of ball groups (one group: the balls of this power-up), encoded with the ball list key.</summary>
@@ -236,7 +239,7 @@ namespace SeamServerStub
         }
 
         /// <summary>
-        /// Extra ball: the next kept-back ball is called. Guaranteed single/double daub: one/two numbers of the cards not
+        /// Extra ball: the next kept-back balls (extraBallsPerPowerUp) are called. Guaranteed single/double daub: one/two numbers of the cards not
         /// yet called are called. Wild ball: the given number is called. The balls added come back encoded.
         /// </summary>
         private Reply PowerUp(Call c)
@@ -248,8 +251,11 @@ namespace SeamServerStub
             if ((bool?)body["applyExtraBall"] == true)
             {
                 if (round.Extra.Count == 0) throw new SeamFault(400, ErrorCodes.BadRequest, "No extra balls left");
-                added.Add(round.Extra.Dequeue());
+                int count = (int?)_bingoData["extraBallsPerPowerUp"] ?? 1;
+                while (added.Count < count && round.Extra.Count > 0) added.Add(round.Extra.Dequeue());
+                round.Caller.AddRange(added);
             }
+            int extra = added.Count;
             int daubs = (bool?)body["applyGuaranteedDoubleDaub"] == true ? 2 : (bool?)body["applyGuaranteedSingleDaub"] == true ? 1 : 0;
             if (daubs > 0)
             {
@@ -266,8 +272,10 @@ namespace SeamServerStub
 
             var result = SpinResultJson(user, new JArray(), 0);
             result["extraBallPowerUpCount"] = round.Extra.Count;
-            result["purchasableBallsToCall"] = EncodeBalls((bool?)body["applyExtraBall"] == true ? added.Take(1) : new int[0]);
-            result["guaranteedDaubBallsToCall"] = EncodeDaubGroups(added.Skip((bool?)body["applyExtraBall"] == true ? 1 : 0));
+            result["purchasableBallsToCall"] = EncodeBalls(added.Take(extra));
+            // The caller's whole list again (UpdateBallsListCommand loads it in place of its own), with the ball list key.
+            result["ballsToCall"] = EncodeBalls(round.Caller, BallListKey);
+            result["guaranteedDaubBallsToCall"] = EncodeDaubGroups(added.Skip(extra));
             return BingoResult(result);
         }
 

@@ -33,7 +33,7 @@ namespace Start
 {
     internal static class PlaySlot
     {
-        static readonly string[] BaseStates = { "LOADING", "IDLE", "SPINNING", "WIN_INTRO", "WIN_PRESENTATION", "NOT_ENOUGH_COINS" };
+        static readonly string[] BaseStates = { "LOADING", "IDLE", "SPINNING", "WIN_INTRO", "WIN_PRESENTATION", "WIN_OUTRO", "NOT_ENOUGH_COINS" };
 
         /// <summary>
         /// Plays the slot game named by --slot from the lobby: spins (up to 40) until it has a win, a loss and, where the

@@ -1,4 +1,4 @@
-// Stand-in for the user playing the video bingo from the lobby: load, two rounds, a meta-game step, back to the lobby.
+// Stand-in for the user playing the video bingo from the lobby: load, rounds, a meta-game step, power-ups and the big-win dialog, back to the lobby.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,11 @@ namespace Start
 {
     internal static class PlayVideoBingo
     {
-        /// <summary>Plays the video bingo from the lobby: load, two rounds (the free first-time round, then a paid one; one a win, one not) with the meta game between them if the first's Continue opens one, back to the lobby; true when each step did what it should.</summary>
+        /// <summary>
+        /// Plays the video bingo from the lobby: load, the free first-time round, a paid one (one a win, one not), the meta
+        /// game the next Continue opens (the collection full), a third round from its Back to Bingo with the extra-balls and
+        /// double-daub power-ups (a full card: the big-win dialog), back to the lobby; true when each step did what it should.
+        /// </summary>
         public static bool Run(AppStart app, string argument)
         {
             if (!Load(app)) return false;
@@ -21,13 +25,15 @@ namespace Start
             Console.WriteLine($"[play] video bingo loaded: bet options {string.Join(",", game.Resolve<ConfigModel>().betOptions)}");
             var first = Round(app, game, 0, 2);
             var second = first.HasValue ? Round(app, game, 4, 1, true) : null;
-            if (first == null || second == null) return false;
-            Console.WriteLine($"[play] rounds: {(first.Value ? "a win" : "no win")}, then {(second.Value ? "a win" : "no win")}");
+            // The meta game opens on a Continue past the first-time round once the collection holds what it needs.
+            var third = second.HasValue ? Round(app, game, 0, 1, true, true) : null;
+            if (first == null || second == null || third == null) return false;
+            Console.WriteLine($"[play] rounds: {(first.Value ? "a win" : "no win")}, then {(second.Value ? "a win" : "no win")}, then {(third.Value ? "a win" : "no win")}");
             // Leaving as the game's exit does (IContainerManager.ReturnToDashboard).
             game.Resolve<IContainerManager>().ReturnToDashboard();
             var back = app.RunUntil(() => app.State == "DASHBOARD", "back in the lobby (DASHBOARD)", 20);
             Console.WriteLine($"[play] back in the lobby: {back}, balance {Tokens(app)}");
-            return first != second && back;
+            return first != second && _metaSteps > 0 && back;
         }
 
         /// <summary>Loads the video bingo as a bingo sublobby machine's click does (SublobbyPresenter.CheckIfIsGameAvailable), until its engine config is in.</summary>
@@ -50,20 +56,35 @@ namespace Start
 
         private static int Calls(AppStart app, string prefix) => app.Server.Log.Count(l => l.StartsWith(prefix));
 
+        /// <summary>Meta steps whose minigame call was answered and its result played (the play needs one).</summary>
+        private static int _metaSteps;
+
         /// <summary>
-        /// After Continue, the meta game the collection opened (or none: the round starts): its result played on the
-        /// meta bingo card (the held collectables daubed), then its Back to Bingo, which starts the next round.
+        /// After Continue, the meta game the collection opened (or none: the round starts): its session state loaded,
+        /// its minigame call and result played on the meta bingo card (the held collectables daubed), then its Back to
+        /// Bingo, which starts the next round.
         /// </summary>
         /// <returns>The tokens the meta game paid (null: a step failed).</returns>
         private static long? MetaStep(AppStart app, DiContainer game, int plays)
         {
-            MetaBingoTheme1Model Meta() => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<MetaGameInstaller>() != null)?.Container.Resolve<MetaBingoTheme1Model>();
-            if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays || Meta()?.resultVo?.metaDaubData.Count == 0, "the meta game's result played, or the next round", 30)) return null;
-            if (Meta() == null) return 0;
-            var result = Meta().resultVo;
-            var daubed = Object.FindObjectOfType<MetaBingoCardView>().GetComponentsInChildren<MetaBingoCellView>(true).Where(c => c.stateDaubed.transform.localScale.x > 0).Select(c => c.id);
-            Console.WriteLine($"[play] meta bingo: cells daubed {string.Join(" ", daubed)}, bingos before {result.preProcessBingoCount}, won {result.totalPayout}; collection {game.Resolve<CollectionsModel>().GetCollectiblesCount()}");
-            return app.RunUntil(() => app.Press(typeof(MetaGameObjectRefs), "backToBingoBtn"), "the meta game's Back to Bingo pressed", 10) ? result.totalPayout : (long?)null;
+            DiContainer MetaGame() => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<MetaGameInstaller>() != null)?.Container;
+            int states = Calls(app, "GET /videobingo/initialstate");
+            if (!app.RunUntil(() => Calls(app, "POST /videobingo/playbingo") > plays || MetaGame() != null && Calls(app, "GET /videobingo/initialstate") > states,
+                "the meta game opened with its session state, or the next round", 30)) return null;
+            if (MetaGame() == null) return 0;
+            var meta = MetaGame().Resolve<MetaBingoTheme1Model>();
+            bool played = app.RunUntil(() => meta.resultVo?.metaDaubData.Count == 0, "the meta game's minigame result played", 10);
+            Console.WriteLine($"[play] meta game opened ({game.Resolve<GameModel>().metagameType}, session state {game.Resolve<IVBNetworkService>().GetSessionState()?.GetType().Name}): "
+                + $"minigame calls {string.Join(", ", app.Server.Log.Where(l => l.Contains("/videobingo/minigame")).DefaultIfEmpty("none"))}");
+            long won = 0;
+            if (played)
+            {
+                _metaSteps++;
+                won = meta.resultVo.totalPayout;
+                var daubed = Object.FindObjectOfType<MetaBingoCardView>().GetComponentsInChildren<MetaBingoCellView>(true).Where(c => c.stateDaubed.transform.localScale.x > 0).Select(c => c.id);
+                Console.WriteLine($"[play] meta bingo: cells daubed {string.Join(" ", daubed)}, bingos before {meta.resultVo.preProcessBingoCount}, won {won}; collection {game.Resolve<CollectionsModel>().GetCollectiblesCount()}");
+            }
+            return app.RunUntil(() => app.Press(typeof(MetaGameObjectRefs), "backToBingoBtn"), "the meta game's Back to Bingo pressed", 10) ? won : (long?)null;
         }
 
         /// <summary>
@@ -73,7 +94,7 @@ namespace Start
         /// the collection step of the meta game), and ends the round (GameEndCallSignal: the bingo verified and paid).
         /// </summary>
         /// <returns>Whether the round won (null: a step failed or the balance did not add up).</returns>
-        public static bool? Round(AppStart app, DiContainer game, int betIndex, int cards, bool again = false)
+        public static bool? Round(AppStart app, DiContainer game, int betIndex, int cards, bool again = false, bool extraBalls = false)
         {
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
@@ -103,16 +124,48 @@ namespace Start
             // while it is the current ball (OnDaub, as a card's cell click).
             var balls = new List<int>();
             int collectables = Calls(app, "PUT /videobingo/collectable");
-            for (var ball = caller.GetNextBall(); ball != null; ball = caller.GetNextBall())
+            void CallBalls()
             {
-                balls.Add(int.Parse(ball.ballNumber));
-                for (int card = 0; card < cards; card++)
+                while (caller.isBallAvailable())
                 {
-                    int cell = cardsModel.GetCellsDataForCard(card).IndexOf(balls[balls.Count - 1]);
-                    if (cell >= 0) main.Resolve<OnDaub>().Dispatch(new DaubVO(card, cell, ENUM_DAUB_TYPE.NORMAL));
+                    balls.Add(int.Parse(caller.GetNextBall().ballNumber));
+                    for (int card = 0; card < cards; card++)
+                    {
+                        int cell = cardsModel.GetCellsDataForCard(card).IndexOf(balls[balls.Count - 1]);
+                        if (cell >= 0) main.Resolve<OnDaub>().Dispatch(new DaubVO(card, cell, ENUM_DAUB_TYPE.NORMAL));
+                    }
                 }
             }
+            CallBalls();
             Console.WriteLine($"[play] balls called: {string.Join(" ", balls)}");
+            if (extraBalls)
+            {
+                // Out of balls: the extra-balls power-up as ExtraBallsBoostMediator uses it once bought (its call, the
+                // caller's list updated through UpdateBallsList, three more balls to call), then those balls called.
+                VBSpinResult extra = null;
+                game.Resolve<IVBNetworkService>().UseExtraBall(new VBSpinParameters(model.betPerCard, 1) { cardCount = cards }, r => extra = r);
+                if (!app.RunUntil(() => extra != null, "the extra balls power-up answered", 10)) return null;
+                main.Resolve<UpdateBallsList>().Dispatch(extra);
+                caller.remainingBallCount += 3;
+                int called = balls.Count;
+                CallBalls();
+                Console.WriteLine($"[play] power-up extra balls: called {string.Join(" ", balls.Skip(called))}, {extra.extraBallPowerUpCount} extra balls left");
+                if (balls.Count != called + 3) return null;
+                // Then the extra-daubs power-up's double daubs (its call, the numbers auto-daubed as ApplyGuaranteedDaub does)
+                // until every number of the first card is called: a full card, a Mega bingo.
+                var cells = cardsModel.GetCellsDataForCard(0);
+                var daubed = new List<int>();
+                while (cells.Any(n => n > 0 && !balls.Contains(n) && !daubed.Contains(n)))
+                {
+                    VBSpinResult daubs = null;
+                    game.Resolve<IVBNetworkService>().UseGuaranteedExtraDaub(new VBSpinParameters(model.betPerCard, 1) { cardCount = cards }, r => daubs = r);
+                    if (!app.RunUntil(() => daubs != null, "the double daub power-up answered", 10)) return null;
+                    main.Resolve<UpdateGuaranteedDaub>().Dispatch(daubs);
+                    daubed.AddRange(caller.numbersToAutodaub);
+                    main.Resolve<ApplyGuaranteedDaub>().Dispatch(ENUM_DAUB_TYPE.EXTRADAUBS_BOOST);
+                }
+                Console.WriteLine($"[play] power-up double daubs: {string.Join(" ", daubed)} daubed");
+            }
             for (int card = 0; card < cards; card++)
             {
                 var cells = cardsModel.GetCellsDataForCard(card);
@@ -124,9 +177,17 @@ namespace Start
             var over = new GameOverDataVO(false, true, 2f, GameOverExitType.PLAY_AGAIN);
             main.Resolve<GameEndCallSignal>().Dispatch(over);
             if (!app.RunUntil(() => Calls(app, "PUT /videobingo/verifybingo") > verifies && over.tokenBalance != 0, "the bingo verified", 20)) return null;
+            var bigWin = ReferenceCache.instance.gameObjectRefs.GetBigWinSharePopup();
+            if (bigWin.gameObject.activeInHierarchy)
+            {
+                // A Mega bingo's big-win dialog comes first; its Close shows the results.
+                Console.WriteLine($"[play] big-win dialog shown: \"{bigWin.dialogVO._BigWinText}\" ({string.Join(", ", over.bingoPayouts.Select(p => p.Key + " x" + p.Value.bingoCount))})");
+                if (!app.RunUntil(() => app.Press(typeof(BigWinDialogView), "BtnClose"), "the big-win dialog's Close pressed", 10)) return null;
+            }
             long after = Tokens(app);
             Console.WriteLine($"[play] result: payout {over.totalPayout}, bingo {over.hasBingo}, balance {before} -> {after} (app {game.Resolve<IContainerManager>().GetTokenBalance()})");
             var dialog = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
+            if (!app.RunUntil(() => dialog.gameObject.activeInHierarchy, "the results dialog shown", 10)) return null;
             Console.WriteLine($"[play] results dialog shown: {dialog.gameObject.activeInHierarchy}, \"{dialog.dialogVO?.Header}\" {dialog.dialogVO?.Info}");
             return after == before - cost + over.totalPayout && dialog.dialogVO?.CoinBalance == over.totalPayout ? over.hasBingo : (bool?)null;
         }

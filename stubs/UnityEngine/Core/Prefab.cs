@@ -152,7 +152,7 @@ namespace UnityEngine
                         yield return f;
         }
 
-        static bool IsSerializableValue(Type t) => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !IsEngineType(t)
+        static bool IsSerializableValue(Type t) => (t.IsClass || t.IsValueType && !t.IsEnum && t.Namespace != "System") && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !IsEngineType(t)
             && !typeof(Object).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
 
         static bool OfObjects(Type t) => t == typeof(object) || t == typeof(object[]) || t.IsGenericType && t.GetGenericArguments().Contains(typeof(object));
@@ -165,8 +165,18 @@ namespace UnityEngine
             if (depth > 3 || IsEngineType(target.GetType())) return;
             foreach (var field in SerializedFields(target.GetType()))
             {
-                if (field.GetValue(target) != null) continue;
-                var value = Default(field.FieldType, field.Name, target as Component, depth);
+                var value = field.GetValue(target);
+                if (value != null)
+                {
+                    // A [Serializable] struct's own fields get their defaults too (e.g. its lists), as Unity's serializer gives them.
+                    if (field.FieldType.IsValueType && !field.FieldType.IsPrimitive && !field.FieldType.IsEnum && field.FieldType.IsDefined(typeof(SerializableAttribute), false))
+                    {
+                        FillDefaults(value, depth + 1);
+                        field.SetValue(target, value);
+                    }
+                    continue;
+                }
+                value = Default(field.FieldType, field.Name, target as Component, depth);
                 if (value != null) field.SetValue(target, value);
             }
         }

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material[] _materials = new Material[0];
+        [SerializeField] private Material[] _materials = new Material[0]; // set from prefab data ("_materials": ["@asset"])
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
@@ -233,6 +233,8 @@ namespace UnityEngine
         private readonly HashSet<string> _keywords = new HashSet<string>();
         private readonly Dictionary<int, (Vector2 scale, Vector2 offset)> _textureTransforms =
             new Dictionary<int, (Vector2, Vector2)>();
+
+        private Material() : this((Shader)null) { } // a blank material asset (bundle placeholder)
 
         public Material(Shader shader)
         {

@@ -52,6 +52,7 @@ namespace Raltero.Tests.Classic
             Named<OvpDoubleGameUI>("DoubleGame", t);
             var messages = Named<OvpMessageUI>("GameMessages", t);
             messages.outlawVideoPoker = game;
+            messages.scaleAmount = 20; // the scene's value: info texts over 45 characters shrink by length / scaleAmount
             foreach (var name in new[] { "youWinPoup", "youLosePopup", "pushPopup" })
                 Set(messages, name, Make<tk2dTextMesh>(name, messages.transform).gameObject);
             foreach (var name in new[] { "infoMessage", "minBetMessage", "limitWarning" })
@@ -63,6 +64,8 @@ namespace Raltero.Tests.Classic
                 var clips = card.gameObject.AddComponent<Animation>();
                 foreach (var clip in new[] { "CardFlipIn", "CardShrink", "CardScaleUp" }) clips.AddClip(new AnimationClip { name = clip }, clip);
                 Make<tk2dSprite>("FacedownCard", card.transform);
+                card.BonusOverlay = Make<Animation>("BonusOverlay", card.transform).gameObject; // a card's bonus badge: its flip clips and amount
+                Make<tk2dTextMesh>("Amount", card.BonusOverlay.transform);
                 card.pokerCard = Face("Face", card.transform);
                 var button = Make<OvpCardButton>("Button", card.transform);
                 Set(button, "messageName", "ToggleCardHold");
@@ -110,7 +113,8 @@ namespace Raltero.Tests.Classic
                 win = Field<int>(game, "currentHandWinning");
                 var ranked = new PokerHand(new Deck(), 5);
                 ranked.SetCards(drawn.ToArray());
-                Assert.Equal(Ovp.GetPokerResultModifier(ranked.EvaluateHand()) * bet + drawn.Sum(c => c.Bonus), win);
+                int modifier = Ovp.GetPokerResultModifier(ranked.EvaluateHand());
+                Assert.Equal(modifier == 0 ? 0 : modifier * bet + drawn.Sum(c => c.Bonus), win); // card bonuses pay only on a winning hand
                 var paid = before - bet + win;
                 Assert.True(app.App.RunUntil(() => server.GetBalance(user, "token") == paid, "hand settled", 10));
             }

@@ -32,7 +32,7 @@ namespace Raltero.Tests.SlotFeatures
                 if (r.GameState == "RESPIN") respins.Add(r);
                 else if (r.NextGameState == "RESPIN") { trigger = r; balance = app.App.Server.GetBalance(user, "token"); }
             };
-            SpinUntil(app, game, () => trigger != null);
+            Assert.True(GameLoad.SpinUntil(app, game, () => trigger != null, player: () => PlayBonus(game)));
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "respins played", 60));
 
             Assert.Equal(0, game.Resolve<ISpinService>().SpinRecordsLeft); // every respin the server sent was played
@@ -59,28 +59,13 @@ namespace Raltero.Tests.SlotFeatures
             var game = GameLoad.Load(app, "jackpot_boogie");
             SpinResultVO bonus = null;
             game.Resolve<SpinResultReceivedSignal>().Event += r => { if (bonus == null && r.Value("picks") != null) bonus = r; };
-            SpinUntil(app, game, () => bonus != null);
+            Assert.True(GameLoad.SpinUntil(app, game, () => bonus != null, player: () => PlayBonus(game)));
             var picks = new GiftGameResults(bonus, 0);
             Assert.True(app.App.RunUntil(() => PlayBonus(game) && GameLoad.State(game) == "IDLE", "gift picks played", 120));
 
             Assert.Equal(picks.payout, game.Resolve<IBonusRoundModel>().TotalWin);
             var user = app.Resolve<Frame.Authentication.IUserModel>().User.Id;
             Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token"));
-        }
-
-        /// <summary>Presses spin when the game is idle and waits for that spin's result (playing any bonus round on the way), until <paramref name="done"/> holds; at most 40 spins.</summary>
-        static void SpinUntil(AppHarness app, Zenject.DiContainer game, Func<bool> done)
-        {
-            var spinButton = game.Resolve<Raltero.Slots.Keypad.BaseGame.SpinButton.ISpinButtonExecutor>();
-            int results = 0;
-            game.Resolve<SpinResultReceivedSignal>().Event += _ => results++;
-            for (int spin = 0; spin < 40 && !done(); spin++)
-            {
-                Assert.True(app.App.RunUntil(() => PlayBonus(game) && GameLoad.State(game) == "IDLE", "IDLE", 120));
-                int before = results;
-                Assert.True(app.App.RunUntil(() => { if (GameLoad.State(game) == "IDLE") spinButton.RequestSpin(); return results > before; }, "result", 10));
-            }
-            Assert.True(done());
         }
 
         static readonly HashSet<BonusGameItemView> Tapped = new HashSet<BonusGameItemView>();

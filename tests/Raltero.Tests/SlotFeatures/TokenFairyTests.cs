@@ -13,14 +13,10 @@ namespace Raltero.Tests.SlotFeatures
 {
     public class TokenFairyTests
     {
-        /// <summary>The state a token fairy game's states hold for the fairy's state to go on to.</summary>
-        static void WinIntroState(JObject configs) => ((JArray)configs["configs"].First(x => (string)x["type"] == "Raltero.Slots.GameStates.GenericGameStateModuleInstaller")
-            ["fields"]["SerializableStateMachine"]["States"]).Add(JObject.Parse("{ 'Name': 'WIN_INTRO', 'onEntrySequence': { 'id': 'WIN_INTRO_ENTRY', 'tasks': [] }, 'Transitions': [ { 'Event': '', 'TargetStateName': 'IDLE', 'Condition': { 'Id': '' } } ] }"));
-
         [Fact]
-        public void A_token_award_on_a_spin_without_a_win_plays_each_token_in_its_bet_range_in_the_fairy_state_and_is_paid()
+        public void A_token_award_on_a_spin_without_a_win_plays_each_token_in_its_bet_range_in_the_fairy_state_and_is_paid_to_both_balances()
         {
-            using var g = new FeatureGame(WinIntroState, s =>
+            using var g = new FeatureGame(editSettings: s =>
             {
                 var keys = (JArray)s["installers"]["Frame.Networking.SeamMonoInstaller"]["userFeatureConfigs"]; // the keys the app asks the server for
                 keys.Add(TokenFairyConfigModel.MTF_ENABLED_KEY);
@@ -54,6 +50,7 @@ namespace Raltero.Tests.SlotFeatures
                 Assert.Equal("TokenFairyTokenAwardMeterDropAnimEvent", shown.Last());
                 Assert.False(animator.gameObject.activeSelf); // hidden again
                 Assert.Equal(balance - bet + tokens.Sum(), g.Server.GetBalance(g.UserId, "token"));
+                Assert.Equal(g.Server.GetBalance(g.UserId, "token"), g.App.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token")); // the app credited it too
                 return;
             }
             Assert.Fail("no token award in 60 spins");

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using Diamond;
 using Diamond.Minigame;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService;
+using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Tests.App;
 using TMPro;
 using UnityEngine;
@@ -41,17 +43,38 @@ namespace Raltero.Tests.SlotGames
             var coins = game.Resolve<DiamonCoinSpawnContainerPM>();
             DRCoinSpawner.Quantity? asked = null;
             int launched = -1;
-            coins.CreateCoins += quantity => asked = quantity;
-            coins.Completed += () => launched = Object.FindObjectOfType<DRCoinSpawner>().GetComponentsInChildren<Rigidbody>(true).Length;
+            string state = null;
+            coins.CreateCoins += quantity => (asked, state) = (quantity, GameLoad.State(game));
+            coins.Completed += () => launched = state == "COINS" ? Object.FindObjectOfType<DRCoinSpawner>().GetComponentsInChildren<Rigidbody>(true).Length : launched;
 
-            Assert.True(GameLoad.SpinUntil(app, game, () =>
-            {
-                Object.FindObjectOfType<MinigameControlller>()?.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke(); // a door bonus on the way: the player picks
-                return launched >= 0;
-            }));
+            Assert.True(GameLoad.SpinUntil(app, game, () => launched >= 0, 40, PickADoor));
             Assert.Equal(DRCoinSpawner.Quantity.Normal, asked);
             Assert.Equal(3, launched);
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 5));
         }
+    
+
+        /// <summary>A line of diamonds (D) is the jackpot: a scatter flies from each of its tiles (sent as the first line), the jackpot animation plays, then the free spins the server drew are played at no bet, its multiplier on their wins.</summary>
+        [Fact]
+        public void A_line_of_diamonds_reveals_the_jackpot_then_plays_the_free_spins()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "diamond");
+            var flown = new List<string>();
+            game.Resolve<IDiamondRevealingScatterContainerJackpotWinPM>().MoveScatterFromPosition += (at, reel, symbol) => flown.Add(symbol);
+            var results = new List<SpinResultVO>();
+            game.Resolve<Raltero.Slots.Services.SpinService.Signals.SpinResultReceivedSignal>().Event += results.Add;
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => flown.Count > 0, 80, PickADoor));
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 60));
+            var jackpot = results.Last(r => r.GameState == "BASEGAME");
+            Assert.Equal(Enumerable.Repeat("D", jackpot.WinData.WinLines[0].WinCoordinates.Length), flown);
+            var free = results.Skip(results.IndexOf(jackpot) + 1).ToList();
+            Assert.Equal(System.Convert.ToInt32(jackpot.Value("freespins")), free.Count);
+            Assert.Equal(jackpot.WinData.TotalWin + free.Sum(r => r.WinData.TotalWin), game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+        }
+
+        /// <summary>A door bonus on the way: the player picks the first door.</summary>
+        static void PickADoor() => Object.FindObjectOfType<MinigameControlller>()?.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
     }
 }

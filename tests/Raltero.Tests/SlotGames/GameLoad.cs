@@ -21,10 +21,11 @@ namespace Raltero.Tests.SlotGames
         }
 
         /// <summary>
-        /// Spins (what the spin button does, pressed each frame until the game in IDLE takes it) until <paramref name="ran"/>
-        /// holds, at most <paramref name="spins"/> spins; each spin's result must come from the server. True when it ran.
+        /// Spins (what the spin button does, pressed while the game is IDLE until it takes it) until <paramref name="ran"/> holds, at most
+        /// <paramref name="spins"/> spins; each spin waits for its own result from the server (<paramref name="player"/> does what the
+        /// player does each frame meanwhile, e.g. a bonus's picks). True when it ran.
         /// </summary>
-        public static bool SpinUntil(AppHarness app, DiContainer game, Func<bool> ran, int spins = 40)
+        public static bool SpinUntil(AppHarness app, DiContainer game, Func<bool> ran, int spins = 40, Action player = null)
         {
             var results = 0;
             game.Resolve<SpinResultReceivedSignal>().Event += _ => results++;
@@ -34,9 +35,10 @@ namespace Raltero.Tests.SlotGames
                 var before = results;
                 Assert(app.App.RunUntil(() =>
                 {
-                    if (results == before && !ran()) spinButton.RequestSpin();
+                    player?.Invoke();
+                    if (results == before && !ran() && State(game) == "IDLE") spinButton.RequestSpin();
                     return results > before || ran();
-                }, "spin " + spin, 10), "no result for spin " + spin);
+                }, "spin " + spin, 120), "no result for spin " + spin);
             }
             return ran();
         }

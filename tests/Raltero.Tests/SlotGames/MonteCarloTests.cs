@@ -60,6 +60,8 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 60));
             Assert.Equal(awarded, shirt.EnableText.text);
             Assert.Equal(int.Parse(awarded), wildReels);
+            var user = app.Resolve<Frame.Authentication.IUserModel>().User.Id; // each session's win (base spins, the free spins' running total) reached the app's balance
+            Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token"));
         }
     }
 }

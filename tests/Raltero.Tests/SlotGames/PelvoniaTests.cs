@@ -2,11 +2,14 @@ using System.Collections.Generic;
 using Frame.Authentication;
 using Raltero.Slots.GameStates;
 using Raltero.Slots.Pelvonia.TopBar;
+using Raltero.Slots.Reels.Tumbling;
+using Raltero.Slots.Reels.Views;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Parsers;
 using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Tests.App;
+using UnityEngine;
 using Xunit;
 
 namespace Raltero.Tests.SlotGames
@@ -39,9 +42,31 @@ namespace Raltero.Tests.SlotGames
 
             Assert.True(GameLoad.SpinUntil(app, game, () => tumble >= 0 && results.Count > tumble + 1), "no tumble");
             Assert.Contains("TUMBLING", visited); // the game's state machine played the tumble's record on its own
+            Assert.IsType<TumblingReelSpinningStrategy>(game.Resolve<Zenject.IFactory<IReelSpinningStrategy>>().Create()); // the framework's tumbling reels
             Assert.NotEmpty(results[tumble].WinData.WinLines);
             Assert.Equal(balanceAtTumble, app.App.Server.GetBalance(user, "token"));
             Assert.Same(results[tumble + 1].High5SpinRecord, game.Resolve<IHigh5SpinResult>().GetCurrentHigh5SpinRecord());
+        }
+
+        /// <summary>
+        /// Three FG scatters give the data's 5 free spins, played from the session's records under the top bar's FREESPINS message;
+        /// the session's win (tumbles included) reaches the app's balance as the server paid it.
+        /// </summary>
+        [Fact]
+        public void Scatters_give_the_free_spins_under_the_top_bars_freespins_message_and_the_session_win_is_credited()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "pelvonia.empress_of_time");
+            var bar = Object.FindObjectOfType<High5TopBarView>().GetComponent<Animator>();
+            int free = 0;
+            game.Resolve<GameFlowFSMWithoutEnum>().OnTransitioned(t => free += t.Destination.Name == "FREESPINS" ? 1 : 0);
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => free > 0));
+            Assert.True(app.App.RunUntil(() => bar.GetCurrentAnimatorStateInfo(0).IsName("FreeSpins"), "free spins message", 2));
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "free spins played", 60));
+            Assert.Equal(5, free);
+            string user = app.Resolve<IUserModel>().User.Id;
+            Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token"));
         }
 
         /// <summary>The game's IDLE state asks the top bar for the TITLE message; its animator shows that message's state.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Raltero.Tests.SlotGames
 {
-    /// <summary>RocknReel: a spin offering prizes has its coin prize claimed through the claim route, credited once and rolled up in the win box.</summary>
+    /// <summary>RocknReel: a spin offering prizes has its coin prize claimed through the claim route, credited once and rolled up in the win box; the middle reel draws its tiles offset.</summary>
     public class RocknReelTests
     {
         [Fact]
@@ -32,6 +32,20 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => shown == result.WinData.TotalWin + offer, "coin prize rolled up", 5));
             var session = game.Resolve<ISpinService>().GetCurrentGameSession();
             Assert.Equal(before - session.BaseBet * session.CoinValue + session.GameSessionWin + offer, app.App.Server.GetBalance(user, "token"));
+        }
+
+        [Fact]
+        public void Middle_reel_shifts_its_tiles_alternately_and_pooled_tiles_carry_no_shift_to_other_reels()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "rocknreel");
+            GameLoad.SpinUntil(app, game, () => false, 6);
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 10));
+
+            var tiles = game.Resolve<Raltero.Slots.Reels.Models.IVisibleStoppedTilesModel>();
+            for (var reel = 0; reel < 5; reel++)
+                foreach (Raltero.Slots.Tiles.TileView tile in tiles.GetTilesOnReel(reel))
+                    Assert.Equal(reel != 2 ? 0f : tile.Index % 2 == 0 ? -0.2f : 0.2f, tile.positionOffset);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Raltero.Tests.SlotGames
             Assert.All(wilds, w => Assert.True(w == null));
         }
 
-        /// <summary>A win of the bet or more starts the coin shower (the coins' animator gets HasCoins); the next spin stops it.</summary>
+        /// <summary>A win of the bet or more starts the coin shower (the coins' animator gets HasCoins) and, the session over, reaches the app's balance; the next spin stops it.</summary>
         [Fact]
         public void A_win_of_the_bet_or_more_showers_coins_until_the_next_spin()
         {
@@ -64,6 +64,7 @@ namespace Raltero.Tests.SlotGames
             Assert.True(GameLoad.SpinUntil(app, game, () => coins.GetBool("HasCoins")));
             Assert.True(game.Resolve<IWinDataProvider>().TotalWin >= game.Resolve<IBetModel>().CurrentTotalBet);
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 30));
+            Assert.Equal(app.App.Server.GetBalance(app.Resolve<Frame.Authentication.IUserModel>().User.Id, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token")); // the win reached the app's balance
             game.Resolve<ISpinButtonExecutor>().RequestSpin();
             Assert.True(app.App.RunUntil(() => !coins.GetBool("HasCoins"), "coins stopped", 5));
         }

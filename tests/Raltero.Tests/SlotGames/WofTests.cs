@@ -46,7 +46,7 @@ namespace Raltero.Tests.SlotGames
             long shown = -1;
             game.Resolve<IWinBoxPM>().OnShowWinAmount += amount => shown = amount;
 
-            GameLoad.SpinUntil(app, game, r => r.Value("envelope") != null);
+            Assert.True(GameLoad.SpinUntil(app, game, () => envelope.HasEnvelope && !envelope.HasWildBonus));
 
             Assert.True(app.App.RunUntil(() => shown == envelope.Payout, "envelope credits shown", 5));
             Assert.Equal((long)envelope.Multiplier * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentTotalBet, envelope.Payout);
@@ -104,6 +104,8 @@ namespace Raltero.Tests.SlotGames
 
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "free spins played", 20));
             Assert.Equal(awarded, played);
+            var user = app.Resolve<Frame.Authentication.IUserModel>().User.Id; // each session's win (the free spins' running total) reached the app's balance once
+            Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Raltero.Services.NetworkServices.IBalanceModel>().Balance);
         }
     }
 }

@@ -46,6 +46,7 @@ namespace Raltero.Tests.SlotGames
             var envelopes = Object.FindObjectsOfType<MultiPointerEnvelopeView>();
             bool Red(MultiPointerEnvelopeView e) => e.GetComponent<Animator>().GetBool("BoolRed");
 
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "MULTI_POINTER", "MULTI_POINTER", 10)); // once the reels stopped
             Assert.False(app.App.RunUntil(() => envelopes.Any(Red), "envelopes revealed before the pick", 1));
             envelopes[0].SendMessage("OnMouseDown");
 

@@ -34,6 +34,41 @@ namespace Raltero.Tests.VideoBingo
         private static DiContainer Game()
             => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<CommonGameInstaller>() != null)?.Container;
 
+        private static DiContainer MainGame()
+            => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<MainGameInstaller>() != null)?.Container;
+
+        private int Calls(string prefix) => _app.App.Server.Log.Count(l => l.StartsWith(prefix));
+
+        /// <summary>
+        /// A round of the chosen cards at the lowest bet, started by start (play, or the results dialog's Continue): each
+        /// ball called as the hopper calls it and clicked on the cards (OnDaub), then ended as the end panel's play-again ends it.
+        /// </summary>
+        private GameOverDataVO PlayRound(DiContainer game, int cards, Action start)
+        {
+            var model = game.Resolve<GameModel>();
+            var caller = game.Resolve<CallerModel>();
+            var cardsModel = game.Resolve<CardsModel>();
+            int plays = Calls("POST /videobingo/playbingo");
+            model.betIndex = 0;
+            model.cardsSelected = cards;
+            start();
+            Assert.True(_app.App.RunUntil(() => Calls("POST /videobingo/playbingo") > plays && caller.ballsToCall?.Count > 0 && cardsModel.numCards == cards && MainGame() != null, "the round's balls and cards", 20));
+            while (caller.isBallAvailable())
+            {
+                int number = int.Parse(caller.GetNextBall().ballNumber);
+                for (int card = 0; card < cards; card++)
+                {
+                    int cell = cardsModel.GetCellsDataForCard(card).IndexOf(number);
+                    if (cell >= 0) MainGame().Resolve<OnDaub>().Dispatch(new DaubVO(card, cell, ENUM_DAUB_TYPE.NORMAL));
+                }
+            }
+            Assert.True(_app.App.RunUntil(() => model.numofCollectiblesRequestPending <= 0, "the collectables reported", 10));
+            var over = new GameOverDataVO(false, true, 2f, GameOverExitType.PLAY_AGAIN);
+            MainGame().Resolve<GameEndCallSignal>().Dispatch(over);
+            Assert.True(_app.App.RunUntil(() => over.tokenBalance != 0, "the bingo verified", 20));
+            return over;
+        }
+
         private DiContainer Load()
         {
             _app.Resolve<IGameActivationService>().LoadGame(VBGameConstants.VB_GAME_ID, "bingo_sublobby", 0);
@@ -53,6 +88,115 @@ namespace Raltero.Tests.VideoBingo
             Assert.Contains(Object.FindObjectsOfType<VBGameObjectContext>(), c => c.gameObject.name.StartsWith("VB_common_jan19_tlc_tablet"));
             Assert.NotNull(game.Resolve<IVBNetworkService>().GetVBConfig<IVbEngineConfig>());
             Assert.Equal(GameActivationState.Started, _app.Resolve<IGameActivationModel>().State);
+            // The theme music plays once the session state is in (its clip from the common prefab's audio list).
+            Assert.Equal("ThemeMusic", game.Resolve<CommonGameObjectRefs>().GetAudioController()._AmbientMusic.clip.name);
+        }
+
+        [Fact]
+        public void ContinuePastTheFirstTimeRoundOpensTheMetaGameOnceTheCollectionIsFullAndTheLobbyIsReachedAfter()
+        {
+            var game = Load();
+            PlayRound(game, 4, () => game.Resolve<OnClickPlayBingo>().Dispatch());
+            // The first-time round's Continue plays again (it clears the first-time flag).
+            PlayRound(game, 4, () => Assert.True(_app.App.RunUntil(() => _app.App.Press(typeof(PlayAgainDialogView), "continueBtn"), "Continue pressed", 10)));
+            Assert.DoesNotContain(Object.FindObjectsOfType<VBGameObjectContext>(), c => c.GetComponent<MetaGameInstaller>() != null);
+            Assert.True(game.Resolve<CollectionsModel>().GetCollectiblesCount() >= game.Resolve<CollectionsModel>().maxRequired);
+
+            int states = Calls("GET /videobingo/initialstate");
+            Assert.True(_app.App.RunUntil(() => _app.App.Press(typeof(PlayAgainDialogView), "continueBtn"), "Continue pressed", 10));
+            Assert.True(_app.App.RunUntil(() => Object.FindObjectsOfType<VBGameObjectContext>().Any(c => c.GetComponent<MetaGameInstaller>() != null)
+                && Calls("GET /videobingo/initialstate") > states, "the meta game opened with its session state", 20));
+            Assert.Equal(2, Calls("POST /videobingo/playbingo"));
+
+            game.Resolve<IContainerManager>().ReturnToDashboard();
+            Assert.True(_app.App.RunUntil(() => _app.App.State == "DASHBOARD", "back in the lobby", 20));
+        }
+
+        [Fact]
+        public void ExtraBallsPowerUpCallsThreeMoreBallsOnceTheRoundIsOutOfBalls()
+        {
+            var game = Load();
+            var model = game.Resolve<GameModel>();
+            var caller = game.Resolve<CallerModel>();
+            model.betIndex = 0;
+            model.cardsSelected = 1;
+            game.Resolve<OnClickPlayBingo>().Dispatch();
+            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && MainGame() != null, "the round's balls", 10));
+            while (caller.isBallAvailable()) caller.GetNextBall();
+            var called = caller.calledBalls.ToList();
+
+            // As ExtraBallsBoostMediator once the power-up is bought: its call, the caller's list updated, three more balls.
+            VBSpinResult extra = null;
+            game.Resolve<IVBNetworkService>().UseExtraBall(new VBSpinParameters(model.betPerCard, 1) { cardCount = 1 }, r => extra = r);
+            Assert.True(_app.App.RunUntil(() => extra != null, "the power-up answered", 10));
+            MainGame().Resolve<UpdateBallsList>().Dispatch(extra);
+            caller.remainingBallCount += 3;
+            while (caller.isBallAvailable()) caller.GetNextBall();
+
+            var added = caller.calledBalls.Skip(called.Count).ToList();
+            Assert.Equal(3, added.Distinct().Count());
+            Assert.Empty(added.Intersect(called));
+        }
+
+        [Fact]
+        public void MegaBingoShowsTheBigWinDialogBeforeTheResults()
+        {
+            var game = Load();
+            var model = game.Resolve<GameModel>();
+            var caller = game.Resolve<CallerModel>();
+            var cards = game.Resolve<CardsModel>();
+            model.betIndex = 0;
+            model.cardsSelected = 1;
+            game.Resolve<OnClickPlayBingo>().Dispatch();
+            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && MainGame() != null, "the round's balls", 10));
+            var called = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
+            var numbers = cards.GetCellsDataForCard(0);
+            // Double daubs (the extra-daubs power-up's call) until every number of the card is called: a full card.
+            while (numbers.Any(n => n > 0 && !called.Contains(n)))
+            {
+                VBSpinResult daubs = null;
+                game.Resolve<IVBNetworkService>().UseGuaranteedExtraDaub(new VBSpinParameters(model.betPerCard, 1) { cardCount = 1 }, r => daubs = r);
+                Assert.True(_app.App.RunUntil(() => daubs != null, "the power-up answered", 10));
+                MainGame().Resolve<UpdateGuaranteedDaub>().Dispatch(daubs);
+                called.AddRange(caller.numbersToAutodaub);
+            }
+            for (int cell = 0; cell < numbers.Count; cell++)
+                if (numbers[cell] > 0) cards.Daub(0, cell, ENUM_DAUB_TYPE.NORMAL);
+
+            var over = new GameOverDataVO(false, true, 2f, GameOverExitType.PLAY_AGAIN);
+            MainGame().Resolve<GameEndCallSignal>().Dispatch(over);
+            Assert.True(_app.App.RunUntil(() => over.tokenBalance != 0, "the bingo verified", 10));
+            Assert.Contains("Mega", over.bingoPayouts.Keys);
+            var bigWin = ReferenceCache.instance.gameObjectRefs.GetBigWinSharePopup();
+            var results = ReferenceCache.instance.gameObjectRefs.GetGameOverPopup();
+            Assert.True(bigWin.gameObject.activeInHierarchy);
+            Assert.Equal(Utility.FormatNumber((ulong)over.totalPayout), bigWin.dialogVO._BigWinText);
+            Assert.False(results.gameObject.activeInHierarchy);
+            // Its Close shows the results.
+            bigWin.BtnClose.onClick.Invoke();
+            Assert.True(_app.App.RunUntil(() => results.gameObject.activeInHierarchy, "the results after the big win", 10));
+        }
+
+        [Fact]
+        public void BingoWithADaubOfABallNotCalledIsRefusedAndNothingPaid()
+        {
+            var game = Load();
+            var caller = game.Resolve<CallerModel>();
+            var cards = game.Resolve<CardsModel>();
+            game.Resolve<GameModel>().betIndex = 0;
+            game.Resolve<GameModel>().cardsSelected = 1;
+            game.Resolve<OnClickPlayBingo>().Dispatch();
+            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && MainGame() != null, "the round's balls", 10));
+            var cells = cards.GetCellsDataForCard(0);
+            cards.Daub(0, cells.FindIndex(n => n > 0 && caller.ballsToCall.All(b => b.ballNumber != n.ToString())), ENUM_DAUB_TYPE.NORMAL);
+            long start = Tokens;
+
+            var over = new GameOverDataVO(false, true, 2f, GameOverExitType.PLAY_AGAIN);
+            MainGame().Resolve<GameEndCallSignal>().Dispatch(over);
+            Assert.True(_app.App.RunUntil(() => _app.App.Server.Log.Contains("PUT /videobingo/verifybingo -> 400"), "the bingo refused", 10));
+            _app.App.RunUntil(() => false, "a few frames", 0.5f);
+            Assert.Equal(0, over.totalPayout);
+            Assert.Equal(start, Tokens);
         }
 
         [Fact]

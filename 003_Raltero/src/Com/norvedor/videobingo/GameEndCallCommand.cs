@@ -6,7 +6,7 @@ namespace com.norvedor.videobingo
     /// <summary>
     /// Ends the round on the server: the daubed cells of the played cards are sent to be verified
     /// against the called balls, the verified payout and balance go into the game-over data, the
-    /// balance before the win is set and the game-over dialog shown (it adds the win).
+    /// balance before the win is set and the game-over dialog shown (it adds the win), after the big-win dialog for a Mega bingo.
     /// </summary>
     public class GameEndCallCommand : VBCommand
     {
@@ -16,6 +16,7 @@ namespace com.norvedor.videobingo
         [Inject] public CardsModel cardsModel { get; set; }
         [Inject] public SetTokenBalanceSignal setTokenBalanceSignal { get; set; }
         [Inject] public ShowGameOverDialog showGameOverDialog { get; set; }
+        [Inject] public BigWinShareSignal bigWinShareSignal { get; set; }
 
         public override void Execute()
         {
@@ -61,6 +62,9 @@ namespace com.norvedor.videobingo
                     }
                 }
                 VBLog.LeaveBreadcrumb("[GameEndCallCommand]: payout " + vo.totalPayout);
+                // A Mega bingo (the top bingo count on a card) is the round's big win: its share dialog comes before the results.
+                if (vo.bingoPayouts != null && vo.bingoPayouts.ContainsKey(ENUM_PAYOUT_BINGO_TYPE.Mega.ToString()))
+                    bigWinShareSignal.Dispatch(Utility.FormatNumber((ulong)vo.totalPayout));
                 showGameOverDialog.Dispatch(vo);
             }
             finally

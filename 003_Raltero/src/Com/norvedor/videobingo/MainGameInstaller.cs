@@ -123,6 +123,7 @@ namespace com.norvedor.videobingo
             Container.BindSignalToCommand<GameEndCallSignal, GameEndCallCommand, GameOverDataVO>();
             Container.BindSignalToCommand<DebugDaubAll, DebugDaubAllCommand>();
             Container.BindSignalToCommand<ShowGameOverDialog, ShowGameOverDialogCommand, GameOverDataVO>();
+            Container.BindSignalToCommand<BigWinShareSignal, BigWinShareCommand, string>();
             Container.BindSignalToCommand<ShowMainGameDaubFTUE, ShowMainGameDaubFTUECommand, FTUEDialogVO>();
             Container.BindSignalToCommand<ShowMainGameSwipeFTUE, ShowMainGameSwipeFTUECommand, FTUEDialogVO>();
             Container.BindSignalToCommand<ShowMainGameEaglePowerupFTUE, ShowMainGameEaglePowerupFTUECommand, FTUEDialogVO>();

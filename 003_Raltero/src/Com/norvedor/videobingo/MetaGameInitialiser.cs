@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 
 using UnityEngine;
 
@@ -27,6 +28,9 @@ namespace com.norvedor.videobingo
     private ShowMetaGame showMetaGame;
 
     [ Inject ]
+    private IVBNetworkService networkService;
+
+    [ Inject ]
     public MetaGameObjectRefs metaGameObjectRefs { get; set; }
     public IsSaveMetaGameData isSaveMetaGameData;
     
@@ -37,6 +41,18 @@ namespace com.norvedor.videobingo
     }
     public void Initialize()
     {
+      // The theme's own session state first (its Show command reads the mini-game state of its type), then the meta game.
+      var state = networkService.GetSessionState();
+      updateMetaGameSessionState.Dispatch();
+      StartCoroutine( ShowMetaGameOnceStateIsIn( state ) );
+    }
+
+    private IEnumerator ShowMetaGameOnceStateIsIn( IMesmoSessionState previous )
+    {
+      while ( networkService.GetSessionState() == previous )
+      {
+        yield return null;
+      }
       showMetaGame.Dispatch();
     }
 

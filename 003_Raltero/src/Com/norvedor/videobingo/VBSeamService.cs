@@ -483,9 +483,9 @@ namespace com.norvedor.videobingo
 		{
 			// Serializing and then deserializing turns any root object into a string-keyed
 			// dictionary of its JSON fields. This uses the JsonProperty names, and nested objects
-			// stay as Json.NET tokens.
+			// become plain dictionaries and lists, which the SDK's serializer writes.
 			Dictionary<string, object> jsonRequestModel = 
-				JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(miniGameRootObj));
+				(Dictionary<string, object>)Seam.SDK.Utils.Json.JsonParser.Deserialize(JsonConvert.SerializeObject(miniGameRootObj));
 			
 			MiniGameRequestModel miniGameRequestModel = new MiniGameRequestModel()
 			{
