@@ -52,7 +52,7 @@ namespace SeamServerStub
         /// <summary>
         /// A game with a "doorBonus" (symbol, count, door values as bet multiples): when the first result shows the symbol count
         /// times or more, the doors' values (times one more per extra symbol) are shuffled with the game's random; the first is
-        /// the player's pick, paid as that many bets, the others are what the other doors hid ("bonus" in gameSpecificKeyValues).
+        /// the player's pick, paid as that many bets with the spin's win, the others are what the other doors hid ("bonus" in gameSpecificKeyValues).
         /// </summary>
         private static void AddDoorBonus(string gameId, JObject game, JObject reply, System.Random random)
         {
@@ -67,6 +67,7 @@ namespace SeamServerStub
             {
                 ["totalWin"] = won, ["pick"] = values[0], ["extraMultiplier"] = extra, ["remaining"] = new JArray(values.Skip(1))
             };
+            first["winData"]["winAmount"] = (long)first["winData"]["winAmount"] + won; // the spin's win the app credits when its session completes
             data["gameSessionWin"] = (long)data["gameSessionWin"] + won;
         }
 

@@ -83,8 +83,17 @@ namespace SeamServerStub
                             };
                             break;
                         }
-                        case "envelope": // Wof3d: a credit envelope, paying a drawn multiple of the total bet
-                        {
+                        case "envelope": // Wof3d: a credit envelope, paying a drawn multiple of the total bet, or by the data's chance a wild one:
+                        {                // its reels turn wild on the first result, whose lines are paid again with those wilds
+                            var wild = feature["wild"];
+                            if (wild != null && random.NextDouble() < (double)wild["chance"])
+                            {
+                                won = PayEnvelopeWilds(_slotGames[gameId], first, wild["reels"].Select(r => (int)r).ToArray(), (string)wild["symbol"], coinValue);
+                                foreach (var result in data["results"].Skip(1).Where(r => r["gameSpecificKeyValues"]?["runningTotalWin"] != null))
+                                    result["gameSpecificKeyValues"]["runningTotalWin"] = (long)result["gameSpecificKeyValues"]["runningTotalWin"] + won;
+                                values["envelope"] = new JObject { ["result"] = new JObject { ["multiplier"] = 0, ["wildBonus"] = true }, ["payout"] = 0 };
+                                break;
+                            }
                             long multiplier = wheel[random.Next(wheel.Length)];
                             won = multiplier * coinValue * (long)data["baseBet"];
                             values["envelope"] = new JObject { ["result"] = new JObject { ["multiplier"] = multiplier, ["wildBonus"] = false }, ["payout"] = won };
@@ -135,6 +144,21 @@ namespace SeamServerStub
                     data["gameSessionWin"] = (long)data["gameSessionWin"] + won;
                 }
             });
+        }
+
+        /// <summary>
+        /// Turns every cell of the given reels of a result into the wild symbol and pays the result's paylines again, the wild standing in
+        /// for the line's first other symbol; the result's win data becomes the new lines' and the win's growth is returned.
+        /// </summary>
+        private static long PayEnvelopeWilds(SlotGame game, JObject result, int[] reels, string symbol, long coinValue)
+        {
+            var grid = result["reelGridState"].Select(reel => reel.Select(s => (string)s).ToArray()).ToArray();
+            foreach (int reel in reels) grid[reel] = grid[reel].Select(_ => symbol).ToArray();
+            var wins = PayLines(game, grid, (reel, s) => s == symbol);
+            long won = wins.Sum(w => w.Pay * coinValue), before = (long)result["winData"]["winAmount"];
+            result["reelGridState"] = new JArray(grid.Select(reel => new JArray(reel)));
+            result["winData"] = new JObject { ["winAmount"] = won, ["winPatterns"] = new JArray(wins.Select(w => w.Pattern(coinValue))) };
+            return won - before;
         }
 
         /// <summary>Prizes offered by spins and not yet claimed: claim hash -> (game id, prize id, offer, the offer's round: one prize of a round is claimed).</summary>

@@ -55,7 +55,16 @@ namespace SeamServerStub
             BingoPlayer player = BingoPlayerOf(user);
             if ((string)player.MiniGame["engineName"] == (string)engine["id"]) return player;
             player.MiniGame = new JObject { ["type"] = engine["type"]?.DeepClone(), ["engineName"] = engine["id"]?.DeepClone() };
-            if ((string)engine["type"] == "MysteryMiniGame") StartMysteryNode(player.MiniGame, engine, 0);
+            switch ((string)engine["type"])
+            {
+                case "MysteryMiniGame": StartMysteryNode(player.MiniGame, engine, 0); break;
+                case "ShooterMiniGame": StartShooterWave(player.MiniGame, engine, 0); break;
+                case "RaceMiniGame": StartRaceLevel(player.MiniGame, engine, 0); break;
+                case "HiddenObjectMiniGame": StartHiddenObjectNode(player.MiniGame, engine, 0); break;
+                case "TilePuzzleMiniGame": StartCollection(player.MiniGame, engine); break;
+                case "DiceBoardMiniGame": StartDiceBoardLevel(player.MiniGame, engine, 0); break;
+                case "PlotFillMiniGame": StartPlotFillLevel(player.MiniGame, engine, 0); break;
+            }
             return player;
         }
 
@@ -71,6 +80,12 @@ namespace SeamServerStub
             switch ((string)engine["type"])
             {
                 case "MysteryMiniGame": return PlayMystery(user, player, engine, request);
+                case "ShooterMiniGame": return PlayShooter(user, player, engine, request);
+                case "RaceMiniGame": return PlayRace(user, player, engine, request);
+                case "HiddenObjectMiniGame": return PlayHiddenObject(user, player, engine, request);
+                case "TilePuzzleMiniGame": return PlayCollection(user, player, engine, request);
+                case "DiceBoardMiniGame": return PlayDiceBoard(user, player, engine, request);
+                case "PlotFillMiniGame": return PlayPlotFill(user, player, engine, request);
                 default: throw new SeamFault(404, ErrorCodes.NotFound, $"No mini-game of type {engine["type"]}");
             }
         }

@@ -56,6 +56,11 @@ namespace Raltero.Tests.Lobby
         public void The_second_dashboard_intro_stills_the_tilting_camera_and_plays_the_halls_reveal_once_its_text_closes_itself()
         {
             using var app = AppHarness.Boot();
+            var started = false;
+            app.Resolve<SignalBus>().Subscribe<StartupCompletesSignal>(() => started = true);
+            // The boot's own dashboard entry takes its first-visit branch before the step is complete,
+            // as in the session that completed it; the reload then enters the dashboard again.
+            Assert.True(app.App.RunUntil(() => started, "the dashboard's checks", 10));
             app.Resolve<IGrandUser>().CompleteFTUE("dashboardFirst");
             var shown = HostOnAfterReload(app);
 

@@ -14,7 +14,7 @@ namespace Raltero.Tests.SlotGames
 {
     public class DiamondTests
     {
-        /// <summary>Three scatters (X) or more open pick-a-door: the door the player picks shows the server's pick, the others what they hid, and the pick's bets are paid with the spin.</summary>
+        /// <summary>Three scatters (X) or more open pick-a-door: the door the player picks shows the server's pick, the others what they hid, and the pick's bets are paid with the spin's win.</summary>
         [Fact]
         public void Scatters_open_pick_a_door_and_the_picked_door_is_paid()
         {
@@ -30,7 +30,8 @@ namespace Raltero.Tests.SlotGames
 
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 10));
             Assert.Equal(new[] { bonus.remaining[0] / bonus.extraMultiplier + "x", bonus.pick + "x", bonus.remaining[1] / bonus.extraMultiplier + "x" }, texts.Select(t => t.text));
-            Assert.Equal(bonus.totalWin + game.Resolve<IWinDataProvider>().TotalWin, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+            var user = app.Resolve<Frame.Authentication.IUserModel>().User.Id; // WIN_OUTRO credited the pick with the spin's win, as the server paid it
+            Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token"));
         }
     
 

@@ -44,11 +44,11 @@ namespace Raltero.Tests.SlotGames
         }
 
         /// <summary>Spins as above until a result the server sent carries the feature; returns that result.</summary>
-        public static SpinResultVO SpinUntil(AppHarness app, DiContainer game, Func<SpinResultVO, bool> carriesFeature, int spins = 40)
+        public static SpinResultVO SpinUntil(AppHarness app, DiContainer game, Func<SpinResultVO, bool> carriesFeature, int spins = 40, Action player = null)
         {
             SpinResultVO found = null;
             game.Resolve<SpinResultReceivedSignal>().Event += result => { if (found == null && carriesFeature(result)) found = result; };
-            Assert(SpinUntil(app, game, () => found != null, spins), "no spin of " + spins + " carried the feature");
+            Assert(SpinUntil(app, game, () => found != null, spins, player), "no spin of " + spins + " carried the feature");
             return found;
         }
 

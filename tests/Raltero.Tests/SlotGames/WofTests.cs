@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Wof10x.Features.PrizeWheel.Model;
@@ -19,6 +21,17 @@ namespace Raltero.Tests.SlotGames
     public class WofTests
     {
         static Transform Wheel(Component view, string field) => (Transform)view.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+
+        /// <summary>The player's pick (the first item) each time the game waits in FREE_PLAY_PICK.</summary>
+        static System.Action PickFreePlay(Zenject.DiContainer game)
+        {
+            var picked = false;
+            return () =>
+            {
+                if (GameLoad.State(game) != "FREE_PLAY_PICK") picked = false;
+                else if (!picked) Object.FindObjectsOfType<FreePlaySelectionView>()[0].SendMessage("OnMouseDown", picked = true);
+            };
+        }
 
         static bool TurnedTo(Transform wheel, Quaternion expected) => Quaternion.Angle(wheel.localRotation, expected) < 0.01f;
 
@@ -46,12 +59,46 @@ namespace Raltero.Tests.SlotGames
             long shown = -1;
             game.Resolve<IWinBoxPM>().OnShowWinAmount += amount => shown = amount;
 
-            Assert.True(GameLoad.SpinUntil(app, game, () => envelope.HasEnvelope && !envelope.HasWildBonus));
+            Assert.True(GameLoad.SpinUntil(app, game, () => envelope.HasEnvelope && !envelope.HasWildBonus, 40, PickFreePlay(game)));
 
             Assert.True(app.App.RunUntil(() => shown == envelope.Payout, "envelope credits shown", 5));
             Assert.Equal((long)envelope.Multiplier * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentTotalBet, envelope.Payout);
-            GameLoad.SpinUntil(app, game, r => r.Value("envelope") == null);
+            Raltero.Slots.Services.SpinService.Data.SpinResultVO none = null;
+            game.Resolve<Raltero.Slots.Services.SpinService.Signals.SpinResultReceivedSignal>().Event += r => none ??= r.GameSpecificValues.ContainsKey("envelope") && r.Value("envelope") == null ? r : null; // a base spin's "no envelope"
+            Assert.True(GameLoad.SpinUntil(app, game, () => none != null, 40, PickFreePlay(game)));
             Assert.False(envelope.HasEnvelope);
+        }
+
+        [Fact]
+        public void Wof3d_wild_envelope_reveals_its_reels_wild_and_pays_the_lines_with_them_without_credits()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof3d");
+            var envelope = game.Resolve<IEnvelopeModel>();
+            var tiles = game.Resolve<Raltero.Slots.Reels.Models.IVisibleStoppedTilesModel>();
+            var shown = new List<long>();
+            game.Resolve<IWinBoxPM>().OnShowWinAmount += shown.Add;
+            var revealed = new List<string>();
+            game.Resolve<Raltero.Slots.GameStates.GameFlowFSMWithoutEnum>().OnTransitioned(t =>
+            {
+                if (t.Destination.Name != "ENVELOPE") return;
+                shown.Clear();
+                revealed.Clear();
+                for (var reel = 0; reel < 5; reel++)
+                    foreach (var tile in tiles.GetTilesOnReel(reel)) { var r = reel; tile.TileAnimator.Completed += (_, name) => revealed.Add(r + name); }
+            });
+
+            Raltero.Slots.Services.SpinService.Data.SpinResultVO result = null;
+            game.Resolve<Raltero.Slots.Services.SpinService.Signals.SpinResultReceivedSignal>().Event += r => result ??= r.Value("envelope") is object e && (bool)Newtonsoft.Json.Linq.JObject.FromObject(e)["result"]["wildBonus"] ? r : null;
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => result != null, 40, PickFreePlay(game)));
+
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "envelope state to idle", 5));
+            Assert.Equal(new[] { "1TriggerShow", "1TriggerShow", "1TriggerShow", "3TriggerShow", "3TriggerShow", "3TriggerShow" }, revealed);
+            Assert.All(new[] { 1, 3 }, reel => Assert.All(result.ReelGridSymbols[reel], symbol => Assert.Equal("W", symbol)));
+            Assert.Contains(result.WinData.GetAllWinCoords(), coord => coord.x == 1); // a line ran through the wilds
+            Assert.Equal(0, envelope.Payout);
+            Assert.Empty(shown);
         }
 
         [Fact]

@@ -3,6 +3,8 @@ using System.Linq;
 using com.norvedor.videobingo;
 using com.norvedor.videobingo.meta;
 using com.norvedor.videobingo.meta.mystery;
+using com.norvedor.videobingo.meta.race;
+using com.norvedor.videobingo.meta.shooter;
 using com.norvedor.videobingo.zenject;
 using Frame.Authentication;
 using Frame.FeatureConfig;
@@ -22,36 +24,43 @@ namespace Raltero.Tests.VideoBingo
     /// </summary>
     public sealed class MetaGameTests : IDisposable
     {
-        private readonly AppHarness _app = AppHarness.Boot(editSettings: s =>
-            ((JArray)s["installers"]["Frame.Networking.SeamMonoInstaller"]["userFeatureConfigs"]).Add("videobingo"));
+        private readonly AppHarness _app = Boot();
 
         public void Dispose()
         {
             _app.Dispose();
         }
 
-        private long Tokens => _app.App.Server.GetBalance(_app.Resolve<IUserModel>().User.Id, "token");
+        private DiContainer OpenMeta(string group, int collectables) => OpenMeta(_app, group, collectables);
 
-        private static DiContainer Context<TInstaller>()
+        /// <summary>The app at DASHBOARD with the "videobingo" feature config fetched with the user's keys (it names the player's group).</summary>
+        internal static AppHarness Boot() => AppHarness.Boot(editSettings: s =>
+            ((JArray)s["installers"]["Frame.Networking.SeamMonoInstaller"]["userFeatureConfigs"]).Add("videobingo"));
+
+        /// <summary>The player's token balance as the server holds it.</summary>
+        internal static long Tokens(AppHarness app) => app.App.Server.GetBalance(app.Resolve<IUserModel>().User.Id, "token");
+
+        /// <summary>The container of the video bingo context carrying the installer (MainGameInstaller, CommonGameInstaller, MetaGameInstaller...).</summary>
+        internal static DiContainer Context<TInstaller>()
             => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<TInstaller>() != null)?.Container;
 
-        /// <summary>Puts the player in the group, loads the video bingo, sends the collectables and opens the meta game.</summary>
-        private DiContainer OpenMeta(string group, int collectables)
+        /// <summary>Puts the player in the group, loads the video bingo, sends the collectables and opens the meta game: its container.</summary>
+        internal static DiContainer OpenMeta(AppHarness app, string group, int collectables)
         {
-            _app.App.Server.Settings.FeatureConfig["videobingo"] = "{\"tlc\":\"" + group + "\"}";
+            app.App.Server.Settings.FeatureConfig["videobingo"] = "{\"tlc\":\"" + group + "\"}";
             bool fetched = false;
-            _app.Resolve<IFeatureConfigFetchService>().FetchUserConfigValuesForCurrentUserAsync(
-                _app.Resolve<IAuthenticationService>().CurrentSession.SessionToken, () => fetched = true, _ => { });
-            Assert.True(_app.App.RunUntil(() => fetched, "the user's feature config", 10));
-            _app.Resolve<IGameActivationService>().LoadGame(VBGameConstants.VB_GAME_ID, "bingo_sublobby", 0);
-            Assert.True(_app.App.RunUntil(() => _app.App.State == "GAME" && Context<MainGameInstaller>() != null
+            app.Resolve<IFeatureConfigFetchService>().FetchUserConfigValuesForCurrentUserAsync(
+                app.Resolve<IAuthenticationService>().CurrentSession.SessionToken, () => fetched = true, _ => { });
+            Assert.True(app.App.RunUntil(() => fetched, "the user's feature config", 10));
+            app.Resolve<IGameActivationService>().LoadGame(VBGameConstants.VB_GAME_ID, "bingo_sublobby", 0);
+            Assert.True(app.App.RunUntil(() => app.App.State == "GAME" && Context<MainGameInstaller>() != null
                 && !string.IsNullOrEmpty(Context<CommonGameInstaller>().Resolve<GameModel>().tlcName), "video bingo loaded", 30));
             var game = Context<CommonGameInstaller>();
             Assert.Equal(group, game.Resolve<GameModel>().tlcName);
             game.Resolve<IVBNetworkService>().CollectibleDaub(1, collectables, game.Resolve<GameModel>().gameVersion);
-            Assert.True(_app.App.RunUntil(() => _app.App.Server.Log.Contains("PUT /videobingo/collectable -> 200"), "the collectables sent", 10));
+            Assert.True(app.App.RunUntil(() => app.App.Server.Log.Contains("PUT /videobingo/collectable -> 200"), "the collectables sent", 10));
             game.Resolve<CommonGameObjectRefs>().GetScreenTransition().ShowMetaGame();
-            Assert.True(_app.App.RunUntil(() => Context<MetaGameInstaller>() != null && _app.App.Server.Log.Contains("GET /videobingo/minigame -> 200"), "the meta game opened", 20));
+            Assert.True(app.App.RunUntil(() => Context<MetaGameInstaller>() != null && app.App.Server.Log.Contains("GET /videobingo/minigame -> 200"), "the meta game opened", 20));
             return Context<MetaGameInstaller>();
         }
 
@@ -75,12 +84,66 @@ namespace Raltero.Tests.VideoBingo
                 completion.Dispatch(false);
                 Assert.True(_app.App.RunUntil(() => Posts() > posts, "the find saved", 10));
             }
-            long before = Tokens;
+            long before = Tokens(_app);
             completion.Dispatch(true);
             meta.Resolve<MetaGameMysteryDialogCompleted>().Dispatch(MetaGameDialogVO.DialogType.Outro);
             Assert.True(_app.App.RunUntil(() => model.currentLevel == 2, "the next room", 10));
-            Assert.Equal(before + 800, Tokens);
+            Assert.Equal(before + 800, Tokens(_app));
             Assert.All(model.currentItemsStatus.Values, s => Assert.Equal(ENUM_NODE_PROGRESSION_STATUS.LOCKED, s));
+        }
+
+        [Fact]
+        public void ShooterWaveKillsAndAKillStreakArePaidAndTheNextWaveOpens()
+        {
+            var meta = OpenMeta("shooter_tlc", 6);
+            var model = meta.Resolve<MetagameZombieModel>();
+            Assert.True(_app.App.RunUntil(() => model.resultVO != null, "the wave's state", 10));
+            Assert.Equal(1, model.currentWave.id);
+            Assert.Equal(4, model.zombiesInQueue.Count);
+
+            // The wave shot as the level's mediator shoots it (the stand-in prefab has no lanes): each enemy spawned and hit
+            // until dead (one collectable a shot), after the third kill a miss, which pays the streak of 3.
+            var collections = meta.Resolve<CollectionsModel>();
+            for (int lane = 0; model.zombiesInQueue.Count > 0; lane++)
+            {
+                var zombie = model.AddZombieToStageList(model.GetNextInQueue(), new SpawnId(lane, 0));
+                collections.RemoveCollectible(1, zombie.health);
+                model.currentStreakCount++;
+                model.RemoveZombieOnStage(zombie.spawnId);
+                if (lane != 2) continue;
+                collections.RemoveCollectible(1, 1);
+                model.UpdateKillStreakAward(model.GetKillStreakAward());
+                model.currentStreakCount = 0;
+            }
+            long before = Tokens(_app);
+            meta.Resolve<MetaNodeCompletionSignal>().Dispatch();
+            Assert.True(_app.App.RunUntil(() => model.currentWave.id == 2, "the next wave", 10));
+            Assert.Equal(before + 3 * 50 + 150 + 200, Tokens(_app));
+            Assert.Equal(4, model.zombiesRemaining[ZombieType.NORMAL]);
+            Assert.Equal(4, model.resultVO.metaGameWins.totalProgress.completed);
+        }
+
+        [Fact]
+        public void RaceRunnerPickedIsRunByTheCollectablesToAPlaceAndTheLevelPaysItsAwards()
+        {
+            var meta = OpenMeta("race_tlc", 6);
+            var model = meta.Resolve<MetaRaceModel>();
+            Assert.True(_app.App.RunUntil(() => model.resultVO != null, "the race's state", 10));
+            Assert.Equal("LOCKED", model.GetLevelStatusById(1));
+
+            // Runner 2 picked: the six collectables run it over the four tiles, past the coin on its track, to a place.
+            long before = Tokens(_app);
+            meta.Resolve<RaceCharSelectedSignal>().Dispatch(false, 2);
+            Assert.True(_app.App.RunUntil(() => model.selectedCharId == 2, "the runner picked", 10));
+            int place = model.GetWinPositionForCharId(2);
+            Assert.Equal(4, model.GetTrackDataForCharId(2).toPositionIndex);
+            Assert.Equal(model.GetWinAmountForPosition(place), model.GetTokenAwardByType(E_META_TOKEN_AWARD_TYPE.POSITION));
+            Assert.Equal(2 * 50, model.GetTokenAwardByType(E_META_TOKEN_AWARD_TYPE.EXTRA_ITEM));
+            Assert.Equal(before + 100 + model.GetWinAmountForPosition(place) + 2 * 50 + 1000, Tokens(_app));
+
+            meta.Resolve<RaceLevelCompletionSignal>().Dispatch(true, 2);
+            Assert.True(_app.App.RunUntil(() => model.CurrentLevel == 2, "the next level", 10));
+            Assert.Equal("COMPLETED", model.GetLevelStatusById(1));
         }
 
         private int Posts() => _app.App.Server.Log.Count(l => l == "POST /videobingo/minigame -> 200");

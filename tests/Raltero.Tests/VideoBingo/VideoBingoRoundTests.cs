@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using com.norvedor.videobingo;
 using com.norvedor.videobingo.loader;
+using com.norvedor.videobingo.meta;
 using com.norvedor.videobingo.zenject;
 using Raltero.Modules.Games;
 using Raltero.Tests.App;
@@ -107,6 +108,11 @@ namespace Raltero.Tests.VideoBingo
             Assert.True(_app.App.RunUntil(() => Object.FindObjectsOfType<VBGameObjectContext>().Any(c => c.GetComponent<MetaGameInstaller>() != null)
                 && Calls("GET /videobingo/initialstate") > states, "the meta game opened with its session state", 20));
             Assert.Equal(2, Calls("POST /videobingo/playbingo"));
+            // The meta bingo's minigame call (on its own session state type) is answered and played on its card: the collection spent.
+            var meta = Object.FindObjectsOfType<VBGameObjectContext>().First(c => c.GetComponent<MetaGameInstaller>() != null).Container.Resolve<MetaBingoTheme1Model>();
+            Assert.True(_app.App.RunUntil(() => meta.resultVo?.metaDaubData.Count == 0, "the meta game's minigame result played", 10));
+            Assert.Equal(1, Calls("GET /videobingo/minigame -> 200"));
+            Assert.Equal(0, game.Resolve<CollectionsModel>().GetCollectiblesCount());
 
             game.Resolve<IContainerManager>().ReturnToDashboard();
             Assert.True(_app.App.RunUntil(() => _app.App.State == "DASHBOARD", "back in the lobby", 20));

@@ -32,7 +32,6 @@ namespace com.norvedor.videobingo
         protected override void InstallSignals()
         {
             Container.Bind<LoadMetaGameDataSignal>().AsSingle();
-            Container.Bind<MetaNodeCompletionSignal>().AsSingle();
             Container.Bind<ProcessMetaSpinResult>().AsSingle();
             Container.Bind<OnMetaGameCompleted>().AsSingle();
             Container.Bind<OnClickSignal>().AsSingle();

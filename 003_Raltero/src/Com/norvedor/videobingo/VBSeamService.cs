@@ -483,9 +483,9 @@ namespace com.norvedor.videobingo
 		{
 			// Serializing and then deserializing turns any root object into a string-keyed
 			// dictionary of its JSON fields. This uses the JsonProperty names, and nested objects
-			// become plain dictionaries and lists, which the SDK's serializer writes.
+			// stay as Json.NET tokens.
 			Dictionary<string, object> jsonRequestModel = 
-				(Dictionary<string, object>)Seam.SDK.Utils.Json.JsonParser.Deserialize(JsonConvert.SerializeObject(miniGameRootObj));
+				JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(miniGameRootObj));
 			
 			MiniGameRequestModel miniGameRequestModel = new MiniGameRequestModel()
 			{

@@ -80,6 +80,10 @@ namespace Seam.SDK.Utils.Json
 
 		private static object ToPlain(object value)
 		{
+			if (value is JToken token)
+			{
+				return ToValue(token);
+			}
 			if (value == null || value is string || value is bool || value is char)
 			{
 				return value;

@@ -56,7 +56,7 @@ namespace com.norvedor.videobingo.meta
     {
         public override void Execute()
         {
-            base.Execute();
+            Retain();
             
             avc.GetInitialState<VBMesmoSessionState>(OnCallback);
         }

@@ -15,7 +15,7 @@ namespace com.norvedor.videobingo.meta
 		[JsonProperty("miniGameState")]
 		public VBMiniGameSpinParams miniGameSpinParams;
 
-		public IMiniGameSpinParams GetMiniGameSpinParams()
+		public override IMiniGameSpinParams GetMiniGameSpinParams<T>()
 		{
 			return miniGameSpinParams;
 		}

@@ -60,24 +60,19 @@ namespace com.norvedor.videobingo.meta.collection1
         {
             // Each signal is a single instance, so every injector shares one dispatcher and its
             // listeners.
-            container.Bind<PuzzlePieceClicked>().AsSingle();
             container.Bind<PuzzlePieceHighlight>().AsSingle();
             container.Bind<PuzzleInit>().AsSingle();
             container.Bind<RestorePuzzleState>().AsSingle();
 
-            container.Bind<ShowMetagameCollection1>().AsSingle();
             container.Bind<ShowProgressionPanel>().AsSingle();
             container.Bind<ShowPuzzlePanel>().AsSingle();
             container.Bind<MapUpdate>().AsSingle();
-            container.Bind<MapLocationClicked>().AsSingle();
-            container.Bind<PuzzleComplete>().AsSingle();
             container.Bind<PuzzlePieceResponsive>().AsSingle();
             container.Bind<PuzzlePieceGrayed>().AsSingle();
             container.Bind<SwapPieces>().AsSingle();
             container.Bind<SwapAnimComplete>().AsSingle();
             container.Bind<ProgressionPanelResponsiveness>().AsSingle();
             container.Bind<PuzzlePanelResponsiveness>().AsSingle();
-            container.Bind<PuzzlePanelClosed>().AsSingle();
 
             container.Bind<ShowTooltip>().AsSingle();
 
@@ -386,8 +381,7 @@ namespace com.norvedor.videobingo.meta.collection1
         [Inject]
         IVBNetworkService networkService;
 
-        [Inject]
-        public IMetaSpinResultVO resultVO2 { get; set; }
+        public IMetaSpinResultVO resultVO2 => resultVO;
 
         [Inject]
         public ShowMetagameCollection1 showMeta { get; set; }

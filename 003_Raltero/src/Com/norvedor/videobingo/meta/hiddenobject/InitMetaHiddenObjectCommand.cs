@@ -34,7 +34,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
             }
             else
             {
-                MetaHiddenObjectGameEngine engine = networkService.GetVBConfig<VbEngineConfig<MetaHiddenObjectGameEngine, VBClientConfig>>().GetMiniGameEngine<MetaHiddenObjectGameEngine>();
+                MetaHiddenObjectGameEngine engine = networkService.GetVBConfig<VbEngineConfig<VBMetaGameEngine, VBClientConfig>>().GetMiniGameEngine<MetaHiddenObjectGameEngine>();
                 metaModel.engineConfig = engine;  
                 Debug.LogWarning(" InitMetaHiddenObjectCommand  (metaModel) :\n" + JsonConvert.SerializeObject(metaModel.engineConfig));
             }

@@ -33,6 +33,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 				VBLog.LeaveBreadcrumb("[MetaHiddenObjectSpinResultCommand]: spinResultVO : " + JsonConvert.SerializeObject(resultVO));
 
 				metaModel.resultVO = spinResultVO;
+				metaModel.currentLevel = spinResultVO.GetCurrentLevel();
 
 				// Decoration merge is skipped when the reply carries no save data, keeping current
 				// choices.

@@ -58,7 +58,6 @@ namespace com.norvedor.videobingo.meta.hiddenobject
             container.Bind<ShowNextItemInQueue>().AsSingle();
             container.Bind<ResetHiddenObjectLevel>().AsSingle();
             container.Bind<ShowDecorativeOptionsDialog>().AsSingle();
-            container.Bind<OnSelectDecorativeOption>().AsSingle();
             
             // Picking a decoration option runs the command that records it and then triggers node
             // completion.

@@ -20,9 +20,13 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 		/// </summary>
 		private const string COROUTINES_MANAGER_NAME = "com.norvedor.videobingo.meta.hiddenobject.ShowMetaHiddenObjectCommand";
 
+		[Zenject.Inject]
+		public InitMetaGameSignal initMetaGameSignal { get; set; }
+
 		public override void Execute ()
 		{
 			base.Execute();
+			initMetaGameSignal.Dispatch();
 			MetaHiddenObjectMiniGameRoot gameRoot = new MetaHiddenObjectMiniGameRoot ();
 			gameRoot.rootObject = new MetaHiddenObjectSessionState ();
 

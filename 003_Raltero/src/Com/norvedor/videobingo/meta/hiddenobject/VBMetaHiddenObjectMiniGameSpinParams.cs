@@ -64,7 +64,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
             miniGameSpinParams = new MetaHiddenObjectMiniGameSpinParams();
         }
 
-        public IMiniGameSpinParams GetMiniGameSpinParams()
+        public override IMiniGameSpinParams GetMiniGameSpinParams<T>()
         {
             return miniGameSpinParams;
         }

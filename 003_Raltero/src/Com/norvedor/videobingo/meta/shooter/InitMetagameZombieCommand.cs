@@ -26,7 +26,7 @@ namespace com.norvedor.videobingo.meta.shooter
             // The cast gives null if the shared model is not a MetagameZombieModel, and the next
             // assignment then throws.
             metaModel = this.metaGameModel as MetagameZombieModel;
-            VBZombieMiniGameEngine zombieConfigData = this.networkService.GetVBConfig<VbEngineConfig<VBZombieMiniGameEngine, VBClientConfig>>().GetMiniGameEngine<VBZombieMiniGameEngine>();
+            VBZombieMiniGameEngine zombieConfigData = this.networkService.GetVBConfig<VbEngineConfig<VBMetaGameEngine, VBClientConfig>>().GetMiniGameEngine<VBZombieMiniGameEngine>();
             metaModel.zombieGameConfig = zombieConfigData;
             // The config is turned to JSON only so it can be written to the log.
             string jsonStr =  JsonConvert.SerializeObject(metaModel.zombieGameConfig);

@@ -41,7 +41,6 @@ namespace com.norvedor.videobingo.meta.shooter
 
         private void InitSignals()
         {
-            container.Bind<ShowZombieLevel>().AsSingle();
             container.Bind<OnLevelReady>().AsSingle();
             container.Bind<OnLevelComplete>().AsSingle();
             container.Bind<PumpkinShot>().AsSingle();

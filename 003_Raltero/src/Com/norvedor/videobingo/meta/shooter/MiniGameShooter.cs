@@ -78,6 +78,11 @@ namespace com.norvedor.videobingo.meta.shooter
 		{
 			return miniGameSpinParams;
 		}
+
+		public override IMiniGameSpinParams GetMiniGameSpinParams<T>()
+		{
+			return miniGameSpinParams;
+		}
 	}
 
 	public class MetagameZombieMiniGameRoot : IMiniGameRoot

@@ -16,8 +16,12 @@ namespace com.norvedor.videobingo.meta.shooter
 		[Inject]
 		private IVBNetworkService networkService;
 
+		[Inject]
+		public InitMetaGameSignal initMetaGameSignal { get; set; }
+
 		public override void Execute () {
 			base.Execute ();
+			initMetaGameSignal.Dispatch ();
 
 			MetagameZombieMiniGameRoot spinData = new MetagameZombieMiniGameRoot ();
 			spinData.rootObject = networkService.GetSessionState () as MetagameZombieSessionState;

@@ -11,10 +11,9 @@ namespace com.norvedor.videobingo.meta.shooter
 	public class UpdateMetaZombieSessionStateCommand : UpdateMetaGameSessionStateCommand 
     {
 		public override void Execute () {
-			base.Execute ();
-
 			// The state fetch is asynchronous, and a null result is passed on as a failure.
 			avc.GetInitialState<MetagameZombieSessionState> (OnCallback);
+			Retain ();
 
 
 		}
