@@ -29,8 +29,7 @@ namespace SeamServerStub
             long won = 0;
             if (request == null)
             {
-                if (current != null && (string)status[id] == "UNLOCKED" && Spend(player, (int?)current["collectiblesRequired"] ?? 1))
-                    status[id] = "INPROGRESS";
+                if (current != null) SpendToUnlock(player, status, current, "UNLOCKED", "INPROGRESS");
             }
             else
             {

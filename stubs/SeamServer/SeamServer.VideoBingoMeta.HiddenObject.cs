@@ -30,8 +30,7 @@ namespace SeamServerStub
             long won = 0;
             if (request == null)
             {
-                if ((string)state["status"][id] == "locked" && Spend(player, (int?)level["collectiblesRequired"] ?? 1))
-                    state["status"][id] = "unlocked";
+                SpendToUnlock(player, (JObject)state["status"], level, "locked", "unlocked");
             }
             else
             {

@@ -116,6 +116,13 @@ namespace SeamServerStub
             return true;
         }
 
+        /// <summary>Moves the level's status from one to the other when the player holds its collectiblesRequired (spent).</summary>
+        private void SpendToUnlock(BingoPlayer player, JObject status, JObject level, string from, string to)
+        {
+            string id = (string)level["id"];
+            if ((string)status[id] == from && Spend(player, (int?)level["collectiblesRequired"] ?? 1)) status[id] = to;
+        }
+
         // ---- mystery: each node is a room of hidden items; collectables unlock its items (in a random order), the player finds the unlocked ones ----
 
         private static void StartMysteryNode(JObject state, JObject engine, int index)

@@ -7,6 +7,7 @@ using Frame.Authentication;
 using Frame.Orchestration;
 using OrchestrationInitializer = Raltero.Common.Orchestration.OrchestrationInitializer;
 using Raltero.Modules.Games;
+using Raltero.Slots.Animation;
 using Raltero.Slots.Bets;
 using Raltero.Slots.GameFeatures.Paytable;
 using Raltero.Slots.GameStates;
@@ -67,13 +68,19 @@ namespace Start
             var context = Object.FindObjectOfType<GameObjectContext>();
             var game = context.Container;
             var bets = game.Resolve<IBetModel>();
-            var fsm = game.Resolve<GameFlowFSMWithoutEnum>();
-            bool Idle() => fsm.State.Name == "IDLE";
+            var fsm = game.TryResolve<GameFlowFSMWithoutEnum>();
+            var own = fsm == null ? game.Resolve<GameFlowFSM>() : null; // a game's own machine (riches_of_egypt) in place of the generic one
+            string State() => fsm?.State.Name ?? own.State.Name;
+            bool Idle() => State() == "IDLE";
             var lobby = Clickables().ToHashSet(); // what the player could press before the game: not the game's to press
-            Func<bool> Player(Func<bool> done) => Pressing(fsm, context.transform, lobby, done);
-            var featureStates = fsm.SerializableStateMachine.States.Select(s => s.Name).Except(BaseStates).ToList();
+            Func<bool> Player(Func<bool> done) => Pressing(State, context.transform, lobby, done);
+            var featureStates = (fsm != null ? fsm.SerializableStateMachine.States.Select(s => s.Name) : own.GetInfo().States.Select(s => ((Raltero.Slots.GameStates.States.IGameState)s.UnderlyingState).Name)).Except(BaseStates).ToList();
             var visited = new List<string>();
-            fsm.OnTransitioned(t => visited.Add(t.Destination.Name));
+            if (fsm != null) fsm.OnTransitioned(t => visited.Add(t.Destination.Name)); else own.OnTransitioned(t => visited.Add(t.Destination.Name));
+            var intros = own == null ? new List<MechanimAnimationEvent>() : context.GetComponentsInChildren<Animator>(true).SelectMany(a => a.GetBehaviours<MechanimAnimationEvent>()).Where(e => e.GetType().Name.EndsWith("IntroCompleteEvent")).ToList();
+            var played = new HashSet<MechanimAnimationEvent>(); // the intros its own machine plays (game, free spins, hot mode): features too
+            foreach (var intro in intros)
+                intro.OnStateEntered += (a, s, l) => { if (played.Add(intro)) Console.WriteLine($"[play] feature {intro.GetType().Name.Replace("CompleteEvent", "")}"); };
             var received = new List<SpinResultVO>();
             game.Resolve<SpinResultReceivedSignal>().Event += received.Add;
             var tiers = Object.FindObjectOfType<WinTiersView>();
@@ -82,7 +89,7 @@ namespace Start
             foreach (var idle in tiers == null ? new WinTiersIdleMechanimEvent[0] : tiers.WinTiersAnimator.GetBehaviours<WinTiersIdleMechanimEvent>())
                 idle.OnStateEntered += (a, s, l) => tierSteps++;
             bool won = false, lost = false, feature = featureStates.Count == 0, skipped = false, ok = true;
-            for (var spin = 1; spin <= 40 && (spin <= 4 || !(won && lost && feature)); spin++)
+            for (var spin = 1; spin <= 40 && (spin <= 4 || !(won && lost && feature && played.Count == intros.Count)); spin++)
             {
                 if (spin == 4)
                 {
@@ -97,7 +104,7 @@ namespace Start
                 visited.Clear();
                 tierSteps = 0;
                 game.Resolve<ISpinButtonExecutor>().RequestSpin(); // what the spin button does
-                if (!app.RunUntil(() => received.Count > 0, "spin result", 10)) { Console.WriteLine($"[play] state {fsm.State.Name}"); return false; }
+                if (!app.RunUntil(() => received.Count > 0, "spin result", 10)) { Console.WriteLine($"[play] state {State()}"); return false; }
                 if (spin == 2) ok &= QuickStop(app, game);
                 var win = game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin; // the session's win: features and free spins included
                 var lineWin = game.Resolve<IWinDataProvider>().TotalWin; // what the win presentation shows (the session's win may add feature awards)
@@ -133,8 +140,8 @@ namespace Start
             app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
             ok &= app.RunUntil(() => app.State == "DASHBOARD", "DASHBOARD", 30);
             Console.WriteLine($"[play] balance {Balance()}, won {(won ? "yes" : "no")}, lost {(lost ? "yes" : "no")}" +
-                (featureStates.Count > 0 ? $", feature state {(feature ? "visited" : "not visited")}" : ""));
-            return ok && won && lost && feature;
+                (featureStates.Count > 0 ? $", feature state {(feature ? "visited" : "not visited")}" : "") + (intros.Count > 0 ? $", intros played {played.Count} of {intros.Count}" : ""));
+            return ok && won && lost && feature && played.Count == intros.Count;
         }
 
         /// <summary>The stop button pressed while the reels spin: they stop at once (within a few frames).</summary>
@@ -197,7 +204,7 @@ namespace Start
         /// what the game offers: a button (a click; each once), a clickable view (OnMouseDown / OnMouseUpAsButton; again once all were pressed),
         /// of the game or come with the feature.
         /// </summary>
-        static Func<bool> Pressing(GameFlowFSMWithoutEnum fsm, Transform game, HashSet<Component> lobby, Func<bool> done)
+        static Func<bool> Pressing(Func<string> current, Transform game, HashSet<Component> lobby, Func<bool> done)
         {
             var pressed = new HashSet<Component>();
             var shown = new HashSet<string>();
@@ -206,7 +213,7 @@ namespace Start
             return () =>
             {
                 if (done()) return true;
-                if (fsm.State.Name != state) { state = fsm.State.Name; frames = 0; }
+                if (current() != state) { state = current(); frames = 0; }
                 if (++frames < 60 || BaseStates.Contains(state)) return false; // after a second
                 if (frames == 60 && Decisions.TryGetValue(state, out var answer))
                 {

@@ -213,6 +213,13 @@ namespace Zenject
             return this;
         }
 
+        /// <summary>One argument, as Zenject's generic overload takes it: an array given alone stays one argument.</summary>
+        public BindingBuilder WithArguments<TParam1>(TParam1 param1)
+        {
+            Info.Arguments.Add(param1);
+            return this;
+        }
+
         public BindingBuilder When(Func<InjectContext, bool> condition)
         {
             Info.Condition = condition;

@@ -75,6 +75,26 @@ namespace Raltero.Tests.SlotGames
             Assert.Equal(jackpot.WinData.TotalWin + free.Sum(r => r.WinData.TotalWin), game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
         }
 
+        /// <summary>A win of five bets or more without a line of diamonds is a huge win: its reveal animation plays in HUGE_WIN_REVEAL, then the free spins the server drew are played.</summary>
+        [Fact]
+        public void A_huge_win_plays_its_reveal_then_the_free_spins()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "diamond");
+            string revealedIn = null;
+            game.Resolve<IDiamondRevealingScatterContainerHugeWinPM>().ShowAnim += () => revealedIn = GameLoad.State(game);
+            var results = new List<SpinResultVO>();
+            game.Resolve<Raltero.Slots.Services.SpinService.Signals.SpinResultReceivedSignal>().Event += results.Add;
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => revealedIn != null, 40, PickADoor));
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 60));
+            var huge = results.Last(r => r.GameState == "BASEGAME");
+            Assert.Equal("HUGE_WIN_REVEAL", revealedIn);
+            Assert.True(huge.WinData.TotalWin >= 5 * game.Resolve<Raltero.Slots.Bets.IBetModel>().CurrentTotalBet);
+            Assert.DoesNotContain(huge.WinData.WinLines, line => line.SymbolID == "D");
+            Assert.Equal(System.Convert.ToInt32(huge.Value("freespins")), results.Count - results.IndexOf(huge) - 1);
+        }
+
         /// <summary>A door bonus on the way: the player picks the first door.</summary>
         static void PickADoor() => Object.FindObjectOfType<MinigameControlller>()?.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
     }

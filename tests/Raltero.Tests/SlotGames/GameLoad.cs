@@ -38,7 +38,7 @@ namespace Raltero.Tests.SlotGames
                     player?.Invoke();
                     if (results == before && !ran() && State(game) == "IDLE") spinButton.RequestSpin();
                     return results > before || ran();
-                }, "spin " + spin, 120), "no result for spin " + spin);
+                }, "spin " + spin, 120), "no result for spin " + spin + " (state " + State(game) + ")");
             }
             return ran();
         }
@@ -53,7 +53,7 @@ namespace Raltero.Tests.SlotGames
         }
 
         /// <summary>The game state machine's current state.</summary>
-        public static string State(DiContainer game) => game.Resolve<GameFlowFSMWithoutEnum>().State.Name;
+        public static string State(DiContainer game) => game.TryResolve<GameFlowFSMWithoutEnum>()?.State.Name ?? game.Resolve<GameFlowFSM>().State.Name; // a game's own machine (riches_of_egypt) where no generic one is bound
 
         /// <summary>The value a result carries under key, null when it carries none.</summary>
         public static object Value(this SpinResultVO result, string key) => result.GameSpecificValues != null && result.GameSpecificValues.TryGetValue(key, out var value) ? value : null;

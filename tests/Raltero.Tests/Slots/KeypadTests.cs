@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Raltero.Modules.Analytics;
 using Raltero.Slots.GameStates;
 using Raltero.Slots.Bets;
@@ -8,11 +9,13 @@ using Raltero.Slots.Keypad.BaseGame.Paytable;
 using Raltero.Slots.Keypad.BaseGame.SkipWinPresentation;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Keypad.BaseGame.StopButton;
+using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Reels.Views;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Services.SpinService.Signals;
 using Raltero.Slots.Utils;
+using Raltero.Slots.WinPresentation.Features.WinLines;
 using Raltero.Slots.WinTiersSystem;
 using TMPro;
 using Raltero.Tests.App;
@@ -38,8 +41,8 @@ namespace Raltero.Tests.Slots
 
         static string State(DiContainer game) => game.Resolve<GameFlowFSMWithoutEnum>().State.Name;
 
-        /// <summary>Spins until a spin has a line win; returns it as soon as the result is in (the reels still spinning).</summary>
-        static long SpinUntilWin(AppHarness app, DiContainer game)
+        /// <summary>Spins until a spin has a line win of at least <paramref name="bets"/> times the bet (any by default); returns it as soon as the result is in (the reels still spinning).</summary>
+        static long SpinUntilWin(AppHarness app, DiContainer game, long bets = 0)
         {
             var received = 0;
             game.Resolve<SpinResultReceivedSignal>().Event += _ => received++;
@@ -48,7 +51,8 @@ namespace Raltero.Tests.Slots
                 Assert.True(app.App.RunUntil(() => State(game) == "IDLE", "IDLE", 30));
                 game.Resolve<ISpinButtonExecutor>().RequestSpin();
                 Assert.True(app.App.RunUntil(() => received == spin, "spin result", 10));
-                if (game.Resolve<IWinDataProvider>().TotalWin > 0) return game.Resolve<IWinDataProvider>().TotalWin;
+                var wins = game.Resolve<IWinDataProvider>();
+                if (wins.HasWin() && wins.TotalWin >= bets * game.Resolve<IBetModel>().CurrentTotalBet) return wins.TotalWin;
             }
             throw new Xunit.Sdk.XunitException("no win in 20 spins");
         }
@@ -123,7 +127,7 @@ namespace Raltero.Tests.Slots
         }
     
         [Fact]
-        public void A_win_plays_its_tiers_flow_steps_on_the_animator_counts_up_to_the_win_and_returns_to_idle()
+        public void A_win_and_a_big_win_play_their_tiers_flow_steps_on_the_animator_count_up_to_the_win_and_return_to_idle()
         {
             using var app = AppHarness.Boot();
             var game = LoadGame(app);
@@ -131,12 +135,32 @@ namespace Raltero.Tests.Slots
             var steps = 0;
             foreach (var idle in view.WinTiersAnimator.GetBehaviours<WinTiersIdleMechanimEvent>()) idle.OnStateEntered += (a, s, l) => steps++;
 
-            var win = SpinUntilWin(app, game);
-            double multiple = (double)win / game.Resolve<IBetModel>().CurrentTotalBet;
-            Assert.True(app.App.RunUntil(() => State(game) == "IDLE", "IDLE", 10));
+            foreach (long bets in new long[] { 0, 3 }) // the first win, then a big win
+            {
+                var win = SpinUntilWin(app, game, bets);
+                steps = 0; // the spins before it presented their own wins
+                double multiple = (double)win / game.Resolve<IBetModel>().CurrentTotalBet;
+                Assert.True(app.App.RunUntil(() => State(game) == "IDLE", "IDLE", 10));
 
-            Assert.Equal(multiple < 1 ? 1 : multiple < 3 ? 2 : 3, steps); // the prefab's tiers: below 1x one step, below 3x two, else three
-            Assert.Equal(FormattingTools.FormatCoins(win, CoinFormat.PlainOver10K), view._amountText.text);
+                Assert.Equal(multiple < 1 ? 1 : multiple < 3 ? 2 : 3, steps); // the prefab's tiers: below 1x one step, below 3x two, else three (the big win)
+                Assert.Equal(FormattingTools.FormatCoins(win, CoinFormat.PlainOver10K), view._amountText.text);
+            }
+        }
+
+        [Fact]
+        public void A_win_highlights_the_symbols_on_its_win_lines_until_their_highlight_ends()
+        {
+            using var app = AppHarness.Boot();
+            var game = LoadGame(app);
+            var view = Object.FindObjectOfType<TileHighlightView>().transform;
+            List<Vector3> Highlights() => Enumerable.Range(0, view.childCount).Select(view.GetChild).Where(c => c.GetComponent<Animator>()).Select(c => c.localPosition).ToList();
+
+            SpinUntilWin(app, game);
+            Assert.True(app.App.RunUntil(() => Highlights().Count > 0, "highlights", 10));
+
+            var winning = game.Resolve<ITilesGridInfoModel>().ConvertWinCoordsToWorldPositions(game.Resolve<IWinDataProvider>().GetWinningCoordinates());
+            Assert.Equal(winning.Select(p => (Vector3)p).OrderBy(p => p.x).ThenBy(p => p.y), Highlights().OrderBy(p => p.x).ThenBy(p => p.y));
+            Assert.True(app.App.RunUntil(() => Highlights().Count == 0 && State(game) == "IDLE", "highlights ended", 10));
         }
 
         [Fact]

@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using Frame.Authentication;
 using Frame.Orchestration;
+using Raltero.Modules.Audio;
 using Raltero.Modules.Games;
 using Raltero.Slots.Bets;
 using Raltero.Slots.GameStates;
+using Raltero.Slots.Keypad.BaseGame.BetPerLine;
+using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
@@ -29,7 +32,7 @@ namespace Raltero.Tests.Slots
         }
 
         [Fact]
-        public void A_spin_goes_to_the_server_and_back_through_the_parser_taking_the_bet_and_crediting_the_win()
+        public void A_spin_at_the_bet_raised_on_the_keypad_goes_to_the_server_and_back_through_the_parser_the_reels_stopping_on_its_grid_taking_the_bet_and_crediting_the_win()
         {
             using var app = AppHarness.Boot();
             var game = LoadGame(app);
@@ -37,6 +40,9 @@ namespace Raltero.Tests.Slots
             var spins = game.Resolve<ISpinService>();
             var received = new List<SpinResultVO>();
             game.Resolve<SpinResultReceivedSignal>().Event += received.Add;
+            long firstBet = game.Resolve<IBetModel>().CurrentTotalBet;
+            game.Resolve<IBetSizePerLinePM>().IncreaseBetSize();
+            Assert.True(game.Resolve<IBetModel>().CurrentTotalBet > firstBet);
 
             long balance = app.App.Server.GetBalance(userId, "token");
             long won = 0;
@@ -56,6 +62,10 @@ namespace Raltero.Tests.Slots
                 Assert.Equal(balance, app.App.Server.GetBalance(userId, "token"));
             }
             Assert.True(won > 0, "no win in a dozen spins");
+            Assert.True(app.App.RunUntil(() => game.Resolve<GameFlowFSMWithoutEnum>().State.Name == "IDLE", "IDLE", 10));
+            var tiles = game.Resolve<IVisibleStoppedTilesModel>();
+            for (int reel = 0; reel < 3; reel++) // the last spin's reels stopped on the grid the server drew
+                Assert.Equal(received[0].ReelGridSymbols[reel], tiles.GetSymbolIdsForCoords(new[] { new Vector2(reel, 0), new Vector2(reel, 1), new Vector2(reel, 2) }));
         }
 
         [Fact]
@@ -79,17 +89,23 @@ namespace Raltero.Tests.Slots
         }
 
         [Fact]
-        public void Leaving_the_game_disposes_its_instance_and_returns_to_the_dashboard()
+        public void Leaving_the_game_disposes_its_instance_unloads_its_bundle_and_the_lobby_music_plays_again()
         {
             using var app = AppHarness.Boot();
             LoadGame(app);
             var context = Object.FindObjectOfType<GameObjectContext>();
+            var bundles = app.Resolve<Frame.AssetLoading.IAssetLoadingService>();
+            var music = app.Resolve<GrandAudioSources>().Music;
+            Assert.True(bundles.BundleIsLoaded(GameId + "_game"));
+            Assert.True(app.App.RunUntil(() => !music.isPlaying, "the lobby music stopped", 10));
 
             app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
             Assert.True(app.App.RunUntil(() => app.App.State == "DASHBOARD", "DASHBOARD", 30));
 
             Assert.False(context); // destroyed
             Assert.False(app.Resolve<IGameActivationModel>().IsInGame);
+            Assert.False(bundles.BundleIsLoaded(GameId + "_game"));
+            Assert.True(app.App.RunUntil(() => music.isPlaying && music.clip.name == "main_lobby_music", "the lobby music", 10));
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Raltero.Tests.VideoBingo
         internal static DiContainer Context<TInstaller>()
             => Object.FindObjectsOfType<VBGameObjectContext>().FirstOrDefault(c => c.GetComponent<TInstaller>() != null)?.Container;
 
-        /// <summary>Puts the player in the group, loads the video bingo, sends the collectables and opens the meta game: its container.</summary>
+        /// <summary>Puts the player in the group, loads the video bingo, plays the first-time round, sends the collectables and opens the meta game: its container.</summary>
         internal static DiContainer OpenMeta(AppHarness app, string group, int collectables)
         {
             app.App.Server.Settings.FeatureConfig["videobingo"] = "{\"tlc\":\"" + group + "\"}";
@@ -57,6 +57,10 @@ namespace Raltero.Tests.VideoBingo
                 && !string.IsNullOrEmpty(Context<CommonGameInstaller>().Resolve<GameModel>().tlcName), "video bingo loaded", 30));
             var game = Context<CommonGameInstaller>();
             Assert.Equal(group, game.Resolve<GameModel>().tlcName);
+            // The free first-time round played first: the wager screen's metagame button is hidden from first-time players.
+            VBSpinResult round = null;
+            game.Resolve<IVBNetworkService>().PlayBingo(10, 1, game.Resolve<GameModel>().gameVersion, false, false, false, true, new VBFreeRoundParams(false, false), r => round = r);
+            Assert.True(app.App.RunUntil(() => round != null, "the first-time round", 10));
             game.Resolve<IVBNetworkService>().CollectibleDaub(1, collectables, game.Resolve<GameModel>().gameVersion);
             Assert.True(app.App.RunUntil(() => app.App.Server.Log.Contains("PUT /videobingo/collectable -> 200"), "the collectables sent", 10));
             game.Resolve<CommonGameObjectRefs>().GetScreenTransition().ShowMetaGame();

@@ -49,11 +49,7 @@ namespace Raltero.Tests.VideoBingo
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
             var cardsModel = game.Resolve<CardsModel>();
-            int plays = Calls("POST /videobingo/playbingo");
-            model.betIndex = 0;
-            model.cardsSelected = cards;
-            start();
-            Assert.True(_app.App.RunUntil(() => Calls("POST /videobingo/playbingo") > plays && caller.ballsToCall?.Count > 0 && cardsModel.numCards == cards && MainGame() != null, "the round's balls and cards", 20));
+            StartRound(game, 0, cards, start);
             while (caller.isBallAvailable())
             {
                 int number = int.Parse(caller.GetNextBall().ballNumber);
@@ -68,6 +64,20 @@ namespace Raltero.Tests.VideoBingo
             MainGame().Resolve<GameEndCallSignal>().Dispatch(over);
             Assert.True(_app.App.RunUntil(() => over.tokenBalance != 0, "the bingo verified", 20));
             return over;
+        }
+
+        /// <summary>
+        /// As the bet panel and the play button do (or start, e.g. the results dialog's Continue): the bet and cards chosen,
+        /// the round played, its balls and cards in.
+        /// </summary>
+        private void StartRound(DiContainer game, int betIndex, int cards, Action start = null)
+        {
+            int plays = Calls("POST /videobingo/playbingo");
+            game.Resolve<GameModel>().betIndex = betIndex;
+            game.Resolve<GameModel>().cardsSelected = cards;
+            (start ?? game.Resolve<OnClickPlayBingo>().Dispatch)();
+            Assert.True(_app.App.RunUntil(() => Calls("POST /videobingo/playbingo") > plays && game.Resolve<CallerModel>().ballsToCall?.Count > 0
+                && game.Resolve<CardsModel>().numCards == cards && MainGame() != null, "the round's balls and cards", 20));
         }
 
         private DiContainer Load()
@@ -124,10 +134,7 @@ namespace Raltero.Tests.VideoBingo
             var game = Load();
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
-            model.betIndex = 0;
-            model.cardsSelected = 1;
-            game.Resolve<OnClickPlayBingo>().Dispatch();
-            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && MainGame() != null, "the round's balls", 10));
+            StartRound(game, 0, 1);
             while (caller.isBallAvailable()) caller.GetNextBall();
             var called = caller.calledBalls.ToList();
 
@@ -151,10 +158,7 @@ namespace Raltero.Tests.VideoBingo
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
             var cards = game.Resolve<CardsModel>();
-            model.betIndex = 0;
-            model.cardsSelected = 1;
-            game.Resolve<OnClickPlayBingo>().Dispatch();
-            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && MainGame() != null, "the round's balls", 10));
+            StartRound(game, 0, 1);
             var called = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
             var numbers = cards.GetCellsDataForCard(0);
             // Double daubs (the extra-daubs power-up's call) until every number of the card is called: a full card.
@@ -189,10 +193,7 @@ namespace Raltero.Tests.VideoBingo
             var game = Load();
             var caller = game.Resolve<CallerModel>();
             var cards = game.Resolve<CardsModel>();
-            game.Resolve<GameModel>().betIndex = 0;
-            game.Resolve<GameModel>().cardsSelected = 1;
-            game.Resolve<OnClickPlayBingo>().Dispatch();
-            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && MainGame() != null, "the round's balls", 10));
+            StartRound(game, 0, 1);
             var cells = cards.GetCellsDataForCard(0);
             cards.Daub(0, cells.FindIndex(n => n > 0 && caller.ballsToCall.All(b => b.ballNumber != n.ToString())), ENUM_DAUB_TYPE.NORMAL);
             long start = Tokens;
@@ -209,16 +210,11 @@ namespace Raltero.Tests.VideoBingo
         public void RoundPlayedThroughItsCommandsIsDaubedVerifiedAndPaid()
         {
             var game = Load();
-            var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
             var cards = game.Resolve<CardsModel>();
             long start = Tokens;
 
-            // As the bet panel and the play button do.
-            model.betIndex = 4;
-            model.cardsSelected = 4;
-            game.Resolve<OnClickPlayBingo>().Dispatch();
-            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && cards.numCards == 4, "the round's balls and cards", 10));
+            StartRound(game, 4, 4);
             // A new player's first round is the free first-time round: nothing is charged.
             Assert.Equal(start, Tokens);
             var called = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
@@ -232,8 +228,7 @@ namespace Raltero.Tests.VideoBingo
             }
             // As the end panel's play-again ends the round.
             var over = new GameOverDataVO(false, true, 2f, GameOverExitType.PLAY_AGAIN);
-            var main = Object.FindObjectsOfType<VBGameObjectContext>().First(c => c.GetComponent<MainGameInstaller>() != null).Container;
-            main.Resolve<GameEndCallSignal>().Dispatch(over);
+            MainGame().Resolve<GameEndCallSignal>().Dispatch(over);
             Assert.True(_app.App.RunUntil(() => over.tokenBalance != 0, "the bingo verified", 10));
 
             Assert.Equal(over.bingoPayouts.Values.Sum(p => p.bingoWinning), over.totalPayout);
@@ -256,10 +251,7 @@ namespace Raltero.Tests.VideoBingo
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
             var cards = game.Resolve<CardsModel>();
-            model.betIndex = 0;
-            model.cardsSelected = 1;
-            game.Resolve<OnClickPlayBingo>().Dispatch();
-            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && cards.numCards == 1, "the round's balls and cards", 10));
+            StartRound(game, 0, 1);
             var called = caller.ballsToCall.Select(b => int.Parse(b.ballNumber)).ToList();
 
             // As the single-daub boost does once bought: the power-up call, then its ball list and the daub.
@@ -278,17 +270,34 @@ namespace Raltero.Tests.VideoBingo
         }
 
         [Fact]
+        public void WildBallPickedOnTheBoardIsDaubedAndSentToTheServer()
+        {
+            var game = Load();
+            var caller = game.Resolve<CallerModel>();
+            var cards = game.Resolve<CardsModel>();
+            StartRound(game, 0, 1);
+            int number = cards.GetCellsDataForCard(0).First(n => n > 0 && caller.ballsToCall.All(b => b.ballNumber != n.ToString()));
+
+            // As the number board's pick and the wild ball panel's Confirm (WildBallMediator) do: the daub, then its call.
+            MainGame().Resolve<WildBallSelectionSignal>().Dispatch(number);
+            MainGame().Resolve<WildBallConfirmSignal>().Dispatch();
+            VBSpinResult wild = null;
+            game.Resolve<IVBNetworkService>().UseWildBall(new VBSpinParameters(game.Resolve<GameModel>().betPerCard, 1) { wildNumber = number.ToString(), cardCount = 1 }, r => wild = r);
+            Assert.True(_app.App.RunUntil(() => wild != null, "the wild ball answered", 10));
+
+            Assert.Contains(number, caller.calledBalls);
+            Assert.True(cards.IsCellDaubed(0, cards.GetCellsDataForCard(0).IndexOf(number)));
+        }
+
+        [Fact]
         public void DaubsOnCollectablesAreCollectedAndReportedToTheServer()
         {
             var game = Load();
             var model = game.Resolve<GameModel>();
             var caller = game.Resolve<CallerModel>();
             var cards = game.Resolve<CardsModel>();
-            model.betIndex = 0;
-            model.cardsSelected = 4;
-            game.Resolve<OnClickPlayBingo>().Dispatch();
-            Assert.True(_app.App.RunUntil(() => caller.ballsToCall?.Count > 0 && cards.numCards == 4, "the round's balls and cards", 10));
-            var main = Object.FindObjectsOfType<VBGameObjectContext>().First(c => c.GetComponent<MainGameInstaller>() != null).Container;
+            StartRound(game, 0, 4);
+            var main = MainGame();
 
             // Each ball called as the hopper calls it, and its number clicked on the cards while it is the current ball.
             int collected = 0;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 
 using UnityEngine;
 
@@ -28,7 +27,7 @@ namespace com.norvedor.videobingo
     private ShowMetaGame showMetaGame;
 
     [ Inject ]
-    private IVBNetworkService networkService;
+    private HideLoadingScreenSignal hideLoadingScreen;
 
     [ Inject ]
     public MetaGameObjectRefs metaGameObjectRefs { get; set; }
@@ -41,18 +40,14 @@ namespace com.norvedor.videobingo
     }
     public void Initialize()
     {
-      // The theme's own session state first (its Show command reads the mini-game state of its type), then the meta game.
-      var state = networkService.GetSessionState();
+      // The theme's own session state first (its Show command reads the mini-game state of its type): its command
+      // hides the loading screen once the state is in, then the meta game shows.
+      hideLoadingScreen.AddOnce( ShowMetaGame );
       updateMetaGameSessionState.Dispatch();
-      StartCoroutine( ShowMetaGameOnceStateIsIn( state ) );
     }
 
-    private IEnumerator ShowMetaGameOnceStateIsIn( IMesmoSessionState previous )
+    private void ShowMetaGame()
     {
-      while ( networkService.GetSessionState() == previous )
-      {
-        yield return null;
-      }
       showMetaGame.Dispatch();
     }
 
@@ -86,6 +81,7 @@ namespace com.norvedor.videobingo
     }
     public void Dispose()
     {
+      hideLoadingScreen.RemoveListener( ShowMetaGame );
     }
   }
 }

@@ -1,3 +1,5 @@
+using Raltero.Slots.Audio;
+using UnityEngine;
 using Zenject;
 
 namespace Raltero.Slots.RichesOfEgypt.WinPresentation
@@ -8,9 +10,12 @@ namespace Raltero.Slots.RichesOfEgypt.WinPresentation
     /// </summary>
     public class EgyptWinPresentationMonoInstaller : MonoInstaller
     {
+        [SerializeField] private RandomAudioClipProvider bigWinVoiceOvers;
+
         public override void InstallBindings()
         {
             Container.BindInterfacesAndSelfTo<EgyptWinPresentationConfig>().AsSingle();
+            Container.Bind<RandomAudioClipProvider>().WithId("BigWin").FromInstance(bigWinVoiceOvers);
         }
     }
 }
