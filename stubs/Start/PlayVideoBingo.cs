@@ -105,6 +105,8 @@ namespace Start
             Console.WriteLine($"[play] round: {cards} cards x {model.betPerCard}, balance {before}");
             int plays = Calls(app, "POST /videobingo/playbingo");
             int verifies = Calls(app, "PUT /videobingo/verifybingo");
+            // A first-time player's wager-screen tutorial (ShowWagerScreenFTUECommand) is answered by that Play Bingo click.
+            bool tutorial = !again && Object.FindObjectOfType<WagerScreenFTUEView>() != null;
             if (!again) game.Resolve<OnClickPlayBingo>().Dispatch();
             else if (!app.RunUntil(() => app.Press(typeof(PlayAgainDialogView), "continueBtn"), "the results dialog's Continue pressed", 10)) return null;
             long? metaWon = again ? MetaStep(app, game, plays) : 0;
@@ -114,6 +116,8 @@ namespace Start
             // A new player's first round is the free first-time round (the app sends applyFTUE; its results dialog clears the flag).
             long cost = game.Resolve<PlayerModel>().IsFirstTimeUser ? 0 : model.betPerCard * cards;
             Console.WriteLine($"[play] round started: {(cost == 0 ? "the free first-time round" : "cost " + cost)}");
+            if (tutorial && !app.RunUntil(() => Object.FindObjectOfType<WagerScreenFTUEView>() == null, "the wager tutorial closed", 5)) return null;
+            if (tutorial) Console.WriteLine("[play] wager tutorial shown, closed by the Play Bingo click");
             var main = MainGame();
             if (main == null)
             {

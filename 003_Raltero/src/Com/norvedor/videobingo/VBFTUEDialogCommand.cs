@@ -31,6 +31,7 @@ namespace com.norvedor.videobingo
                 dialog.dialogs.Add(popupGo);
             }
             dialog.vo = vo;
+            dialog.ForceInitView();
             dialogManager.AddDialog(dialog);
         }
 
