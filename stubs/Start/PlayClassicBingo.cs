@@ -1,9 +1,8 @@
-// Stand-in for the user playing the classic bingo from the lobby: load, one round, back to the lobby.
+// Stand-in for the user playing the classic bingo from the lobby: its card pressed in the bingo hall, one round, back to the lobby.
 using System;
 using System.Linq;
 using Frame.Authentication;
 using Frame.Orchestration;
-using Raltero.Modules.Games;
 using Raltero.WelveTro;
 using Object = UnityEngine.Object;
 
@@ -11,15 +10,13 @@ namespace Start
 {
     internal static class PlayClassicBingo
     {
-        /// <summary>Plays the classic bingo from the lobby: load, one round (picking a number for a wild ball), back to the lobby; true when each step did what it should.</summary>
+        /// <summary>Plays the classic bingo from the lobby: its card pressed in the bingo hall, one round (picking a number for a wild ball), back to the lobby; true when each step did what it should.</summary>
         public static bool Run(AppStart app, string argument)
         {
             var userId = app.Resolve<IUserModel>().User.Id;
             long Balance() => app.Server.GetBalance(userId, "token");
             Console.WriteLine($"[play] balance {Balance()}; loading classic_bingo");
-            // As the bingo sublobby's machine click does (SublobbyPresenter.CheckIfIsGameAvailable).
-            app.Resolve<IGameActivationService>().LoadGame("classic_bingo", "bingo_sublobby", 0);
-            if (!app.RunUntil(() => app.State == "GAME", "GAME", 30)) return false;
+            if (!PlayHall.Launch(app, "classic_bingo") || !app.RunUntil(() => app.State == "GAME", "GAME", 30)) return false;
             var control = Object.FindObjectOfType<BingoGameControl>();
             if (!app.RunUntil(() => control.CurrentState == BINGO_GAME_STATE.SETUP, "bingo setup", 5)) return false;
 

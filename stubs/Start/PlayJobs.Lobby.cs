@@ -43,12 +43,11 @@ namespace Start
             Console.WriteLine($"[play] HUD balance {balance.GetBalance()} tokens (server {app.Server.GetBalance(UserId(), balance.DefaultBalanceId)}), HUD visible {app.Resolve<IHudModel>().IsVisible}");
             ok &= games != null && games.Count > 0;
 
-            // A sublobby hall and its machine list, then back as the top bar's lobby button does.
-            var sublobby = app.Resolve<ISublobbyActivationModel>();
+            // A sublobby hall and its machine cards, then back as the top bar's lobby button does.
             bool OpenHall(string how)
             {
-                var opened = app.RunUntil(() => app.State == GrandState.SUBLOBBY && sublobby.Machines != null, $"the {how} hall", 20);
-                Console.WriteLine($"[play] {how}: {(opened ? "opened" : "NOT opened")} hall {sublobby.SublobbyId}, machines {string.Join(", ", sublobby.Machines?.Select(m => $"{m.Product.GameId} (level {m.UnlockLevel}, {(m.Owned ? "owned" : "locked")})") ?? new[] { "none" })}");
+                var opened = PlayHall.Shown(app, out var line);
+                Console.WriteLine($"[play] {how}: {(opened ? "opened" : "NOT opened")} {line}");
                 if (!opened) return false;
                 app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, string.Empty, string.Empty);
                 return app.RunUntil(() => app.State == GrandState.DASHBOARD, "the dashboard again", 20);
@@ -140,9 +139,8 @@ namespace Start
             }
             ok &= app.RunUntil(() => app.State == GrandState.DASHBOARD, "the dashboard after the intro", 30);
 
-            // The next visit: the host's second dashboard intro, read to its end, reveals the halls.
+            // Back in the lobby from the intro's game: the host's second dashboard intro, read to its end, reveals the halls.
             hostTexts.Clear();
-            app.Resolve<IRefreshAppService>().ForceRestart();
             ok &= app.RunUntil(() => hostTexts.Count == 1, "the host's second intro", 30);
             ok &= app.Press(typeof(HostNotificationView), "nextPage");
             // On its last page the popup closes itself; the tutorial's reveal then plays. The director stand-in evaluates no

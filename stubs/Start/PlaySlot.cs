@@ -1,4 +1,4 @@
-// Stand-in for the user playing the slot game named by --slot from the lobby: spins (quick stop, skip, win tiers, feature states, presses where a feature waits for the player, claimed prizes), bet, paytable, autoplay, back to the lobby (also after a failed game).
+// Stand-in for the user playing the slot game named by --slot from the lobby (its hall's machine card pressed): spins (quick stop, skip, win tiers, feature states, presses where a feature waits for the player, claimed prizes), bet, paytable, autoplay, back to the lobby (also after a failed game).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +6,6 @@ using System.Reflection;
 using Frame.Authentication;
 using Frame.Orchestration;
 using OrchestrationInitializer = Raltero.Common.Orchestration.OrchestrationInitializer;
-using Raltero.Modules.Games;
 using Raltero.Slots.Animation;
 using Raltero.Slots.Bets;
 using Raltero.Slots.GameFeatures.Paytable;
@@ -37,7 +36,7 @@ namespace Start
         static readonly string[] BaseStates = { "LOADING", "IDLE", "SPINNING", "WIN_INTRO", "WIN_PRESENTATION", "WIN_OUTRO", "NOT_ENOUGH_COINS" };
 
         /// <summary>
-        /// Plays the slot game named by --slot from the lobby: spins (up to 40) until it has a win, a loss and, where the
+        /// Plays the slot game named by --slot from the lobby (its card pressed in its hall): spins (up to 40) until it has a win, a loss and, where the
         /// game's state machine has feature states, one of them visited; quick stop, skip, paytable, autoplay; back to the
         /// lobby. True when each step did what it should.
         /// </summary>
@@ -52,7 +51,7 @@ namespace Start
                 object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
                 ((List<TaskSequence>)Field(Field(init, "_monitor"), "_registeredSequence")).Single(s => s.Id == "loadingGameSequence").Abort();
             }
-            else if (app.State == "GAME") app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
+            else if (app.State == "GAME" || app.State == "SUBLOBBY") app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
             app.RunUntil(() => app.State == "DASHBOARD", "DASHBOARD after the failed game", 30);
             return false;
         }
@@ -62,8 +61,7 @@ namespace Start
             var userId = app.Resolve<IUserModel>().User.Id;
             long Balance() => app.Server.GetBalance(userId, "token");
             Console.WriteLine($"[play] balance {Balance()}; loading {gameId}");
-            app.Resolve<IGameActivationService>().LoadGame(gameId);
-            if (!app.RunUntil(() => app.State == "GAME", "GAME", 30)) return false;
+            if (!PlayHall.Launch(app, gameId) || !app.RunUntil(() => app.State == "GAME", "GAME", 30)) return false;
 
             var context = Object.FindObjectOfType<GameObjectContext>();
             var game = context.Container;

@@ -1,11 +1,10 @@
-// Stand-in for the user playing the video bingo from the lobby: load, rounds, a meta-game step, power-ups and the big-win dialog, back to the lobby.
+// Stand-in for the user playing the video bingo from the lobby: its card pressed in the bingo hall, rounds, a meta-game step, power-ups and the big-win dialog, back to the lobby.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.norvedor.videobingo;
 using com.norvedor.videobingo.meta;
 using com.norvedor.videobingo.zenject;
-using Raltero.Modules.Games;
 using Zenject;
 using Object = UnityEngine.Object;
 
@@ -36,11 +35,10 @@ namespace Start
             return first != second && _metaSteps > 0 && back;
         }
 
-        /// <summary>Loads the video bingo as a bingo sublobby machine's click does (SublobbyPresenter.CheckIfIsGameAvailable), until its engine config is in.</summary>
+        /// <summary>Loads the video bingo from its card in the bingo hall, until its engine config is in.</summary>
         public static bool Load(AppStart app)
         {
-            app.Resolve<IGameActivationService>().LoadGame(VBGameConstants.VB_GAME_ID, "bingo_sublobby", 0);
-            return app.RunUntil(() => app.State == "GAME" && Game()?.Resolve<ConfigModel>().betOptions != null && !string.IsNullOrEmpty(Game().Resolve<GameModel>().tlcName),
+            return PlayHall.Launch(app, VBGameConstants.VB_GAME_ID) && app.RunUntil(() => app.State == "GAME" && Game()?.Resolve<ConfigModel>().betOptions != null && !string.IsNullOrEmpty(Game().Resolve<GameModel>().tlcName),
                 "video bingo loaded with its engine config and meta session state", 30);
         }
 

@@ -487,8 +487,9 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         private Vector2 m_NormalizedPosition;
+        [SerializeField] private RectTransform m_Content; // as Unity serializes it (a prefab sets it)
 
-        public RectTransform content { get; set; }
+        public RectTransform content { get => m_Content; set => m_Content = value; }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;

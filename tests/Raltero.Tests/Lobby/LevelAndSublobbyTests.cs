@@ -2,10 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Frame.Progressions;
 using Frame.Rewards;
+using Raltero.Modules.Games;
 using Raltero.Modules.Progressions;
 using Raltero.Modules.Rewards;
 using Raltero.Modules.Sublobby;
 using Raltero.Tests.App;
+using Start;
+using TMPro;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Raltero.Tests.Lobby
@@ -13,18 +17,30 @@ namespace Raltero.Tests.Lobby
     public class LevelAndSublobbyTests
     {
         [Fact]
-        public void Opening_a_sublobby_from_the_dashboard_lists_its_machines_owned_by_the_player_level_first()
+        public void A_hall_opened_from_the_dashboard_lays_out_its_machines_cards_owned_first_and_a_pressed_card_loads_its_game()
         {
             using var app = AppHarness.Boot();
 
             app.Resolve<ISublobbyActivationService>().LoadSublobby("slots", "dashboard");
 
             var model = app.Resolve<ISublobbyActivationModel>();
-            Assert.True(app.App.RunUntil(() => app.App.State == "SUBLOBBY" && model.Machines != null, "the slots hall and its machines", 20));
+            Assert.True(PlayHall.Shown(app.App, out _));
             Assert.Equal(SublobbyActivationState.Started, model.State);
-            Assert.Equal(new[] { "stars_and_sevens", "pelvonia.empress_of_time" }, model.Machines.Select(m => m.Product.GameId));
-            Assert.Equal(new[] { true, false }, model.Machines.Select(m => m.Owned));
-            Assert.Equal(new[] { 1, 2 }, model.Machines.Select(m => m.UnlockLevel));
+            var cards = PlayHall.Cards();
+            Assert.Equal(23, cards.Count);
+            Assert.Equal(model.Machines.Select(m => m.Product.GameId), cards.Select(PlayHall.GameId));
+            Assert.Equal("stars_and_sevens", PlayHall.GameId(cards[0]));
+            var locked = Assert.Single(cards, PlayHall.Locked);
+            Assert.Equal("pelvonia.empress_of_time", PlayHall.GameId(locked));
+            Assert.Equal("2", locked.GetComponentInChildren<TMP_Text>().text);
+
+            locked.GetComponentInChildren<Button>().OnPointerClick(null);
+            app.App.RunUntil(() => app.App.State != "SUBLOBBY", "the locked card's game", 3);
+            Assert.Equal("SUBLOBBY", app.App.State);
+
+            cards[0].GetComponentInChildren<Button>().OnPointerClick(null);
+            Assert.True(app.App.RunUntil(() => app.App.State == "GAME", "GAME", 30));
+            Assert.Equal("stars_and_sevens", app.Resolve<IGameActivationModel>().GameId);
         }
 
         [Fact]
