@@ -9,7 +9,8 @@ namespace Start
     /// Usage: Start [STATE] [--play] [--slot GAME_ID]... [--videobingo] [--classicbingo] [--jobs]. Runs frames until the app's state
     /// machine is in STATE (default DASHBOARD): exit code 0 when reached (and each play named passed), 1 otherwise.
     /// --play also plays the user's part (accepts the terms popup, presses the guest login button); after
-    /// that, each play option plays its part from the lobby (stubs/Start/Play*.cs).
+    /// that, each play option plays its part from the lobby (stubs/Start/Play*.cs). Start --kit GAME_ID runs the game in
+    /// the slots production kit's scene in place of the app (PlayKit).
     /// </summary>
     internal static class Program
     {
@@ -24,6 +25,8 @@ namespace Start
 
         private static int Main(string[] args)
         {
+            var kit = Array.IndexOf(args, "--kit");
+            if (kit >= 0) return PlayKit.Run(args[kit + 1]) ? 0 : 1; // the kit's scene in place of the app's: no boot
             var target = args.FirstOrDefault(a => !a.StartsWith("--") && !IsOptionValue(args, a)) ?? "DASHBOARD";
             using var app = AppStart.Boot(target, args.Contains("--play"));
             var passed = app.Reached;

@@ -80,7 +80,7 @@ namespace Frame.Networking
             if (BindDefaultUserModel)
             {
                 // A fresh User is passed in as the starting state of the single user model.
-                Container.Bind<Authentication.IUserModel>().To<UserModel>().AsSingle().WithArguments(new User());
+                Container.Bind<Authentication.IUserModel>().To<Authentication.UserModel>().AsSingle().WithArguments(new User());
             }
 
             Container.BindInterfacesAndSelfTo<BalanceModel>().AsSingle();
