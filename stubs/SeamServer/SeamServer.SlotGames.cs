@@ -1,4 +1,4 @@
-// Stand-in for the Seam slots backend's side of the slot games (issue 6): their entries in the supported games list and the lobby's machine configurations, from the slot games' data LoadSlotGames read.
+// Stand-in for the Seam slots backend's side of the slot games of slots-data.json and slotgames*-data.json: their entries in the supported games list and the lobby's machine configurations, from the slot games' data LoadSlotGames read.
 using System.Linq;
 using Newtonsoft.Json.Linq;
 

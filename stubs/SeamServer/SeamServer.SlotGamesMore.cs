@@ -1,4 +1,4 @@
-// Stand-in for the Seam slots backend's side of the second group of issue 6 games: the features their spin results carry (wheels, envelopes, pointers, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize (RocknReel's choice, DoND's deal), and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
+// Stand-in for the Seam slots backend's side of the wheel and offered-prize games (Wheel 3D, Wheel Classic, Wheel 10x, Wheel Vegas, Rock n Reel, Deal or No Deal): the features their spin results carry (wheels, envelopes, pointers, offered prizes), drawn with the game's seeded random from slotgames-more-data.json, the claim of an offered prize (RocknReel's choice, DoND's deal), and the High5 games' init (symbols, numeric reel strips) and spin records (tumbles).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -134,15 +134,14 @@ namespace Start
             Console.WriteLine($"[play] host intro: {presses} page(s) read; FTUEs dashboardFirst {user.IsFTUEComplete("dashboardFirst")}, tokens reward {user.IsFTUEComplete("newUserTokensReward")}; game asked for: {app.Resolve<IGameActivationModel>().GameId}; states {string.Join(" > ", states)}");
             ok &= presses == 4 && user.IsFTUEComplete("dashboardFirst") && toGame;
             // The intro's game, once loaded, is left for the lobby.
+            hostTexts.Clear();
             if (app.RunUntil(() => app.State == GrandState.GAME, "the intro's game", 15))
             {
                 app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, string.Empty, string.Empty);
             }
             ok &= app.RunUntil(() => app.State == GrandState.DASHBOARD, "the dashboard after the intro", 30);
 
-            // The next visit: the host's second dashboard intro, read to its end, reveals the halls.
-            hostTexts.Clear();
-            app.Resolve<IRefreshAppService>().ForceRestart();
+            // The next visit, back from the game: the host's second dashboard intro, read to its end, reveals the halls.
             ok &= app.RunUntil(() => hostTexts.Count == 1, "the host's second intro", 30);
             ok &= app.Press(typeof(HostNotificationView), "nextPage");
             // On its last page the popup closes itself; the tutorial's reveal then plays. The director stand-in evaluates no

@@ -107,7 +107,8 @@ namespace Start
                 if (!app.RunUntil(() => received.Count > 0, "spin result", 10)) { Console.WriteLine($"[play] state {State()}"); return false; }
                 if (spin == 2) ok &= QuickStop(app, game);
                 var win = game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin; // the session's win: features and free spins included
-                var lineWin = game.Resolve<IWinDataProvider>().TotalWin; // what the win presentation shows (the session's win may add feature awards)
+                var winData = game.Resolve<IWinDataProvider>();
+                var lineWin = winData.HasWin() ? winData.TotalWin : 0; // what the win presentation shows: a win on lines (the session's win may add feature awards; a token fairy's award, without lines, the fairy shows)
                 var skipping = lineWin > 0 && tiers != null && skip != null && !skipped; // the first win's presentation is skipped
                 if (skipping)
                 {
