@@ -6,7 +6,7 @@ using System.Linq;
 namespace Start
 {
     /// <summary>
-    /// Usage: Start [STATE] [--play] [--slot GAME_ID]... [--videobingo] [--classicbingo] [--jobs]. Runs frames until the app's state
+    /// Usage: Start [STATE] [--play] [--slot GAME_ID]... [--videobingo] [--classicbingo] [--cards] [--jobs]. Runs frames until the app's state
     /// machine is in STATE (default DASHBOARD): exit code 0 when reached (and each play named passed), 1 otherwise.
     /// --play also plays the user's part (accepts the terms popup, presses the guest login button); after
     /// that, each play option plays its part from the lobby (stubs/Start/Play*.cs).
@@ -20,6 +20,7 @@ namespace Start
             ["--videobingo"] = (false, PlayVideoBingo.Run),
             ["--jobs"] = (false, PlayJobs.Run),
             ["--classicbingo"] = (false, PlayClassicBingo.Run),
+            ["--cards"] = (false, PlayCards.Run),
         };
 
         private static int Main(string[] args)

@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (tk2d): tk2dSpriteCollectionData, tk2dBaseSprite, tk2dSprite, tk2dAnimatedSprite, tk2dTextMesh, tk2dButton, tk2dCamera
 using UnityEngine;
 
+[System.Serializable]
 public class tk2dSpriteDefinition
 {
     public string name;

@@ -45,6 +45,7 @@ namespace UnityEngine
                 Time.inFixedTimeStep = false;
                 foreach (var mb in Running()) if (mb.isActiveAndEnabled) Send(mb, "Update");
                 Animator.UpdateAll(Time.deltaTime);
+                Animation.UpdateAll(Time.deltaTime);
                 foreach (var mb in Running()) if (mb.isActiveAndEnabled) Send(mb, "LateUpdate");
                 RunInvokes();
                 foreach (var co in s_Coroutines.ToList())

@@ -449,11 +449,68 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Legacy animation component: a named set of clips, one playing at a time.</summary>
+    /// <summary>Stand-in: a clip of a legacy Animation as a prefab lists it in the component's <c>m_Clips</c>.</summary>
+    [Serializable]
+    public class AnimationClipData
+    {
+        public string name;
+        public float length;
+        public bool loop;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+    }
+
+    /// <summary>
+    /// Legacy animation component: a named set of clips, one playing at a time (a prefab lists its clips in
+    /// <c>m_Clips</c>). Active enabled components update once per frame after the animators: the playing clip's
+    /// time advances, its events are sent to the GameObject, and a clip that does not loop stops at its end.
+    /// </summary>
     public class Animation : Behaviour, IEnumerable
     {
-        private readonly List<AnimationState> _states = new List<AnimationState>();
+        [SerializeField] internal List<AnimationClipData> m_Clips;
+        private static readonly List<Animation> s_All = new List<Animation>();
+        private readonly List<AnimationState> _listed = new List<AnimationState>();
+        private bool _clipsAdded;
         private AnimationState _playing;
+
+        public Animation() { s_All.Add(this); }
+
+        /// <summary>The clips, the prefab's listed ones first added.</summary>
+        private List<AnimationState> _states
+        {
+            get
+            {
+                if (_clipsAdded) return _listed;
+                _clipsAdded = true;
+                foreach (var data in m_Clips ?? new List<AnimationClipData>())
+                {
+                    var listed = new AnimationClip { name = data.name, length = data.length, wrapMode = data.loop ? WrapMode.Loop : WrapMode.Default };
+                    listed.events = data.events.ToArray();
+                    _listed.Add(new AnimationState { clip = listed, name = data.name, wrapMode = listed.wrapMode });
+                }
+                return _listed;
+            }
+        }
+
+        /// <summary>Updates every active enabled Animation (the frame loop calls this after the animators).</summary>
+        internal static void UpdateAll(float deltaTime)
+        {
+            s_All.RemoveAll(a => IsNull(a));
+            foreach (var animation in s_All.ToList())
+                if (!IsNull(animation) && animation.isActiveAndEnabled && animation._playing != null)
+                    animation.Update(deltaTime);
+        }
+
+        private void Update(float deltaTime)
+        {
+            var state = _playing;
+            float before = state.time;
+            state.time += deltaTime * state.speed;
+            foreach (var e in state.clip?.events ?? new AnimationEvent[0])
+                if ((e.time > before || e.time == 0f && before == 0f) && e.time <= state.time && _playing == state)
+                    gameObject.SendMessage(e.functionName, string.IsNullOrEmpty(e.stringParameter) ? null : e.stringParameter, SendMessageOptions.DontRequireReceiver);
+            if (_playing == state && state.wrapMode != WrapMode.Loop && state.time >= state.length)
+                Stop();
+        }
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
