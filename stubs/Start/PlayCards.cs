@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Frame.Authentication;
 using Frame.ScreenManagement;
-using Com.Casino.Games.OVP;
 using Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Generic;
 using Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker;
 using Raltero.Modules.Games;
@@ -29,8 +28,10 @@ namespace Start
             var userId = app.Resolve<IUserModel>().User.Id;
             long Balance() => app.Server.GetBalance(userId, "token");
             var ok = VideoPoker(app, Balance);
-            ok &= DeucesWildGame(app, Balance);
-            ok &= Outlaw(app, Balance);
+            ok &= HandsThenDouble(app, Balance, "deucesWild", 1, typeof(DeucesWild), typeof(DwPokerCardButton),
+                c => (c.Rank == -1 ? "wild 2" : DW.CardNames[c.Rank]) + " of " + c.Suit);
+            ok &= HandsThenDouble(app, Balance, "outlawPoker", 2, typeof(OutlawVideoPoker), typeof(OvpCardButton),
+                c => $"{c.Rank} of {c.Suit}" + (c.Bonus > 0 ? $" (bonus {c.Bonus})" : ""));
             return ok;
         }
 
@@ -57,8 +58,6 @@ namespace Start
         }
 
         private static string Name(Card card) => $"{card.Rank} of {card.Suit}";
-
-        private static string Name(DWCard card) => (card.Rank == -1 ? "wild 2" : DW.CardNames[card.Rank]) + " of " + card.Suit;
 
         /// <summary>The positions (0-4) of cards whose rank shows more than once, else the first card: what the player holds.</summary>
         private static int[] Holds<TCard, TRank>(IList<TCard> hand, Func<TCard, TRank> rank)
@@ -114,19 +113,28 @@ namespace Start
             return Leave(app, balance) && ok;
         }
 
-        private static bool DeucesWildGame(AppStart app, Func<long> balance)
+        /// <summary>
+        /// A tk2d video poker game (Deuces Wild, Outlaw): its bet one step down, hands until one wins (the player holds the
+        /// cards whose rank repeats; Deuces Wild's deal holds its deuces itself), then one double-or-nothing picking card 2.
+        /// </summary>
+        private static bool HandsThenDouble(AppStart app, Func<long> balance, string gameId, int index, Type gameType, Type buttonType, Func<dynamic, string> name)
         {
-            if (!Load(app, "deucesWild", 1)) return false;
-            var game = Object.FindObjectOfType<DeucesWild>();
+            if (!Load(app, gameId, index)) return false;
+            var root = app.Resolve<IGameActivationModel>().GameInstance.transform;
+            var game = (MonoBehaviour)root.GetComponentInChildren(gameType);
             if (!app.RunUntil(() => Field<bool>(game, "fadeIntroComplete"), "cards faded in", 10)) return false;
-            var poker = Field<DWPoker>(game, "poker");
+            dynamic poker = Field<object>(game, "poker");
             bool Settled() => !Field<bool>(game, "disableCardSelection");
+            void Touch(int card) // what the card's button sends when touched
+            {
+                dynamic button = root.Find($"Card{card}/Button").GetComponent(buttonType);
+                ((GameObject)button.targetObject).SendMessage((string)button.messageName, root.Find($"Card{card}/Button").gameObject);
+            }
 
-            // The bet: one step down from the one the game picked for the balance (its bet minus button).
             int picked = poker.GetBet();
-            game.SendMessage("DecreaseBet");
-            Console.WriteLine($"[play] Deuces Wild: bet {picked} -> {poker.GetBet()}");
+            game.SendMessage("DecreaseBet"); // the bet minus button's message
             int bet = poker.GetBet(), win = 0;
+            Console.WriteLine($"[play] {gameId}: bet {picked} -> {bet}");
             long before = 0;
             var ok = true;
             for (var hands = 1; win == 0 && hands <= 40 && ok; hands++)
@@ -134,86 +142,29 @@ namespace Start
                 before = balance();
                 game.SendMessage("Deal");
                 ok &= app.RunUntil(() => Field<bool>(game, "secondDeal") && Settled(), "hand dealt", 10);
-                var dealt = poker.getHand().GetCards().ToArray();
-                var holds = Holds(dealt, c => c.Rank).Where(i => !dealt[i].Hold).ToArray(); // the deal holds its deuces itself
-                foreach (var i in holds)
-                {
-                    var button = GameObject.Find($"Card{i + 1}/Button").GetComponent<DwPokerCardButton>();
-                    button.targetObject.SendMessage(button.messageName, button.gameObject); // what the card's button sends when touched
-                }
-                Console.WriteLine($"[play] hand {hands}: dealt {string.Join(", ", dealt.Select(Name))}; holding {string.Join(" ", Enumerable.Range(0, 5).Where(i => dealt[i].Hold).Select(i => i + 1))}");
+                var dealt = ((IEnumerable<object>)poker.getHand().GetCards()).ToArray();
+                foreach (var i in Holds(dealt, c => (object)((dynamic)c).Rank).Where(i => !((dynamic)dealt[i]).Hold)) Touch(i + 1);
+                Console.WriteLine($"[play] hand {hands}: dealt {string.Join(", ", dealt.Select(c => name(c)))}; holding {string.Join(" ", Enumerable.Range(0, 5).Where(i => ((dynamic)dealt[i]).Hold).Select(i => i + 1))}");
                 game.SendMessage("Deal");
                 ok &= app.RunUntil(() => Field<bool>(game, "firstDeal") && Settled(), "hand drawn", 10);
                 win = Field<int>(game, "currentHandWinning");
-                var drawn = poker.getHand().GetCards();
+                var drawn = ((IEnumerable<object>)poker.getHand().GetCards()).ToArray();
                 ok &= app.RunUntil(() => balance() == before - bet + win, "hand paid", 10);
-                Console.WriteLine($"[play] drawn {string.Join(", ", drawn.Select(Name))}: {poker.getHand().WinningMsg}, pays {win}; balance {before} -> {balance()} (server), expected {before - bet + win}");
+                Console.WriteLine($"[play] drawn {string.Join(", ", drawn.Select(c => name(c)))}: {(string)poker.getHand().WinningMsg}, pays {win}; balance {before} -> {balance()} (server), expected {before - bet + win}");
             }
             if (win == 0) return false;
 
-            // Double or nothing: the offer's Double It, the house card shown, the player picks card 2.
-            var messages = Object.FindObjectOfType<DwPokerMessageUI>();
-            ok &= app.RunUntil(() => messages.doubleIt.activeSelf, "double offered", 5);
+            // Double or nothing: the offer's Double It, the house card shown face up, the player picks card 2.
+            dynamic messages = Field<object>(game, "messageUI");
+            ok &= app.RunUntil(() => ((GameObject)messages.doubleIt).activeSelf, "double offered", 5);
             messages.DoubleIt();
-            ok &= app.RunUntil(() => Field<DWDoubleGame>(game, "doubleGame")?.doubleCount == 1, "double dealt", 10);
-            var doubleGame = Field<DWDoubleGame>(game, "doubleGame");
-            var pick = GameObject.Find("Card2/Button").GetComponent<DwPokerCardButton>();
-            pick.targetObject.SendMessage(pick.messageName, pick.gameObject);
+            ok &= app.RunUntil(() => Field<object>(game, "doubleGame") is object d && ((dynamic)d).doubleCount == 1, "double dealt", 10);
+            dynamic doubleGame = Field<object>(game, "doubleGame");
+            Touch(2);
             var cards = doubleGame.getCards();
             long doubled = doubleGame.getWinningNum();
             ok &= app.RunUntil(() => balance() == before - bet + doubled, "double settled", 10);
-            Console.WriteLine($"[play] double or nothing on {win}: house {Name(cards[0])}, picked {Name(cards[1])}: {doubleGame.getWinningMsg()}, {doubled}; balance {before} -> {balance()} (server), expected {before - bet + doubled}");
-            return Leave(app, balance) && ok;
-        }
-
-        private static bool Outlaw(AppStart app, Func<long> balance)
-        {
-            if (!Load(app, "outlawPoker", 2)) return false;
-            var game = Object.FindObjectOfType<OutlawVideoPoker>();
-            if (!app.RunUntil(() => Field<bool>(game, "fadeIntroComplete"), "cards faded in", 10)) return false;
-            var poker = Field<OvpPoker>(game, "poker");
-            bool Settled() => !Field<bool>(game, "disableCardSelection");
-            string Show(Raltero.Cards.Card c) => $"{c.Rank} of {c.Suit}" + (c.Bonus > 0 ? $" (bonus {c.Bonus})" : "");
-
-            int picked = poker.GetBet();
-            game.SendMessage("DecreaseBet");
-            Console.WriteLine($"[play] Outlaw: bet {picked} -> {poker.GetBet()}");
-            int bet = poker.GetBet(), win = 0;
-            long before = 0;
-            var ok = true;
-            for (var hands = 1; win == 0 && hands <= 40 && ok; hands++)
-            {
-                before = balance();
-                game.SendMessage("Deal");
-                ok &= app.RunUntil(() => Field<bool>(game, "secondDeal") && Settled(), "hand dealt", 10);
-                var dealt = poker.getHand().GetCards().ToArray();
-                var holds = Holds(dealt, c => c.Rank);
-                foreach (var i in holds)
-                {
-                    var button = GameObject.Find($"Card{i + 1}/Button").GetComponent<OvpCardButton>();
-                    button.targetObject.SendMessage(button.messageName, button.gameObject);
-                }
-                Console.WriteLine($"[play] hand {hands}: dealt {string.Join(", ", dealt.Select(Show))}; holding {string.Join(" ", holds.Select(i => i + 1))}");
-                game.SendMessage("Deal");
-                ok &= app.RunUntil(() => Field<bool>(game, "firstDeal") && Settled(), "hand drawn", 10);
-                win = Field<int>(game, "currentHandWinning");
-                var drawn = poker.getHand().GetCards();
-                ok &= app.RunUntil(() => balance() == before - bet + win, "hand paid", 10);
-                Console.WriteLine($"[play] drawn {string.Join(", ", drawn.Select(Show))}: {poker.getHand().GetHandResult()}, pays {win}; balance {before} -> {balance()} (server), expected {before - bet + win}");
-            }
-            if (win == 0) return false;
-
-            var messages = Object.FindObjectOfType<OvpMessageUI>();
-            ok &= app.RunUntil(() => messages.doubleIt.activeSelf, "double offered", 5);
-            messages.DoubleIt();
-            ok &= app.RunUntil(() => Field<OvpDoubleGame>(game, "doubleGame")?.doubleCount == 1, "double dealt", 10);
-            var doubleGame = Field<OvpDoubleGame>(game, "doubleGame");
-            var pick = GameObject.Find("Card2/Button").GetComponent<OvpCardButton>();
-            pick.targetObject.SendMessage(pick.messageName, pick.gameObject);
-            var cards = doubleGame.getCards();
-            long doubled = doubleGame.getWinningNum();
-            ok &= app.RunUntil(() => balance() == before - bet + doubled, "double settled", 10);
-            Console.WriteLine($"[play] double or nothing on {win}: house {Show(cards[0])}, picked {Show(cards[1])}: {doubled}; balance {before} -> {balance()} (server), expected {before - bet + doubled}");
+            Console.WriteLine($"[play] double or nothing on {win}: house {name(cards[0])}, picked {name(cards[1])}: {doubled}; balance {before} -> {balance()} (server), expected {before - bet + doubled}");
             return Leave(app, balance) && ok;
         }
     }
