@@ -18,7 +18,7 @@ using Object = UnityEngine.Object;
 
 namespace Start
 {
-    internal static class PlayKit
+    public static class PlayKit
     {
         /// <summary>
         /// Runs the game GAME_ID (its bundle GAME_ID_game) in the kit's scene, with no app: spins twice and prints each
