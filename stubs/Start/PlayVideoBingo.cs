@@ -118,6 +118,10 @@ namespace Start
             Console.WriteLine($"[play] round started: {(cost == 0 ? "the free first-time round" : "cost " + cost)}");
             if (tutorial && !app.RunUntil(() => Object.FindObjectOfType<WagerScreenFTUEView>() == null, "the wager tutorial closed", 5)) return null;
             if (tutorial) Console.WriteLine("[play] wager tutorial shown, closed by the Play Bingo click");
+            // The hopper calls its first ball only after the round's start animation (PlayGameStartAnimCommand: a second,
+            // then the panels half a second apart), so the balls wait for it too.
+            float started = UnityEngine.Time.time;
+            if (!app.RunUntil(() => UnityEngine.Time.time >= started + 2f, "the round's start animation", 5)) return null;
             var main = MainGame();
             if (main == null)
             {

@@ -246,6 +246,10 @@ namespace Zenject
             return new SignalStream<TSignal>(this);
         }
 
+        /// <summary>
+        /// Ends every subscription. As Zenject, they stay listed: an Unsubscribe from an OnDestroy that runs after this
+        /// (the context's kernel is destroyed with its game object) still finds its own.
+        /// </summary>
         public void LateDispose()
         {
             foreach (var subscription in _subscriptions.Values)
@@ -253,7 +257,6 @@ namespace Zenject
                 subscription.Active = false;
                 subscription.Declaration.Subscriptions.Remove(subscription);
             }
-            _subscriptions.Clear();
         }
 
         private void SubscribeInternal(Type signalType, object identifier, object token, Action<object> callback)

@@ -88,11 +88,7 @@ namespace Raltero.Tests.Lobby
         public void A_local_notification_is_stored_once_per_message_when_the_feature_is_on()
         {
             using var app = AppHarness.Boot(editSettings: settings =>
-            {
-                ((Newtonsoft.Json.Linq.JArray)settings["installers"]["Frame.Networking.SeamMonoInstaller"]["commonFeatureConfigs"]).Add(NotificationsKey);
-                settings["installers"]["Raltero.Modules.Messaging.LocalNotifications.LocalNotificationInstaller"] = Newtonsoft.Json.Linq.JObject.FromObject(
-                    new { IsActiveKey = NotificationsKey, DailyBonusChannel = "daily", HourlyBonusChannel = "hourly", WinnersRushChannel = "winners_rush" });
-            });
+                ((Newtonsoft.Json.Linq.JArray)settings["installers"]["Frame.Networking.SeamMonoInstaller"]["commonFeatureConfigs"]).Add(NotificationsKey));
             app.App.Server.Settings.FeatureConfig[NotificationsKey] = true;
             FetchCommonConfig(app);
             var folder = Path.Combine(Application.persistentDataPath, "Notifications");

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
+using Frame.Orchestration;
 using Raltero.Slots.Bets;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Utils;
 using Raltero.Tests.App;
+using Raltero.WelveTro;
 using TMPro;
 using UnityEngine;
 using WildSavanna;
@@ -83,6 +85,28 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => freeSpins.IsExitingFreeSpins && GameLoad.State(game) == "IDLE", "free spins played", 60));
             Assert.Equal(new[] { "TOTAL WIN", "TOTAL WIN", freeSpins.GetRunningTotalWin().FormatCoins(CoinFormat.Plain) }, texts.Select(t => t.text));
             Assert.Equal(balance, app.App.Server.GetBalance(app.Resolve<Frame.Authentication.IUserModel>().User.Id, "token"));
+        }
+
+        /// <summary>Leaving the game destroys its views: the wild, coin and win box views unsubscribe their signals (OnDestroy) without an error.</summary>
+        [Fact]
+        public void Leaving_the_game_unsubscribes_its_views_signals_without_an_error()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_savanna");
+            var errors = new List<string>();
+            Application.LogCallback record = (message, stack, type) => { if (type == LogType.Exception) errors.Add(message); };
+            Application.logMessageReceived += record;
+            try
+            {
+                app.Resolve<IOrchestrator>().Fire(GrandTrigger.LOAD_DASHBOARD_INTERNAL, "", "");
+                Assert.True(app.App.RunUntil(() => app.App.State == "DASHBOARD", "DASHBOARD", 30));
+            }
+            finally
+            {
+                Application.logMessageReceived -= record;
+            }
+            Assert.False(Object.FindObjectOfType<ExpandingWildView>()); // destroyed
+            Assert.Empty(errors);
         }
     }
 }
