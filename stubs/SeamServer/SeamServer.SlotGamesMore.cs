@@ -142,6 +142,8 @@ namespace SeamServerStub
                             throw new InvalidOperationException($"Unknown feature kind '{feature["kind"]}' of game '{gameId}'");
                     }
                     data["gameSessionWin"] = (long)data["gameSessionWin"] + won;
+                    if ((string)feature["kind"] == "doubleSpin" || (string)feature["kind"] == "multiPointer") // WofVegas: the result's win holds its wheels' payouts too, which the game takes out to show its lines' win
+                        first["winData"]["winAmount"] = (long)first["winData"]["winAmount"] + won;
                 }
             });
         }

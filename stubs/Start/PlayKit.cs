@@ -1,15 +1,20 @@
-// Stand-in for the slots production kit's scene: the game prefab under a SceneContext whose ContainerMockMonoInstaller stands in for the app, against the Seam server stand-in; the player spins twice.
+// Stand-in for the slots production kit's scene: the game prefab under a SceneContext whose ContainerMockMonoInstaller stands in for the app, against the Seam server stand-in; the player spins twice, pressing what a feature waits for.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using Games.SlotsProductionKit.Scripts.Raltero.Slots.Installers;
 using Newtonsoft.Json.Linq;
+using Raltero.GameIntegration.MessageBus.GameToAppMessages.SpinMessage;
 using Raltero.Services.NetworkServices;
 using Raltero.Slots.Bets;
-using Raltero.Slots.GameStates;
+using Raltero.Slots.Installers;
 using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Slots.Services.SpinService.Data;
 using Raltero.Slots.Services.SpinService.Signals;
+using Rendering.Installers;
 using SeamServerStub;
 using SlotsProductionKit.Platform.Packages;
 using UnityEngine;
@@ -47,29 +52,34 @@ namespace Start
             SignalBusInstaller.Install(ProjectContext.Instance.Container); // the signals the kit declares go on the project's SignalBus
             var sceneObject = new GameObject("SceneContext");
             var scene = sceneObject.AddComponent<SceneContext>();
-            scene.Installers.Add(sceneObject.AddComponent<ContainerMockMonoInstaller>());
+            var kit = sceneObject.AddComponent<ContainerMockMonoInstaller>();
+            // Set to the game's provider, as in a kit scene of that game: a Pelvonia game's init and spins go through the High5 mocks.
+            var communications = (CommunicationsModuleInstaller)gameObject.GetComponent<MasterInstaller>().GetConfig(typeof(CommunicationsModuleInstaller));
+            kit.GameProvider = communications.SpkGameProvider == SPKGameProvider.PELVONIA ? GameProvider.Pelvonia : GameProvider.Dravelia;
+            scene.Installers.Add(kit);
             scene.Run();
             gameObject.SetActive(true);
 
             var frames = new AppStart(); // its frame loop only: no app is booted
             var game = gameObject.GetComponent<GameObjectContext>().Container;
             var balance = game.Resolve<IBalanceModel>();
-            var fsm = game.Resolve<GameFlowFSMWithoutEnum>();
             var outro = false;
-            fsm.OnTransitioned(t => outro |= t.Destination.Name == "WIN_OUTRO");
+            var State = PlaySlot.Flow(game, state => outro |= state == "WIN_OUTRO");
             SpinResultVO result = null;
             game.Resolve<SpinResultReceivedSignal>().Event += r => result = r;
-            bool Idle() => fsm.State.Name == "IDLE";
+            bool Idle() => State() == "IDLE";
+            HashSet<Component> outside = null;
             var ok = true;
             for (var spin = 1; spin <= 2; spin++)
             {
                 if (!frames.RunUntil(Idle, "IDLE", 60)) return false;
+                outside ??= PlaySlot.Clickables().ToHashSet(); // what the kit's scene offers outside the game: not the game's to press
                 var before = balance.Balance;
                 var bet = game.Resolve<IBetModel>().CurrentTotalBet;
                 result = null;
                 outro = false;
                 game.Resolve<ISpinButtonExecutor>().RequestSpin(); // what the spin button does
-                if (!frames.RunUntil(() => result != null && Idle(), "spin " + spin, 60)) return false;
+                if (!frames.RunUntil(PlaySlot.Pressing(State, gameObject.transform, outside, () => result != null && Idle()), "spin " + spin, 60)) return false; // the player presses what a feature waits for
                 var sessionWin = game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin;
                 var win = outro ? sessionWin : 0; // the game pays a session's win in its WIN_OUTRO
                 ok &= balance.Balance == before - bet + win;

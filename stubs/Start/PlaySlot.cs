@@ -68,13 +68,12 @@ namespace Start
             var bets = game.Resolve<IBetModel>();
             var fsm = game.TryResolve<GameFlowFSMWithoutEnum>();
             var own = fsm == null ? game.Resolve<GameFlowFSM>() : null; // a game's own machine (riches_of_egypt) in place of the generic one
-            string State() => fsm?.State.Name ?? own.State.Name;
+            var visited = new List<string>();
+            var State = Flow(game, visited.Add);
             bool Idle() => State() == "IDLE";
             var lobby = Clickables().ToHashSet(); // what the player could press before the game: not the game's to press
             Func<bool> Player(Func<bool> done) => Pressing(State, context.transform, lobby, done);
             var featureStates = (fsm != null ? fsm.SerializableStateMachine.States.Select(s => s.Name) : own.GetInfo().States.Select(s => ((Raltero.Slots.GameStates.States.IGameState)s.UnderlyingState).Name)).Except(BaseStates).ToList();
-            var visited = new List<string>();
-            if (fsm != null) fsm.OnTransitioned(t => visited.Add(t.Destination.Name)); else own.OnTransitioned(t => visited.Add(t.Destination.Name));
             var intros = own == null ? new List<MechanimAnimationEvent>() : context.GetComponentsInChildren<Animator>(true).SelectMany(a => a.GetBehaviours<MechanimAnimationEvent>()).Where(e => e.GetType().Name.EndsWith("IntroCompleteEvent")).ToList();
             var played = new HashSet<MechanimAnimationEvent>(); // the intros its own machine plays (game, free spins, hot mode): features too
             foreach (var intro in intros)
@@ -143,6 +142,20 @@ namespace Start
             return ok && won && lost && feature && played.Count == intros.Count;
         }
 
+        /// <summary>The game's flow machine, the generic one or a game's own (riches_of_egypt): its state's name; each state it enters goes to entered.</summary>
+        internal static Func<string> Flow(DiContainer game, Action<string> entered)
+        {
+            var fsm = game.TryResolve<GameFlowFSMWithoutEnum>();
+            if (fsm != null)
+            {
+                fsm.OnTransitioned(t => entered(t.Destination.Name));
+                return () => fsm.State.Name;
+            }
+            var own = game.Resolve<GameFlowFSM>();
+            own.OnTransitioned(t => entered(t.Destination.Name));
+            return () => own.State.Name;
+        }
+
         /// <summary>The stop button pressed while the reels spin: they stop at once (within a few frames).</summary>
         static bool QuickStop(AppStart app, DiContainer game)
         {
@@ -203,7 +216,7 @@ namespace Start
         /// what the game offers: a button (a click; each once), a clickable view (OnMouseDown / OnMouseUpAsButton; again once all were pressed),
         /// of the game or come with the feature.
         /// </summary>
-        static Func<bool> Pressing(Func<string> current, Transform game, HashSet<Component> lobby, Func<bool> done)
+        internal static Func<bool> Pressing(Func<string> current, Transform game, HashSet<Component> lobby, Func<bool> done)
         {
             var pressed = new HashSet<Component>();
             var shown = new HashSet<string>();
@@ -229,7 +242,7 @@ namespace Start
             };
         }
 
-        static IEnumerable<Component> Clickables()
+        internal static IEnumerable<Component> Clickables()
             => Object.FindObjectsOfType<Button>().Where(b => b.IsInteractable() && b.GetComponentInParent<BaseKeypadElement>() == null) // not the keypad's
                 .Concat<Component>(Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled && Click(b) != null && b.GetType().GetMethod("Execute") == null)); // not a decision view
 

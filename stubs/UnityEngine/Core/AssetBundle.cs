@@ -72,6 +72,7 @@ namespace UnityEngine
         string FindFile(string assetName)
             => Files.FirstOrDefault(f => string.Equals(Relative(f), assetName.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase)
                                       || string.Equals(Path.GetFileName(f), Path.GetFileName(assetName), StringComparison.OrdinalIgnoreCase)
+                                      || string.Equals(Path.GetFileNameWithoutExtension(f), Path.GetFileName(assetName), StringComparison.OrdinalIgnoreCase) // a name with dots (pelvonia.empress_of_time_game)
                                       || string.Equals(Path.GetFileNameWithoutExtension(f), Path.GetFileNameWithoutExtension(assetName), StringComparison.OrdinalIgnoreCase));
 
         public string[] GetAllAssetNames() => Files.Select(Relative).ToArray();

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using Games.ScriptsOnly.Scripts.Features.DoubleWheel;
 using Games.ScriptsOnly.Scripts.Features.MultiPointer;
+using Games.ScriptsOnly.Scripts.Services.Providers;
 using Raltero.Slots.Services.SpinService;
 using Raltero.Tests.App;
 using UnityEngine;
@@ -30,8 +31,9 @@ namespace Raltero.Tests.SlotGames
                 && Quaternion.Angle(Group("_multiWheelGroup").localRotation, Quaternion.Euler(0, 0, -360 / config.multiplierWheelValues.Count * multiplierIndex)) < 0.01f, "wheels turned", 5));
             long payout = System.Convert.ToInt64(spin["payout"]);
             Assert.Equal(System.Convert.ToInt64(spin["prizeValue"]) * System.Convert.ToInt64(spin["multiplierValue"]), payout);
-            long pointers = result.Value("MULTI_POINTER") is Dictionary<string, object> pointer ? System.Convert.ToInt64(pointer["payout"]) : 0; // the same spin's pointers pay too
-            Assert.Equal(result.WinData.TotalWin + payout + pointers, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
+            var wins = game.Resolve<ISessionWinDataWofVegasHelper>(); // the lines' win (the same spin's pointers in it) and the bonus's, as the game pays them
+            Assert.Equal(payout, wins.BonusWin);
+            Assert.Equal(game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin, wins.TotalSessionWin + wins.BonusWin);
         }
 
         [Fact]

@@ -15,13 +15,14 @@ using Frame.ScreenStack;
 
 namespace Raltero.Modules.Games.Mocks
 {
-	public partial class GameHigh5InitServiceMock : IGameInitService
+	public partial class GameHigh5InitServiceMock : GameInitServiceMock, IGameInitService
 	{
 		/// <summary>
-		/// Never calls OnInitCompleted, so a caller waiting on it waits forever.
+		/// Asks the slots service for the game's init data, as the kit's other init mock does.
 		/// </summary>
-		public void RequestInitData (string gameID, Action<Dictionary<string, object>> OnInitCompleted)
+		public new void RequestInitData (string gameID, Action<Dictionary<string, object>> OnInitCompleted)
 		{
+			base.RequestInitData(gameID, OnInitCompleted);
 		}
 	}
 }
