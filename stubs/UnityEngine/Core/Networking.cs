@@ -164,6 +164,7 @@ namespace UnityEngine.Networking
         internal bool Pump()
         {
             if (m_Done) return true;
+            var completed = m_Task.IsCompleted; // read first, so the headers and body the worker wrote before finishing are all seen below
             var snapshot = m_Snapshot;
             if (!m_HeadersDelivered && snapshot != null)
             {
@@ -178,7 +179,7 @@ namespace UnityEngine.Networking
                 downloadedBytes += (ulong)chunk.Length;
                 if (downloadHandler != null && !downloadHandler.DeliverData(chunk)) { Abort(); break; }
             }
-            if (!m_Task.IsCompleted || !m_Aborted && !m_Chunks.IsEmpty) return false;
+            if (!completed || !m_Aborted && !m_Chunks.IsEmpty) return false;
             Finish();
             return true;
         }
