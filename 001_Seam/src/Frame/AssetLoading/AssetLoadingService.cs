@@ -111,7 +111,7 @@ namespace Frame.AssetLoading
 
         public void LoadPrepackagedBundle(string contentType, string contentVersion, string bundleId, Action completeCallback, Action<string> errorCallback = null, Action<float> progressionCallback = null)
         {
-            LoadBundle(bundleId,Path.Combine(PrepackagedBundlesPath,contentType,contentVersion), completeCallback, errorCallback, progressionCallback);
+            LoadBundle(bundleId,Path.Combine(PrepackagedBundlesPath,contentType,contentVersion) + "/", completeCallback, errorCallback, progressionCallback);
         }
         
         private void LoadBundle(string bundleId, string bundleURL, Action completeCallback, Action<string> errorCallback = null, Action<float> progressionCallback = null)
@@ -165,11 +165,11 @@ namespace Frame.AssetLoading
                     {
                         // Assets are looked up by file name without extension, taken from the
                         // lower-case paths Unity returns, which is why the lookups lower-case the
-                        // id first. Two assets with the same file name in any loaded bundle make
-                        // Add throw.
+                        // id first. An asset with the same file name as one already indexed
+                        // replaces that entry.
                         var id = Path.GetFileNameWithoutExtension(path);
-                        _assetIdToAssetPath.Add(id, path);
-                        _assetIdToBundleId.Add(id, bundleId);
+                        _assetIdToAssetPath[id] = path;
+                        _assetIdToBundleId[id] = bundleId;
                     }
                     operation.Complete();
                 }
@@ -196,8 +196,8 @@ namespace Frame.AssetLoading
                         foreach (var path in assets)
                         {
                             var id = Path.GetFileNameWithoutExtension(path);
-                            _assetIdToAssetPath.Add(id, path);
-                            _assetIdToBundleId.Add(id, bundleId);
+                            _assetIdToAssetPath[id] = path;
+                            _assetIdToBundleId[id] = bundleId;
                         }
                         operation.Complete();
                     }
@@ -637,9 +637,12 @@ namespace Frame.AssetLoading
                 previousBundles = new string[1] {previousHash.Value.ToString()};
             }
             var bundle = DownloadHandlerAssetBundle.GetContent(uwr2);
-            // hash.Value throws if the hash file download failed above, so this path needs the
-            // hash file to be reachable.
-            yield return ProcessBinaryFileFromBundle(bundleId, hash.Value, previousBundles, bundle);
+            // Text assets are extracted only when a hash is known, since the extraction folder is
+            // named by it.
+            if (hash != null)
+            {
+                yield return ProcessBinaryFileFromBundle(bundleId, hash.Value, previousBundles, bundle);
+            }
             onBundleLoaded(bundle);
         }
         
@@ -685,9 +688,9 @@ namespace Frame.AssetLoading
                         var textAsset = (TextAsset) asset;
                         var filePath = Path.Combine(cachedPath, textAsset.name);
                         File.WriteAllBytes(filePath, textAsset.bytes);
-                        // Add throws if two loaded bundles have text assets of the same name; the
-                        // cached-folder branch above overwrites the entry instead.
-                        _binaryFileToFilePath.Add(textAsset.name, filePath);
+                        // As in the cached-folder branch above, a text asset of the same name
+                        // from another loaded bundle overwrites the entry.
+                        _binaryFileToFilePath[textAsset.name] = filePath;
                         // Each text asset is destroyed as soon as its bytes are written, so its
                         // memory is freed; it cannot be loaded from the open bundle again.
                         Object.DestroyImmediate(asset, true);
