@@ -28,7 +28,7 @@ namespace Frame.AssetLoading
         {
             _aborted = true;
             // With no pending request, aborting finishes the task at once; otherwise it finishes
-            // when the load calls Complete.
+            // when the load succeeds or fails.
             if (!_bundleRequestedAndPending)
             {
                 Complete();
@@ -41,7 +41,20 @@ namespace Frame.AssetLoading
             _bundleRequestedAndPending = true;
             // Execute also serves as the retry action, so the abort flag is reset on each attempt.
             _aborted = false;
-            _assetService.LoadBundle(_bundleId, Complete, OnError, OnProgression);
+            _assetService.LoadBundle(_bundleId, Complete, OnLoadFailed, OnProgression);
+        }
+
+        private void OnLoadFailed(string error)
+        {
+            // A load that fails after Abort finishes the task, as Abort waits for it; no retry is
+            // offered then.
+            if (_aborted)
+            {
+                _bundleRequestedAndPending = false;
+                Complete();
+                return;
+            }
+            OnError(error);
         }
 
         protected virtual void OnError(string error)
