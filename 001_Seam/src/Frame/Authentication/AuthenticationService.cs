@@ -214,6 +214,9 @@ namespace Frame.Authentication
 		{
 			_appleLoginService.Login((userId, idToken, authCode, displayName, email) =>
 			{
+				_appleUserId = userId;
+				_appleIdToken = idToken;
+				_appleAuthCode = authCode;
 				InitiateLinkGuestToApple(localUser, userId, idToken, authCode, () =>
 				{
 					displayName = string.IsNullOrWhiteSpace(displayName) ? localUser.User.AppleDisplayName : displayName;
