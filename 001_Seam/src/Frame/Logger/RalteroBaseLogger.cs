@@ -310,8 +310,7 @@ namespace Frame.Logger
         
         /// <summary>
         /// A null or childless element falls back to the built-in file setup. Otherwise the XML
-        /// configures a new Hierarchy that LogManager does not return, and the logger fetched below
-        /// comes from the default repository.
+        /// configures the default repository, which the logger fetched below comes from.
         /// </summary>
         void Configure(XmlElement configurationString)
         {
@@ -321,7 +320,7 @@ namespace Frame.Logger
             }
             else
             {
-                XmlConfigurator.Configure(new Hierarchy(), configurationString);
+                XmlConfigurator.Configure(LogManager.GetRepository(), configurationString);
             }
 
             internalLogger = LogManager.GetLogger(typeof(RalteroBaseLogger));
