@@ -123,13 +123,22 @@ namespace Frame.Networking
 
         private SerializedEnvironment GetSeamConfig()
         {
-            // Auto and Production both resolve to the Production settings; any value not matched
-            // here, including Integration, falls to the default branch and returns the Integration
-            // settings.
+            // Auto picks the settings from the compilation directives, as the tooltip lists them,
+            // and Production when none is set; Production resolves to the Production settings; any
+            // value not matched here, including Integration, falls to the default branch and returns
+            // the Integration settings.
             switch (SelectedEnviroment)
             {
                 case Enviroment.Auto:
+#if RELEASE_BUILD
                     return Production;
+#elif QA_BUILD
+                    return QA;
+#elif DEVELOPMENT_BUILD || UNITY_EDITOR
+                    return Integration;
+#else
+                    return Production;
+#endif
                 case Enviroment.Production:
                     return Production;
                 case Enviroment.QA:
