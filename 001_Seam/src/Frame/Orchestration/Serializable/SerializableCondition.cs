@@ -49,7 +49,7 @@ namespace Frame.Orchestration.Serializable
 
         public override List<string> GetParameterNames()
         {
-            if (string.IsNullOrEmpty(Id))
+            if (string.IsNullOrEmpty(Id) || !IsConditionValid())
             {
                 return new List<string>();
             }
@@ -185,9 +185,9 @@ namespace Frame.Orchestration.Serializable
                 if (cond.IsComposed())
                 {
                     cond.SubConditions = new List<object>();
-                    // The post-increment passes i itself, so the child search starts at the
+                    // Passing i itself means the child search starts at the
                     // parent's own entry.
-                    GenerateDeserializedSubconditions(cond, vo.Reference, i++);
+                    GenerateDeserializedSubconditions(cond, vo.Reference, i);
                 }
 
                 parent.SubConditions.Add(cond);
