@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Frame.Orchestration.Serializable
@@ -63,11 +64,12 @@ namespace Frame.Orchestration.Serializable
                     break;
                 }
 
-                // Stops at the first null, so later parameters are dropped and reloaded with
-                // defaults.
+                // A null is stored as an empty string so later parameters keep their positions;
+                // it is reloaded with a default.
                 if (Parameters[i] == null)
                 {
-                    break;
+                    SerializedParameters.Add(string.Empty);
+                    continue;
                 }
 
                 var parameterType = paramTypes[i];
@@ -78,7 +80,7 @@ namespace Frame.Orchestration.Serializable
                     parameterType == typeof(int) ||
                     parameterType == typeof(bool))
                 {
-                    SerializedParameters.Add(Parameters[i].ToString());
+                    SerializedParameters.Add(Convert.ToString(Parameters[i], CultureInfo.InvariantCulture));
                 }
                 else if (parameterType.IsSubclassOf(typeof(Enum)))
                 {
@@ -116,7 +118,7 @@ namespace Frame.Orchestration.Serializable
 
             for (var i = 0; i < paramTypes.Count; i++)
             {
-                if (i >= SerializedParameters.Count)
+                if (i >= SerializedParameters.Count || string.IsNullOrEmpty(SerializedParameters[i]))
                 {
                     AddDefaultParameterValue(paramTypes[i]);
                 }
@@ -139,7 +141,7 @@ namespace Frame.Orchestration.Serializable
                 }
                 else if (paramType == typeof(float))
                 {
-                    Parameters.Add(float.Parse(SerializedParameters[index]));
+                    Parameters.Add(float.Parse(SerializedParameters[index], NumberStyles.Float, CultureInfo.InvariantCulture));
                 }
                 else if (paramType == typeof(int))
                 {
@@ -153,10 +155,8 @@ namespace Frame.Orchestration.Serializable
                 {
                     // enum
                     int i = int.Parse(SerializedParameters[index]);
-                    // The stored integer is used as a position in GetValues, not as the enum
-                    // value. With values {A=0, B=5}, the stored "5" is out of range and not mapped
-                    // to B.
-                    Parameters.Add(Enum.GetValues(paramType).GetValue(i));
+                    // The stored integer is the enum value and is mapped back to its member.
+                    Parameters.Add(Enum.ToObject(paramType, i));
                 }
                 else if (paramType == typeof(AnimationCurve))
                 {
@@ -181,10 +181,18 @@ namespace Frame.Orchestration.Serializable
         /// <param name="type"></param>
         private void AddDefaultParameterValue(Type type)
         {
-            // Numeric and Enum types default to an int 0, which is boxed as int even for float.
-            if (type == typeof(int) || type == typeof(float) || type == typeof(Enum))
+            // Numeric and Enum types default to a zero of their own type.
+            if (type == typeof(int))
             {
                 Parameters.Add(0);
+            }
+            else if (type == typeof(float))
+            {
+                Parameters.Add(0f);
+            }
+            else if (type.IsSubclassOf(typeof(Enum)))
+            {
+                Parameters.Add(Enum.ToObject(type, 0));
             }
             else if (type == typeof(string))
             {
