@@ -41,12 +41,17 @@ namespace Frame.Orchestration.StateMachine
 
         public StateConfiguration Configure(IGameState state)
         {
-            // Configure runs more than once per state (substates, then transitions), so each call
-            // adds another handler and another list entry.
-            state.TriggerFired += OnTriggerFired;
-            _states.Add(state);
+            // Configure runs more than once per state (substates, then transitions), so the handler,
+            // list entry and entry/exit actions are added only on the first call.
+            bool firstConfigure = !_states.Contains(state);
+            if (firstConfigure)
+            {
+                state.TriggerFired += OnTriggerFired;
+                _states.Add(state);
+            }
 
-            return base.Configure(state).OnEntry(state.OnEntry).OnExit(OnRecordStateExited);
+            var configuration = base.Configure(state);
+            return firstConfigure ? configuration.OnEntry(state.OnEntry).OnExit(OnRecordStateExited) : configuration;
         }
 
         private void OnRecordStateExited(Transition transition)
