@@ -11,6 +11,7 @@ namespace Frame.Orchestration.Tasks
 	{
         private ITicker _ticker;
         private readonly float _seconds;
+        private Action _unsubscribe;
 
 	    public float Seconds { get { return _seconds; } }
 
@@ -36,14 +37,23 @@ namespace Frame.Orchestration.Tasks
             
             timer.Completed += autoUnsubscribe;
             _ticker.SecondsTicked += timer.Update;
+            _unsubscribe = () =>
+            {
+                _ticker.SecondsTicked -= timer.Update;
+                timer.Completed -= autoUnsubscribe;
+            };
         }
 
         /// <summary>
-        /// Abort leaves the ticker and timer subscriptions in place, so Complete can be called
-        /// again when the timer fires.
+        /// Abort removes the ticker and timer subscriptions and completes the task early.
         /// </summary>
         public void Abort()
         {            
+            if (_unsubscribe != null)
+            {
+                _unsubscribe();
+                _unsubscribe = null;
+            }
             Complete();
         }
     }
