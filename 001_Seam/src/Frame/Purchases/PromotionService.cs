@@ -118,6 +118,7 @@ namespace Frame.Purchases
                     if (promotionResult.PromotionV1PromotionModel == null)
                     {
                         RalteroLog.LogError("PromotionService::GetPromotionByIdAsync - Get promotion by id succeeded, but promotions response model was null response - {0}", promotionResult.SeamResponse.Json);
+                        error?.Invoke();
                         return;
                     }
                     RalteroLog.LogDebug("PromotionService::GetPromotionByIdAsync - Successfully retrieved promotion by id for logged in user");
