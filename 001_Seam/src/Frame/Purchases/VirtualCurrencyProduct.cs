@@ -31,12 +31,13 @@ namespace Frame.Purchases
         }
 
         /// <summary>
-        /// Copy constructor. It passes the source's fields to the base but leaves this class's
-        /// OriginalData property unset.
+        /// Copy constructor. It passes the source's fields to the base and copies this class's
+        /// OriginalData property.
         /// </summary>
         protected VirtualCurrencyProduct(VirtualCurrencyProduct product) : base(product.Sku, product.Name, product._prices,
             product.StoreIds, product.PromoData, product.OriginalData, product._attributes)
         {
+            OriginalData = product.OriginalData;
         }
     }
 }
