@@ -80,9 +80,10 @@ namespace Frame.ScreenManagement
             Optional(buttonNegative)?.onClick.AddListener(() =>
             {
                 _bus.Fire(new MultiusePopupButtonClickedSignal() { buttonName = _currentParams.NegativeButtonText, message = _currentParams.Text });
-                // Only the negative handler strips listeners before the close check, so a second
-                // click cannot fire the signal again even when CloseOnClick is false.
-                CleanButtons();
+                // Only the negative handler strips listeners before closing, so a second click
+                // cannot fire the signal again while the popup closes.
+                if(_currentParams.CloseOnClick)
+                    CleanButtons();
                 // The popup is closed before the caller's callback runs, so a callback that opens
                 // another popup sees this one already closing.
                 if(_currentParams.CloseOnClick)
