@@ -20,6 +20,7 @@ namespace Frame.ScreenManagement
         private IDisposable _loader;
         private IAudioManagerService _audioManagerService;
         private bool _instantiationCompleted;
+        private bool _started;
         IScreenManager _screenManager;
         public event System.Action<IInitializableAsset> Ready;
         public InitializationState State { get; private set; }
@@ -67,6 +68,7 @@ namespace Frame.ScreenManagement
             }
             
             // Ready may fire here already if instantiation finished before Start.
+            _started = true;
             CompleteIfReady();
         }
 
@@ -90,7 +92,7 @@ namespace Frame.ScreenManagement
 
         private void CompleteIfReady()
         {
-            if (_instantiationCompleted && _childPendingAssets.Count == 0)
+            if (_started && _instantiationCompleted && _childPendingAssets.Count == 0 && State != InitializationState.Ready)
             {
                 State = InitializationState.Ready;
                 Ready?.Invoke(this);
