@@ -47,7 +47,7 @@ namespace Frame.ScreenManagement
             // load finishes.
             if (_aborted)
             {
-                _manager.ScreenLoaded += Complete;
+                _manager.ScreenLoaded += RestoredScreenLoaded;
                 _manager.ShowScreen(_lastScreenId);
             }
             else
@@ -57,16 +57,22 @@ namespace Frame.ScreenManagement
             }
         }
 
+        private void RestoredScreenLoaded()
+        {
+            _manager.ScreenLoaded -= RestoredScreenLoaded;
+            Complete();
+        }
+
         /// <summary>
-        /// Completes at once; if a load is pending, ScreenLoaded later restores the previous
-        /// screen.
+        /// Completes at once unless a load is pending; then ScreenLoaded restores the previous
+        /// screen and completes after that load.
         /// </summary>
         public void Abort()
         {
             if (_screenRequested)
             {
                 _aborted = true;
-                _manager.ScreenLoaded -= Complete;
+                return;
             }
 
             Complete();
