@@ -421,6 +421,7 @@ namespace Frame.ScreenManagement
 				}
 				_currentNonQueuedModalScreens.Clear();
 				_popupQueue.Clear();
+				ModalState = _currentQueuedPopup != null;
 			}
 				
 			if(_currentQueuedPopup)
@@ -719,7 +720,8 @@ namespace Frame.ScreenManagement
 						                                             _spinnerSortingOrder = _spinner.GetComponent<Canvas>().sortingOrder;
 						                                             // The overlay sits one order below the spinner, so
 						                                             // everything but the spinner is dimmed.
-						                                             ShowDarkOverlay(_spinnerSortingOrder);
+						                                             if(SpinnerActive)
+						                                             	ShowDarkOverlay(_spinnerSortingOrder);
 						                                             SetParent(_spinner.gameObject);
 						                                             callback?.Invoke();
 					                                             });
@@ -736,10 +738,15 @@ namespace Frame.ScreenManagement
 		public void HideSpinner()
 		{
 			if(!SpinnerActive) return;
+			if(_spinner == null)
+			{
+				SpinnerActive = false;
+				return;
+			}
 			HideDarkOverlay();
 			// SpinnerActive is cleared only when the hide animation ends, so a ShowSpinner before
 			// then returns early and shows nothing. While the spinner asset is still loading there
-			// is nothing to hide, and the flag stays set.
+			// is nothing to hide, and the flag is cleared at once.
 			_spinner?.Hide(() => { SpinnerActive = false; });
 		}
 
