@@ -110,10 +110,9 @@ namespace Frame.Utils
             {
                 var task = sonTasks[sonTaskName];
                 var keyByParameters = GetParametersKey(task);
-                // This only checks executedTasks, yet alreadyRan is filled only when both
-                // collections are non-null. If executedTasks is given alone, the lookup throws
-                // KeyNotFoundException.
-                if (executedTasks != null && alreadyRan[task.Id + keyByParameters])
+                // alreadyRan is filled only when both collections are non-null, so both are
+                // required here.
+                if (hasExecutedAndRunningInfo && alreadyRan[task.Id + keyByParameters])
                 {
                     if (task.HasParameters())
                     {
@@ -130,7 +129,7 @@ namespace Frame.Utils
                     continue;
                 }
 
-                if (currentRunningTasks != null
+                if (hasExecutedAndRunningInfo
                     && isRunning[task.Id + keyByParameters])
                 {
                     if (task.HasParameters())
