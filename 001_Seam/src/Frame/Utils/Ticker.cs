@@ -19,13 +19,14 @@ namespace Frame.Utils
 
         public void Tick()
         {
-            // A handler that unsubscribes itself during Tick cuts the walk short, because a
-            // removed node's Next is null.
+            // A handler that unsubscribes itself during Tick does not cut the walk short, because
+            // the following node is kept before the call.
             for (var current = registeredTickables.First;
-                current != null;
-                current = current.Next)
+                current != null;)
             {
+                var next = current.Next;
                 current.Value(UnityEngine.Time.deltaTime);
+                current = current.List != null ? current.Next : next;
             }
         }
 
