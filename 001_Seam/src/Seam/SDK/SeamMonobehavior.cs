@@ -8,11 +8,11 @@ namespace Seam.SDK {
         }
 
         /// <summary>
-        /// Assigns an instance built with new instead of one attached as a component, so it is not
+        /// Assigns an instance attached as a component through InitSeam, so it is
         /// backed by a GameObject.
         /// </summary>
         public static void Init() {
-            _instance = new SeamMonobehavior();
+            InitSeam();
             Debug.Log(">>>>>Seam initialized successfully");
         }
 
