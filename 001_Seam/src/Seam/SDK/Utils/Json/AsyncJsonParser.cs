@@ -23,14 +23,23 @@ namespace Seam.SDK.Utils.Json
             bool isComplete = false;
             ThreadPool.QueueUserWorkItem(state =>
             {
-                // Null JSON values are ignored, so the matching members keep their defaults.
-                result = JsonConvert.DeserializeObject<T>(Json, new JsonSerializerSettings {
-                        NullValueHandling = NullValueHandling.Ignore
-                    }
-                );
-                // If deserialization throws, this is never set and the coroutine polls forever
-                // without calling back.
-                isComplete = true;
+                try
+                {
+                    // Null JSON values are ignored, so the matching members keep their defaults.
+                    result = JsonConvert.DeserializeObject<T>(Json, new JsonSerializerSettings {
+                            NullValueHandling = NullValueHandling.Ignore
+                        }
+                    );
+                }
+                catch (Exception)
+                {
+                    // If deserialization throws, the callback receives the default value.
+                    result = default(T);
+                }
+                finally
+                {
+                    isComplete = true;
+                }
             });
 
             while (!isComplete)
