@@ -269,9 +269,9 @@ namespace Seam.SDK.Utils.Json
 			if (type.GetInterface("IList") != null)
 			{
 				var jsonArrayResult = JsonParser.Deserialize(data) as IList<object>;
-				// The item type is read from the base type's indexer, so this path expects a type
-				// that derives from a generic list rather than List<T> itself.
-				var primaryListItemType = type.BaseType.GetProperty("Item").PropertyType;
+				// The item type is read from the base type's indexer, or from the type's own indexer
+				// when the type is a generic list itself.
+				var primaryListItemType = (type.BaseType.GetProperty("Item") ?? type.GetProperty("Item")).PropertyType;
 				result = AutoDeserializeList(type, primaryListItemType, jsonArrayResult);
 			}
 			else if (type.GetInterface("IDictionary") != null)
@@ -356,10 +356,10 @@ namespace Seam.SDK.Utils.Json
 						}
 						else if (value.GetType().IsEnum)
 						{
-							// Enums are written as their int value; ConvertEnum reads a long back
+							// Enums are written as their integer value; ConvertEnum reads a long back
 							// through the underlying type and also accepts a case-insensitive name
 							// string.
-							value = (int)value;
+							value = Enum.GetUnderlyingType(value.GetType()) == typeof(long) ? (object)Convert.ToInt64(value) : Convert.ToInt32(value);
 						}
 
 						result.Add(GetKeyName(propertyInfo), JsonPreSerialize(value));
@@ -720,6 +720,10 @@ namespace Seam.SDK.Utils.Json
 				else if (IsListLike(expectedType))
 				{
 					Type elementType = GetListElementType(expectedType);
+					if (deserializeAsType != null && elementType != null && elementType.IsAssignableFrom(deserializeAsType))
+					{
+						elementType = deserializeAsType;
+					}
 					convertedValue = AutoDeserializeList(expectedType, elementType, (IList<object>)value);
 				}
 			}
