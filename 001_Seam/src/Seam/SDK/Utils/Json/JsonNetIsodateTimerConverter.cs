@@ -11,9 +11,11 @@ namespace Seam.SDK.Utils.Json
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             DateTime dt;
-            // Parses existingValue rather than the reader's token, and throws if existingValue is
-            // null.
-            if (!DateTime.TryParse(existingValue.ToString(), out dt))
+            // Parses the reader's token, and returns DateTime.MinValue if it is null or cannot be
+            // parsed.
+            if (reader.Value is DateTime)
+                return ((DateTime)reader.Value).ToUniversalTime();
+            if (reader.Value == null || !DateTime.TryParse(reader.Value.ToString(), out dt))
                 return DateTime.MinValue;
             return dt.ToUniversalTime();
         }
