@@ -613,7 +613,7 @@ namespace Seam.SDK.bonus {
             
             // The userId comes from the path object, not from a session token. This call sends no
             // session token, unlike the player calls.
-            String URL_PATH = "/bonus/v1/multioption/{type}/{userId}";
+            String URL_PATH = "/bonus/v1/multioptional/{type}/{userId}";
             
             // type is checked before userId, so when both are missing only the type error appears
             // in the log.
