@@ -17,8 +17,8 @@ namespace Seam.SDK.featureconfig
     /// </summary>
     public class SeamFeatureconfigExtendedClient : SeamFeatureconfigClient, SeamFeatureconfig {
         /// <summary>
-        /// Every wrapped callback gets this body with status 200, which replaces the real response,
-        /// so a failed fetch looks like success to callers.
+        /// A wrapped callback gets this body with status 200 only when the base call set no
+        /// response; a real response is kept.
         /// </summary>
         private string SEAM_RESPONSE = "{\"code\":800000,\"message\":\"Merge defaults values\"}";
         private string DEFAULT_VALUES = "[{\"_id\":\"5bd2cb01237f6800010f4190\",\"key\":\"s3BucketUrl\",\"description\":\"s3 Bucket url to download AssetBundles from.\",\"value\":{\"s3BucketUrl\":\"http://assets.gameservice.example/\"},\"created\":\"2019-02-04T16:06:44.525Z\",\"updated\":\"2019-02-04T16:06:44.525Z\",\"clientRequired\":true},{\"_id\":\"5bf575d3ce5db41b98a4ebfd\",\"key\":\"mobile.casino.minVersion\",\"description\":\"The minimal version of the app to work\",\"value\":{\"mobile.casino.minVersion\":\"0.0.0\"},\"created\":\"2019-02-04T16:07:12.872Z\",\"updated\":\"2019-02-04T16:07:12.872Z\",\"clientRequired\":true},{\"_id\":\"5c50364fce5db4024d5747c5\",\"key\":\"mobile.casino.features.messaging.enabled\",\"description\":\"Enables or disables the inapp messaging / push notifications service\",\"value\":{\"mobile.casino.features.messaging.enabled\":\"true\"},\"created\":\"2019-01-30T10:32:58.026Z\",\"updated\":\"2019-01-30T10:32:58.026Z\",\"clientRequired\":true},{\"_id\":\"5c58664cce5db4024d58fa5a\",\"key\":\"assetsQuality\",\"description\":\"low/mid/high\",\"value\":{\"assetsQuality\":\"mid\"},\"created\":\"2019-02-04T16:20:28.686Z\",\"updated\":\"2019-02-04T16:20:28.686Z\",\"clientRequired\":true}]";
@@ -46,9 +46,9 @@ namespace Seam.SDK.featureconfig
         public new virtual void getConfiguration(string sessionToken, Dictionary<string, string> queryParams, Action<GetConfigurationResult> callback = null) {
             base.getConfiguration(sessionToken, queryParams, (GetConfigurationResult result) =>
             {
-                // Overwritten before the merge, so the original status code is no longer visible
-                // to the callback.
-                result.SeamResponse = new SeamResponse(200L, SEAM_RESPONSE);
+                // Set only when the base call left no response, so the original status code stays
+                // visible to the callback.
+                result.SeamResponse = result.SeamResponse ?? new SeamResponse(200L, SEAM_RESPONSE);
 
                 // merge keys and default user config model
                 KeyListModel keys = new KeyListModel();
@@ -58,8 +58,11 @@ namespace Seam.SDK.featureconfig
                     keys = JsonHelpers.AutoDeserialize<KeyListModel>(queryParams["keys"]);
                 }
 
-                // Throws if the base call left UserConfigModel null.
-                result.UserConfigModel = merge(keys, result.UserConfigModel, DEFAULT_USER_CONFIG_MODEL);
+                // A failed call leaves UserConfigModel null; it is passed on as it is, with its
+                // status.
+                if (result.UserConfigModel != null) {
+                    result.UserConfigModel = merge(keys, result.UserConfigModel, DEFAULT_USER_CONFIG_MODEL);
+                }
 
                 if (callback != null) {
                     callback(result);
@@ -85,10 +88,12 @@ namespace Seam.SDK.featureconfig
             // featureContextConfigModel.keys throws inside merge.
             base.getContextConfiguration(featureContextConfigModel, queryParams, (GetContextConfigurationResult result) =>
             {
-                result.SeamResponse = new SeamResponse(200L, SEAM_RESPONSE);
+                result.SeamResponse = result.SeamResponse ?? new SeamResponse(200L, SEAM_RESPONSE);
 
-                // merge keys and default user config model
-                result.UserConfigModel = merge(featureContextConfigModel.keys, result.UserConfigModel, DEFAULT_USER_CONFIG_MODEL);
+                // merge keys and default user config model; a failed call leaves it null
+                if (result.UserConfigModel != null) {
+                    result.UserConfigModel = merge(featureContextConfigModel.keys, result.UserConfigModel, DEFAULT_USER_CONFIG_MODEL);
+                }
 
                 if (callback != null) {
                     callback(result);
