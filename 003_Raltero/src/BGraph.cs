@@ -37,7 +37,10 @@ public class BGraph {
             return;
         }
 
-        Find(root, node.id).AddChilds(node.childs);
+        BGraphNode found = Find(node.id);
+        if (found != null) {
+            found.AddChilds(node.childs);
+        }
     }
 
     public BGraphNode Find(BGraphNode root, int id) {
