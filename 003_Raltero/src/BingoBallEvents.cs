@@ -59,9 +59,9 @@ public class BingoEliminateNumberEvent : IBingoEvent
     }
     public int Number { get { return number; } }
     /// <summary>
-    /// This returns the same name string as BingoQueueAdditionalBall, so listeners that match on
-    /// GetName cannot tell the two events apart.
+    /// This returns a name string distinct from BingoQueueAdditionalBall, so listeners that match on
+    /// GetName can tell the two events apart.
     /// </summary>
-    string IBingoEvent.GetName() { return "BingoQueueAdditionalBall"; }
+    string IBingoEvent.GetName() { return "BingoEliminateNumberEvent"; }
     object IBingoEvent.GetData() { return null; }
 }
