@@ -65,6 +65,7 @@ public class BingoBonusBallTracker  : MonoBehaviour, IBingoEventListener {
     
     void OnDestroy ()
     {
+        CleanupListeners();
     }
 
     #region IBingoEventListener implementation
