@@ -12,10 +12,21 @@ public class BingoBonusTokenAnimation : MonoBehaviour
 
     private Vector3[] originalPositions = new Vector3[3];
     private Vector3[] originalScales = new Vector3[3];
+    private ParticleSystem activeStarParticles;
 
     private void Start()
     {
+        StoreOriginalTransforms();
         DisableRendering();
+    }
+
+    private void OnDisable()
+    {
+        if (activeStarParticles != null)
+        {
+            Destroy(activeStarParticles.gameObject);
+            activeStarParticles = null;
+        }
     }
 
     /// <summary>
@@ -128,6 +139,7 @@ public class BingoBonusTokenAnimation : MonoBehaviour
         // The tweens have had their full time, so stopping them here only clears leftovers before
         // hiding.
         StopAnimation();
+        RestoreOriginalTransforms();
     }
 
     public void StopAnimation()
@@ -150,6 +162,7 @@ public class BingoBonusTokenAnimation : MonoBehaviour
         burst.GetComponent<UISprite>().enabled = true;
 
         ParticleSystem starParticles = (Instantiate(starsPrefab) as GameObject).GetComponent<ParticleSystem>();
+        activeStarParticles = starParticles;
         starParticles.gameObject.name = "prize particles";
         starParticles.transform.position = burst.transform.position;
         starParticles.Play();
