@@ -598,6 +598,9 @@ public class BingoGameControl : MonoBehaviour, IBingoEventListener {
 
 		SceneSingleton<BingoEventManager>.Instance.TriggerEvent(new BingoGameStartEvent());
 		SceneSingleton<BingoEventManager>.Instance.TriggerEvent(new BingoPlayAudioEvent("LetsPlayBingo"));
+		if (activityIndicator) {
+			activityIndicator.SetActive(false);
+		}
 		inputBlocker.SetActive(false);
 	}
 	
