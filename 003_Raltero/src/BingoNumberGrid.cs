@@ -430,6 +430,8 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
                 verticalChoices.Add(i);
             }
         }
+        if (verticalChoices.Count < 1)
+            lineTypeChoices.Remove(2);
 
         // Each pass picks a distinct line; a type is dropped from lineTypeChoices once all its
         // lines are used.
@@ -457,11 +459,9 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
                     }; 
 
                     diagonalChoices.RemoveAt(tempIndex);
-                    // RemoveAt(0) is the diagonal entry only while it is still first in the list;
-                    // once another type has been removed first, these indices shift and a
-                    // different type gets removed.
+                    // Types are removed by value, since an earlier removal shifts the indices.
                     if(diagonalChoices.Count < 1)
-                        lineTypeChoices.RemoveAt(0);
+                        lineTypeChoices.Remove(0);
                     Debug.LogError("SBS VB: Diagonal Bingo in direction " + tempA + " on " + gameObject.transform.parent.name);
                 break;
                 case 1:
@@ -479,7 +479,7 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
 
                     horizontalChoices.RemoveAt(tempIndex1);
                     if(horizontalChoices.Count < 1)
-                        lineTypeChoices.RemoveAt(1);
+                        lineTypeChoices.Remove(1);
                     Debug.LogError("SBS VB: Horizontal Bingo in row " + (tempB + 1) + " on " + gameObject.transform.parent.name);
                 break;
                 case 2:
@@ -497,7 +497,7 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
 
                     verticalChoices.RemoveAt(tempIndex3);
                     if(verticalChoices.Count < 1)
-                        lineTypeChoices.RemoveAt(2);
+                        lineTypeChoices.Remove(2);
                     Debug.LogError("SBS VB: Vertical Bingo in col " + (tempC + 1) + " on " + gameObject.transform.parent.name);
                 break;
             }
