@@ -394,9 +394,8 @@ public class BingoResultsState : BingoScreenState
 
         gameObject.SetActive(true);
 
-        // The title label is only null-checked on the second branch, so puzzle progression needs
-        // it assigned.
-        if (BingoProgressionManager.Instance != null && BingoProgressionManager.Instance.IsPuzzleProgressionActive)
+        // The title label is optional on either branch.
+        if (BingoProgressionManager.Instance != null && BingoProgressionManager.Instance.IsPuzzleProgressionActive && prizeWinningsTitleLabel != null)
         {
             prizeWinningsTitleLabel.text = "Puzzle Piece Winnings";
         }
