@@ -297,10 +297,10 @@ public class BingoRocketButton : MonoBehaviour, IBingoEventListener
                     }
                 }
             }
-            for (int i = cardCoveredSpots[count]; i < maxNumberOfFireworks; i++)
+            for (int i = cardCoveredSpots[count]; i < maxNumberOfFireworks && cardLocations[count].Count > 0; i++)
             {
-                // With an empty candidate list, Random.Range(0, 0) returns 0 and the indexer
-                // throws.
+                // The loop stops at an empty candidate list, where Random.Range(0, 0) would return 0
+                // and the indexer would throw.
                 int randomIndex = Random.Range(0, cardLocations[count].Count);
                 if (cardLocations[count][randomIndex] != null)
                 {
