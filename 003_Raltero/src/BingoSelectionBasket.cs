@@ -110,7 +110,7 @@ public class BingoSelectionBasket : MonoBehaviour, IBingoEventListener {
         }
         // Shuffle the List
         for(int i = 0; i < ballCount; i++) {
-            int rand = UnityEngine.Random.Range(0, ballCount);
+            int rand = UnityEngine.Random.Range(i, ballCount);
             int swap = ballValues[i];
             ballValues[i] = ballValues[rand];
             ballValues[rand] = swap;
@@ -216,6 +216,10 @@ public class BingoSelectionBasket : MonoBehaviour, IBingoEventListener {
                 // Don't permit doubling up on special balls
                 list[injectPos].IsSpecial = true;
                 list[injectPos].SpecialType = type;
+                i++;
+            }
+            else if(!list.Skip(start).Take(Mathf.Max(end - start, 1)).Any(b => !b.IsSpecial)) {
+                // No free ball is left in range, so this one is not placed
                 i++;
             }
         }

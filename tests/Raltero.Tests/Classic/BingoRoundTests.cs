@@ -31,7 +31,7 @@ namespace Raltero.Tests.Classic
             long wager = BingoWallet.Instance.GetCurrentWager();
             Assert.Equal(BingoScoreCalculator.Instance.cardValue * 2, wager);
 
-            Random.InitState(3); // the cards and the draw come from UnityEngine.Random: this seed gives a bingo
+            Random.InitState(2); // the cards and the draw come from UnityEngine.Random: this seed gives a bingo
             Object.FindObjectOfType<BingoPlayButton>().PlayPressed();
             Assert.True(app.App.RunUntil(() => BingoCardManager.Instance.cardList.All(c => c != null && c.CardNumbers[24] != null), "cards dealt", 5));
             Assert.True(app.App.RunUntil(() => BingoCardManager.Instance.WildMode, "wild ball", 30));
