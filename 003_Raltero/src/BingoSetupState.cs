@@ -60,6 +60,7 @@ public class BingoSetupState : BingoScreenState
     public int targetBetModifier = 20;
     private BingoScoreCalculator scoreCalc;
     private IBalanceModel _balanceModel;
+    private float? calneVelBaseScale;
 
     public int BetIndex
     {
@@ -248,9 +249,10 @@ public class BingoSetupState : BingoScreenState
             {
                 // Assumes calneVelValueLabels has no more entries than bingoMultipliers.
                 long payout = scoreCalc.cardValue * scoreCalc.bingoMultipliers[i];
-                // Scale is read from the first label each time so every label shrinks from the
-                // same base.
-                float prefabScale = calneVelValueLabels[0].transform.localScale.x;
+                // Scale is read from the first label once, before any shrinking, so every label
+                // shrinks from the same base.
+                if (!calneVelBaseScale.HasValue) calneVelBaseScale = calneVelValueLabels[0].transform.localScale.x;
+                float prefabScale = calneVelBaseScale.Value;
                 int stringLength = payout.ToString().Length;
 
                 if (stringLength >= 7)
@@ -260,6 +262,10 @@ public class BingoSetupState : BingoScreenState
                     // by dividing by 9f.
                     float reduceMeType = 1f - (stringLength - 7) / 9f;
                     calneVelValueLabels[i].transform.localScale = Vector3.Scale(new Vector3(prefabScale, prefabScale, 1), new Vector3(reduceMeType, reduceMeType, 0));
+                }
+                else
+                {
+                    calneVelValueLabels[i].transform.localScale = new Vector3(prefabScale, prefabScale, 1);
                 }
                 calneVelValueLabels[i].text                 = FormatNumber(payout);
             }
