@@ -144,9 +144,9 @@ namespace Buffalo
 				_paylinesHighlightPresenter.ShowWinline(line, _winLineCoinFormat);
 			}
 			
-			// The win-tiers presentation is optional, yet it is read whenever the message
-			// presenter exists, so both must be bound together.
-			if (_winLineMessagePresenter != null && !_winTiersPresentation.IsShowingWin)
+			// The win-tiers presentation is optional; when it is not bound, the message
+			// presenter shows every line.
+			if (_winLineMessagePresenter != null && (_winTiersPresentation == null || !_winTiersPresentation.IsShowingWin))
 			{
 				_winLineMessagePresenter.Show(line);
 			}
