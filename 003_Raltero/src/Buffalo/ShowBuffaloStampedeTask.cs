@@ -47,12 +47,17 @@ namespace Buffalo {
             if (baseMultiplier >= _buffaloStampedeExecutor.StampedeThreshold) {
                 // The task completes when the executor raises Completed, not when this method
                 // returns.
-                _buffaloStampedeExecutor.Completed += Complete;
+                _buffaloStampedeExecutor.Completed += OnStampedeCompleted;
                 _buffaloStampedeExecutor.ShowBuffalos(tiles.Count);
             }
             else {
                 Complete();
             }
+        }
+
+        private void OnStampedeCompleted() {
+            _buffaloStampedeExecutor.Completed -= OnStampedeCompleted;
+            Complete();
         }
     }
 }
