@@ -13,6 +13,7 @@ public class CardMovementPhone : MonoBehaviour, IBingoEventListener
 
 	private void Awake()
 	{
+		_startPos = base.transform.localPosition;
 		SceneSingleton<BingoEventManager>.Instance.AddListener(this, "BingoGameResetEvent");
 		SceneSingleton<BingoEventManager>.Instance.AddListener(this, "BingoSwitchCardEvent");
 	}
