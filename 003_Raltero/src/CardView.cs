@@ -159,6 +159,10 @@ public class CardView : MonoBehaviour
 		{
 			winBackgroundFirstDeal.gameObject.SetActive(true);
 		}
+		else
+		{
+			winBackgroundSecondDeal.gameObject.SetActive(true);
+		}
 	}
 
 	private void UpdateAlpha(float p)
