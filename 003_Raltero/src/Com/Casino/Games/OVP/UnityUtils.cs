@@ -245,7 +245,7 @@ namespace Com.Casino.Games.OVP
                 return default(ComponentType);
 
             // see if it is directly below
-            object obj = go.GetComponent<ComponentType>();
+            ComponentType obj = go.GetComponent<ComponentType>();
 
             if (obj == null)
             {
