@@ -104,15 +104,14 @@ namespace com.norvedor.videobingo
         public int getAnticipationIndex(List<List<int>> pattern, List<List<int>> daubData) {
             if ( HasBingoAnticipation( pattern, daubData ) ) {
 
-                int numCols = pattern.Count;
-                int numRows = pattern[0].Count;
+                int numRows = pattern.Count;
+                int numCols = pattern[0].Count;
 
                 for ( int row = 0; row < numRows; row++ ) {
                     for ( int col = 0; col < numCols; col++ ) {
                         if ( pattern[row][col] != -1 && pattern[row][col] != 0 && pattern[row][col] != daubData[row][col] ) {
-                            // The flat index uses numRows as the row stride, so it only matches a
-                            // row-major index when the grid is square.
-                            return row * numRows + col;
+                            // The flat index uses numCols as the row stride, giving a row-major index.
+                            return row * numCols + col;
                         }
                     }
                 }
@@ -122,8 +121,8 @@ namespace com.norvedor.videobingo
         }
 
         private bool HasBingoAnticipation(List<List<int>> pattern, List<List<int>> daubData) {
-            int numCols = pattern.Count;
-            int numRows = pattern[0].Count;
+            int numRows = pattern.Count;
+            int numCols = pattern[0].Count;
 
             int totalNumPatternDaubs = 0;
             int numPatternDaubed = 0;
@@ -149,8 +148,8 @@ namespace com.norvedor.videobingo
         }
 
         public bool IsMatching( List<List<int>> pattern, List<List<int>> daubData ) {
-            int numCols = pattern.Count;
-            int numRows = pattern[0].Count;
+            int numRows = pattern.Count;
+            int numCols = pattern[0].Count;
 
             for ( int row = 0; row < numRows; row++ ) {
                 for ( int col = 0; col < numCols; col++ ) {
