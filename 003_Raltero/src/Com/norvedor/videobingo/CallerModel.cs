@@ -221,8 +221,7 @@ namespace com.norvedor.videobingo
 		}
 
 		/// <summary>
-		/// The string overload raises the remaining count for each added ball, but the JObject
-		/// overload does not.
+		/// Both the string and the JObject overloads raise the remaining count for each added ball.
 		/// </summary>
 		public void LoadExtraBallsData(string data)
 		{
@@ -240,6 +239,7 @@ namespace com.norvedor.videobingo
 			foreach (CallerBall ball in vo.ballsToCall)
 			{
 				ballsToCall.Add(ball);
+				_remainingBalls++;
 			}
 		}
 		
