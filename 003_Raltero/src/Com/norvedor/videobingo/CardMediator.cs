@@ -323,7 +323,7 @@ namespace com.norvedor.videobingo
                         // indices may change the list being iterated.
                         RemoveBingoAnticipationHighlight.Dispatch(new BingoAnticipationVO(cardId, anticipatoryIndex));
                     }
-                    for (int i = 0; i < anticipatoryIndicesForPattern.Count; i++)
+                    for (int i = anticipatoryIndicesForPattern.Count - 1; i >= 0; i--)
                     {
                         bingoResult.removeAnticipationIndex(patternId, anticipatoryIndicesForPattern[i]);
                     }
@@ -440,6 +440,8 @@ namespace com.norvedor.videobingo
                 pauseGameSignal.RemoveListener(OnGamePause);
                 resumeGameSignal.RemoveListener(OnGameResume);
                 onShowMainGame.RemoveListener(OnShowMainGameScreen);
+                onCardsReady.RemoveListener(OnCardsReady);
+                onValidDaub.RemoveListener(OnValidDaub);
                 // This listener is removed for every game type. It was only added in PathFinder
                 // mode.
                 callerPauseStateUpdate.RemoveListener(OnCallerPauseStateUpdate);
