@@ -215,10 +215,8 @@ namespace com.norvedor.videobingo
             collectible_transform.position = imagePos;
             collectible_transform.sizeDelta = new Vector2(fromTransform.rect.width, fromTransform.rect.height);
 
-            // Applies TransformPoint to a world position that is already world space, so endPos is
-            // measured from the destination rather than equal to it.
-            Vector3 endPos = collectibleDestinationTransform.transform.TransformPoint(
-                collectibleDestinationTransform.transform.position);
+            // Uses the destination's world position directly, so endPos equals the destination.
+            Vector3 endPos = collectibleDestinationTransform.transform.position;
             Hashtable args = new Hashtable();
             args["gameObject"] = collectible;
             var speed = 1f;
