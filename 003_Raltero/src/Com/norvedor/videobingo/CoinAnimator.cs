@@ -217,7 +217,7 @@ namespace com.norvedor.videobingo
                     float step = timer / animDuration;
 
                     //Lerp the float value
-                    ulong value = (ulong)Mathf.Lerp(startCount, endCount + 1, step);
+                    ulong value = (ulong)(startCount + ((double)endCount + 1 - startCount) * step);
 
                     //set the string
                     if (myText)
@@ -231,6 +231,11 @@ namespace com.norvedor.videobingo
 
                     //Increase the timer
                     timer += Time.deltaTime;
+                }
+
+                if (myText)
+                {
+                    myText.text = FormatNumber(endCount);
                 }
 
                 // The callback is skipped when no coin object was given, even though counting
@@ -321,7 +326,7 @@ namespace com.norvedor.videobingo
                     float step = timer / animDuration;
 
                     //Lerp the float value
-                    ulong value = (ulong)Mathf.Lerp(startCount, endCount+1, step);
+                    ulong value = (ulong)(startCount + ((double)endCount + 1 - startCount) * step);
 
                     //set the string
                     if (myText)
@@ -333,6 +338,11 @@ namespace com.norvedor.videobingo
 
                     //Increase the timer
                     timer += Time.deltaTime;
+                }
+
+                if (myText)
+                {
+                    myText.text = FormatNumber(endCount);
                 }
 
                 if (flyCoroutine != null)
