@@ -57,9 +57,8 @@ namespace com.norvedor.videobingo
         {
             if (_tween != null && _tween.id > -1)
             {
-                // This cancels tweens by GameObject, but the panel tween runs on popupPanel, which
-                // may be a different object.
-                LeanTween.cancel(gameObject);
+                // This cancels the panel tween by its unique id, whichever object it runs on.
+                LeanTween.cancel(_tween.uniqueId);
                 _tween = null;
             }
         }
