@@ -193,9 +193,9 @@ namespace com.norvedor.videobingo
 					Vector2 normalizedPos = new Vector2(0.12f, 0.97f);
 					RectTransform gameCanvasRect = commonGameObjectRefs.GetRoot().GetComponent<RectTransform>();
 					Vector2 canvasPos = new Vector2(normalizedPos.x * gameCanvasRect.sizeDelta.x - (gameCanvasRect.sizeDelta.x * 0.5f), normalizedPos.y * gameCanvasRect.sizeDelta.y - (gameCanvasRect.sizeDelta.y * 0.5f));
-					// TransformVector scales and rotates but doesn't translate, so the result is
-					// still relative to the parent's origin.
-					Vector2 screenPos = view.transform.parent.TransformVector(canvasPos);
+					// TransformPoint scales, rotates and translates, so the result includes the
+					// parent's position.
+					Vector2 screenPos = view.transform.parent.TransformPoint(canvasPos);
 					PlayFlyCoinAnim(view.coinAnimStartMarker.transform, screenPos);
 				}
 				else
