@@ -9,6 +9,8 @@ namespace com.norvedor.videobingo
 		[HideInInspector]
 		public PlayerModel playerModel;
 
+		private int disableSwipeCallId = -1;
+
 		protected override GameObject GetParentGameObject()
 		{
 			return ReferenceCache.instance.gameObjectRefs.GetMainGame(ConfigModel.DeviceType);
@@ -17,11 +19,11 @@ namespace com.norvedor.videobingo
 		public override void OnShow()
 		{
 			base.OnShow();
-			// Swipe is disabled after 0.5 s instead of at once; the delayed call runs even if the
-			// dialog has closed by then.
-			LeanTween.delayedCall(0.5f, () => {
+			// Swipe is disabled after 0.5 s instead of at once; the delayed call is cancelled when
+			// leaving the first popup.
+			disableSwipeCallId = LeanTween.delayedCall(0.5f, () => {
 				toggleSwipe.Dispatch(false);
-			});
+			}).id;
 		}
 
 		protected override void OnShowNext(string renderType)
@@ -31,6 +33,8 @@ namespace com.norvedor.videobingo
 			// popup.
 			if (dialogIndex == 0)
 			{
+				LeanTween.cancel(disableSwipeCallId);
+				disableSwipeCallId = -1;
 				playerModel.DisableSwipeOnFTUE = false;
 				toggleSwipe.Dispatch(true);
 			}
