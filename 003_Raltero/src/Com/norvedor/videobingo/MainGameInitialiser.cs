@@ -54,10 +54,13 @@ namespace com.norvedor.videobingo
 
             if (!string.IsNullOrEmpty(gameType))
             {
-                // Case-insensitive parse; a name not in E_MAIN_GAME_TYPE throws here and the game
-                // type stays unset.
-                var _gameType = (E_MAIN_GAME_TYPE)Enum.Parse(typeof(E_MAIN_GAME_TYPE), gameType, true);
-                gameModel.mainGameType = _gameType;
+                // Case-insensitive parse; a name not in E_MAIN_GAME_TYPE leaves the game type
+                // unset.
+                E_MAIN_GAME_TYPE _gameType;
+                if (Enum.TryParse(gameType, true, out _gameType))
+                {
+                    gameModel.mainGameType = _gameType;
+                }
             }
         }
 
