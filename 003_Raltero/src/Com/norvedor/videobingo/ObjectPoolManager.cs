@@ -24,6 +24,10 @@ namespace com.norvedor.videobingo
 
         Dictionary<GameObject, bool> _availability;
 
+        Dictionary<string, GameObject> _prefabs;
+
+        bool _resetDone;
+
         private const string COROUTINES_MANAGER_NAME = "com.norvedor.videobingo.ObjectPoolManager";
         
         /// <summary>
@@ -52,6 +56,7 @@ namespace com.norvedor.videobingo
         {
             _pool = new Dictionary<string, List<GameObject>>();
             _availability = new Dictionary<GameObject, bool>();
+            _prefabs = new Dictionary<string, GameObject>();
         }
 
         IEnumerator ResetAll()
@@ -61,9 +66,13 @@ namespace com.norvedor.videobingo
             {
                 foreach (GameObject go in pair.Value)
                 {
-                    go.SetActive(false);
+                    if (_availability[go])
+                    {
+                        go.SetActive(false);
+                    }
                 }
             }
+            _resetDone = true;
         }
 
         /// <summary>
@@ -76,6 +85,7 @@ namespace com.norvedor.videobingo
             if (!_pool.ContainsKey( identifier ))
             {
                 _pool[identifier] = new List<GameObject>();
+                _prefabs[identifier] = prefab;
             }
 
             //Create number of gameobjects specified by starting count
@@ -113,7 +123,7 @@ namespace com.norvedor.videobingo
                 }
 
                 // we don't have any available, so lets make a new one
-                GameObject newPrefab = pool[0];
+                GameObject newPrefab = _prefabs[identifier];
                 GameObject newInstance = AddNew(identifier, newPrefab);
 
                 // update the availability of that new item to false
@@ -182,6 +192,11 @@ namespace com.norvedor.videobingo
             // manage the parent & position
             newInstance.transform.parent = this.transform;
             newInstance.transform.localPosition = Vector3.zero;
+
+            if (_resetDone)
+            {
+                newInstance.SetActive( false );
+            }
 
             // return the new instance
             return newInstance;
