@@ -190,8 +190,9 @@ namespace com.norvedor.videobingo
         }
 
         /// <summary>
-        /// The game is paused and main-game input is turned off even when the claim fails; only the
-        /// success branch schedules the animation whose callback turns them back on.
+        /// The game is paused and main-game input is turned off for any claim result; on success the
+        /// animation callback turns them back on, and on failure they are turned back on once no
+        /// dialog is open, and the next bingo may claim again.
         /// </summary>
         private void OnJackpotClaimed(bool success, long tokens, string tier)
         {
@@ -200,7 +201,7 @@ namespace com.norvedor.videobingo
 
             if(success)
             {
-                long myWinnerValue = (long)(tokens * 1f);
+                long myWinnerValue = tokens;
                 CoroutineManager.StartCoroutine(COROUTINE_MANAGER_NAME, view.ShowMyJackpotWin(myWinnerValue));
 
                 AnimationManager animationManager = ReferenceCache.instance.gameObjectRefs.GetAnimationManager();
@@ -216,6 +217,12 @@ namespace com.norvedor.videobingo
                 
                 resultsModel.JackpotWinnings += myWinnerValue;
                 jackpotWonSignal.Dispatch(myWinnerValue, tier);
+            }
+            else
+            {
+                vbJackpotConfig.hasWon = false;
+                OnPlayBingoAnimation.AddListener(CheckForJackpotWin);
+                CoroutineManager.StartCoroutine(COROUTINE_MANAGER_NAME, CheckToResumeGame());
             }
         }
 
@@ -247,7 +254,7 @@ namespace com.norvedor.videobingo
         {
             if (lastWinner == null || vbJackpotConfig.hasWon) return;
 
-            long value = (long)(lastWinner.Value * 1f);
+            long value = lastWinner.Value;
             // First names are cut to 7 characters and shown over the last initial. Example:
             // "Christopher" with "S" gives "Christ" + newline + "S.". With no first name,
             // DefaultPlayerName is shown.
