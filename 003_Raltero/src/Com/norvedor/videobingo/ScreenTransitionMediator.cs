@@ -95,6 +95,7 @@ namespace com.norvedor.videobingo {
 				metaGamePrefabLoadedSignal.RemoveAllListeners();
 
 				onMainGameActiveSignal.RemoveListener(OnMainGameActive);
+				hideLoadingScreen.RemoveListener(OnHideLoadScreen);
 
 				base.Cleanup();
 			} catch (Exception e) {
