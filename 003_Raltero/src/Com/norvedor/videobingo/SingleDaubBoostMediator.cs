@@ -291,8 +291,9 @@ namespace com.norvedor.videobingo
                 }
                 else
                 {
-                    // A null result resumes the game but leaves the view button non-interactable.
+                    // A null result resumes the game and makes the view button interactable again.
                     VBLog.LogHandledException(new Exception("[SingleDaubBoostMediator]: SingleDaubBoostData Response HasException"));
+                    view.SetButtonInteractable(true);
                     toggleInteraction.Dispatch(new InteractionVO(UIConstants.MAIN_GAME, true));
                     resumeGameSignal.Dispatch(ENUM_PAUSE_TYPE.PURCHASING);
                 }
