@@ -199,7 +199,7 @@ namespace com.norvedor.videobingo
                 particleBurst.transform.localPosition = Vector3.zero;
             }
 
-            yield return new WaitForSeconds(2f);
+            yield return new WaitForSeconds(Mathf.Min(particleBurstDelay, _currentAnimDuration));
 
             // Cleared after the call so the callback runs only once per Play.
             if (_animationCompleteCallback != null)
