@@ -121,7 +121,7 @@ namespace com.norvedor.videobingo
                                     // Destroy is deferred until the end of the frame, so the
                                     // GetComponents call below may still return the destroyed
                                     // components in this frame.
-                                    UnityEngine.Object.Destroy(go.GetComponent<Outline>());
+                                    UnityEngine.Object.Destroy(outlines[outlines.Length - 1 - x]);
                                 }
 
                                 outlines = go.GetComponents<Outline>();
