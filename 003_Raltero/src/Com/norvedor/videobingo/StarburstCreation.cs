@@ -21,7 +21,7 @@ namespace com.norvedor.videobingo
             for ( int i = 0; i < count; i++ )
             {
                 shurikenEmitters[i].transform.localEulerAngles = new Vector3( 0, 0, rotation + slice * i );
-                shurikenEmitters[i].startRotation = slice * i - slice / 2;
+                shurikenEmitters[i].startRotation = ( slice * i - slice / 2 ) * Mathf.Deg2Rad;
             }
         }
 
