@@ -98,8 +98,8 @@ namespace com.norvedor.videobingo
         public static T[] GetComponentsInParentFromRoot<T>(GameObject gameObject, bool includeInactive = false, int count = 0) where T : MonoBehaviour
         {
             // Walks up one level per pass, and each pass collects every ancestor of the current
-            // node. The same component can therefore appear several times: for A>B>C starting at
-            // C, B's and A's components are added in the first pass and again in the second.
+            // node. A component already collected in an earlier pass is skipped, so each one
+            // appears only once.
             List<T> returnComponents = new List<T>();
 
             int goId = gameObject.GetInstanceID(); 
@@ -113,7 +113,7 @@ namespace com.norvedor.videobingo
                 foreach(var component in components)
                 {
                     // include the component if only its not in the gameObject that it belongs to
-                    if(component.gameObject.GetInstanceID() != goId)
+                    if(component.gameObject.GetInstanceID() != goId && !returnComponents.Contains(component))
                     {
                         returnComponents.Add(component);
                     }
