@@ -111,9 +111,17 @@ namespace com.norvedor.videobingo
             AudioSource audioSource = GetAvailableSFXAudioSource();
             audioSource.volume = volume;            
 
-            PlaySound(clipName, new Action(()=>{
+            Action restore = new Action(()=>{
                 audioSource.volume = this.defaultVolGame;
-            }));
+            });
+            AudioAsset audioAsset = assetManager.GetAudioAsset(clipName);
+            if(audioAsset == null || audioAsset.clip == null)
+            {
+                Debug.LogError("Clip Not Found " + clipName);
+                restore();
+                return;
+            }
+            PlaySound(audioAsset.clip, volume, restore, audioAsset.ducking);
         }
 
         public void PlaySound(AudioClip audioClip, float volume = 1f, bool loop = false, bool isDucking = false)
@@ -318,14 +326,14 @@ namespace com.norvedor.videobingo
         }
 
         /// <summary>
-        /// Sources added to the pool after the volumes were saved have no entry in sfxVolume, so
-        /// the pool must not grow during ducking for this lookup to stay in range.
+        /// Sources added to the pool after the volumes were saved may have no entry in sfxVolume;
+        /// those keep their current volume.
         /// </summary>
         private void ResetAllClipVolume(AudioClip clip) 
         {
             for(int i = 0; i < sfxAudioSourcePool.Count; i++)
             {
-                if (sfxAudioSourcePool[i].clip != clip) sfxAudioSourcePool[i].volume = this.sfxVolume[i];
+                if (sfxAudioSourcePool[i].clip != clip && i < this.sfxVolume.Count) sfxAudioSourcePool[i].volume = this.sfxVolume[i];
             }
 
             this._AmbientMusic.volume = this.ambientVolume;
@@ -363,6 +371,7 @@ namespace com.norvedor.videobingo
                 {
                     AudioSource newAudioSouce = this._GameSounds.gameObject.AddComponent<AudioSource>();
                     newAudioSouce.volume = this.defaultVolGame;
+                    newAudioSouce.mute = this._GameSounds.mute;
                     newAudioSouce.outputAudioMixerGroup = this.containerManager.GetSFXAudioMixerGroup();
                     sfxAudioSourcePool.Add(newAudioSouce);
                     audioSource = newAudioSouce;
