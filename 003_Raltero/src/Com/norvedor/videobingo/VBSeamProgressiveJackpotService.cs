@@ -59,9 +59,9 @@ namespace com.norvedor.videobingo
 
 		    jackpotTiers = progressiveJackpotService.GetJackpotTiers("video_bingo");
 
-            // Logs the tiers before the null check below. A null list makes string.Join throw
+            // Logs the tiers before the null check below. A null list is logged as empty
             // here.
-            VBLog.LeaveBreadcrumb("Received vb jackpot tiers: [ " + string.Join(", ", jackpotTiers) + " ]");
+            VBLog.LeaveBreadcrumb("Received vb jackpot tiers: [ " + (jackpotTiers != null ? string.Join(", ", jackpotTiers) : "") + " ]");
 
 
             if (jackpotTiers != null && jackpotTiers.Count > 0)
