@@ -134,7 +134,7 @@ namespace com.norvedor.videobingo {
         /// </summary>
         public K_aryTreeNode<T> GetNext() {
             iter++;
-            if (iter < childNodes.Count - 1) {
+            if (iter < childNodes.Count) {
                 return childNodes[iter];
             }
             return null;
