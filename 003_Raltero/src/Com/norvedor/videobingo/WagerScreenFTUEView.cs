@@ -21,7 +21,7 @@ namespace com.norvedor.videobingo
 			{
 				case "timer":
 				Timer timer = new Timer();
-				timer.time = (float)double.Parse(action.value);
+				timer.time = (float)double.Parse(action.value, System.Globalization.CultureInfo.InvariantCulture);
 				timer.callback = ShowNext;
 				timeManager.AddTimer(timer);
 				break;
