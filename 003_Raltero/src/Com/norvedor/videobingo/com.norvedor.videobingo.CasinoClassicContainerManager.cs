@@ -174,8 +174,13 @@ namespace com.norvedor.videobingo
 
         private void TokenBalanceUpdate(long oldValue, long newValue, BalanceType balanceType)
         {
-            // Only the new value is forwarded. Changes of every balance type, credits included, go
-            // through this one token-balance signal.
+            // Only the new value is forwarded. Only token balance changes go through this
+            // token-balance signal.
+            if (balanceType != BalanceType.token)
+            {
+                return;
+            }
+
             ralteroTokenBalanceChangedSignal.Dispatch(newValue);
         }
 
