@@ -49,7 +49,7 @@ namespace com.norvedor.videobingo.meta
         {
             foreach (CollectionSceneView collection in _collections)
             {
-                if (collection.id == id)
+                if (collection != null && collection.id == id)
                 {
                     collection.Unlock();
                 }
@@ -63,7 +63,7 @@ namespace com.norvedor.videobingo.meta
         {
             foreach (CollectionSceneView collection in _collections)
             {
-                if (collection.id == id)
+                if (collection != null && collection.id == id)
                 {
                     return collection.collectionName;
                 }
