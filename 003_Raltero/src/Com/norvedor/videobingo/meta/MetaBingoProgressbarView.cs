@@ -124,9 +124,6 @@ namespace com.norvedor.videobingo.meta
         _tokensSkeletonAnimation.gameObject.SetActive(false);
       }
 
-      // Target time scales with progress, e.g. a 10 second clip at 0.5 ends at 5 seconds.
-      _currTime = (_progressionAnimClip.Duration / 1) * (_progressPercentage);
-
       float flagEndPos = _poleRefInitPos + (pole.rect.height * _progressPercentage);
 
       if (flag != null)
@@ -136,12 +133,14 @@ namespace com.norvedor.videobingo.meta
       if (flagEndPos < _flagInitPos)
         _flagEndPos = _flagStartPos;
 
+      // Target time scales with progress, e.g. a 10 second clip at 0.5 ends at 5 seconds.
       float dTime = (_progressionAnimClip.Duration / 1) * (_progressPercentage);
-      // Since both values equal the same product, this always comes out as zero.
+      // Time left to play from the previous target up to the new one.
       _flagAnimDuration = dTime - _currTime;
 
       if (percentage == 0)
       {
+        _currTime = 0;
         _progressionAnimClip.Apply(_progressionSkeletonAnimation.skeleton, 0, 0, false, null);
         return;
       }
@@ -154,7 +153,7 @@ namespace com.norvedor.videobingo.meta
       float dTime = (_progressionAnimClip.Duration / 1) * (_progressPercentage);
       // Playback runs from the previous target time, so progress only animates forward from where
       // it last stopped.
-      while (_currTime <= dTime)
+      while (_currTime < dTime)
       {
         _lastTime = _currTime;
 
@@ -166,7 +165,7 @@ namespace com.norvedor.videobingo.meta
         _progressionAnimClip.Apply(_progressionSkeletonAnimation.skeleton, _lastTime, _currTime, false, null);
         _progressionSkeletonAnimation.skeleton.UpdateWorldTransform();
         if (flag != null)
-          flag.GetComponent<RectTransform>().localPosition = Vector3.Lerp(_flagStartPos, _flagEndPos, _currTime / dTime);
+          flag.GetComponent<RectTransform>().localPosition = Vector3.Lerp(_flagStartPos, _flagEndPos, 1 - (dTime - _currTime) / _flagAnimDuration);
 
         yield return null;
       }
