@@ -154,9 +154,10 @@ namespace com.norvedor.videobingo.meta
 			}
 			catch (Exception e)
 			{
-				// If this throws before the coroutine starts, the indicator stays on and the
-				// command is never released.
+				// If this throws before the coroutine starts, the result is dispatched as failed so
+				// the indicator is cleared and the command released.
 				VBLog.LogHandledException(new LogException("[MetaGameSaveProgressCommand]: OnCallback: Error", e));
+				CoroutineManager.StartCoroutine(COROUTINES_MANAGER_NAME, DispatchResult(true));
 			}
 		}
 
