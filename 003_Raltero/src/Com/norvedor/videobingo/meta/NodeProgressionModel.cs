@@ -62,7 +62,7 @@ namespace com.norvedor.videobingo.meta
 		/// </summary>
 		public bool IsCurrentNodeUnlocked()
 		{
-			if(SubNodeStatus == null)
+			if(SubNodeStatus == null || SubNodeStatus.Count == 0)
 			{
 				if(CurrentNodeStatus == ENUM_NODE_PROGRESSION_STATUS.INPROGRESS
 				|| CurrentNodeStatus == ENUM_NODE_PROGRESSION_STATUS.UNLOCKED
