@@ -184,8 +184,8 @@ namespace com.norvedor.videobingo.meta
             if (progressionModel.CurrentNode != 0)
             {
                 // Integer division runs before CeilToInt, so the result is already floored; with
-                // levelsPerScreen 5, node 7 gives 7/6 = 1 and node 12 gives 2.
-                return Mathf.CeilToInt(progressionModel.CurrentNode / (progressionModel.screenInfo.levelsPerScreen + 1));
+                // levelsPerScreen 5, node 7 gives 6/5 = 1 and node 11 gives 2.
+                return Mathf.CeilToInt((progressionModel.CurrentNode - 1) / progressionModel.screenInfo.levelsPerScreen);
             }
             return 0;
         }
