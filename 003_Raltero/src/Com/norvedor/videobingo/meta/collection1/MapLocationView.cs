@@ -31,6 +31,7 @@ namespace com.norvedor.videobingo.meta.collection1
 
         bool _isLongPressed;
         bool _isClicked;
+        int _pressCount;
 
         /// <summary>
         /// Static, so they are shared by every location and set once by ProgressionMapMediator; any
@@ -90,10 +91,11 @@ namespace com.norvedor.videobingo.meta.collection1
             ExecuteEvents.ExecuteHierarchy(transform.parent.gameObject, eventData, ExecuteEvents.pointerDownHandler); // Otherwise its hit cans register problems
 
             // Flags are reset on every press; the delayed check is not cancelled on release, so
-            // only _isClicked stops it from firing.
+            // _isClicked stops it from firing, and a check left over from an earlier press is ignored.
             _isLongPressed = false;
             _isClicked = false;
-            LeanTween.delayedCall(LONGPRESS_DURATION, checkLongPress);
+            int pressId = ++_pressCount;
+            LeanTween.delayedCall(LONGPRESS_DURATION, () => { if (pressId == _pressCount) checkLongPress(); });
         }
 
         public void OnPointerEnter(PointerEventData eventData)
