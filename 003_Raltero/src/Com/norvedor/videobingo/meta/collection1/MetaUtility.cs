@@ -85,7 +85,7 @@ namespace com.norvedor.videobingo.meta.collection1
 			{
 				for (int i = 0; i < count; i++) 
 				{
-					int next = rand.Next (i, count - 1);
+					int next = rand.Next (i, count);
 					int temp = result[i];
 					result[i] = result[next];
 					result[next] = temp;
