@@ -487,8 +487,8 @@ namespace com.norvedor.videobingo.meta.collection1
             data.coins = earnedReward;
             // currentPuzzleId already points at the next puzzle after completion, so the finished
             // one is id-1. For example, after puzzle 3 is completed currentPuzzleId is 4 and the
-            // panel uses 3.
-            data.id = metaModel.currentPuzzleId - 1;
+            // panel uses 3. After the final puzzle it is not advanced, so it is used as is.
+            data.id = metaModel.metagameComplete ? metaModel.currentPuzzleId : metaModel.currentPuzzleId - 1;
             data.message = $"{Utility.FormatNumber((ulong)earnedReward)} Coins";
 
             // Badge lookup compares against currentPuzzleId itself, not id-1. If nothing matches,
@@ -524,10 +524,11 @@ namespace com.norvedor.videobingo.meta.collection1
         }
 
         /// <summary>
-        /// Unlike OnMetaFTUEPopupClosed, this handler does not remove its listener.
+        /// Like OnMetaFTUEPopupClosed, this handler removes its listener.
         /// </summary>
         void OnMilestonePopupClosed()
         {
+            onFTUEPopupClosed.RemoveListener(OnMilestonePopupClosed);
             DisplayMetaTilePuzzle(0.5f);
         }
 
