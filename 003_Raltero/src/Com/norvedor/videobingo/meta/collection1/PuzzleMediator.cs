@@ -230,7 +230,7 @@ namespace com.norvedor.videobingo.meta.collection1
 		}
 
 		/// <summary>
-		/// Only some listeners are removed here; puzzPcGrayed is not among them.
+		/// Removes the listeners added in OnInit.
 		/// </summary>
 		public override void Cleanup()
 		{
@@ -240,6 +240,7 @@ namespace com.norvedor.videobingo.meta.collection1
 				puzzInit.RemoveListener(OnPuzzInit);
 				showPuzzle.RemoveListener(OnShowPuzzlePanel);
 				pieceResponsive.RemoveListener(SetPieceResponsiveness);
+				puzzPcGrayed.RemoveListener(SetPieceGrayed);
 				swapSignal.RemoveListener(OnSwapSignal);
 				view.Closed.RemoveListener(OnClosed);
 				view.AnimationComplete.RemoveListener(OnSwapComplete);
