@@ -21,9 +21,10 @@ namespace com.norvedor.videobingo.meta.collection1
 		private void OnCallback(VBCollectionSessionState result)
 		{
 			VBLog.LeaveBreadcrumb("[UpdateMetaCollectionSessionStateCommand]: Response : " + JsonConvert.SerializeObject(result));
-			// result is used after this call with no null check, so a failed request throws on the
-			// next line.
+			// A failed request is reported through OnSessionDataReceived and nothing further is read.
 			OnSessionDataReceived(result == null, result);
+			if (result == null)
+				return;
 			//set bingo number required count
 			collectionsModel.maxRequired = result.GetCollectiblesRequired();
 			UpdateProgressionNodeStatus ( result.miniGameSpinParams.levelStatus);
