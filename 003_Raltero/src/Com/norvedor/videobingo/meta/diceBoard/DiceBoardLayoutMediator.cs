@@ -218,9 +218,9 @@ namespace com.norvedor.videobingo.meta.diceBoard {
         }
 
         private void RemoveTween() {
-            // Cancels every tween on this mediator's object, not only the stored one.
+            // Cancels every tween on the character's object, not only the stored one.
             if (tween != null && tween.id > -1) {
-                LeanTween.cancel(gameObject);
+                LeanTween.cancel(view.NPCAnim.gameObject);
                 tween = null;
             }
         }
