@@ -40,6 +40,8 @@ namespace com.norvedor.videobingo.meta.diceBoard
                     saveSpinParams.currentNodeComplete = false;
                     saveSpinParams.isSubLevelComplete = false;
                     
+                    saveSpinParams.doSaveData = true;
+                    
                     if (saveSpinParams.saveData == null)
                         saveSpinParams.saveData = new MetaDiceBoardSaveData();
                         
