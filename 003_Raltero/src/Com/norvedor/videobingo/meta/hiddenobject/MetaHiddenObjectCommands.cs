@@ -139,7 +139,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 		    }
 		    else
 		    {
-		        ProcessNodeComplete<MetaPathFinderMiniGameRoot, MetaPathFinderSpinResultVO, MetaHiddenObjectMiniGameSpinParams>(root, OnCallbackPvt, true);
+		        ProcessNodeComplete<MetaPathFinderMiniGameRoot, MetaPathFinderSpinResultVO, MetaPathFinderMiniGameSpinParams>(root, OnCallbackPvt, true);
 		    }
 
 			VBLog.LeaveBreadcrumb("[OnMetaPathFinderNodeCompletionCommand]: Request : " + JsonConvert.SerializeObject(root));
