@@ -131,18 +131,18 @@ namespace com.norvedor.videobingo.meta.hiddenobject
                 if (ForeGroundScrollRect != null)
                 {
                     if (canPan == CanPan.No)
-                        MoveForeGround(ForeGroundScrollPos[activeScreen], ForeGroundScrollPos[screenIndex / (screens.Count / ForeGroundScreens.Count)], 0);
+                        MoveForeGround(ForeGroundScrollPos[activeScreen / (screens.Count / ForeGroundScreens.Count)], ForeGroundScrollPos[screenIndex / (screens.Count / ForeGroundScreens.Count)], 0);
                     else if ((screenIndex - activeScreen == 1) || (activeScreen - screenIndex == 1))
                     {
-                        // On a single step, the foreground only moves when crossing into a group
-                        // start.
-                        if (screenIndex % (screens.Count / ForeGroundScreens.Count) == 0)
-                            MoveForeGround(ForeGroundScrollPos[screenIndex / (screens.Count / ForeGroundScreens.Count) + (activeScreen - screenIndex)],
+                        // On a single step, the foreground only moves when crossing a group
+                        // border.
+                        if (screenIndex / (screens.Count / ForeGroundScreens.Count) != activeScreen / (screens.Count / ForeGroundScreens.Count))
+                            MoveForeGround(ForeGroundScrollPos[activeScreen / (screens.Count / ForeGroundScreens.Count)],
                                            ForeGroundScrollPos[screenIndex / (screens.Count / ForeGroundScreens.Count)], ForegroundScrollDuration);
                     }
                     else
                     {
-                        MoveForeGround(ForeGroundScrollPos[activeScreen],
+                        MoveForeGround(ForeGroundScrollPos[activeScreen / (screens.Count / ForeGroundScreens.Count)],
                              ForeGroundScrollPos[screenIndex / (screens.Count / ForeGroundScreens.Count)], ForegroundScrollDuration);
                     }
                 }
