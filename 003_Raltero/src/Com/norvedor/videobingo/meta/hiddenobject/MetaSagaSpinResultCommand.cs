@@ -225,6 +225,8 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 
 		private void OnMilestonePopupClosed()
 		{
+			onFTUEPopupClosed.RemoveListener(OnMilestonePopupClosed);
+
 			ProcessMetagame(0.5f);
 		}
 
