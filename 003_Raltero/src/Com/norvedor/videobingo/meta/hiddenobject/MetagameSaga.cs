@@ -138,7 +138,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 
 		/// <summary>
 		/// Unbinds the game-local signals before the base cleanup. ShowNodeTooltip is bound in
-		/// BindSignals but not unbound here.
+		/// BindSignals and unbound here as well.
 		/// </summary>
 		public override void UnbindInjections ()
 		{
@@ -147,6 +147,7 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 			container.Unbind<ShowMetaPathFinderRewardPanel> ();
 			container.Unbind<MetaPathFinderRewardPanelClosed> ();
 			container.Unbind<PlaySagaNPCAnimationSignal> ();
+			container.Unbind<ShowNodeTooltip> ();
 			container.Unbind<UpdateSagaNodeInfo> ();
 			container.Unbind<ShowSagaMainNodeAnimSignal> ();
 
