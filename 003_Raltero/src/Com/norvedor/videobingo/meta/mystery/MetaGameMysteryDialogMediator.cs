@@ -191,6 +191,7 @@ namespace com.norvedor.videobingo.meta.mystery
 
 		public void TapToContinue()
         {
+			CoroutineManager.RemoveManager(COROUTINES_MANAGER_NAME);
 			GetMetaDialogInfo();
         }
 
