@@ -142,6 +142,8 @@ namespace com.norvedor.videobingo.meta.mystery
             container.Unbind<MetaGameMysteryDialogCompleted>();
             container.Unbind<ShowHintGlow>();
 			container.Unbind<UpdateCollectibleInfoSignal>();
+			container.Unbind<ShowMysteryLevelRewardPanel>();
+			container.Unbind<MysteryLevelRewardPanelClosed>();
             base.UnbindInjections();
         }
     }
