@@ -95,7 +95,8 @@ namespace com.norvedor.videobingo.meta.mystery
         #region INIT
         public void InitItem()
         {
-            // Added on every InitItem, so repeated inits add duplicate click handlers.
+            // Removed first, so repeated inits keep a single click handler.
+            view.button.onClick.RemoveListener(OnItemClicked);
             view.button.onClick.AddListener(OnItemClicked);
             view.SetItemSprite(assetManager.References.GetRoomObjectById(mysteryModel.RoomId, view.ItemID));
             UpdateStatus();
