@@ -145,6 +145,7 @@ namespace com.norvedor.videobingo.meta.race
 
         void OnNPCDrinkAnimComplete(Spine.AnimationState state, int trackIndex, int loopCount)
         {
+            state.Complete -= OnNPCDrinkAnimComplete;
             PlayNPCAnim(view.collectibleAnim, "Idle", false);
             InitializeNpcPosition();
         }
@@ -288,8 +289,9 @@ namespace com.norvedor.videobingo.meta.race
                 skeletonAnimation.state.ClearTracks();
                 if (callback != null)
                 {
-                    // The handler stays subscribed to Complete and is never removed here, so it
-                    // also fires for later animations on the same state.
+                    // The handler is subscribed to Complete once; the handler itself removes it
+                    // when it fires.
+                    skeletonAnimation.state.Complete -= callback;
                     skeletonAnimation.state.Complete += callback;
                 }
 
