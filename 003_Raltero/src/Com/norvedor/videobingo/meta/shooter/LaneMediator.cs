@@ -288,6 +288,8 @@ namespace com.norvedor.videobingo.meta.shooter
 				spawnZombie.RemoveListener(SpawnZombie);
 				onZombieHitSignal.RemoveListener(OnZombieHit);
 				onZombieMissSignal.RemoveListener(OnZombieMiss);
+				onLevelComplete.RemoveListener(OnWaveComplete);
+				killZombie.RemoveListener(KillZombie);
 				
 				base.Cleanup();
 			}
