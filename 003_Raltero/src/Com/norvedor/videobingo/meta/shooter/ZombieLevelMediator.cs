@@ -343,6 +343,8 @@ namespace com.norvedor.videobingo.meta.shooter
 			{
 				base.Cleanup();
 				killZombie.RemoveListener(OnZombieKilled);
+				showZombieLevel.RemoveListener(OnInitializeZombieLevel);
+				onClickSignal.RemoveListener(OnClick);
 			}
 			catch (Exception e)
 			{
