@@ -18,7 +18,7 @@ namespace com.norvedor.videobingo.meta.shooter
 		}
 
 		private ZombieTrapView _view;
-		private const string COROUTINES_MANAGER_NAME = "com.norvedor.videobingo.meta.shooter.ZombieTrapMediator";
+		private readonly string COROUTINES_MANAGER_NAME = "com.norvedor.videobingo.meta.shooter.ZombieTrapMediator" + System.Guid.NewGuid().ToString("N");
 		private bool isVisible;
 		private float showTimer;
 		private float respawnTimer;
