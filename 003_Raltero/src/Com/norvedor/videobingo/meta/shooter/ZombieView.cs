@@ -27,6 +27,7 @@ namespace com.norvedor.videobingo.meta.shooter
 		/// </summary>
 		List<SpriteRenderer> meterUnits = new List<SpriteRenderer>();
 		private const string COROUTINES_MANAGER_NAME = "com.norvedor.videobingo.meta.shooter.ZombieView";
+		private string CoroutinesManagerName { get { return COROUTINES_MANAGER_NAME + GetInstanceID(); } }
 
 		private string sortingLayer = "Default";
 		private int sortingOrder = 1;
@@ -40,7 +41,7 @@ namespace com.norvedor.videobingo.meta.shooter
 		{
 			try
 			{
-				CoroutineManager.RemoveManager(COROUTINES_MANAGER_NAME);
+				CoroutineManager.RemoveManager(CoroutinesManagerName);
 				_BitFull = null;
 				_BitEmpty = null;
 				zombieAnim = null;
@@ -145,7 +146,7 @@ namespace com.norvedor.videobingo.meta.shooter
 
 		public virtual void PlayDead()
 		{
-			CoroutineManager.StartCoroutine(COROUTINES_MANAGER_NAME, UpdateHealthAnim());
+			CoroutineManager.StartCoroutine(CoroutinesManagerName, UpdateHealthAnim());
 		}
 
 		IEnumerator UpdateHealthAnim()
