@@ -25,7 +25,8 @@ namespace com.norvedor.videobingo
             Destroy( assetRefs );
             assetRefs = null;
 
-            ReferenceCache.instance = null;
+            if (ReferenceCache.instance == this)
+                ReferenceCache.instance = null;
 
             Resources.UnloadUnusedAssets();
         }
