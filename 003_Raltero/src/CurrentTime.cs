@@ -18,7 +18,7 @@ public class CurrentTime : MonoBehaviour
     public static CurrentTime Inst;
     public string devUrl = "https://staging.time-service.example/facebook/rest/api/liveOps/currenttime";
     public string prodUrl = "https://time-service.example/facebook/rest/api/liveOps/currenttime";
-    public string url { get { return devUrl; } }
+    public string url { get { return Debug.isDebugBuild ? devUrl : prodUrl; } }
     private readonly DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     public bool syncInProgress = false;
     private float timeOut = 15f;
