@@ -184,9 +184,9 @@ namespace Diamond {
                 yield return wait;
                 FlyCoin(coin);
             }
-            // Raised right after the last coin launches, not when it lands; invoked without a null
-            // check, so a subscriber must exist.
-            CoinsSpawned.Invoke();
+            // Raised right after the last coin launches, not when it lands; skipped when nothing
+            // has subscribed.
+            CoinsSpawned?.Invoke();
         }
 
         void FlyCoin(GameObject go) {
