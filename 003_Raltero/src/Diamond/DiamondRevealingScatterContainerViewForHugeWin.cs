@@ -64,6 +64,7 @@ namespace Diamond
             revealingScatterFactory = factory;
             backgroundParticlesFactory = backgroundParticlesViewFactory;
             this.revealingScatterContainerPM = revealingScatterContainerPM;
+            this.revealingScatterVO = revealingScatterVO;
             this.revealingScatterContainerPM.ShowAnim += OnShowAnim;
             this.revealingScatterContainerPM.RevealScatter += OnRevealScatter;
             darkOverlayViewFactory = darkOverlayView;
