@@ -43,6 +43,12 @@ namespace Diamond
 
         private void OnDestroy()
         {
+            if (tween != null)
+            {
+                ticker.SecondsTicked -= tween.Update;
+                tween.Completed -= OnTweenCompleted;
+                tween = null;
+            }
             // Clearing the events drops any listeners still attached when the object is destroyed
             // mid-sequence.
             ScatterInPosition = null;
