@@ -139,7 +139,12 @@ namespace Diamond
             foreach (var paylineData in allPaylines.Values)
             {
                 paylineData.winline.SetActive(false);
+                if (paylineData.winAmount != null)
+                {
+                    paylineData.winAmount.gameObject.SetActive(false);
+                }
             }
+            showingPaylines.Clear();
         }
 
         public void ShowAllPaylinesDeferred()
