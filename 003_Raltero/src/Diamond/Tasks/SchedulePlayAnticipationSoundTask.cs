@@ -46,9 +46,9 @@ namespace Diamond.Tasks
 
         public override void Execute()
         {
-            // The end index is clamped to the reel count minus one. With 5 reels and an end of 9,
-            // reel indices 1..4 are used, so the zero-based fifth reel never gets a callback.
-            int lastIndex = Mathf.Min(endReelIndex, reelsModel.GetNumberOfReels() - 1);
+            // The end index is clamped to the reel count. With 5 reels and an end of 9,
+            // reel indices 1..5 are used, so every reel up to the last gets a callback.
+            int lastIndex = Mathf.Min(endReelIndex, reelsModel.GetNumberOfReels());
 
             for (int i = startReelIndex; i <= lastIndex; i++)
             {
