@@ -73,10 +73,10 @@ namespace Diamond
 
             movingTiles.Clear();
 
-            onComplete?.Invoke();
-            // Cleared after the call, so a callback that starts a new move has its own onComplete
-            // replaced by this null.
+            Action callback = onComplete;
+            // Cleared before the call, so a callback that starts a new move keeps its own onComplete.
             onComplete = null;
+            callback?.Invoke();
         }
 
         private IEnumerator DoMovingTiles(float moveDuration, float stayDuration)
