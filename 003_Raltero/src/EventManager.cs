@@ -89,10 +89,13 @@ public class EventManager : SceneSingleton<EventManager>
             // get local reference to current trigger count
             _triggering++;
             int i = _triggering;
-            for (int e = 0; e < list.Count && _triggering >= i; e++)
+            // Walks a copy, so callbacks that register or remove responders do not shift the
+            // walk; a responder removed before its turn is skipped.
+            List<EventResponder> snapshot = new List<EventResponder>(list);
+            for (int e = 0; e < snapshot.Count && _triggering >= i; e++)
             {
-                if (list[e].Callback != null)
-                    list[e].Callback(param);
+                if (snapshot[e].Callback != null && list.Contains(snapshot[e]))
+                    snapshot[e].Callback(param);
             }
 
             if (_triggering == i)
