@@ -54,7 +54,7 @@ namespace Games.ScriptsOnly.Scripts.Features.DoubleWheel
         {
             // Scales to the bet with 40 as the base. For example, 10 at a bet of 200 gives 10 *
             // 200 / 40 = 50. The multiplication comes first so that precision is kept.
-            return _doubleWheelConfigVo.multiplierWheelValues.Select(x => x * _betModel.CurrentTotalBet / 40L).ToList();
+            return _doubleWheelConfigVo.wofWheelValues.Select(x => x * _betModel.CurrentTotalBet / 40L).ToList();
         }
     }
 }
