@@ -78,6 +78,7 @@ namespace Games.ScriptsOnly.Scripts.Features.MultiPointer
         public void Reset()
         {
             _animator.SetTrigger(TRIGGER_RESET);
+            _animator.SetBool(BOOL_RED, false);
             _canClick = false;
             IsSelected = false;
         }
