@@ -117,6 +117,8 @@ namespace Games.ScriptsOnly.Scripts.Features.PrizeEnvelopes
             EnvelopePrizeEntry = null;
             IsRevealed = false;
             IsClickDisabled = true;
+            var animator = GetComponent<Animator>();
+            animator.SetTrigger(TRIGGER_RESET);
         }
 
         private void ResetPosition()
