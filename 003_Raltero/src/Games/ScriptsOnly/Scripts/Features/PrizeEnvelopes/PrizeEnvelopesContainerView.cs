@@ -68,20 +68,23 @@ namespace Games.ScriptsOnly.Scripts.Features.PrizeEnvelopes
                     continue;
                 }
 
-                // A new handler is added each time and never removed, so handlers from earlier
-                // rounds fire again in later rounds.
-                prizeEnvelopeView.OnTweenCompleted += () =>
-                {
-                    completedTweens++;
-                    // Waits for exactly three tweens, which matches the group size of three picked
-                    // in StartPrizeEnvelopesTask.
-                    if (completedTweens == 3)
-                    {
-                        OnTweensComplete();
-                    }
-                };
+                // The handler is removed before it is added, so each envelope holds it at most once
+                // across rounds.
+                prizeEnvelopeView.OnTweenCompleted -= OnEnvelopeTweenCompleted;
+                prizeEnvelopeView.OnTweenCompleted += OnEnvelopeTweenCompleted;
                 prizeEnvelopeView.StartTween(TweenTarget.position, TweenDuration);
                 prizeEnvelopeView.Fade();
+            }
+        }
+
+        private void OnEnvelopeTweenCompleted()
+        {
+            completedTweens++;
+            // Waits for exactly three tweens, which matches the group size of three picked
+            // in StartPrizeEnvelopesTask.
+            if (completedTweens == 3)
+            {
+                OnTweensComplete();
             }
         }
 
