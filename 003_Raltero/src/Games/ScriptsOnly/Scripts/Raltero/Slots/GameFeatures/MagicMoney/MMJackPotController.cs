@@ -59,9 +59,16 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.MagicMoney
         public void Init(IBetModel betModel)
         {
             _betModel = betModel;
-            // The handler is subscribed and never removed, so it keeps running as long as the bet
-            // model lives.
+            // The handler is subscribed here and removed when this object is destroyed.
             _betModel.Updated += OnBetChanged;
+        }
+
+        private void OnDestroy()
+        {
+            if (_betModel != null)
+            {
+                _betModel.Updated -= OnBetChanged;
+            }
         }
 
         private void Start()
