@@ -23,6 +23,7 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
         private ISpinScheduler _spinScheduler;
         private AnimationDrivenAudioConfiguration _configuration;
         private Coroutine animCoroutuine ;
+        private Dictionary<int, Coroutine> reelCoroutines = new Dictionary<int, Coroutine>();
 
         /// <summary>
         /// Not read anywhere here.
@@ -134,8 +135,9 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
 
         public void AnimateReel(int reelNo)
         {
-            // Only the last coroutine is kept, so StopAnimation can stop only the most recent one.
+            // Each reel's coroutine is kept, so StopAnimation stops the one for that reel.
             animCoroutuine = StartCoroutine(AnimationSequenceDelay(reelNo));
+            reelCoroutines[reelNo] = animCoroutuine;
         }
 
         private IEnumerator AnimationSequenceDelay(Int32 reelNo)
@@ -222,7 +224,15 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
             hotReelsList.Remove(reelNo);
             // Resetting count makes the next reel start from a 1.2-second delay again.
             count = 0;
-            StopCoroutine(animCoroutuine);
+            Coroutine reelCoroutine;
+            if (reelCoroutines.TryGetValue(reelNo, out reelCoroutine))
+            {
+                if (reelCoroutine != null)
+                {
+                    StopCoroutine(reelCoroutine);
+                }
+                reelCoroutines.Remove(reelNo);
+            }
         }
     }
 }
