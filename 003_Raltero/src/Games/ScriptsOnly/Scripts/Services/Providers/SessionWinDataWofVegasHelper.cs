@@ -55,7 +55,7 @@ namespace Games.ScriptsOnly.Scripts.Services.Providers
             else if (HasGameSpecificValue(WofVegasValues.PRIZE_ENVELOPES.ToString()))
                 return GetBonusWin(WofVegasValues.PRIZE_ENVELOPES);
             else
-                return _sessionWinDataProvider.TotalSessionWin;
+                return 0;
         }
 
         private bool HasGameSpecificValue(string paramName)
