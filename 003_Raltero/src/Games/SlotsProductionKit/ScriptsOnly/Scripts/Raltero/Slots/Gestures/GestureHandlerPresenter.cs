@@ -33,13 +33,17 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.Gestures
         }
 
         /// <summary>
-        /// Clears the tap listeners, then raises OnSwipeDown to whoever is still subscribed.
+        /// Clears all gesture listeners without raising any event.
         /// </summary>
         public void Dispose()
         {
             OnTap = null;
-            if (OnSwipeDown != null)
-                OnSwipeDown();
+            OnSwipeDown = null;
+            OnSwipeLeft = null;
+            OnSwipeUp = null;
+            OnSwipeRight = null;
+            OnCurve = null;
+            OnComplete = null;
         }
 
         public void NotifyUserSwipeRight()
