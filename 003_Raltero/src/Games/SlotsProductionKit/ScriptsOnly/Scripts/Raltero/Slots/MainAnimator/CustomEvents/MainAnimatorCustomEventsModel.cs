@@ -45,15 +45,16 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.MainAnimato
 		}
 		
 		/// <summary>
-		/// Fires once: the handler unsubscribes and drops the callback after invoking it.
+		/// Fires once: the handler unsubscribes and drops the callback before invoking it.
 		/// </summary>
 		private void OnExitWithName(string eventName)
 		{
-			// The callback runs before the entry is removed, so subscribing again to the same name
-			// from inside it throws on Add.
-			_callbacks[eventName].Invoke();
+			// The entry is removed before the callback runs, so the callback may subscribe again
+			// to the same name.
+			var callback = _callbacks[eventName];
 			_events[eventName].OnExitWithName -= OnExitWithName;
 			_callbacks.Remove(eventName);
+			callback.Invoke();
 		}
 
 		public void SubscribeToEventOnEntry(string eventName, Action complete)
@@ -75,9 +76,10 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.MainAnimato
 		
 		private void OnEnterWithName(string eventName)
 		{
-			_callbacks[eventName].Invoke();
+			var callback = _callbacks[eventName];
 			_events[eventName].OnEnterWithName -= OnEnterWithName;
 			_callbacks.Remove(eventName);
+			callback.Invoke();
 		}
 		
 		/// <summary>
