@@ -27,13 +27,6 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.Reels.Tasks
         private bool _shouldReplacePreviousSymbols;
         private bool _shouldReplaceFollowingSymbols;
 
-        /// <summary>
-        /// Fixed padding of five positions used both after each written window and at the end of
-        /// each reel.
-        /// </summary>
-        private readonly int OFFSET = 5;
-        
-
         public ReplaceReelsWithRandomMathResults(IReelsModel reelsModel, ISpinDataProvider spinDataProvider, [InjectOptional] RandomMathModelConfigVO randomMathModelConfigVo,string symbolIdToReplaceWith, int numberOfSymbolsToReplace, bool shouldReplacePreviousSymbols, bool shouldReplaceFollowingSymbols){
             _reelsModel = reelsModel;
             _spinDataProvider = spinDataProvider;
@@ -76,7 +69,7 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.Reels.Tasks
 
                 if (_shouldReplaceFollowingSymbols) {
                     // symbolNumber here equals the column length, which is relative to the grid.
-                    // The five padding symbols are written starting from that index, not from the
+                    // The padding symbols are written starting from that index, not from the
                     // stop.
                     ReplaceFollowingSymbolsOfReelsModel(symbolNumber, index);
                 }
@@ -91,7 +84,7 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.Reels.Tasks
         }
         
         private void ReplaceFollowingSymbolsOfReelsModel(int symbolIndex, int reelNumber) {
-            for (int number = symbolIndex; number < symbolIndex + OFFSET; number++) {
+            for (int number = symbolIndex; number < symbolIndex + _numberOfSymbolsToReplace; number++) {
                 _reelsModel.ReplaceSymbolInReel(reelNumber, number, _symbolIdToReplaceWith);
             }
         }
@@ -99,9 +92,9 @@ namespace Games.SlotsProductionKit.ScriptsOnly.Scripts.Raltero.Slots.Reels.Tasks
         private void ReplaceLastSymbolsOfReelsModel() {
             for (int reel = 0; reel < _reelsModel.GetNumberOfReels(); reel++) {
                 for (int symbolNumber = 0; symbolNumber < _reelsModel.GetNumberOfSymbolsOnReel(reel); symbolNumber++) {
-                    // Only the last OFFSET-1 positions match. Example: on a reel of 20 symbols,
-                    // indices 16 to 19 are replaced.
-                    if (symbolNumber > _reelsModel.GetNumberOfSymbolsOnReel(reel) - OFFSET) {
+                    // Only the last NumberOfSymbolsToReplace-1 positions match. Example: with five
+                    // on a reel of 20 symbols, indices 16 to 19 are replaced.
+                    if (symbolNumber > _reelsModel.GetNumberOfSymbolsOnReel(reel) - _numberOfSymbolsToReplace) {
                         _reelsModel.ReplaceSymbolInReel(reel, symbolNumber, _symbolIdToReplaceWith);
                     }
                 }
