@@ -95,10 +95,10 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker.Metrics
         public ulong Base { get; protected set; }
         public virtual ulong Current { get; protected set; }
         /// <summary>
-        /// Unsigned arithmetic: if Current falls below Base, for example after Set, this wraps
-        /// around to a huge number instead of going negative.
+        /// Unsigned arithmetic: if Current falls below Base, for example after Set, this is
+        /// reported as 0.
         /// </summary>
-        public ulong Delta { get { return Current - Base; } }
+        public ulong Delta { get { return Current >= Base ? Current - Base : 0ul; } }
         public bool Changed { get { return ((Base == Current) == false); } }
 
         public void Commit()
@@ -114,7 +114,7 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker.Metrics
         public void Add(MetricValue other)
         {
             Validation.CheckNotNull(other, "other");
-            Add(other.Current);
+            Current = Current + other.Current;
         }
 
         public void Add(int amount)
