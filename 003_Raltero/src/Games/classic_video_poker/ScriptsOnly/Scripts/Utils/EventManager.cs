@@ -71,9 +71,10 @@ public class EventManager : SceneSingleton<EventManager>
             int myTriggeringValue = _triggering;
 
             // calls the functions in the order specified in the event list.
-            for (int i = 0; i < eventList.Count && _triggering >= myTriggeringValue; i++)
-                if (eventList[i].Callback != null)
-                    eventList[i].Callback(param);
+            EventResponder[] responders = eventList.ToArray();
+            for (int i = 0; i < responders.Length && _triggering >= myTriggeringValue; i++)
+                if (responders[i].Callback != null && eventList.Contains(responders[i]))
+                    responders[i].Callback(param);
 
             // After a halt the counter was already decremented, so it is only lowered here when
             // nobody halted, keeping the depth balanced.
