@@ -219,9 +219,9 @@ public static class UnityUtils
         if (go == null)
             return default(ComponentType);
 
-        // Held as object so a missing component stays null in the loop test; returns the nearest
-        // match walking up from go.
-        object component = go.GetComponent<ComponentType>();
+        // Held as ComponentType so Unity's null test treats a missing component as null; returns
+        // the nearest match walking up from go.
+        ComponentType component = go.GetComponent<ComponentType>();
         if (component == null)
         {
             for (var parent = go.transform.parent; parent != null && component == null; parent = parent.parent)
