@@ -81,10 +81,13 @@ namespace IxnoLio
                 // responders of this trigger are skipped.
                 for( int i=0; i<eList.Count && _triggering >= tThen; i++ )
                 {
-                    if (eList[i].Callback != null)
+                    var responder = eList[i];
+                    if (responder.Callback != null)
                     {
-                        eList[i].Callback( param );
+                        responder.Callback( param );
                     }
+                    int now = eList.IndexOf( responder );
+                    i = now != -1 ? now : i - 1;
                 }
                 // Decrements only when nothing halted, since a halt has already taken the counter
                 // back down.
