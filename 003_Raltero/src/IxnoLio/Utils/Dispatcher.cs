@@ -19,8 +19,12 @@ public class Dispatcher : SceneSingleton<Dispatcher>
 		{
 			// The queue is copied and cleared first, so actions queued while these run, or
 			// re-queued below, wait for the next frame instead of running in this loop.
-			Queue<DispatcherAction> queuedActions = new Queue<DispatcherAction>(_actionQueue);
-			_actionQueue.Clear();
+			Queue<DispatcherAction> queuedActions;
+			lock (_actionQueue)
+			{
+				queuedActions = new Queue<DispatcherAction>(_actionQueue);
+				_actionQueue.Clear();
+			}
 
 			while (queuedActions.Count > 0)
 			{
@@ -75,7 +79,10 @@ public class Dispatcher : SceneSingleton<Dispatcher>
 		}
 		else
 		{
-			_actionQueue.Enqueue(act);
+			lock (_actionQueue)
+			{
+				_actionQueue.Enqueue(act);
+			}
 		}
 	}
 
