@@ -45,7 +45,7 @@ namespace JackpotBoogie
 			HasBonusRound = false;
 			if (spinResult.GameSpecificValues.ContainsKey(BonusGameValues.picks.ToString()))
 			{
-				HasBonusRound = false;
+				HasBonusRound = true;
 
 				var bonusResult = spinResult.GameSpecificValues[BonusGameValues.picks.ToString()] as Dictionary<string, object>;
 				// The value must be boxed as long; an unboxing cast from another numeric type
