@@ -79,6 +79,11 @@ namespace JackpotBoogie
             gameObject.transform.position = reels.camera.transform.position;
         }
 
+        private void OnDestroy()
+        {
+            OnDestory();
+        }
+
         protected virtual void OnDestory()
         {
             EventManagerTyped.Unsubscribe<CameraLocations>(CameraLocations.Minigame, Event_SnapToMinigame);
