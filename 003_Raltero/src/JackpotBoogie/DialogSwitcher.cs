@@ -31,7 +31,7 @@ namespace JackpotBoogie {
         /// </summary>
         public void AdvanceDialog() {
             // Turn off the previous typecaster
-            if (currPosition >= 0) {
+            if (currPosition >= 0 && currPosition < dialogs.Length) {
                 dialogs [currPosition].dialogObject.SetActive (false);
                 audioSources.AnimationDrivenSoundEffects.Stop();
             }
