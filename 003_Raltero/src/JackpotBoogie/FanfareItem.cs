@@ -41,6 +41,7 @@ namespace JackpotBoogie
         private float displayTickTime = 0f;
         private int displayTicks = 60;
         private int animHash;
+        private Coroutine countUpRoutine;
 
         private IAudioSources _audioSources;
 
@@ -72,12 +73,17 @@ namespace JackpotBoogie
             }
             // countFromZero also includes entry winLevel. With times {1,2,3,4} and winLevel 2, the
             // sum is 1+2=3 when it is off and 6 when it is on.
+            displayTime = 0f;
             for (int i = 0; i <= (countFromZero ? winLevel : winLevel - 1); i++)
             {
                 displayTime += fanfareDisplayTimes[i];
             }
             // Ticks run at displayTickMultiplier per second: 3 s * 20 = 60 ticks.
             displayTicks = Convert.ToInt32(displayTime * displayTickMultiplier);
+            if (displayTicks < 1)
+            {
+                displayTicks = 1;
+            }
 
             counterValue = tokenStart;
             // Example: counting 1000 to 4000 over 60 ticks gives 50 per tick, with each tick
@@ -92,7 +98,7 @@ namespace JackpotBoogie
                 counterIncrement = 1;
             }
 
-            StartCoroutine(CountUpTokens(tokenStart, tokenFinal, totalBet, betIncrements));
+            countUpRoutine = StartCoroutine(CountUpTokens(tokenStart, tokenFinal, totalBet, betIncrements));
 
             return displayTime + fanfareDisplayExtraTime;
         }
@@ -202,7 +208,11 @@ namespace JackpotBoogie
 
         private IEnumerator RemoveFanfare()
         {
-            StopCoroutine("CountUpTokens");
+            if (countUpRoutine != null)
+            {
+                StopCoroutine(countUpRoutine);
+                countUpRoutine = null;
+            }
             _audioSources.AnimationDrivenSoundEffects.Stop();
             isActive = false;
 
