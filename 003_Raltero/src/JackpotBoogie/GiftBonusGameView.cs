@@ -372,6 +372,7 @@ namespace JackpotBoogie
     		_currGiftBox = 0; 
     		_currStarCount = 0; 
     		_currPartySaver = 0;
+            prevWinnings = 0;
             _bonusGameView.busy = false;
             _winningsCounter.Reset();
             EnableGiftViews(false);
