@@ -464,6 +464,9 @@ namespace JackpotBoogie {
 			OnTileCreated       = null;
 			_createTileCondition = null;
 
+			if (_animationChanger != null)
+				_animationChanger.AnimationConfigChanged -= LoadAnimationConfig;
+
 			animationSelector?.Dispose();
 			animationSelector = null;
 		}
