@@ -67,11 +67,11 @@ namespace JackpotBoogie
             // position unchanged.
             var tile0Pos = _tiles[0].Position - (_tiles[0].Info.HeightMultiplier - 1);
             var tile1Pos = _tiles[1].Position - (_tiles[1].Info.HeightMultiplier - 1);
-            _targetPosition = _tiles[0].Position + Mathf.Abs(tile0Pos - -tile1Pos) * _respinCurrentStepConfig.currentRespinLandOffset.Value;
+            _targetPosition = _tiles[0].Position + Mathf.Abs(tile0Pos - tile1Pos) * _respinCurrentStepConfig.currentRespinLandOffset.Value;
             
             // Total distance to move: tile spacing times the offset. Each tick draws down this
             // budget.
-            _nudgeDistance = Mathf.Abs(tile0Pos - -tile1Pos) * _respinCurrentStepConfig.currentRespinLandOffset.Value;
+            _nudgeDistance = Mathf.Abs(tile0Pos - tile1Pos) * _respinCurrentStepConfig.currentRespinLandOffset.Value;
             Debug.Log($"tile0Pos: {tile0Pos}");
             Debug.Log($"tile1Pos: {tile1Pos}");
             Debug.Log($"offset: {_respinCurrentStepConfig.currentRespinLandOffset.Value}");
@@ -170,7 +170,7 @@ namespace JackpotBoogie
                 if (currentStopPosition < 0) // reeel crossed upper symbol
                 {
                     // position where lower symbol is on reel
-                    currentStopPosition = _reelsModel.GetNumberOfSymbolsOnReel(reelIndex) - Mathf.Abs(currentStopPosition) + 1;
+                    currentStopPosition = _reelsModel.GetNumberOfSymbolsOnReel(reelIndex) - Mathf.Abs(currentStopPosition);
                 }
                 else if (currentStopPosition > _reelsModel.GetNumberOfSymbolsOnReel(reelIndex) - 1) // reel crossed lower symbol
                 {
