@@ -148,8 +148,8 @@ namespace JackpotBoogie
 			if(IsEnteringFreespins)
 			{
 				RemainingFreeSpins = Convert.ToInt32(currentSpinResult.GameSpecificValues[RespinsValues.respinsRemaining.ToString()]);
-				// TotalFreeSpins is never set on entry, so this copies whatever total remains from
-				// before.
+				// A new session's total starts at the count awarded on entry.
+				TotalFreeSpins = RemainingFreeSpins;
 				FreeSpinsAwarded = TotalFreeSpins;
 				
 				if(currentSpinResult.GameSpecificValues.ContainsKey(FreespinsMultiplierValues.multiplier.ToString()))
