@@ -19,8 +19,8 @@ public class LegacyAnimator : MonoBehaviour {
         float tempStartTime = startTime;
         float tempEnd = endTime;
         for(int i=1 ; i <= ROTATION_FACTOR; i++) {
-            toQuat = Quaternion.Euler( i * ( toRotation / ROTATION_FACTOR ) );
-            tempEnd = i * ( endTime / ROTATION_FACTOR );
+            toQuat = Quaternion.Euler( fromRotation + i * ( ( toRotation - fromRotation ) / ROTATION_FACTOR ) );
+            tempEnd = startTime + i * ( ( endTime - startTime ) / ROTATION_FACTOR );
             Vector4 start = new Vector4(fromQuat.x, fromQuat.y, fromQuat.z, fromQuat.w);
             Vector4 end = new Vector4(toQuat.x, toQuat.y, toQuat.z, toQuat.w);
             
