@@ -119,10 +119,7 @@ namespace Modules.Game.Scripts.App
                 // No cancel callback here, so choosing Lobby only navigates away.
                 _gameReconnectService.ShowReconnectDialog(() =>
                 {
-                    RequestSpin(message, (data) => {
-                        OnSpinResponse?.Invoke(data);
-                        this.OnSpinResponse?.Invoke(data);
-                    });
+                    RequestSpin(message, OnSpinResponse);
                 });
             }
         }
