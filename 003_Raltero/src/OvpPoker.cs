@@ -265,9 +265,12 @@ public class OvpPoker
                 bonusPool -= bonus;
             }
 
-            deck.AddBonus(bonus, hand.GetCards());
-            bonusCount++;
-            addBonus = true;
+            if (bonus > 0)
+            {
+                deck.AddBonus(bonus, hand.GetCards());
+                bonusCount++;
+                addBonus = true;
+            }
         }
 
         return addBonus;
