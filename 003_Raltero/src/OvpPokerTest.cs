@@ -18,9 +18,15 @@ public class OvpPokerTest
         _balanceModel = balanceModel;
     }
 
+    [Inject]
+    private void InjectPoker(DiContainer container)
+    {
+        container.Inject(poker);
+    }
+
     /// <summary>
-    /// This table is built with new rather than injected, so its Init is never called here and its
-    /// balance model, service and events stay unset.
+    /// This table is built with new and then injected through the container when this harness is
+    /// injected, so its Init sets its balance model, service and events.
     /// </summary>
     private OvpPoker poker = new OvpPoker();
 
