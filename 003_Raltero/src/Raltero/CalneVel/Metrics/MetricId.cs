@@ -142,12 +142,11 @@ namespace Raltero.CalneVel.Metrics
     }
 
     /// <summary>
-    /// The hash uses the case-sensitive full name, while equality ignores case in the path, so ids
-    /// that differ only in path case are equal but can hash differently.
+    /// The hash ignores case in the path and uses the case-sensitive name, matching equality.
     /// </summary>
     public override int GetHashCode()
     {
-      return this.FullName.GetHashCode();
+      return this.Path.GetHashCode() ^ this.Name.GetHashCode();
     }
 
     public override string ToString()
