@@ -186,8 +186,8 @@ namespace Raltero.CalneVel.Metrics
 
     public override int GetHashCode()
     {
-      // The hash is case-sensitive while == ignores case, so equal paths can hash differently.
-      return this.Path.GetHashCode();
+      // The hash ignores case, matching ==, so equal paths hash alike.
+      return StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.Path);
     }
 
     public override string ToString()
