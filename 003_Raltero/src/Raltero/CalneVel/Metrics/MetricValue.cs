@@ -103,8 +103,8 @@ namespace Raltero.CalneVel.Metrics
     public ulong Delta
     {
       // This is unsigned arithmetic, so if Current falls below Base (for example after Set to a
-      // smaller value) the result wraps to a huge number.
-      get { return this.Current - this.Base; }
+      // smaller value) the result is reported as 0.
+      get { return this.Current >= this.Base ? this.Current - this.Base : 0UL; }
     }
 
     public bool Changed
@@ -128,7 +128,7 @@ namespace Raltero.CalneVel.Metrics
     public void Add(MetricValue other)
     {
       Validation.CheckNotNull(other, "other");
-      this.Add(other.Current);
+      this.Current += other.Current;
     }
 
     public void Add(int amount)
