@@ -100,7 +100,7 @@ namespace Raltero.Cards
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ((int)Suit * 397) ^ (int)Rank;
         }
     }
 }
