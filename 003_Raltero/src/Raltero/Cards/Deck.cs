@@ -90,8 +90,10 @@ namespace Raltero.Cards
         /// <param name="cardsInHand">An array of the cards the user has in their hand</param>
         public void AddBonus(int amount, Card[] cardsInHand)
         {
-            // Returns with no bonus when every card in the deck is in the hand.
-            if(deck.Count == cardsInHand.Length)
+            // Returns with no bonus when every card in the deck is in the hand, or when every
+            // card outside the hand already carries a bonus.
+            if(deck.Count == cardsInHand.Length
+                || !deck.Exists(c => c.Bonus == 0 && !Array.Exists(cardsInHand, h => c.Equals(h))))
             {
                 return;
             }
