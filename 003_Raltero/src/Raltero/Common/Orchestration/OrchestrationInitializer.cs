@@ -894,6 +894,7 @@ namespace Raltero.Common.Orchestration
             var setLoadingProgress90 = CreateTask<SetLoadingScreenProgressTask>(new object[] {0.9F});
             var setLoadingProgress100 = CreateTask<SetLoadingScreenProgressTask>(new object[] {1F});
             var fireDashboardInternalTask = CreateTask<FireTriggerTask>(new object[] { GrandTrigger.SHOW_SUBLOBBY });
+            var fireLoadDashboardInternalTask = CreateTask<FireTriggerTask>(new object[] { GrandTrigger.LOAD_DASHBOARD_INTERNAL });
 
             loadingSublobbySequence.AddTask(stopMusicTask);
             // The activation state is changed to Loading at the start, side by side with stopping
@@ -910,7 +911,7 @@ namespace Raltero.Common.Orchestration
             loadingSublobbySequence.AddTask(setLoadingProgress100, fetchPromotionsTask);
             loadingSublobbySequence.AddTask(fireDashboardInternalTask, setLoadingProgress100);
 
-            loadingSublobbySequence.ExecuteOnAbort(fireDashboardInternalTask);
+            loadingSublobbySequence.ExecuteOnAbort(fireLoadDashboardInternalTask);
 
             // LOAD_GAME is ignored while a sublobby is loading, so a game request made during the
             // load is dropped rather than throwing.
