@@ -28,8 +28,8 @@ namespace Raltero.Modules.Ads
             RalteroLog.LeaveBreadcrumbTrail("", "C:\\jenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\Ads\\Scripts\\App\\AdsIronSourceNativeHooks.cs", "Start");
             RalteroLog.AdsLog("AdsIronSourceNativeHooks::Start() Hook into IronSourceEvents");
             
-            // Handlers are subscribed here and never removed, so a second instance of this
-            // component would deliver every SDK event twice.
+            // Handlers are subscribed here and removed in OnDestroy, so a recreated instance of
+            // this component does not deliver SDK events twice.
             IronSourceEvents.onRewardedVideoAvailabilityChangedEvent += adsRewardedVideoService.RewardedVideoAvailabilityChangedEvent;
             // Show failed and rewarded go through local wrappers because their SDK arguments must
             // be converted; the other events pass straight to the service.
@@ -55,6 +55,17 @@ namespace Raltero.Modules.Ads
         {
             var error = new AdsNativeError(ironSourceError.getCode(), ironSourceError.getDescription());
             adsRewardedVideoService.RewardedVideoAdShowFailedEvent(error);
+        }
+
+        private void OnDestroy()
+        {
+            IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= adsRewardedVideoService.RewardedVideoAvailabilityChangedEvent;
+            IronSourceEvents.onRewardedVideoAdShowFailedEvent -= RewardedVideoAdShowFailedEvent;
+            IronSourceEvents.onRewardedVideoAdOpenedEvent -= adsRewardedVideoService.RewardedVideoAdOpenedEvent;
+            IronSourceEvents.onRewardedVideoAdStartedEvent -= adsRewardedVideoService.RewardedVideoAdStartedEvent;
+            IronSourceEvents.onRewardedVideoAdEndedEvent -= adsRewardedVideoService.RewardedVideoAdEndedEvent;
+            IronSourceEvents.onRewardedVideoAdClosedEvent -= adsRewardedVideoService.RewardedVideoAdClosedEvent;
+            IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
         }
         #region onResume/onPause Handlers
         /// <summary>
