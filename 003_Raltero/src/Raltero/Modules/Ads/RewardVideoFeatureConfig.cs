@@ -35,7 +35,13 @@ namespace Raltero.Modules.Ads
         /// <returns>The Reward Video App ID.</returns>
         public string GetAppId()
         {
+#if UNITY_IOS
+            return appIdIOS;
+#elif UNITY_WEBGL
+            return appIdWeb;
+#else
             return appIdAndroid;
+#endif
         }
     }
 }
