@@ -77,7 +77,7 @@ namespace Raltero.Modules.Analytics
 		{
 			Dictionary<string, object> dataPoints = GetHostDatapoints();
 			dataPoints.Add("message", message);
-			dataPoints.Add("trigger", notificationType);
+			dataPoints.Add("trigger", NotificationTriggers.TryGetValue(notificationType, out string trigger) ? trigger : notificationType.ToString());
 			// This is milliseconds since app start, not the load time of the notification. For
 			// example, 12.3456 seconds gives 12346.
 			dataPoints.Add("load_ms", Mathf.RoundToInt(Time.realtimeSinceStartup * 1000));
@@ -107,7 +107,7 @@ namespace Raltero.Modules.Analytics
 		private void SendHostClosedAnalytic(HostNotificationType notificationType, string ftueId)
 		{
 			Dictionary<string, object> dataPoints = GetHostDatapoints();
-			dataPoints.Add("trigger", notificationType);
+			dataPoints.Add("trigger", NotificationTriggers.TryGetValue(notificationType, out string trigger) ? trigger : notificationType.ToString());
 			dataPoints.Add("load_ms", Mathf.RoundToInt(Time.realtimeSinceStartup * 1000));
 			dataPoints.Add("ui_element", ftueId);
 			
