@@ -78,6 +78,10 @@ namespace Raltero.Modules.Balance
             {
                 if (_countUpTween == null)
                 {
+                    if (_countUpCoroutine != null)
+                    {
+                        StopCoroutine(_countUpCoroutine);
+                    }
                     _countUpCoroutine = StartCoroutine(SetupCountUp(originalTokens, newTokens));
                 }
                 else
