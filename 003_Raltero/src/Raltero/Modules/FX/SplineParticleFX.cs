@@ -66,7 +66,7 @@ namespace Raltero.Modules.FX
             }
 
             public int ParticleIndex => _particleIndex;
-            public GameObject GameObject => _transform.gameObject;
+            public GameObject GameObject => _transform != null ? _transform.gameObject : null;
             public float LifeTime => _lifeTime;
             public float MaxLifeTime => _maxLifeTime;
             /// <summary>
@@ -191,6 +191,7 @@ namespace Raltero.Modules.FX
                 for (int i = 0; i < maxParticles; i++)
                 {
                     Transform particleTransform;
+                    int particleIndex = i;
                     if (_replaceParticles.Count == 0)
                     {
                         // Async load: particles appear in the dead pool only when each callback
@@ -200,9 +201,9 @@ namespace Raltero.Modules.FX
                             particleTransform = obj.GetComponent<Transform>();
                             particleTransform.SetParent(transform);
 
-                            // The loop index is captured by the closure; each iteration declares
-                            // its own i, so each callback sees its own index.
-                            _deadItems.Add(new FXParticle(particleTransform, particleLifeTime, i, particleLifeTime));
+                            // The loop index is copied per iteration before being captured, so
+                            // each callback sees its own index.
+                            _deadItems.Add(new FXParticle(particleTransform, particleLifeTime, particleIndex, particleLifeTime));
                         });
                     }
                     else
@@ -256,7 +257,7 @@ namespace Raltero.Modules.FX
         {
             // Consumes one spawn interval; e.g. spawnRate 10 gives 0.1 s, so 0.13 s accumulated
             // leaves 0.03 s.
-            if (_timeSinceLastSpawn > 1.0 / spawnRate)
+            if (_timeSinceLastSpawn >= 1 / spawnRate)
             {
                 _timeSinceLastSpawn -= 1 / spawnRate;
             }
@@ -449,7 +450,10 @@ namespace Raltero.Modules.FX
         private void OverrideParticle(FXParticle particle, Transform transform, bool disableOnReplace)
         {
             // The old particle object is destroyed before the new transform takes its place.
-            _assetLoadingService.DestroyInstance(particle.GameObject);
+            if (particle.GameObject != null)
+            {
+                _assetLoadingService.DestroyInstance(particle.GameObject);
+            }
             particle.Override(transform, disableOnReplace);
         }
 
