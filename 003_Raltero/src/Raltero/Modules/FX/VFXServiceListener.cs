@@ -82,6 +82,7 @@ namespace Raltero.Modules.FX
         /// </summary>
         public override void Play(float duration)
         {
+            _triggerFX = false;
             _fxInstance?.Play(_fxPosition, fxTarget.position, duration);
         }
 
@@ -158,7 +159,7 @@ namespace Raltero.Modules.FX
             // Each supplied transform replaces the particle at the same index in the instance.
             for (int i = 0; i < particles.Length; i++)
             {
-                _fxInstance.OverrideParticle(i, particles[i], disableOnReplace);
+                _fxInstance?.OverrideParticle(i, particles[i], disableOnReplace);
             }
 
             _fxPosition = position;
@@ -199,7 +200,7 @@ namespace Raltero.Modules.FX
         
         public override void SetFXDuration(float newDuration)
         {
-            _fxInstance.SetDuration(newDuration);
+            _fxInstance?.SetDuration(newDuration);
         }
     }
 }
