@@ -70,6 +70,14 @@ namespace Raltero.Modules.FX
            _assetLoadingService.InstantiatePrefab(fxPrefabName, (obj) =>
            {
                 instance = obj.GetComponent<IVFX>();
+                if (_pendingFXs.Count == 0)
+                {
+                    if (instance != null)
+                    {
+                        _assetLoadingService.DestroyInstance(instance.GameObject);
+                    }
+                    return;
+                }
                 PlayInstance(instance, duration);
            });
         }
