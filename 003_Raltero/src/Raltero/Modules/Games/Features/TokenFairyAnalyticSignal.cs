@@ -12,10 +12,9 @@ namespace Raltero.Modules.Games.Features
 			long coinsGained,
 			Dictionary<string, object> data = null,
 			string eventSubcode = null)
-			: base("MTF", "PLAYED", eventSubcode, data, false)
+			: base("MTF", "PLAYED", eventSubcode, data = data ?? new Dictionary<string, object>(), false)
 		{
-			// With no dictionary given, data stays a new local one, not the one passed to the
-			// base.
+			// With no dictionary given, a new one is created and passed to the base.
 			if (data == null)
 			{
 				data = new Dictionary<string, object>();
