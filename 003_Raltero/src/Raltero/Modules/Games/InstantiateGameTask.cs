@@ -46,14 +46,18 @@ namespace Raltero.Modules.Games
 
         void OnGameInstantiated(GameObject gameInstance)
         {
-            // After an abort the task has already completed, so a late instance is neither
-            // registered nor completed a second time.
+            // After an abort the task has already completed, so a late instance is destroyed
+            // instead of being registered or completed a second time.
             if (!aborted)
             {
                 _screenManager.AssignWorldCamera(gameInstance, false);
                 _gameActivationService.RegisterGameInstance(gameInstance);
                 
                 Complete();
+            }
+            else if (gameInstance != null)
+            {
+                GameObject.Destroy(gameInstance);
             }
         }
         
