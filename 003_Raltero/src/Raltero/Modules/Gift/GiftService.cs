@@ -103,7 +103,7 @@ namespace Raltero.Modules.Gift
                             // their defaults.
                             DeeplinkGiftDTO gift = new DeeplinkGiftDTO()
                             {
-                                ErrorCode = result.SeamError.code
+                                ErrorCode = result.SeamError != null ? result.SeamError.code : default
                             };
                             errorCallback?.Invoke(gift, result.SeamError?.message);
                         },true);
