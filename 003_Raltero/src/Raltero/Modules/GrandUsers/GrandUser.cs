@@ -106,9 +106,9 @@ namespace Raltero.Modules.GrandUsers
             {
                 object movingMachines;
                 Profile.TryGetValue(Attributes.UnlockedMachines, out movingMachines);
-                // Stored values are List<object> and are turned into strings; any other stored
-                // type leaves the cache null and it is read again next time.
-                unlockedMachines = (movingMachines as List<object>)?.ConvertAll(o => o.ToString());
+                // Stored values are List<string>, or List<object> turned into strings; any other
+                // stored type leaves the cache null and it is read again next time.
+                unlockedMachines = (movingMachines as List<string>) ?? (movingMachines as List<object>)?.ConvertAll(o => o.ToString());
             }
 
             return unlockedMachines ?? new List<string>();
@@ -120,7 +120,7 @@ namespace Raltero.Modules.GrandUsers
             {
                 object movingMachines;
                 Profile.TryGetValue(Attributes.PlayedMachines, out movingMachines);
-                playedMachines = (movingMachines as List<object>)?.ConvertAll(o => o.ToString());
+                playedMachines = (movingMachines as List<string>) ?? (movingMachines as List<object>)?.ConvertAll(o => o.ToString());
             }
 
             return playedMachines ?? new List<string>();
@@ -184,7 +184,7 @@ namespace Raltero.Modules.GrandUsers
             {
                 object moreGarbage;
                 Profile.TryGetValue(Attributes.CompletedFTUEs, out moreGarbage);
-                completedFTUEs = (moreGarbage as List<object>)?.ConvertAll(o => o.ToString());
+                completedFTUEs = (moreGarbage as List<string>) ?? (moreGarbage as List<object>)?.ConvertAll(o => o.ToString());
             }
 
             return completedFTUEs;
