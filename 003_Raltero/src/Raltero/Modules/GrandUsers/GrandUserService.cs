@@ -19,6 +19,7 @@ namespace Raltero.Modules.GrandUsers
         private IAuthenticationService _authenticationService;
         private IGrandUser _grandUser;
         private IDisposable _profileUpdaterTimer;
+        private Dictionary<string, object> _pendingProfileUpdate;
         private const float _updateProfileRetryTime = 60f;
 
         public GrandUserService(IUserModel userModel, IAuthenticationService userService, ILegalService legalService,
@@ -57,8 +58,9 @@ namespace Raltero.Modules.GrandUsers
             {
                 profileUpdate.Add(GrandUser.Attributes.UnlockedMachines,
                     _grandUser.Profile[GrandUser.Attributes.UnlockedMachines]);
-                // On success any pending retry is cancelled; on failure a retry is scheduled.
-                _authenticationService.UpdateProfile(UserModel, profileUpdate, StopProfileUpdater,
+                // On success a pending retry for this attribute is cancelled; on failure a retry is scheduled.
+                _authenticationService.UpdateProfile(UserModel, profileUpdate,
+                    () => StopProfileUpdaterFor(GrandUser.Attributes.UnlockedMachines),
                     () => { StartProfileUpdater(profileUpdate); });
             }
         }
@@ -70,7 +72,8 @@ namespace Raltero.Modules.GrandUsers
             {
                 profileUpdate.Add(GrandUser.Attributes.PlayedMachines,
                     _grandUser.Profile[GrandUser.Attributes.PlayedMachines]);
-                _authenticationService.UpdateProfile(UserModel, profileUpdate, StopProfileUpdater,
+                _authenticationService.UpdateProfile(UserModel, profileUpdate,
+                    () => StopProfileUpdaterFor(GrandUser.Attributes.PlayedMachines),
                     () => { StartProfileUpdater(profileUpdate); });
             }
         }
@@ -82,7 +85,8 @@ namespace Raltero.Modules.GrandUsers
             if (_grandUser.Profile.ContainsKey(ftueAttribute))
             {
                 profileUpdate.Add(ftueAttribute, _grandUser.Profile[ftueAttribute]);
-                _authenticationService.UpdateProfile(UserModel, profileUpdate, StopProfileUpdater,
+                _authenticationService.UpdateProfile(UserModel, profileUpdate,
+                    () => StopProfileUpdaterFor(ftueAttribute),
                     () => { StartProfileUpdater(profileUpdate); });
             }
         }
@@ -99,6 +103,7 @@ namespace Raltero.Modules.GrandUsers
             }
 
             System.TimeSpan updateProfileDelay = System.TimeSpan.FromSeconds(_updateProfileRetryTime);
+            _pendingProfileUpdate = profileUpdate;
 
             _profileUpdaterTimer = Observable.Timer(updateProfileDelay)
                 .Subscribe(x =>
@@ -106,6 +111,14 @@ namespace Raltero.Modules.GrandUsers
                     // The retry gets no failure handler, so a second failure is not retried.
                     _authenticationService.UpdateProfile(UserModel, profileUpdate, StopProfileUpdater, null);
                 });
+        }
+
+        private void StopProfileUpdaterFor(string attribute)
+        {
+            if (_pendingProfileUpdate != null && _pendingProfileUpdate.ContainsKey(attribute))
+            {
+                StopProfileUpdater();
+            }
         }
 
         private void StopProfileUpdater()
