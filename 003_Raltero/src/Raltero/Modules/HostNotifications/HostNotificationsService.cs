@@ -130,7 +130,7 @@ namespace Raltero.Modules.HostNotifications
             Action callback, Action<int> onShowPage, bool blockTouches, bool showDynamicOverlay, bool autoClose,
             params object[] args)
         {
-            HostNotification notification = _notificationDictionary.Get(key);
+            HostNotification notification = _notificationDictionary?.Get(key);
 
             if (notification == null)
             {
@@ -141,6 +141,11 @@ namespace Raltero.Modules.HostNotifications
                 {
                     callback();
                 }
+            }
+            else if (_isShowing && notification == _currentNotification)
+            {
+                // The notification is already on screen; it keeps its own callbacks and settings.
+                return;
             }
             else
             {
@@ -237,13 +242,13 @@ namespace Raltero.Modules.HostNotifications
 
         /// <summary>
         /// Only one notification shows at a time; a rejected one loses its callbacks and its caller
-        /// gets no close call.
+        /// gets no close call, unless it is the very notification on screen.
         /// </summary>
         public void ShowNotification(HostNotification notification)
         {
             if (!IsActive || notification == null || _isShowing)
             {
-                if (notification != null)
+                if (notification != null && !(_isShowing && notification == _currentNotification))
                 {
                     notification.OnCloseCallback = null;
                     notification.PageShownCallback = null;
