@@ -93,7 +93,7 @@ namespace RALTERO.Modules.HostNotifications
         private void StartFTUE(List<string> ftues)
         {
             // The VFX loads asynchronously; until the callback runs _fxInstance stays null and
-            // TriggerCoinsFX would throw.
+            // TriggerCoinsFX plays no effect.
             _assetLoadingService.InstantiatePrefab(_coinsVFX, (obj) =>
             {
                 _fxInstance = obj.GetComponent<IVFX>();
@@ -164,7 +164,10 @@ namespace RALTERO.Modules.HostNotifications
             var posFrom = _screenModel.RenderCamera.ScreenToWorldPoint(new Vector3(Screen.width * .5f, Screen.height * 0.1f, 120));
             var posTo = _screenModel.RenderCamera.ScreenToWorldPoint(new Vector3(Screen.width * 1.1f, Screen.height * 1.1f, 120));
             
-            _fxInstance.Play(posFrom, posTo, 1.5f);
+            if (_fxInstance != null)
+            {
+                _fxInstance.Play(posFrom, posTo, 1.5f);
+            }
         }
 
         private void GoToGame()
