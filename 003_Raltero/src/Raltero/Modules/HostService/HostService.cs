@@ -92,7 +92,7 @@ namespace Raltero.Modules.HostService
                 // List.Sort is unstable and the pick among them is arbitrary.
                 candidateConditions.Sort();
                 HostConditionData condition = candidateConditions[candidateConditions.Count - 1];
-                if (condition.Condition == GamePreviewCondition)
+                if (condition.Condition == "new_game")
                 {
                     // _newMachine was set as a side effect of checking the new_game condition
                     // during this same pass.
