@@ -22,16 +22,17 @@ namespace Raltero.Modules.Legal
         private TMP_Text _mainText = null;
 
         private USATermsOfServicePopupParams _popupParams;
+        private bool _paramsSet;
 
         /// <summary>
-        /// Both boxes are reset here; if Start runs after SetParams, it overwrites the optional box
+        /// Both boxes are reset here; if Start runs after SetParams, the optional box keeps the
         /// value passed in.
         /// </summary>
         protected override void Start()
         {
             base.Start();
             _mandatoryCheckbox.isOn = false;
-            _optionalCheckbox.isOn = false;
+            _optionalCheckbox.isOn = _paramsSet && _popupParams.OptionalCheckboxValue;
             _continueButton.interactable = false;
 
             _mandatoryCheckbox.onValueChanged.AddListener((isOn) => OnMandatoryCheckboxToggled(isOn));
@@ -43,6 +44,7 @@ namespace Raltero.Modules.Legal
         public override void SetParams(System.Object paramsObject)
         {
             _popupParams = (USATermsOfServicePopupParams)paramsObject;
+            _paramsSet = true;
             if (!string.IsNullOrWhiteSpace(_popupParams.MainText))
             {
                 _mainText.text = _popupParams.MainText;
