@@ -67,7 +67,10 @@ namespace Raltero.Modules.Messaging.Announcements
       OnAnnouncementChange += view.SetAnnouncementImage;
       view.OnClicked += ShowCurrentAnnouncement;
 
-      ShowNextAnnouncement();
+      if (_currentAnnouncement == null)
+        ShowNextAnnouncement();
+      else
+        OnAnnouncementChange?.Invoke(_currentAnnouncement.Texture);
     }
 
     private void ShowNextAnnouncement()
@@ -110,8 +113,8 @@ namespace Raltero.Modules.Messaging.Announcements
       // Each announcement stays on screen for its own DisplayTime before the next one replaces it;
       // this chain continues until Dispose stops it.
       yield return new WaitForSeconds(_currentAnnouncement.DisplayTime);
-      ShowNextAnnouncement();
       _waiterCoroutine = null;
+      ShowNextAnnouncement();
     }
 
     public override void Dispose()
