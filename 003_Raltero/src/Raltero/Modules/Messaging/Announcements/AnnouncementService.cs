@@ -172,7 +172,7 @@ namespace Raltero.Modules.Messaging.Announcements
                             SwrveMessageFormat format = (camp as SwrveMessagesCampaign).Messages[0].GetFormat(SwrveOrientation.Landscape);
 
                             // Get campaign data from the payload associated to the background image (to be able to get its endDate). Use Payload button
-                            string template = format.Buttons.First(b => b.Name == BackgroundButtonKey).Action;
+                            string template = format.Buttons.FirstOrDefault(b => b.Name == BackgroundButtonKey)?.Action;
                             AnnouncementDataModel dataModel = null;
                             try
                             {
