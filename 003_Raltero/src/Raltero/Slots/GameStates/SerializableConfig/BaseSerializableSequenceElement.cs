@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Raltero.Slots.Logging;
 using UnityEngine;
 
@@ -42,8 +43,8 @@ namespace Raltero.Slots.GameStates.SerializableConfig
 
         /// <summary>
         /// Writes nothing and clears the stored list when there is no id or there are no
-        /// parameters. It stops at the first missing or null value, so only the leading values are
-        /// kept.
+        /// parameters. It stops at the first missing value; a null value is stored as an empty
+        /// string, so the values after it keep their positions.
         /// </summary>
         protected void SerializeParameters()
         {
@@ -55,21 +56,26 @@ namespace Raltero.Slots.GameStates.SerializableConfig
 
                 for (int i=0; i<paramTypes.Count; ++i)
                 {
-                    if (Parameters.Count <= i || Parameters[i] == null)
+                    if (Parameters.Count <= i)
                     {
                         return;
+                    }
+
+                    if (Parameters[i] == null)
+                    {
+                        SerializedParameters.Add(String.Empty);
+                        continue;
                     }
 
                     Type type = paramTypes[i];
                     if (type == typeof(string) || type == typeof(float) || type == typeof(int) || type == typeof(bool))
                     {
-                        SerializedParameters.Add(Parameters[i].ToString());
+                        SerializedParameters.Add(Convert.ToString(Parameters[i], CultureInfo.InvariantCulture));
                     }
                     else if (type.IsSubclassOf(typeof(Enum)))
                     {
-                        // Enums are stored by their underlying integer value. Loading reads that
-                        // number back as a position in Enum.GetValues, so the two only agree for
-                        // enums numbered 0, 1, 2 in declaration order.
+                        // Enums are stored by their underlying integer value, and loading maps
+                        // that value back to its member.
                         SerializedParameters.Add(((int)Parameters[i]).ToString());
                     }
                     else if (type == typeof(AnimationCurve))
@@ -100,10 +106,10 @@ namespace Raltero.Slots.GameStates.SerializableConfig
                 Parameters = new List<object>();
                 for (int i=0; i<paramTypes.Count; ++i)
                 {
-                    if (i >= SerializedParameters.Count)
+                    if (i >= SerializedParameters.Count || String.IsNullOrEmpty(SerializedParameters[i]))
                     {
                         // When fewer strings were stored than the types now declare, the remaining
-                        // parameters get default values.
+                        // parameters get default values, as does a value stored empty.
                         AddDefaultParameterValue(paramTypes[i]);
                         continue;
                     }
@@ -126,7 +132,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
                 }
                 else if (type == typeof(float))
                 {
-                    Parameters.Add( Single.Parse(SerializedParameters[i]) );
+                    Parameters.Add( Single.Parse(SerializedParameters[i], NumberStyles.Float, CultureInfo.InvariantCulture) );
                 }
                 else if (type == typeof(int))
                 {
@@ -139,7 +145,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
                 else if (type.IsSubclassOf(typeof(Enum)))
                 {
                     int currentValue = Int32.Parse(SerializedParameters[i]);                    
-                    Parameters.Add(Enum.GetValues(type).GetValue(currentValue));
+                    Parameters.Add(Enum.ToObject(type, currentValue));
                 }
                 else if (type == typeof(AnimationCurve))
                 {
