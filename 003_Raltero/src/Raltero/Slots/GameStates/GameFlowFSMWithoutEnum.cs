@@ -34,11 +34,17 @@ namespace Raltero.Slots.GameStates
 
         public StateConfiguration Configure(IGameStateWithoutEnum state)
         {
+            // A substate is configured again when its transitions are wired, so only the first
+            // call keeps, subscribes and gives the state its entry and exit actions.
+            var config = base.Configure(state);
+            if (_states.Contains(state))
+            {
+                return config;
+            }
             // States are kept so Dispose can unsubscribe and dispose each one.
             _states.Add(state);
             state.TriggerFired += OnTriggerFired;
-            var config = base
-                .Configure(state)
+            config
                 .OnEntry(state.OnEntry)
                 .OnExit(state.OnExit)
                 ;
