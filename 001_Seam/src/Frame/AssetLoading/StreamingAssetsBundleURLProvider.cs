@@ -21,8 +21,9 @@ namespace Frame.AssetLoading
 
         public string GetVersionedContentTypeURL(string contentType, string version)
         {
-            // Unlike the remote provider, this path has no trailing slash.
-            return Path.Combine(GetContentBundleURL(), contentType, version);
+            // As in the remote provider, the trailing slash keeps appended file names inside the
+            // version folder.
+            return Path.Combine(GetContentBundleURL(), contentType, version) + "/";
         }
     }
 }
