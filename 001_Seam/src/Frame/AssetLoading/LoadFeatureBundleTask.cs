@@ -35,9 +35,18 @@ namespace Frame.AssetLoading
 
             _bundleRequestedAndPending = true;
             _aborted = false;
-            // No error or progress callbacks are passed, so a failed load never calls Complete
-            // through this task.
-            _assetService.LoadBundle(_bundleId, Complete, null, null);
+            // No progress callback is passed, and a failed load completes the task only after
+            // Abort, which waits for it.
+            _assetService.LoadBundle(_bundleId, Complete, OnLoadFailed, null);
+        }
+
+        private void OnLoadFailed(string error)
+        {
+            _bundleRequestedAndPending = false;
+            if (_aborted)
+            {
+                Complete();
+            }
         }
 
         public void Abort()
