@@ -102,5 +102,21 @@ namespace Raltero.Tests.Seam
             sequence.Execute();
             Assert.Equal(new[] { "gated", "next" }, log);
         }
+
+        [Fact]
+        public void A_ticker_handler_that_unsubscribes_itself_leaves_the_later_handlers_ticked()
+        {
+            var ticker = new Frame.Utils.Ticker();
+            var ticks = new List<string>();
+            Action<float> once = null;
+            once = dt => { ticks.Add("once"); ticker.SecondsTicked -= once; };
+            ticker.SecondsTicked += once;
+            ticker.SecondsTicked += dt => ticks.Add("every");
+
+            ticker.Tick();
+            ticker.Tick();
+
+            Assert.Equal(new[] { "once", "every", "every" }, ticks);
+        }
     }
 }
