@@ -60,5 +60,30 @@ namespace Raltero.Tests.Seam
             Assert.Equal(new[] { "BOOT>LOGIN", "LOGIN>LOBBY" }, seen);
             Assert.Equal("LOGIN", breadcrumbs.LastState);
         }
+
+        [Fact]
+        public void A_substate_configured_again_for_its_transitions_enters_and_leaves_once()
+        {
+            var triggers = new StateMachineTriggerModel();
+            var breadcrumbs = new StateMachineBreadcrumbModel();
+            GameStateSequence State(string name, bool auto) => new GameStateSequence { Name = name, TransitionOnSequenceCompleted = auto, TriggerModel = triggers };
+            var boot = State("BOOT", true);
+            var hall = State("HALL", false);
+            var game = State("GAME", true);
+            var lobby = State("LOBBY", false);
+            var machine = new GameStateMachine(boot, ScriptableObject.CreateInstance<Frame.Orchestration.Serializable.SerializableStateMachine>(), triggers, breadcrumbs);
+            machine.Configure(game).SubstateOf(hall);
+            machine.Configure(boot).Permit(boot, game);
+            machine.Configure(hall);
+            machine.Configure(game).Permit(game, lobby);
+            machine.Configure(lobby);
+            var seen = new List<string>();
+            machine.OnTransitioned(t => seen.Add(t.Source.Name + ">" + t.Destination.Name));
+
+            machine.Initialize();
+
+            Assert.Same(lobby, machine.State);
+            Assert.Equal(new[] { "BOOT>GAME", "GAME>LOBBY" }, seen);
+        }
     }
 }
