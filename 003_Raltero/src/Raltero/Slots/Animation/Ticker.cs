@@ -35,12 +35,14 @@ namespace Raltero.Slots.Animation
 
         public void Tick()
         {
-            // Walking nodes lets a handler remove other handlers, but removing the current node
-            // mid-walk ends the loop early because its Next becomes null.
-            for (var node = registeredTickables.First; node != null; node = node.Next)
+            // Walking nodes lets a handler remove other handlers, and the following node is kept
+            // before each call, so a handler that removes itself does not end the walk.
+            for (var node = registeredTickables.First; node != null;)
             {
+                var next = node.Next;
                 // The delta is read once per handler, not once per frame.
                 node.Value(timeProvider.GetTimeDeltaInSeconds());
+                node = node.List != null ? node.Next : next;
             }
         }
 
