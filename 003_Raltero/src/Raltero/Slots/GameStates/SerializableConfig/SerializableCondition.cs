@@ -48,7 +48,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
 
         public override List<string> GetParameterNames()
         {
-            if (String.IsNullOrEmpty(Id))
+            if (String.IsNullOrEmpty(Id) || !IsConditionValid())
             {
                 return new List<string>();
             }
@@ -170,7 +170,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
                     if (cond.IsComposed())
                     {
                         cond.SubConditions      = new List<object>();
-                        GenerateDeserializedSubconditions(cond, subCondition.Reference, i++);
+                        GenerateDeserializedSubconditions(cond, subCondition.Reference, i);
                     }
                     parent.SubConditions.Add(cond);
                 }
