@@ -156,9 +156,9 @@ namespace Raltero.Metrics
         public virtual ulong Current { get; protected set; }
 
         /// <summary>
-        /// The difference between the base and current values.
+        /// The difference between the base and current values, or 0 when current is below base.
         /// </summary>
-        public ulong Delta => Current - Base;
+        public ulong Delta => Current >= Base ? Current - Base : 0UL;
 
         /// <summary>
         /// States whether the value has changed (e.g. were we adding zero to the current?).
@@ -191,9 +191,7 @@ namespace Raltero.Metrics
         public void Add(MetricValue other)
         {
             Com.Casino.Games.OVP.Validation.CheckNotNull(other, nameof(other));
-            // The value goes through the float overload, so it is rounded to a whole number before
-            // adding.
-            Add((float)other.Current);
+            Current += other.Current;
         }
 
         /// <summary>

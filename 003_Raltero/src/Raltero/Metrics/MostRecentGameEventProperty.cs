@@ -33,7 +33,7 @@ namespace Raltero.Metrics
         /// </summary>
         public override void UpdateProperty(MetricValue property)
         {
-            // Overwrites unconditionally, so the value can go down and Delta can wrap below Base.
+            // Overwrites unconditionally, so the value can go down below Base.
             Value.Set((float) property.Current);
         }
 
