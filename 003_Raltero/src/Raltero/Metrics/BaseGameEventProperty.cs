@@ -52,12 +52,12 @@ namespace Raltero.Metrics
         #region Public Methods
 
         /// <summary>
-        /// Default behaviour accumulates: the incoming Current is rounded through float and added,
-        /// so Base is left alone and Delta grows.
+        /// Default behaviour accumulates: the incoming Current is added, so Base is left alone and
+        /// Delta grows.
         /// </summary>
         public virtual void UpdateProperty(MetricValue metricValue)
         {
-            Value.Add((float) metricValue.Current);
+            Value.Add(metricValue);
         }
 
         public virtual void Clear()
