@@ -37,9 +37,8 @@ namespace Raltero.CalneVel.Metrics
         /// <param name="metricValue">The metric value to add.</param>
         public virtual void UpdateProperty(MetricValue metricValue)
         {
-            // The default update accumulates by adding the incoming Current value after casting it
-            // to float.
-            this.Value.Add((float)metricValue.Current);
+            // The default update accumulates by adding the incoming Current value.
+            this.Value.Add(metricValue);
         }
 
         /// <summary>
