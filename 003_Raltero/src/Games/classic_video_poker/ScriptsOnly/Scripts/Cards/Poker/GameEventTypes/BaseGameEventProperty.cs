@@ -24,7 +24,7 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker.GameEventTyp
         {
             // The default is to add; subclasses replace this to keep a streak, the highest, the
             // lowest or the latest value.
-            Value.Add(metricValue.Current);
+            Value.Add(metricValue);
         }
 
         /// <summary>
