@@ -61,7 +61,7 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Generic
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ((int)Suit * 397) ^ (int)Rank;
         }
     }
 }
