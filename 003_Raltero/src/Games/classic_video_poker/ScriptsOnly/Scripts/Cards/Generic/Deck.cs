@@ -69,9 +69,10 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Generic
         /// </summary>
         public void AddBonus(int amount, Card[] cardsInHand)
         {
-            // If every card were in the hand, no candidate could exist and the loop would never
-            // end.
-            if (deck.Count == cardsInHand.Length)
+            // If every card were in the hand, or every card outside it already had a bonus, no
+            // candidate could exist and the loop would never end.
+            if (deck.Count == cardsInHand.Length
+                || !deck.Exists(c => c.Bonus == 0 && !Array.Exists(cardsInHand, h => c.Equals(h))))
             {
                 return;
             }
