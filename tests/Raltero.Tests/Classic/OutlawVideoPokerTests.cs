@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Com.Casino.Games.OVP;
 using Raltero.Cards;
@@ -62,6 +63,27 @@ namespace Raltero.Tests.Classic
             long doubled = pick > house ? 2 * win : pick == house ? win : 0;
             Assert.Equal(doubled, Get<OvpDoubleGame>(game, "doubleGame").getWinningNum());
             Assert.True(app.App.RunUntil(() => server.GetBalance(user, "token") == before - bet + doubled, "double settled", 10));
+        }
+
+        [Fact]
+        public void A_tenth_hand_with_less_than_five_in_the_bonus_pool_takes_no_bonus_slot()
+        {
+            using var app = AppHarness.Boot();
+            var root = Load(app, "outlawPoker");
+            var game = root.GetComponentInChildren<OutlawVideoPoker>();
+            Assert.True(app.App.RunUntil(() => Get<bool>(game, "fadeIntroComplete"), "cards faded in", 5));
+            var poker = Get<OvpPoker>(game, "poker");
+            while (poker.DecreaseBet()) { }
+
+            // At the lowest bet each hand adds a tenth of a token to the pool, so the tenth hand finds 1 there: no bonus.
+            for (var hands = 0; hands < 10; hands++)
+            {
+                Assert.NotNull(poker.FirstDeal());
+                poker.SecondDeal();
+                poker.CheckWinning();
+            }
+            var bonusCards = Get<List<Card>>(poker.getDeck(), "deck").Count(c => c.Bonus > 0);
+            Assert.Equal(bonusCards, Get<int>(poker, "bonusCount")); // each slot under the bonus limit is a card carrying a bonus
         }
     }
 }
