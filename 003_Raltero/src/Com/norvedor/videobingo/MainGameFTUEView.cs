@@ -22,9 +22,9 @@ namespace com.norvedor.videobingo
 			{
 				case "timer":
 					Timer timer = new Timer();
-					// action.value holds seconds as text; double.Parse depends on the current
-					// culture and throws on text that isn't a number.
-					timer.time = (float)double.Parse(action.value);
+					// action.value holds seconds as text with a dot as the decimal separator,
+					// whatever the device's culture; text that isn't a number throws.
+					timer.time = (float)double.Parse(action.value, System.Globalization.CultureInfo.InvariantCulture);
 					timer.callback = ShowNext;
 					timeManager.AddTimer(timer);
 					break;
