@@ -152,7 +152,7 @@ namespace com.norvedor.videobingo
                     // 1000 gives x = 0.12*1000 - 500 = -380.
                     Vector2 rootAnchorPos = new Vector2(screenPos.x * root.sizeDelta.x - (root.sizeDelta.x * 0.5f), screenPos.y * root.sizeDelta.y - (root.sizeDelta.y  * 0.5f));
 
-                    Vector2 position = view.transform.parent.TransformVector(rootAnchorPos);
+                    Vector2 position = view.transform.parent.TransformPoint(rootAnchorPos);
 
                     PlayFlyCoinAnim(view.coinAnimStartMarker.transform, position);
                 }
