@@ -496,6 +496,8 @@ namespace Raltero.Slots.Reels.Views
             OnTileCreated = null;
             this._createTileCondition = null;
 
+            _animationChanger.AnimationConfigChanged -= LoadAnimationConfig;
+
             animationSelector?.Dispose();
             animationSelector = null;
         }
