@@ -173,9 +173,9 @@ namespace Raltero.Slots.InformationPhase
                 _paylinesHighlightPresenter.ShowWinline(line, _winLineCoinFormat);
             }
 
-            // Only the message presenter is null-checked, so when it is bound the win tiers
-            // presentation has to be bound too.
-            if (_winLineMessagePresenter != null && !_winTiersPresentation.IsShowingWin)
+            // The win tiers presentation is optional; when it is not bound, the message presenter
+            // shows every line.
+            if (_winLineMessagePresenter != null && (_winTiersPresentation == null || !_winTiersPresentation.IsShowingWin))
             {
                 _winLineMessagePresenter.Show(line);
             }
