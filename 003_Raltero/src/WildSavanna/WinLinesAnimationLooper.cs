@@ -214,9 +214,9 @@ namespace WildSavanna
                     _paylinesHighlightPresenter.ShowWinline(line, _winLineCoinFormat);
                 }
 
-                // With the message presenter bound, the win-tiers presentation must also be bound,
-                // because it is dereferenced without a check.
-                if (_winLineMessagePresenter != null && !_winTiersPresentation.IsShowingWin)
+                // The win-tiers presentation is optional; when it is not bound, the message
+                // presenter shows every line.
+                if (_winLineMessagePresenter != null && (_winTiersPresentation == null || !_winTiersPresentation.IsShowingWin))
                     _winLineMessagePresenter.Show(line);
                 
                 if (_shouldShowMessage)
