@@ -246,7 +246,7 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
             }
 
             // The per-line message is held back while a win tier presentation is showing.
-            if (_winLineMessagePresenter != null && !_winTiersPresentation.IsShowingWin)
+            if (_winLineMessagePresenter != null && (_winTiersPresentation == null || !_winTiersPresentation.IsShowingWin))
             {
                 _winLineMessagePresenter.Show(line);
             }
