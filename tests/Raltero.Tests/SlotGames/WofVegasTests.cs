@@ -37,6 +37,20 @@ namespace Raltero.Tests.SlotGames
         }
 
         [Fact]
+        public void A_win_without_a_feature_is_all_session_win_and_no_bonus_win()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof_vegas");
+
+            GameLoad.SpinUntil(app, game, r => r.WinData?.TotalWin > 0 && new[] { "DOUBLE_SPIN", "MULTI_POINTER", "PRIZE_ENVELOPES" }.All(key => r.Value(key) == null),
+                player: () => { if (GameLoad.State(game) == "MULTI_POINTER") Object.FindObjectsOfType<MultiPointerEnvelopeView>()[0].SendMessage("OnMouseDown"); }); // a spin with pointers on the way: the player picks
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 10));
+            var wins = game.Resolve<ISessionWinDataWofVegasHelper>();
+            Assert.Equal(0, wins.BonusWin);
+            Assert.Equal(game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin, wins.TotalSessionWin);
+        }
+
+        [Fact]
         public void Multi_pointer_waits_for_the_envelope_pick_then_turns_the_wheel_and_pays_the_values_under_its_pointers()
         {
             using var app = AppHarness.Boot();
