@@ -86,6 +86,32 @@ namespace Raltero.Tests.Lobby
         }
 
         [Fact]
+        public void A_note_asked_for_again_while_it_shows_frees_the_host_when_it_closes()
+        {
+            using var app = AppHarness.Boot();
+            var user = app.Resolve<IGrandUser>();
+            foreach (var ftue in new[] { "newUserTokensReward", "dashboardFirst", "dashboardSecond" })
+            {
+                user.CompleteFTUE(ftue);
+            }
+            var shown = new List<HostShownSignal>();
+            app.Resolve<SignalBus>().Subscribe<HostShownSignal>(shown.Add);
+            app.App.Server.Settings.FeatureConfig["hostNotifications.isEnabled"] = true;
+            Reload(app);
+            var host = app.Resolve<IHostNotificationsService>();
+            var closed = 0;
+
+            host.ShowNotification("default", HostNotificationType.HostTap, null, () => closed++);
+            host.ShowNotification("default", HostNotificationType.HostTap, null, () => closed++);
+            Assert.True(app.App.RunUntil(() => shown.Count == 1, "the note", 10));
+            Assert.True(app.App.Press(typeof(HostNotificationView), "nextPage"));
+            Assert.True(app.App.RunUntil(() => closed == 1, "the note closed", 10));
+            host.ShowNotification("default", HostNotificationType.HostTap);
+
+            Assert.True(app.App.RunUntil(() => shown.Count == 2, "the next note", 10));
+        }
+
+        [Fact]
         public void Terms_unchanged_are_not_asked_again_and_terms_the_server_changes_are_asked_at_the_next_login()
         {
             using var app = AppHarness.Boot();
