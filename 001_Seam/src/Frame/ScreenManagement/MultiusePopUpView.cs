@@ -81,13 +81,14 @@ namespace Frame.ScreenManagement
             {
                 _bus.Fire(new MultiusePopupButtonClickedSignal() { buttonName = _currentParams.NegativeButtonText, message = _currentParams.Text });
                 // Only the negative handler strips listeners before closing, so a second click
-                // cannot fire the signal again while the popup closes.
+                // cannot fire the signal again while the popup closes. The popup is closed before
+                // the caller's callback runs, so a callback that opens another popup sees this one
+                // already closing.
                 if(_currentParams.CloseOnClick)
+                {
                     CleanButtons();
-                // The popup is closed before the caller's callback runs, so a callback that opens
-                // another popup sees this one already closing.
-                if(_currentParams.CloseOnClick)
                     Close();
+                }
                 _currentParams.NegativeButtonClicked?.Invoke();
             });
             Optional(buttonPositive)?.onClick.AddListener(() =>
