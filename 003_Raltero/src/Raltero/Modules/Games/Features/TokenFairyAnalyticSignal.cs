@@ -14,11 +14,7 @@ namespace Raltero.Modules.Games.Features
 			string eventSubcode = null)
 			: base("MTF", "PLAYED", eventSubcode, data = data ?? new Dictionary<string, object>(), false)
 		{
-			// With no dictionary given, a new one is created and passed to the base.
-			if (data == null)
-			{
-				data = new Dictionary<string, object>();
-			}
+			// With no dictionary given, the base call above creates one, and that one is filled here.
 
 			// Add throws if the caller's dictionary already has any of these keys.
 			data.Add("from_where", game_name);
