@@ -328,6 +328,9 @@ namespace Raltero.Modules.Messaging.Swrve
             }
             else
             {
+                _inAppEventCount.Clear();
+                _dispatchList.Clear();
+                _initialized = false;
                 SessionInvalidated?.Invoke();
             }
         }
