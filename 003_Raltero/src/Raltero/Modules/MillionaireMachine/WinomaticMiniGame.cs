@@ -635,7 +635,7 @@ namespace Raltero.Modules.MillionaireMachine
 
             // Comparing with Unity's null check makes this safe to call from OnDestroy when the
             // label object is already gone.
-            if (MachineLevelText.gameObject != null)
+            if (MachineLevelText != null)
             {
                 iTween.Stop(MachineLevelText.gameObject);
             }
