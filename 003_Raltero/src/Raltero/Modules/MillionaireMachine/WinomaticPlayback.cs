@@ -197,8 +197,9 @@ namespace Raltero.Modules.MillionaireMachine
 					ball.onPlaybackKeyframe -= OnKeyframe;
 					ball.onPlaybackKeyframe += OnKeyframe;
 
-					// Added without a prior remove. OnResultKnown unsubscribes it once the result
+					// Removed before adding as well. OnResultKnown unsubscribes it once the result
 					// arrives.
+					ball.onResultKnown -= OnResultKnown;
 					ball.onResultKnown += OnResultKnown;
 					return true;
 				}
