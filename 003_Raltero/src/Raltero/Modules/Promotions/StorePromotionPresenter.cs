@@ -33,6 +33,8 @@ namespace Raltero.Modules.Promotions
             var hasEnabledPromos = _promotionService.Promotions.FindAll(promo => promo.Enabled).Count > 0;
             view.SetPromotionActive(hasEnabledPromos);
 
+            _mainPromo = null;
+
             if(!hasEnabledPromos)
                 return;
 
