@@ -149,10 +149,10 @@ namespace Raltero.Modules.Settings
 			RalteroLog.LeaveBreadcrumbTrail();
 			
 			// Use open/close time difference to decide whether the fb app was open or not.
-			var timeSinceLoad = Time.timeSinceLevelLoad;
+			var timeSinceLoad = Time.realtimeSinceStartup;
 			_bus.Fire(new SettingsScreenOpenSignal {ScreenID = "Community",Trigger = SettingsPanelTrigger});
 			Application.OpenURL(ralteroPlayerNewsLinkForFB);
-			if (Time.timeSinceLevelLoad - timeSinceLoad <= 1)
+			if (Time.realtimeSinceStartup - timeSinceLoad <= 1)
 			{
 				Application.OpenURL(ralteroPlayerNewsLink);
 			}
