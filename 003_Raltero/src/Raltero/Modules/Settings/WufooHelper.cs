@@ -119,10 +119,15 @@ namespace Raltero.Modules.Settings
 
             // When the response has no errorMsg, the raw response is escaped into that slot
             // instead.
-            Application.OpenURL(String.Format(urlBootstrapHelp, transaction, Application.version, seamUserId, facebookId, _nativeInterface.GuestModeSeed, deviceUserName, mesmoId,
+            Application.OpenURL(String.Format(urlBootstrapHelp, transaction, Application.version, EscapeValue(seamUserId), EscapeValue(facebookId), EscapeValue(_nativeInterface.GuestModeSeed), EscapeValue(deviceUserName), EscapeValue(mesmoId),
                 UnityEngine.Networking.UnityWebRequest.EscapeURL(_deviceModel), UnityEngine.Networking.UnityWebRequest.EscapeURL(_osVer),
-                silentId, UnityEngine.Networking.UnityWebRequest.EscapeURL(action?.ToString() ?? String.Empty), UnityEngine.Networking.UnityWebRequest.EscapeURL(status?.ToString() ?? String.Empty),
-                UnityEngine.Networking.UnityWebRequest.EscapeURL(errorMsg?.ToString() ?? seamResponse), deviceHashCode, GetAdvertisingId(),UUID));
+                EscapeValue(silentId), UnityEngine.Networking.UnityWebRequest.EscapeURL(action?.ToString() ?? String.Empty), UnityEngine.Networking.UnityWebRequest.EscapeURL(status?.ToString() ?? String.Empty),
+                UnityEngine.Networking.UnityWebRequest.EscapeURL(errorMsg?.ToString() ?? seamResponse), EscapeValue(deviceHashCode), EscapeValue(GetAdvertisingId()), EscapeValue(UUID)));
+        }
+
+        private static string EscapeValue(object value)
+        {
+            return UnityEngine.Networking.UnityWebRequest.EscapeURL(value?.ToString() ?? String.Empty);
         }
         
         /// <summary>
