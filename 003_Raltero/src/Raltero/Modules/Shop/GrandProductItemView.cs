@@ -74,11 +74,13 @@ namespace Raltero.Modules.Shop
             RowButton.onClick.AddListener(OnRowPressed);
             PriceButton.onClick.AddListener(OnButtonPressed);
             
-            // Hidden parts are never set active here, so a reused row keeps them hidden even if a
+            // Hidden parts are set active again for promo products, so a reused row shows them when a
             // later product has a promo.
             if (product != null && product.OriginalData != null && product.HasPromo)
             {
                 _oldValueText.text = FormattingTools.FormatCoins(product.OriginalData.TokensAmount);
+                _oldValueText.gameObject.SetActive(true);
+                _oldValueLine.SetActive(true);
             }
             else
             {
@@ -86,8 +88,8 @@ namespace Raltero.Modules.Shop
                 _oldValueLine.SetActive(false);
             }
 
-            _multiplierContainer.SetActive(showMultiplierIfPromo && product.HasPromo);
-            if (product.HasPromo)
+            _multiplierContainer.SetActive(showMultiplierIfPromo && product.HasPromo && product.OriginalData != null);
+            if (product.HasPromo && product.OriginalData != null)
             {
                 // Integer division of the promo amount by the original amount, so for example
                 // 25000 / 10000 gives "2x".
