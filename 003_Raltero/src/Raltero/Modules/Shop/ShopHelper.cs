@@ -176,11 +176,12 @@ namespace Raltero.Modules.Shop
                 if (virtualProduct == null || virtualProduct.BalanceType != currency)
                     continue;
                 // The first matching product is always taken, even if it is below
-                // currencyAmountToBeat. After that, a product replaces it only if it is smaller
-                // and still reaches the amount.
+                // currencyAmountToBeat. After that, a product that reaches the amount replaces it
+                // if the current one does not reach the amount, or if it is smaller.
                 if (cheapest == null ||
-                    virtualProduct.BalanceAmount < cheapest.BalanceAmount &&
-                    virtualProduct.BalanceAmount >= currencyAmountToBeat)
+                    virtualProduct.BalanceAmount >= currencyAmountToBeat &&
+                    (cheapest.BalanceAmount < currencyAmountToBeat ||
+                     virtualProduct.BalanceAmount < cheapest.BalanceAmount))
                 {
                     cheapest = virtualProduct;
                 }
