@@ -94,9 +94,13 @@ namespace Raltero.Modules.Shop
                 ShowShopNotAvailable();
                 access = false;
             }
+            else
+            {
+                access = true;
+            }
 
-            // When the flag is missing and the service is available, access stays at the default
-            // false from the failed TryGet, so the catalog is not requested.
+            // When the flag is missing and the service is available, access is granted and the
+            // catalog is requested.
             return access;
         }
 
