@@ -172,7 +172,10 @@ namespace Raltero.Modules.Shop
 
 		public void SetPromotionActive(bool active)
 		{
-			_promotionBanner.gameObject.SetActive(active);
+			if (_promotionBanner != null)
+			{
+				_promotionBanner.gameObject.SetActive(active);
+			}
 			_promoTimerContainer.gameObject.SetActive(active);
 			_headerImage.gameObject.SetActive(!active);
 		}
