@@ -97,6 +97,10 @@ namespace Raltero.Modules.Sublobby
                             this._assetService.DestroyInstance(go);
                         }
                     }
+                    else if (this != null)
+                    {
+                        this.StartCoroutine(this.WaitToInstantiateNextMachine());
+                    }
                 });
             }
             else
