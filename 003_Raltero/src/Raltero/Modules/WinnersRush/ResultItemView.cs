@@ -38,6 +38,10 @@ namespace Raltero.Modules.WinnersRush
         /// this count returns to zero.
         /// </summary>
         private int _requestsPending;
+        /// <summary>
+        /// Identifies the current collect so handlers left from an earlier collect do nothing.
+        /// </summary>
+        private int _collectGeneration;
         private IResultDataModel _itemInfo;
         #endregion
 
@@ -111,6 +115,7 @@ namespace Raltero.Modules.WinnersRush
             // Reset before any request so each effect type adds one. With both rewards the count
             // reaches 2, and CollectEnds waits until both effects have ended.
             _requestsPending = 0;
+            _collectGeneration++;
 
             // With zero chips and zero medallions no effect is requested, so CollectEnds is never
             // raised.
@@ -138,11 +143,14 @@ namespace Raltero.Modules.WinnersRush
         private void RegisterOnVfxEndEvent(VFXType vfxType, Action callback)
         {
             // The handler matches by effect type only and stays attached to the service after it
-            // fires.
+            // fires, but it acts at most once and only for the collect that registered it.
+            var generation = _collectGeneration;
+            var fired = false;
             _vfxService.OnVFXEndEvent += vfxEventType =>
             {
-                if (vfxType == vfxEventType)
+                if (vfxType == vfxEventType && !fired && generation == _collectGeneration)
                 {
+                    fired = true;
                     callback?.Invoke();
                 }
             };
