@@ -474,6 +474,11 @@ namespace Raltero.Modules.WinnersRush
         {
             _presenter.Dispose();
             _widgetPresenter.Dispose();
+
+            _hudController.ShowRequested -= ShowTab;
+            _hudController.HideRequested -= HideAll;
+            _orientationService.ScreenOrientationChanged -= OnScreenOrientationChanged;
+            _interval?.Dispose();
         }
         #endregion
     }
