@@ -59,6 +59,7 @@ namespace Raltero.Modules.WinnersRush
         private RankedUserDataModel _dividerUser;
         private IPopupService _popupService;
         private ViewState _state;
+        private long _rewardPool;
 
         public ViewState State
         {
@@ -162,14 +163,16 @@ namespace Raltero.Modules.WinnersRush
         public void SetTier(TrophyTier tier, bool plus)
         {
             _trophyView.Set(tier, plus);
-            // Fills the format with tier and plus as separate arguments, unlike the pool text,
-            // which joins them into the first argument and puts coins in the second.
+            // Fills the format like the pool text, which joins tier and plus into the first
+            // argument and puts the last known pool in coins in the second.
             _rewardTotal.text = string.Format(_rewardsTextFormat,
-                _trophyView.TrophyTier.ToString().ToUpper(), _trophyView.HasPlus ? "+" : "");
+                _trophyView.TrophyTier.ToString().ToUpper() + (_trophyView.HasPlus ? "+" : ""),
+                _rewardPool.FormatCoins(CoinFormat.Extended));
         }
 
         public void SetRewardPool(long newValue)
         {
+            _rewardPool = newValue;
             _rewardTotal.text = string.Format(_rewardsTextFormat,
                 _trophyView.TrophyTier.ToString().ToUpper() + (_trophyView.HasPlus ? "+" : ""),
                 newValue.FormatCoins(CoinFormat.Extended));
