@@ -748,6 +748,7 @@ namespace Raltero.Modules.WinnersRush
 		private void DisposeInterval()
 		{
 			_interval?.Dispose();
+			_interval = null;
 			_orientationService.ScreenOrientationChanged -= CreateNewWidgetByOrientationUpdate;
 			_progressionsModel.ProgressionUpdated -= CreateNewWidgetByLevelUpdate;
 		}
