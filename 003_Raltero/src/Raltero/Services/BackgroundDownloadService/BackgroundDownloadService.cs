@@ -47,6 +47,10 @@ namespace Raltero.Services.BackgroundDownloadService
         /// Non-null only while a Restart coroutine is waiting, so Stop can cancel it.
         /// </summary>
         private Coroutine _restartWaiter;
+        /// <summary>
+        /// Non-null only while a reconnection coroutine is waiting, so Stop can cancel it.
+        /// </summary>
+        private Coroutine _reconnectionWaiter;
         private readonly ProgressionMapsModel _progressionMapsModel;
 
         private readonly float _reconnectionTime;
@@ -198,8 +202,10 @@ namespace Raltero.Services.BackgroundDownloadService
 
             _downloadComplete = false;
             var bundleName = _pendingBundles[0];
+            var queue = _pendingBundles;
             _assetLoadingService.DownloadBundle(bundleName, () =>
             {
+                if (queue != _pendingBundles) return;
                 // On success the head is removed before the next call, so LoadNextBundle always
                 // works on index 0.
                 _pendingBundles.RemoveAt(0);
@@ -208,6 +214,7 @@ namespace Raltero.Services.BackgroundDownloadService
                 LoadNextBundle(0);
             }, error =>
             {
+                if (queue != _pendingBundles) return;
                 _downloadComplete = true;
 
                 RalteroLog.LogHandledException(new Exception(error));
@@ -249,8 +256,8 @@ namespace Raltero.Services.BackgroundDownloadService
         {
             RalteroLog.LogDebug("AssetDownload: BackgroundDownloadService: Background download paused on disconnection");
             Stop();
-            // This coroutine is not stored in _restartWaiter, so Stop and logout do not cancel it.
-            _coroutineProxy.StartCoroutine(WaitForReconnection());
+            // This coroutine is stored in _reconnectionWaiter, so Stop and logout cancel it.
+            _reconnectionWaiter = _coroutineProxy.StartCoroutine(WaitForReconnection());
         }
 
         private IEnumerator WaitForReconnection()
@@ -260,6 +267,7 @@ namespace Raltero.Services.BackgroundDownloadService
                 yield return new WaitForSeconds(_reconnectionTime);
 
             RalteroLog.LogDebug("AssetDownload: BackgroundDownloadService: Background download resumed after disconnection");
+            _reconnectionWaiter = null;
             _isDownloading = true;
             // Resumes at the head of the queue with the retry count reset.
             LoadNextBundle();
@@ -273,12 +281,17 @@ namespace Raltero.Services.BackgroundDownloadService
             if (!IsActive) return;
 
             _isDownloading = false;
-            // Only the Restart waiter is cancelled; a download already in flight still finishes,
-            // but its callback stops the chain.
+            // Only the Restart and reconnection waiters are cancelled; a download already in flight
+            // still finishes, but its callback stops the chain.
             if (_restartWaiter != null)
             {
                 _coroutineProxy.StopCoroutine(_restartWaiter);
                 _restartWaiter = null;
+            }
+            if (_reconnectionWaiter != null)
+            {
+                _coroutineProxy.StopCoroutine(_reconnectionWaiter);
+                _reconnectionWaiter = null;
             }
         }
 
@@ -299,6 +312,7 @@ namespace Raltero.Services.BackgroundDownloadService
             // A second Restart while one is already waiting exits here instead of starting a
             // parallel chain.
             if (_restartWaiter != null) yield break;
+            yield return null;
 
             while (!_downloadComplete) yield return new WaitForEndOfFrame();
 
