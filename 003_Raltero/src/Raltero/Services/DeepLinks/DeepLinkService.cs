@@ -147,10 +147,14 @@ namespace Raltero.Services.DeepLinks
 				case DeepLinkType.Redeem:
 					_bus.Fire(new RedeemGiftSignal(link.Payload, link.Source, link.SourceName, link.CampaignId, onCompletedCallback));
 					break;
-				// This branch never calls the completion callback.
+				// This branch completes right after starting the load and showing the HUD.
 				case DeepLinkType.OpenMillionaireMachine:
 					_orchestrator.Fire(GrandTrigger.LOAD_MILLIONAIRE_MACHINE);
 					_hudController.Show();
+					if (onCompletedCallback != null)
+					{
+						onCompletedCallback();
+					}
 					break;
 				default:
 					// Unhandled types still complete, so callers are not left waiting.
