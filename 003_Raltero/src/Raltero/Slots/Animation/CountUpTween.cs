@@ -40,8 +40,8 @@ namespace Raltero.Slots.Animation
                 elapsedTime = tweenDuration;
             }
 
-            // A zero duration makes this 0/0 unless elapsed is also clamped above zero.
-            tweenPosition = elapsedTime / tweenDuration;
+            // A zero duration would make this 0/0, so it goes straight to the end position.
+            tweenPosition = tweenDuration > 0d ? elapsedTime / tweenDuration : 1d;
 
             return CurrentValue;
         }
