@@ -65,7 +65,7 @@ namespace Raltero.Slots.Audio
 
         public void PlaySecondaryMusic(string id)
         {
-            MusicVolume = _audioPlayerController.PlaySecondaryMusic(id);
+            SecondaryMusicVolume = _audioPlayerController.PlaySecondaryMusic(id);
         }
 
         public void StopAudioClip()
