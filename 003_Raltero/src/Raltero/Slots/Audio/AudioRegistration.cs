@@ -23,7 +23,12 @@ namespace Raltero.Slots.Audio
         /// </summary>
         public void Initialize()
         {
-            // This throws if no AudioSet was bound, because the optional list is then left null.
+            // The optional list is left null if no AudioSet was bound, so there is nothing to register.
+            if (audioSets == null)
+            {
+                return;
+            }
+
             foreach (AudioSet audioSet in audioSets)
             {
                 audioModel.RegisterPair(audioSet.pairs);
