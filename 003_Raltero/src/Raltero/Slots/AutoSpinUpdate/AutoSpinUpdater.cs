@@ -14,6 +14,7 @@ namespace Raltero.Slots.AutoSpinUpdate
         public AutoSpin _autoSpinMainButton;
 
         private AutoSpinConfigVO _autoSpinConfig;
+        private bool _listenersAdded;
 
         [Inject]
         public void Init(AutoSpinConfigVO autoSpinConfig)
@@ -29,6 +30,7 @@ namespace Raltero.Slots.AutoSpinUpdate
         public void UpdateAutoSpinCounts() {
             // The button and text arrays must have at least as many entries as the configured
             // counts. OnEnable can run before Init, which would leave the config null.
+            if (_autoSpinConfig == null) return;
             for (int i = 0; i < _autoSpinConfig._autoSpinCounts.Length; i++) {
 
                 // Each loop pass gets its own copy so the click handler uses this button's count,
@@ -39,14 +41,13 @@ namespace Raltero.Slots.AutoSpinUpdate
                 var buttonDuplicate = false;
 
                 // Only inspector-wired listeners are visible here. Runtime listeners added below
-                // are not counted, so each call to this method, including each OnEnable, adds
-                // another one.
+                // are tracked by a flag, so they are added only once per object.
                 for (var eventIndex = 0; eventIndex < button.onClick.GetPersistentEventCount(); eventIndex++)
                 {
                     buttonDuplicate = buttonDuplicate || (button.onClick.GetPersistentMethodName(eventIndex) == "RequestAutospins");
                 }
 
-                if (!buttonDuplicate)
+                if (!buttonDuplicate && !_listenersAdded)
                 {
                     button.onClick.AddListener(() => {
                         _autoSpinMainButton.RequestAutospins (_autoSpinConfig._autoSpinCounts [count]);
@@ -54,6 +55,7 @@ namespace Raltero.Slots.AutoSpinUpdate
                 }
                 _autoSpinTexts [i].text = _autoSpinConfig._autoSpinCounts [i].ToString ();
             }
+            _listenersAdded = true;
         }
     }
 }
