@@ -102,7 +102,7 @@ namespace Raltero.Slots.ChristmasMagic
                 // own GlobalPosition.
                 if (tile.GlobalPosition == tilePosition)
                 {
-                    tile.Visible(true);
+                    tile.Visible(false);
                     tile.TileAnimator.Animator.SetBool(tileShowParameter, false);
                 }
             }
