@@ -141,18 +141,22 @@ namespace Raltero.Slots.ChristmasMagic
 
             if (AreAllWildsExpanded())
             {
-                // Only the view that completes last gets this far, and only tiles on that view's
-                // reel have their show flag restored.
+                // Only the view that completes last gets this far, and tiles on every expanded
+                // wild's reel have their show flag restored.
+                var expandedViews = ExpandingWildViews;
                 expandingWildContainerPM.AllWildsHaveExpanded();
 
-                var tileViews = visibleStoppedTilesModel.GetTilesOnReel(view.ReelIndex);
-                for (int i = 0; i < tileViews.Count; i++)
+                foreach (ExpandingWildView expandedView in expandedViews)
                 {
-                    var tile = tileViews[i];
-
-                    if (tile.SymbolId == expandingWildVO.wildSymbolID)
+                    var tileViews = visibleStoppedTilesModel.GetTilesOnReel(expandedView.ReelIndex);
+                    for (int i = 0; i < tileViews.Count; i++)
                     {
-                        tile.TileAnimator.Animator.SetBool(tileShowParameter, true);
+                        var tile = tileViews[i];
+
+                        if (tile.SymbolId == expandingWildVO.wildSymbolID)
+                        {
+                            tile.TileAnimator.Animator.SetBool(tileShowParameter, true);
+                        }
                     }
                 }
             }
@@ -248,6 +252,7 @@ namespace Raltero.Slots.ChristmasMagic
             for (int i = 0; i < slidingWildsOrderedCollection.Count; i++)
             {
                 var view = slidingWildsOrderedCollection[i];
+                slidingWildsCompletedMap.Remove(view);
                 view.OnSlideComplete += OnSlidingWildCompleted;
                 // Delays are staggered by sort position: with a DelayBetweenSlides of 0.2, the
                 // third wild from the left waits 0.4.
