@@ -59,11 +59,11 @@ namespace Raltero.Slots.Debug
 
       if (spinButton == null)
       {
-        // Also finds inactive objects and assets. A button is taken only when more than one is
-        // found, so a single instance stays null and StartSimulation throws on it.
+        // Also finds inactive objects and assets. The first button found is taken, so a single
+        // instance is used as well.
         var allButtons = Resources.FindObjectsOfTypeAll<SpinButton>();
 
-        if (allButtons.Length > 1)
+        if (allButtons.Length > 0)
         {
           spinButton = allButtons[0];
         }
@@ -73,7 +73,7 @@ namespace Raltero.Slots.Debug
       {
         var allButtons = Resources.FindObjectsOfTypeAll<SkipWinPresentationButton>();
 
-        if (allButtons.Length > 1)
+        if (allButtons.Length > 0)
         {
           skipButton = allButtons[0];
         }
@@ -83,7 +83,7 @@ namespace Raltero.Slots.Debug
       {
         var allButtons = Resources.FindObjectsOfTypeAll<StopButton>();
 
-        if (allButtons.Length > 1)
+        if (allButtons.Length > 0)
         {
           stopButton = allButtons[0];
         }
