@@ -182,10 +182,13 @@ namespace Raltero.Slots.Debug {
                 console = string.Format("Loading Assets {0:0.00}%...", download.progress * 100);
                 yield return null;
             }
-            // When the download fails, the exception ends the coroutine before loading is reset,
-            // so the load buttons remain hidden.
+            // When the download fails, loading is reset before the exception ends the coroutine,
+            // so the load buttons reappear.
             if (download.error != null)
+            {
+                loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
+            }
 
             AssetBundle bundle = (AssetBundle)download.assetBundle;
 
@@ -228,7 +231,10 @@ namespace Raltero.Slots.Debug {
                 yield return null;
             }
             if (download.error != null)
+            {
+                loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
+            }
             AssetBundle bundle = (AssetBundle)download.assetBundle;
             Debug.Log("Download complete");
             console = "Download complete";
@@ -297,7 +303,10 @@ namespace Raltero.Slots.Debug {
                 yield return null;
             }
             if (download.error != null)
+            {
+                loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
+            }
             AssetBundle bundle = (AssetBundle)download.assetBundle;
             console = "Download complete";
 
@@ -357,7 +366,10 @@ namespace Raltero.Slots.Debug {
                 yield return null;
             }
             if (download.error != null)
+            {
+                loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
+            }
             AssetBundle bundle = (AssetBundle)download.assetBundle;
             console = "Download complete";
 
