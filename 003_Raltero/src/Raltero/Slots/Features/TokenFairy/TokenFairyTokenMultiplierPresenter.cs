@@ -80,6 +80,7 @@ namespace Raltero.Slots.Features.TokenFairy {
         /// SlamPresenterSequenceOnEnter is not cleared here.
         /// </summary>
         public void   Dispose(){
+            _signalBus.TryUnsubscribe<TokenFairyAwardMultipierSignal>(TokenFairyMultiplierEventHandler);
             _view =null;
             ExitPresenterSequenceComplete =null;
             SlamPresenterSequenceComplete =null;
