@@ -109,9 +109,9 @@ namespace Raltero.Slots.GameFeatures.Anticipation.Tasks
             // removed before anything else happens.
             RemoveStartAnticipationCallbacks();
             _reelsGridStateModel.GetReelSpinEvents(_anticipationReelIndex).SpinCompleted -= OnStopReelCompleted;
-            // If a quick stop was already requested, no view is created and the task simply
-            // completes.
-            if (_spinScheduler.IsQuickStopRequested())
+            // If a quick stop was already requested, or the anticipation reel has already stopped,
+            // no view is created and the task simply completes.
+            if (_spinScheduler.IsQuickStopRequested() || stopReelCompleted)
             {
                 TimedComplete();
                 return;
