@@ -46,12 +46,12 @@ namespace Raltero.Slots.GameFeatures.Dond.Tasks
 			CoinFormat coinFormat,DondClaimModel claimModel, WinDataProvider winDataProvider, ISpinDataProvider spinDataProvider, IVisibleStoppedTilesModel visibleTilesModel, IWinLinesAnimationLooper winLinesAnimationLooper)
 		{
 			_symbolID = symbolID;
-			_withAudio = withAudio;
+			_withAudio = withDarkOverlay;
 			_coinFormat = coinFormat;
 			_claimModel = claimModel;
 			_messageFormat = messageFormat;
 			_winDataProvider = winDataProvider;
-			_withDarkOverlay = withDarkOverlay;
+			_withDarkOverlay = withAudio;
 			_spinDataProvider = spinDataProvider;
 			_visibleTilesModel = visibleTilesModel;
 			_shouldShowMessage = shouldShowMessage;
