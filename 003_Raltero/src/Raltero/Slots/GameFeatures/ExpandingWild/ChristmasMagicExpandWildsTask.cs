@@ -56,14 +56,20 @@ namespace Raltero.Slots.GameFeatures.ExpandingWild
             // wilds left, the task completes at once.
             if (wildTilesCoords.Count > 0 && !expandAllWilds)
             {
-                // This handler is never unsubscribed, so every later WildsExpanded on the shared
-                // container completes this task again.
-                expandingWildsPM.WildsExpanded += Complete;
+                // The handler unsubscribes itself on the first WildsExpanded on the shared
+                // container, so this task completes only once.
+                expandingWildsPM.WildsExpanded += OnWildsExpanded;
             }
             else
             {
                 Complete();
             }
+        }
+
+        private void OnWildsExpanded()
+        {
+            expandingWildsPM.WildsExpanded -= OnWildsExpanded;
+            Complete();
         }
     }
 }
