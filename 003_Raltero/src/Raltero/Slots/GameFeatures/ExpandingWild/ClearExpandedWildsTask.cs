@@ -56,14 +56,20 @@ namespace Raltero.Slots.GameFeatures.ExpandingWild
             if (wildTilesCoords.Count > 0)
             {
                 // Subscribing before the expansion starts matters, because the container raises
-                // WildsExpanded synchronously when no reel is new. This handler is never removed.
-                expandingWildsPM.WildsExpanded += Complete;
+                // WildsExpanded synchronously when no reel is new. The handler removes itself once raised.
+                expandingWildsPM.WildsExpanded += OnWildsExpanded;
                 expandingWildsPM.ExpandWildsAtReelGridCoords(wildTilesCoords);
             }
             else
             {
                 Complete();
             }
+        }
+
+        private void OnWildsExpanded()
+        {
+            expandingWildsPM.WildsExpanded -= OnWildsExpanded;
+            Complete();
         }
     }
 }
