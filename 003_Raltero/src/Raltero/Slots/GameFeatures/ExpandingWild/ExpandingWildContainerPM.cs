@@ -46,8 +46,8 @@ namespace Raltero.Slots.GameFeatures.ExpandingWild
 
         public void ExpandWildsAtReelGridCoords(List<Vector2> reelGridCoords)
         {
-            // Every call adds one more subscription. AllWildsHaveExpanded removes only one, so
-            // repeated calls leave extra tick handlers behind.
+            // Any earlier subscription is removed first, so only one tick handler stays attached.
+            ticker.SecondsTicked -= OnTickerUpdated;
             ticker.SecondsTicked += OnTickerUpdated;
             var newWildCoordsList = new List<Vector2>();
             foreach (var reelCoord in reelGridCoords)
@@ -158,10 +158,14 @@ namespace Raltero.Slots.GameFeatures.ExpandingWild
 
 
         /// <summary>
-        /// Clears the subscribers of all three events. The ticker subscription is left in place.
+        /// Clears the subscribers of all three events and releases the ticker subscription.
         /// </summary>
         public void Dispose()
         {
+            if (ticker != null)
+            {
+                ticker.SecondsTicked -= OnTickerUpdated;
+            }
             ExpandWildAtPosition = null;
             ClearExpandedWilds = null;
             WildsExpanded = null;
