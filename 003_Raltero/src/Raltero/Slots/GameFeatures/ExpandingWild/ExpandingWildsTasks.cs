@@ -65,15 +65,21 @@ namespace Raltero.Slots.GameFeatures.ExpandingWild
             if (wildCoords.Count > 0)
             {
                 // The handler is subscribed before the call so a synchronous WildsExpanded still
-                // completes the task; it is never unsubscribed here, so a later expansion would
-                // call Complete again.
-                expandingWildsPM.WildsExpanded += Complete;
+                // completes the task; the handler unsubscribes itself, so a later expansion does
+                // not call Complete again.
+                expandingWildsPM.WildsExpanded += OnWildsExpanded;
                 expandingWildsPM.ExpandWildsAtReelGridCoords(wildCoords);
             }
             else
             {
                 Complete();
             }
+        }
+
+        private void OnWildsExpanded()
+        {
+            expandingWildsPM.WildsExpanded -= OnWildsExpanded;
+            Complete();
         }
     }
 
