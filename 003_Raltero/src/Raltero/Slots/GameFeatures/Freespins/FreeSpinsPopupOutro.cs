@@ -44,6 +44,11 @@ namespace Raltero.Slots.GameFeatures.Freespins
             if(substituteObjectForZero != null)
                 substituteObjectForZero.SetActive(false);
 
+            if (useTextMesh)
+                coinAmmountTextMesh.gameObject.SetActive(true);
+            else
+                coinAmmountUIText.gameObject.SetActive(true);
+
             this.time = time;
 
             // Negative amounts take the zero path, as zero does.
@@ -95,7 +100,7 @@ namespace Raltero.Slots.GameFeatures.Freespins
                     break;
                 case DisplayZeroMode.SHOULD_DISPLAY_SUBSTITUTE_IMAGE:
                     // Both text objects are hidden, not just emptied, so that only the substitute
-                    // shows. A later call does not reactivate them.
+                    // shows. PlayAnimation reactivates the text in use on a later call.
                     DeactivateTextElements();
                     if (substituteObjectForZero != null)
                     {
