@@ -27,7 +27,7 @@ namespace Raltero.Slots.GameFeatures.Freespins
 
             // A missing total is logged and shown as 0 rather than skipped, so the reward flow
             // always raises ShowRequested.
-            if (dataProvider.GameSpecificValues[keyName] != null)
+            if (dataProvider.GameSpecificValues.ContainsKey(keyName) && dataProvider.GameSpecificValues[keyName] != null)
             {
                 // This is an unboxing cast, so the stored value must be a boxed long; an int would
                 // throw here.
