@@ -42,8 +42,14 @@ namespace Raltero.Slots.GameFeatures.Rocket.Tasks
 			_linkedTilesModel.Clear();
 
 			// Subscribe before requesting the fade, so a fade that finishes at once is not missed.
-			_rocketPm.RocketFadeCompleted += Complete;
+			_rocketPm.RocketFadeCompleted += OnRocketFadeCompleted;
 			_rocketPm.RequestFade();
+		}
+
+		private void OnRocketFadeCompleted()
+		{
+			_rocketPm.RocketFadeCompleted -= OnRocketFadeCompleted;
+			Complete();
 		}
 
 		private void RestoreVisibilityOfTilesUnderRocket()
