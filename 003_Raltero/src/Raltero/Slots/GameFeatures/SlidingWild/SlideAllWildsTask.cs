@@ -22,8 +22,14 @@ namespace Raltero.Slots.GameFeatures.SlidingWild
         public override void Execute()
         {
             // Subscribe before the request so a completion raised at once is not missed.
-            slidingWildsPM.OnAllSlidesComplete += Complete;
+            slidingWildsPM.OnAllSlidesComplete += OnAllSlidesComplete;
             slidingWildsPM.RequestSlideAllWilds();
+        }
+
+        private void OnAllSlidesComplete()
+        {
+            slidingWildsPM.OnAllSlidesComplete -= OnAllSlidesComplete;
+            Complete();
         }
     }
 }
