@@ -84,7 +84,7 @@ namespace Raltero.Slots.GameIntegration.Handler
             {
                 IsPaused = false;
                 // Listeners get GameResumed 400 ms after IsPaused turns false.
-                _timeScheduler.StartTimer(TimeSpan.FromMilliseconds(RESUME_DELAY_MS), () =>
+                resumeTimeout = _timeScheduler.StartTimer(TimeSpan.FromMilliseconds(RESUME_DELAY_MS), () =>
                 {
                     GameResumed?.Invoke();
                     resumeTimeout = null;
