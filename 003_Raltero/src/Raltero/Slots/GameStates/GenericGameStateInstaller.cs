@@ -126,11 +126,10 @@ namespace Raltero.Slots.GameStates
             InstantiateTransitions();
             fsm.SerializableStateMachine = StateMachineConfig;
 
-            // The working fields are cleared after the build, so GetCurrentState and the task
-            // getters on this installer fail once this returns.
+            // The working fields are cleared after the build; the machine is kept so GetCurrentState
+            // and the task getters on this installer keep working once this returns.
             GameFlowFSMWithoutEnum tmpFSM = fsm;
 
-            fsm = null;
             states.Clear();
             states = null;
             gameStates.Clear();
