@@ -57,7 +57,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
 
         public bool IsAfterTaskValid(SerializableTask task)
         {
-            if (!task.HasAfterTask())
+            if (!task.HasAfterTask() && !task.HadAnAfterTask())
             {
                 return true;
             }
@@ -72,6 +72,11 @@ namespace Raltero.Slots.GameStates.SerializableConfig
             // Not null here because the index was already checked, unless it is past the end of
             // the list.
             var previousTask = GetAfterTaskOf(task);
+
+            if (previousTask == null)
+            {
+                return false;
+            }
 
             if (previousTask.IsTaskSequence())
             {
