@@ -63,7 +63,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
                 return new List<string>();
             }
 
-            return SerializableTaskCache.GetSPKTaskParameters(Id).Select(x => x.Name).ToList();
+            return SerializableTaskCache.GetSPKTaskParameters(Id)?.Select(x => x.Name).ToList() ?? new List<string>();
         }
 
         /// <summary>
