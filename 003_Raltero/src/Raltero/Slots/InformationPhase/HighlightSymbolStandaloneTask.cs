@@ -92,11 +92,15 @@ namespace Raltero.Slots.InformationPhase
 		}
 
 		/// <summary>
-		/// Runs on both timer end and skip; the timer update handler is not removed from the ticker
+		/// Runs on both timer end and skip; the timer update handler is removed from the ticker
 		/// here.
 		/// </summary>
 		private void CleanUpEventsAndComplete()
 		{
+			if (_timer != null)
+			{
+				_ticker.SecondsTicked -= _timer.Update;
+			}
 			_timer = null;
 
 			_winSequenceModel.SkipEvent -= OnSkipWinSequence;
