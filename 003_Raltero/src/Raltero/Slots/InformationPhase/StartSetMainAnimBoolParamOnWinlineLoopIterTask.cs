@@ -30,16 +30,18 @@ namespace Raltero.Slots.InformationPhase
 
 		public override void Execute()
 		{
-			// The completion handler is never unsubscribed, so each run adds another handler to
-			// the notifier.
-			_winLinesAnimationLooperNotifier.WinlinesCompleted += () =>
-			{
-				  _winLinesAnimationLooperNotifier.WinlineShown -= OnWinLinwShow;
-			};
+			// The completion handler removes itself together with the win line handler.
+			_winLinesAnimationLooperNotifier.WinlinesCompleted += OnWinlinesCompleted;
 
             _winLinesAnimationLooperNotifier.WinlineShown += OnWinLinwShow;
 
             Complete();
+		}
+
+		private void OnWinlinesCompleted()
+		{
+			_winLinesAnimationLooperNotifier.WinlinesCompleted -= OnWinlinesCompleted;
+			_winLinesAnimationLooperNotifier.WinlineShown -= OnWinLinwShow;
 		}
 
 		private void OnWinLinwShow(WinLineVO vo)
