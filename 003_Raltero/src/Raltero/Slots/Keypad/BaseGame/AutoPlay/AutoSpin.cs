@@ -79,6 +79,9 @@ namespace Raltero.Slots.Keypad.BaseGame.AutoPlay
 		/// </summary>
 		private void OnAutoplayStateUpdated(bool isAutoplay)
 		{
+			AutoSpinInProgress.SetActive(isAutoplay);
+			AutoSpinNotInProgress.SetActive(!isAutoplay);
+
 			CloseSelector();
 		}
 
