@@ -28,9 +28,10 @@ namespace Raltero.Slots.Keypad.Freespins.Multiplier
 
         public void Show()
         {
-            // The indexer is used without a key check, so Show needs the multiplier key to be
-            // present; a null value shows nothing.
-            if (provider.GameSpecificValues[FreespinsMultiplierValues.multiplier.ToString()] != null)
+            // The multiplier key is checked before the indexer is used; a missing key or a
+            // null value shows nothing.
+            if (provider.GameSpecificValues.ContainsKey(FreespinsMultiplierValues.multiplier.ToString())
+                && provider.GameSpecificValues[FreespinsMultiplierValues.multiplier.ToString()] != null)
             {
                 // Convert.ToInt32 accepts any convertible numeric or string value, not only a
                 // boxed int.
