@@ -14,14 +14,15 @@ namespace Raltero.Slots.Keypad.Freespins.Multiplier
 
         public void Start()
         {
-            // The Text is fetched in Start, so an update that arrives between injection and Start
-            // would hit a null text field.
+            // The Text is also fetched at injection, so an update that arrives before Start
+            // finds the text field already set.
             textComponent = GetComponent<Text>();
         }
 
         [Inject]
         public void Init(IFreeSpinsMultiplierPM pm)
         {
+            textComponent = GetComponent<Text>();
             freespinsMultiplierPM = pm;
             freespinsMultiplierPM.ShowMultiplier += OnShowMultiplier ;
         }
