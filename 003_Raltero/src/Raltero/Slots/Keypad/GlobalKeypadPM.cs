@@ -26,8 +26,8 @@ namespace Raltero.Slots.Keypad
 			{
 				throw new ArgumentException("The keypad mode " + modeName + " is not setup in keypad configuration");
 			}
-			// This throws NullReferenceException if no view has subscribed yet.
-			KeypadModeUpdated.Invoke(keypadMode.elements);
+			// Nothing is broadcast if no view has subscribed yet.
+			KeypadModeUpdated?.Invoke(keypadMode.elements);
 		}
 	}
 }
