@@ -128,7 +128,7 @@ namespace Raltero.Slots.Keypad.Toasters
         private void OnShowWinLineCount(int ways)
         {
             toasterText.text = ways > 1 ? 
-                string.Format(toastersConfigVo.WinlineMessage, ways) :
+                string.Format(toastersConfigVo.WinWaysMessage, ways) :
                 toastersConfigVo.WinlineMessageOnlyOneWay;
             CapitalizeTextIfNeeded();
         }
