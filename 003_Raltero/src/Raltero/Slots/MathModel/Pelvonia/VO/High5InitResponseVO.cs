@@ -34,9 +34,9 @@ namespace Raltero.Slots.MathModel.Pelvonia.VO
 
         public High5InitResponseVO()
         {
-            // The default bonus strip set is not empty, so the fallback to base strips does not
-            // apply to it.
-            bonusReelStrips = new List<List<int>>() {new List<int>() {1}};
+            // The default bonus strip set is empty, so the fallback to base strips
+            // applies to it.
+            bonusReelStrips = new List<List<int>>();
             reelStrips = new List<List<int>>();
             defaultBonusReelStops = new List<int>();
             defaultReelStops = new List<int>();
