@@ -46,8 +46,8 @@ namespace Raltero.Slots.MathModel
 
         protected override void PopulateCommonModels(Dictionary<string, object> data)
         {
-            // When a random config is bound, it replaces the server reel strips, but default stops
-            // still read server reelStrips.
+            // When a random config is bound, it replaces the server reel strips, and random default
+            // stops are sized from it too.
             if (_randomMathModelConfigVo != null)
             {
                 PopulateReelsWithRandomMathModelConfig();
@@ -146,8 +146,8 @@ namespace Raltero.Slots.MathModel
 
         private void PopulateDefaultReelStops(Dictionary<string, object> data)
         {
-            // Stops are sized from the first reelStrips entry even when reels came from the random
-            // config, so strip lengths there may differ.
+            // Random stops are sized from the first reelStrips entry, or from the random config's
+            // reel and symbol counts when it is bound.
             var reelStrips =
                 (data[Reelstrips] as Dictionary<string, object>).FirstOrDefault();
             // Evaluated even when explicit stops exist, so reelStrips must still be present and
@@ -165,10 +165,14 @@ namespace Raltero.Slots.MathModel
             {
                 var randomReelStops = new List<int>();
 
-                foreach (var reelStrip in reelStripsSymbols)
+                var reelStripLengths = _randomMathModelConfigVo != null
+                    ? Enumerable.Repeat(_randomMathModelConfigVo.NumberOfSymbolsPerReel, _randomMathModelConfigVo.NumberOfReels)
+                    : reelStripsSymbols.Select(reelStrip => reelStrip.Count);
+
+                foreach (var reelStripLength in reelStripLengths)
                 {
                     // Random stop in [0, Count); a strip of 10 symbols gives stops 0 through 9.
-                    var randomReelStop = UnityEngine.Random.Range(0, reelStrip.Count);
+                    var randomReelStop = UnityEngine.Random.Range(0, reelStripLength);
                     randomReelStops.Add(randomReelStop);
                 }
 
