@@ -20,11 +20,12 @@ namespace Raltero.Slots.ProgressiveJackpot
         }
         
         /// <summary>
-        /// Never calls Complete, so a sequence waiting on this task is not released by it.
+        /// Calls Complete after releasing the data, so a sequence waiting on this task continues.
         /// </summary>
         public override void Execute()
         {
             _jackpotService.ReleaseJackpotData(_remoteConfig.GameId);
+            Complete();
         }
     }
 }
