@@ -103,12 +103,16 @@ namespace Raltero.Slots.ProgressiveJackpot
         {
             // Warning keeps showing the live value; the per-frame update adds the connection
             // warning while the value is on screen.
+            if (_currentDisplayState == DisplayState.WaitingCelebration)
+                return;
             _currentDisplayState = DisplayState.Warning;
             _view.SetJackpotText(FormattingTools.FormatCoins(GetJackpotValue()));
         }
 
         protected override void HandleServiceDownEvent(ProgressiveJackpotTimeoutSignal signal = null)
         {
+            if (_currentDisplayState == DisplayState.WaitingCelebration)
+                return;
             _currentDisplayState = DisplayState.Stop;
             _view.SetJackpotIneligibilityPanelVisible(false);
         }
@@ -196,12 +200,13 @@ namespace Raltero.Slots.ProgressiveJackpot
             if (JackpotTier != _lastWinTier)
                 return;
             _view.EndJackpotCelebration();
-            // The queue is first in, first out, so this takes the oldest entry, which is the local
-            // win only if nothing was queued before it.
+            // The local entry is taken from wherever it sits in the queue; other winners keep
+            // their order.
             if (_lastWinners.Count > 0)
             {
-                var winnerData = _lastWinners.Dequeue();
-                _view.DisplayLocalWinner(winnerData.name, _awardValue);
+                var winnerData = TakeLocalWinner();
+                if (winnerData != null)
+                    _view.DisplayLocalWinner(winnerData.name, _awardValue);
             }
 
             _currentDisplayState = DisplayState.EndingCelebration;
@@ -231,6 +236,22 @@ namespace Raltero.Slots.ProgressiveJackpot
         {
             _currentDisplayState = DisplayState.WaitingCelebration;
             _view.ReturnToIdle();
+        }
+
+        private WinnerData TakeLocalWinner()
+        {
+            WinnerData local = null;
+            int count = _lastWinners.Count;
+            for (int i = 0; i < count; i++)
+            {
+                WinnerData entry = _lastWinners.Dequeue();
+                if (local == null && entry.localuser)
+                    local = entry;
+                else
+                    _lastWinners.Enqueue(entry);
+            }
+
+            return local;
         }
 
         private void CheckQualifyingBet()
