@@ -52,7 +52,7 @@ namespace Raltero.Slots.Reels.Tasks
 
             // Fire and forget completes right after starting the animations, with no handlers
             // attached.
-            if (_fireAndForget)
+            if (_fireAndForget || _tiles.Count == 0)
             {
                 Complete();
             }
@@ -60,9 +60,9 @@ namespace Raltero.Slots.Reels.Tasks
 
         private void OnAnimationCompleted(ITileView tile, string animation)
         {
-            // A completion is skipped only when the animation name differs and the tile is not in
+            // A completion is skipped when the animation name differs or the tile is not in
             // the list. Every other completion releases the tile.
-            if (animation != _tileAnimation && !_tiles.Contains(tile))
+            if (animation != _tileAnimation || !_tiles.Contains(tile))
             {
                 return;
             }
