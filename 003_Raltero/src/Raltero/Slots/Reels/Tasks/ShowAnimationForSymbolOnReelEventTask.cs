@@ -88,11 +88,11 @@ namespace Raltero.Slots.Reels.Tasks
             // cleared first.
             _pendingTiles.Clear();
             
-            // Quick stop was already asked for. Complete is called, but the code does not return
-            // here.
+            // Quick stop was already asked for. Complete is called and the code returns here.
             if (_skippable && _spinScheduler.IsQuickStopRequested())
             {
                 Complete();
+                return;
             }
             AddSkipEventHandlers();
             // Any other trigger mode adds no reel handler, so only the skip path or nothing ends
