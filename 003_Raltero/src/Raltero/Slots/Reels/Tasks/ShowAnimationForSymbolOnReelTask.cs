@@ -52,8 +52,8 @@ namespace Raltero.Slots.Reels.Tasks
                 tile.TileAnimator.Animate(_tileAnimation);
             }
 
-            // When waiting, an empty tile list means Complete is never called here.
-            if (_fireAndForget)
+            // When waiting with an empty tile list, there is nothing to wait for, so finish at once.
+            if (_fireAndForget || _tiles.Count == 0)
             {
                 Complete();
             }
