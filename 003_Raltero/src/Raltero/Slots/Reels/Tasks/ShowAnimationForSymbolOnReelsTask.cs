@@ -65,9 +65,9 @@ namespace Raltero.Slots.Reels.Tasks
                 }
             }
 
-            // When waiting, no matching tiles means the list stays empty and Complete is never
+            // When waiting, no matching tiles means the list stays empty and Complete is
             // called here.
-            if (_fireAndForget)
+            if (_fireAndForget || _tiles.Count == 0)
             {
                 Complete();
             }
