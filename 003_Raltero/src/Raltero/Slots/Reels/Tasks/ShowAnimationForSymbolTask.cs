@@ -54,8 +54,8 @@ namespace Raltero.Slots.Reels.Tasks
                 tile.TileAnimator.Animate(animation);
             }
 
-            // When waiting, having no matching tiles leaves the task without a Complete call.
-            if (fireAndForget)
+            // When waiting, having no matching tiles completes the task at once.
+            if (fireAndForget || tiles.Count == 0)
                 Complete();
         }
 
