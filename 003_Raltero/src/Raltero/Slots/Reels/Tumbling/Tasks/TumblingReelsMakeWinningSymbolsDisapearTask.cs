@@ -93,6 +93,8 @@ namespace Raltero.Slots.Reels.Tumbling.Tasks
 				tileView.TileAnimator.Animate(TileAnimation.STOP);
 			}
 
+			_winSequenceModel.SkipEvent -= OnSkip;
+			completedTileCount = 0;
 			Complete();
 		}
 
@@ -109,6 +111,7 @@ namespace Raltero.Slots.Reels.Tumbling.Tasks
 			{
 				// The counter is reset so the task can be executed again.
 				completedTileCount = 0;
+				_winSequenceModel.SkipEvent -= OnSkip;
 				Complete();
 			}
 		}
