@@ -228,7 +228,6 @@ namespace Raltero.Slots.Reels.Tumbling
             }
             
             BounceBackStarted(_reelConfig.Index);
-            SpinCompleted(_reelConfig.Index);
         }
 
         public void Tick(float deltaSeconds)
