@@ -137,6 +137,7 @@ namespace Raltero.Slots.Rendering
             if (currentAnimation != null)
             {
                 currentAnimation.animation.loop = false;
+                currentAnimation.animation.Completed -= OnAnimationCompleted;
                 Idle.SetActive(true);
                 currentAnimation.animation.gameObject.SetActive(false);
                 currentAnimation = null;
