@@ -253,8 +253,8 @@ namespace Raltero.Slots.RichesOfEgypt
             // The spin request is sent only after the wilds have slid.
             spinning.OnEntrySequence.AddTask(spinServiceRequest, after: slideAllWildsTask);
             spinning.OnEntrySequence.AddTask(waitLoadSpinResultGrid, after: waitForSpinResponse);
-            // Reels stop when the response arrives, without waiting for the grid load task.
-            spinning.OnEntrySequence.AddTask(stopReels, after: waitForSpinResponse);
+            // Reels stop only after the result grid is loaded, so they stop on the server result.
+            spinning.OnEntrySequence.AddTask(stopReels, after: waitLoadSpinResultGrid);
             spinning.OnEntrySequence.AddTask(waitForGameResume, after: stopReels);
             
 
