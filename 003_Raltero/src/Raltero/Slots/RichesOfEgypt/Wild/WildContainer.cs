@@ -137,6 +137,7 @@ namespace Raltero.Slots.RichesOfEgypt.Wild {
         }
 
         private void StartSlidingAllSlidingWildViews() {
+            slidingWildsCompletedMap.Clear();
             for (int i = 0; i < slidingWildsOrderedCollection.Count; i++) {
                 SlidingWildView slidingWildView = slidingWildsOrderedCollection[i];
                 slidingWildView.OnSlideComplete += OnSlidingWildCompleted;
