@@ -84,9 +84,6 @@ namespace Raltero.Slots.RocknReel.Tasks
                 Complete();
             }
             
-            // Complete is called here whatever the claim outcome, so the sequence can go on before
-            // OnClaimSuccess runs.
-            Complete();
         }
         
         /// <summary>
