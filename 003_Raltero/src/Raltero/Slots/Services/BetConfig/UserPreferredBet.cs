@@ -102,8 +102,8 @@ namespace Raltero.Slots.Services.BetConfig
                     SEAMTools.ProcessResult(result, () =>
                     {
                         RalteroLog.LogDebug("Fetch User Preferred Bet, Success, bucketDelta = " + result.BetConfigResponseModel.bucketId + ", previousBet = " + result.BetConfigResponseModel.defaultbet);
-                        // defaultbet is nullable; .Value throws if a success response omits it.
-                        OnBetsFetched?.Invoke(result.BetConfigResponseModel.bucketId, result.BetConfigResponseModel.defaultbet.Value );
+                        // defaultbet is nullable; a success response that omits it reports 0.
+                        OnBetsFetched?.Invoke(result.BetConfigResponseModel.bucketId, result.BetConfigResponseModel.defaultbet.GetValueOrDefault() );
                     }, () =>
                     {
                         var seamError = result.SeamError;
