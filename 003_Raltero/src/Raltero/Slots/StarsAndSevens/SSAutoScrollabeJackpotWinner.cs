@@ -77,8 +77,8 @@ namespace Raltero.Slots.StarsAndSevens
             {
                 _numberOfRepeats++;
                 ResetPosition();
-                // The repeat count is not cleared here, and Init does not clear it again either,
-                // because _rect is already set.
+                // The repeat count is cleared by Reset, since Init does not clear it again
+                // once _rect is already set.
                 if (_numberOfRepeats >= _repetitions)
                 {
                     Reset();
@@ -124,6 +124,7 @@ namespace Raltero.Slots.StarsAndSevens
         {
             StopDisplay();
             Init();
+            _numberOfRepeats = 0;
             _jackpotAnimator.ResetTrigger( _scrollFinishedTrigger );
         }
     }
