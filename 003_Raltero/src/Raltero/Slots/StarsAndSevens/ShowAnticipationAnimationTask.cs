@@ -41,7 +41,7 @@ namespace Raltero.Slots.StarsAndSevens
         }
         public override void Execute()
         {
-            // This handler is never removed, so each run of this task adds another idle callback.
+            // The handler removes itself once the spin completes.
             spinScheduler.Completed += SpinScheduler_Completed;
             
             if (spinScheduler.IsQuickStopRequested())
@@ -63,6 +63,7 @@ namespace Raltero.Slots.StarsAndSevens
 
         private void SpinScheduler_Completed()
         {
+            spinScheduler.Completed -= SpinScheduler_Completed;
             winningAnimationsController.EnableIdleAnimation();
 
         }
