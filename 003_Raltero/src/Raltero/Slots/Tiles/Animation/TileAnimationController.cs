@@ -167,6 +167,12 @@ namespace Raltero.Slots.Tiles.Animation
 		public void Disable()
 		{
 			Animator.enabled = false;
+			// The pending trigger can no longer be entered, so it is reported as completed too.
+			string pendingTrigger = _currentTrigger;
+			_currentTrigger = null;
+			if (pendingTrigger != null && Completed != null) {
+				Completed(_tileView, pendingTrigger);
+			}
 			// With the Animator disabled, draining the queue reports every remaining request as
 			// completed right away.
 			triggerNextAnimation();
