@@ -164,7 +164,7 @@ namespace Raltero.Slots.Tiles.Overrides
         }
         
         /// <summary>
-        /// An animation still pending is reported as completed before the triggers are cleared, so
+        /// An animation still pending is reported as completed after the triggers are cleared, so
         /// whoever waits on it is released when it is interrupted. The field is cleared before the
         /// call, so that a re-entrant Animate does not report it twice.
         /// </summary>
@@ -174,7 +174,13 @@ namespace Raltero.Slots.Tiles.Overrides
             {
                 var animation = _pendingTrigger;
                 _pendingTrigger = null;
+                UnsubscribeToMechanimEvent<AttentionCompletedMechanimEvent>(OnAttentionAnimationCompleted);
+                UnsubscribeToMechanimEvent<WinCompletedMechanimEvent>(OnWinAnimationCompleted);
+                UnsubscribeToMechanimEvent<WinBonusIntroCompletedMechanimEvent>(OnWinBonusIntroAnimationCompleted);
+                UnsubscribeToMechanimEvent<WinBonusOutroCompletedMechanimEvent>(OnWinBonusOutroAnimationCompleted);
+                AnimationUtils.ResetAllTriggers(animator);
                 TriggerCompleted(animation);
+                return;
             }
             _pendingTrigger = null;
             AnimationUtils.ResetAllTriggers(animator);
