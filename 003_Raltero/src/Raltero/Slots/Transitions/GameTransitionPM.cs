@@ -32,6 +32,8 @@ namespace Raltero.Slots.Transitions
 
         private bool freeSpinsMusicEnabled = false;
 
+        private Action pendingIntroComplete;
+
         [Inject]
         public void Init(IFreeSpinsRewardExecutor freeSpinsRewardExecutor, IBigWinBridge bigWinBridge, IAudioSources audioSources,
             IAudioClipModel audioModel)
@@ -52,8 +54,10 @@ namespace Raltero.Slots.Transitions
         public void FreeSpinsPlayIntroTransition(Action complete)
         {
             freeSpinsMusicEnabled = true;
-            // The callback is added, never removed, until Dispose; each call adds one more, so an
-            // earlier callback runs again on later intros.
+            // The callback from the previous intro is removed before this one is added, so only
+            // the latest intro's callback runs.
+            FreeSpinsOnIntroTransitionsComplete -= pendingIntroComplete;
+            pendingIntroComplete = complete;
             FreeSpinsOnIntroTransitionsComplete += complete;
 
             FreeSpinsPlayIntroRequested?.Invoke();
