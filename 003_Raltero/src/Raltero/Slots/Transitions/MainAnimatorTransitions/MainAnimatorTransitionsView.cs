@@ -153,12 +153,18 @@ namespace Raltero.Slots.Transitions.MainAnimatorTransitions
             if (!_audioOnlyFromAnimation)
             {
                 _audioSources.Music.clip = _audioClipModel.GetAudioClip(GameTransitionSFX.FreeSpinsOutro);
+                _audioSources.Music.loop = false;
                 _audioSources.Music.Play();
             }
         }
 
+        /// <summary>
+        /// Runs when the outro state is exited: the looping base music comes back, then the
+        /// presentation model is notified.
+        /// </summary>
         private void OnFreeSpinsOutroCompleted(Animator animator, AnimatorStateInfo stateinfo, int layerindex)
         {
+            this.PlayBackgroundMusic();
             _transitionsPm.NotifyFreeSpinsOutroCompleted();
         }
 
@@ -275,8 +281,8 @@ namespace Raltero.Slots.Transitions.MainAnimatorTransitions
         }
 
         /// <summary>
-        /// The only place in this view that sets loop, so it stays set for any clip played on the
-        /// music source afterwards.
+        /// Sets loop for the base music; it stays set for later clips on the music source until
+        /// the free-spins outro clears it.
         /// </summary>
         void PlayBackgroundMusic()
         {
