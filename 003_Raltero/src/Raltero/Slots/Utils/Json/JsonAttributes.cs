@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Raltero.Slots.Utils.Json
 {
@@ -327,13 +328,12 @@ namespace Raltero.Slots.Utils.Json
             // Parsing ignores DateFormat and accepts any text DateTime.TryParse accepts under the
             // current culture. Text that does not parse gives DateTime.MinValue instead of
             // throwing. A null value throws on ToString.
-            if (!DateTime.TryParse(value.ToString(), out temp))
+            if (!DateTime.TryParse(value.ToString(), null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out temp))
             {
                 return DateTime.MinValue;
             }
 
-            // Text with no offset parses as unspecified kind and is treated as local time before
-            // conversion to UTC.
+            // Text with no offset is treated as UTC, matching what ToJson writes.
             return temp.ToUniversalTime();
         }
 
