@@ -66,8 +66,34 @@ namespace Raltero.Slots.Utils.Json
 			}
 			else
 			{
-				sb.AppendFormat("{0}{1}{2}", indent, GetKeyName(kvp.Key), kvp.Value);
+				sb.AppendFormat("{0}{1}{2}", indent, GetKeyName(kvp.Key), FormatValue(kvp.Value));
 			}
+		}
+
+		static string FormatValue(object value)
+		{
+			if (value == null) return "null";
+			if (value is bool) return (bool)value ? "true" : "false";
+			if (!(value is string)) return value.ToString();
+
+			var sb = new StringBuilder("\"");
+			foreach (char c in (string)value)
+			{
+				switch (c)
+				{
+					case '\"': sb.Append("\\\""); break;
+					case '\\': sb.Append("\\\\"); break;
+					case '\n': sb.Append("\\n"); break;
+					case '\r': sb.Append("\\r"); break;
+					case '\t': sb.Append("\\t"); break;
+					default:
+						if (c < ' ') sb.AppendFormat("\\u{0:x4}", (int)c);
+						else sb.Append(c);
+						break;
+				}
+			}
+			sb.Append('\"');
+			return sb.ToString();
 		}
 
 		static string FormatJson(IDictionary jsonData, int indentLevel)
