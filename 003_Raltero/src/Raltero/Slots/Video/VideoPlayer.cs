@@ -110,6 +110,7 @@ namespace Raltero.Slots.Video
 		/// </summary>
 		IEnumerator DestroyVideoInstance ()
 		{
+			GameObject instance = MediaPlayerInstance;
 			if (blackBars != null)
 			{
 				blackBars.Hide();
@@ -117,7 +118,7 @@ namespace Raltero.Slots.Video
 
 			yield return null;
 			yield return null; //otherwise we could get a black frame
-			Destroy (MediaPlayerInstance);
+			Destroy (instance);
 		}
 
 		void OnVideoFirstFrameReady ()
