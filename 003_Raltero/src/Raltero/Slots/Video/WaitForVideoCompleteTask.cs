@@ -22,6 +22,7 @@ namespace Raltero.Slots.Video
 		
 		private void OnComplete()
 		{
+			videoPlayer.VideoCompleted -= OnComplete;
 			Complete();
 		}
 	}
