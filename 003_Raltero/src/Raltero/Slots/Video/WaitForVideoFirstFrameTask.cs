@@ -16,7 +16,13 @@ namespace Raltero.Slots.Video
 		/// </summary>
 		public override void Execute()
 		{
-			videoPlayer.VideoFirstFrameReady += Complete;
+			videoPlayer.VideoFirstFrameReady += OnVideoFirstFrameReady;
+		}
+
+		private void OnVideoFirstFrameReady()
+		{
+			videoPlayer.VideoFirstFrameReady -= OnVideoFirstFrameReady;
+			Complete();
 		}
 	}
 }
