@@ -78,9 +78,10 @@ namespace Raltero.Slots.WinPresentation.Features.AllWinningSymbols
 
 		public void ShowSequence(Action Completed)
 		{
-			// The callback stays subscribed after it fires, so each call adds a listener and later
-			// completions reach earlier callers too.
-			this.Completed += Completed;
+			// The callback is removed when it fires, so it only hears the completion of this sequence.
+			Action handler = null;
+			handler = () => { this.Completed -= handler; Completed?.Invoke(); };
+			this.Completed += handler;
 			this.ShowSequence();
 		}
 
@@ -123,7 +124,10 @@ namespace Raltero.Slots.WinPresentation.Features.AllWinningSymbols
 		
 		private void DestroyAlarm()
 		{
-			alarm.Destroy();
+			if (alarm != null)
+			{
+				alarm.Destroy();
+			}
 			alarm = null;
 		}
 
