@@ -18,11 +18,11 @@ namespace Raltero.Slots.WinPresentation.Features.BigWin
 			// For example, a total win of 500 on a bet of 20 gives 25; with tiers at 15 and 30
 			// that is a BigWin.
 			float value = (float)winData.TotalWin / (float)betModel.CurrentTotalBet;
-			if (model.BigWinTiers.Count > 0 && value >= (float)model.BigWinTiers[model.BigWinTierIndex + 1].Value)
+			if (model.BigWinTiers.Count > model.BigWinTierIndex + 1 && value >= (float)model.BigWinTiers[model.BigWinTierIndex + 1].Value)
 			{
 				return BigWinType.HugeWin;
 			}
-			else if (model.BigWinTiers.Count > 0 && value >= (float)model.BigWinTiers[model.BigWinTierIndex].Value)
+			else if (model.BigWinTiers.Count > model.BigWinTierIndex && value >= (float)model.BigWinTiers[model.BigWinTierIndex].Value)
 			{
 				return BigWinType.BigWin;
 			}
