@@ -31,6 +31,7 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
     {
 
         private int _currentIndex;
+        private int _skippedCount;
         private bool _playWinLineSFX;
         private bool _withDarkOverlay;
         private WinLineVO[] _winLineVOs;
@@ -110,6 +111,7 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
         {
             _playWinLineSFX = withAudio;
             _currentIndex = 0;
+            _skippedCount = 0;
             // Lines without win coordinates are dropped so every shown line has tiles to
             // highlight; the rest are shown highest win value first.
             _winLineVOs = winLineVOs
@@ -171,16 +173,17 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
             // Winline with animated symbols must be skipped by this highlight handler
             // They play their animations while a special kind of presenter is being used
             var animatedSymbols = _anticipationConfigVo.anticipationConfigurations.Any(ac => ac.Symbol == line.SymbolID);
-            // If every line is an animated bonus line, AdvanceIndex wraps back to the same index
-            // and the loop stops instead of recursing forever. With a single line, oldIndex 0
+            // If every line is an animated bonus line, the loop stops after skipping each line
+            // once instead of recursing forever. With a single line, oldIndex 0
             // advances to 1 and wraps back to 0.
             if (animatedSymbols && !_isHglightBonusLines)
             {
                 var oldIndex = _currentIndex;
 
                 AdvanceIndex();
+                _skippedCount++;
 
-                if (oldIndex == _currentIndex)
+                if (oldIndex == _currentIndex || _skippedCount >= LinesCount)
                 {
                     SendStopCompleteEvent();
                     return;
@@ -191,6 +194,7 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
                 return;
             }
 
+            _skippedCount = 0;
             var tiles = line.WinCoordinates;
             var winAnimation = TileAnimation.WIN;
             // Bonus lines only reach this point when highlighting is enabled, and they use the
@@ -316,8 +320,9 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
 
         /// <summary>
         /// With a single line the highlight completion may never fire again, unless that line is a
-        /// skipped bonus line. In that case the callback is invoked now; otherwise it waits for the
-        /// highlight presenter to report completion.
+        /// skipped bonus line. In that case, or when every line was skipped and the loop has ended,
+        /// the callback is invoked now; otherwise it waits for the highlight presenter to report
+        /// completion.
         /// </summary>
         public void StopLooping(Action onStopComplete)
         {
@@ -340,6 +345,10 @@ namespace Raltero.Slots.WinPresentation.Features.ScatterBucks
                 {
                     _onStopComplete = onStopComplete;
                 }
+            }
+            else if (_skippedCount >= LinesCount)
+            {
+                onStopComplete?.Invoke();
             }
             else
             {
