@@ -132,16 +132,18 @@ namespace Raltero.Slots.WinPresentation.Features.WinLines.Stepper.Utils
             _tileHighlightPresenter.Stop();
             _backgroundHighlightStepperExecutor.Stop();
             
-            // By now _currentWinline points to the next line, so these checks use that line's
-            // indicator and message id.
-            if (_currentWinline != null && _currentWinline.Value.HasWinlinesLineIndicator())
+            // By now _currentWinline points to the next line, so these checks use the line
+            // shown last, which is the one before it.
+            LinkedListNode<WinHighlightStepperLooperVO> shownWinline =
+                _currentWinline == null ? null : (_currentWinline.Previous ?? _winLines.Last);
+            if (shownWinline != null && shownWinline.Value.HasWinlinesLineIndicator())
             {
                 _lineIndicatorStepperExecutor.Stop();
             }
             
-            if (_currentWinline != null && !String.IsNullOrEmpty(_currentWinline.Value.MessageId))
+            if (shownWinline != null && !String.IsNullOrEmpty(shownWinline.Value.MessageId))
             {
-                _messageDisplayExecutor.Clear(_currentWinline.Value.MessageId);
+                _messageDisplayExecutor.Clear(shownWinline.Value.MessageId);
             }
         }
 
