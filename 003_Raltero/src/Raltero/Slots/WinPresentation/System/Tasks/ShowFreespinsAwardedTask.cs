@@ -5,7 +5,7 @@ namespace Raltero.Slots.WinPresentation.System.Tasks {
 
 	/// <summary>
 	/// Completes when the awarded popup reports completion; the handler is added on every Execute
-	/// and never removed.
+	/// and removed when it fires.
 	/// </summary>
 	public class ShowFreespinsAwardedTask : AbstractTask {
 		IFreeSpinsAwardedExecutor freeSpinsAwardedController;
@@ -21,6 +21,7 @@ namespace Raltero.Slots.WinPresentation.System.Tasks {
 		}
 
 		public void OnPopupCompleted() {
+			freeSpinsAwardedController.Completed -= OnPopupCompleted;
 			Complete();
 		}
 	}
