@@ -42,8 +42,8 @@ namespace Raltero.Slots.WinPresentation.WinLines
                     winAudioController.GetWinAudio(isBase);
             foreach (var win in winDataProvider.GetWinLines())
             {
-                // Every winning SymbolID must be a key in the dictionary, or the indexer throws.
-                if (audioDictionary[win.SymbolID].Value != null) return true;
+                // A winning SymbolID that is not a key in the dictionary is skipped.
+                if (audioDictionary.TryGetValue(win.SymbolID, out var symbolAudio) && symbolAudio.Value != null) return true;
             }
 
             List<MultiplierVO> multipliers = multiplierModel.GetMultipliers();
@@ -56,7 +56,7 @@ namespace Raltero.Slots.WinPresentation.WinLines
 
                 foreach (var multiplier in multipliers)
                 {
-                    if (audioDictionary[multiplier.Name].Value != null) return true;
+                    if (audioDictionary.TryGetValue(multiplier.Name, out var multiplierAudio) && multiplierAudio.Value != null) return true;
                 }
             }
 
