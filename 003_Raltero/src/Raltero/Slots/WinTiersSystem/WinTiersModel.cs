@@ -30,8 +30,8 @@ namespace Raltero.Slots.WinTiersSystem
             winTierToConfig = new Dictionary<WinTiers, WinTierConfig>();
             foreach (WinTierConfig winTierConfig in winTiersConfigVo.winTierConfigs)
             {
-                // Duplicate tiers throw here. An empty config passes validation but then fails in
-                // AdjustMaxValue on First().
+                // Duplicate tiers throw here. An empty config passes validation and leaves the map
+                // empty.
                 winTierToConfig.Add(winTierConfig.Tier, winTierConfig);
             }
             AdjustMaxValue();
@@ -43,6 +43,10 @@ namespace Raltero.Slots.WinTiersSystem
         /// </summary>
         private void AdjustMaxValue()
         {
+            if (winTierToConfig.Count == 0)
+            {
+                return;
+            }
             WinTierConfig lastWinTier = winTierToConfig.First().Value;
             foreach (WinTierConfig winTierConfig in winTierToConfig.Values)
             {
