@@ -56,6 +56,7 @@ namespace Raltero.Slots.WinTiersSystem
         private IAudioClipModel _audioClipModel;
         private List<WinTiersFlowStep> _currentFlowSteps;
         private WinTiersFlowStep _currentFlowStep;
+        private WinTiers _shownTier;
         private Action _onCompleteCallback;
         private long _totalWinAmount;
         private IWinSequenceModel _winSequenceModel;
@@ -137,6 +138,7 @@ namespace Raltero.Slots.WinTiersSystem
             // Copied, because steps are removed from this list as they finish.
             _currentFlowSteps = new List<WinTiersFlowStep>(_winTiersModel.GetFlowStepsForTier(tier));
             _currentFlowStep = null;
+            _shownTier = tier;
 
             float totalDuration = _winTiersModel.GetTotalDurationForTier(tier);
 
@@ -229,7 +231,7 @@ namespace Raltero.Slots.WinTiersSystem
                 // Making sure the win amount is displaying 100%
                 if (_countUpTween != null)
                 {
-                    OnWinAmountUpdate?.Invoke(_countUpTween.Value);
+                    OnWinAmountUpdate?.Invoke(_totalWinAmount);
                 }
 
                 _winTiersView.ShowWinAmount(_totalWinAmount);
@@ -255,8 +257,8 @@ namespace Raltero.Slots.WinTiersSystem
             if (this._elapsedTimeAfterCountUp > _outroTimeDelay)
             {
                 // Uses the tier of the last step that was started, since _currentFlowStep is not
-                // cleared when the list empties.
-                _winTiersView.TriggerOutro(_winTiersModel.GetTierSFXTerminator(_currentFlowStep.StepTier));
+                // cleared when the list empties, or the shown tier when no step was started.
+                _winTiersView.TriggerOutro(_winTiersModel.GetTierSFXTerminator(_currentFlowStep != null ? _currentFlowStep.StepTier : _shownTier));
 
                 _elapsedTimeAfterCountUp = 0;
                 _ticker.SecondsTicked -= TriggerOutroAfterDelay;
