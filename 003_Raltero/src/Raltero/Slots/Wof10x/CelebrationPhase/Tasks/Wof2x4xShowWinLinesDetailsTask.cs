@@ -60,14 +60,19 @@ namespace Raltero.Slots.Wof10x.CelebrationPhase.Tasks
             // The skip handler is subscribed before looping starts, so a skip that arrives during
             // the first line is still caught.
             _winSequenceModel.SkipEvent += OnSkip;
-            _winLineDetailsLooper.StartLooping(vo, Complete);
+            _winLineDetailsLooper.StartLooping(vo, OnLoopingComplete);
+        }
+
+        private void OnLoopingComplete()
+        {
+            _winSequenceModel.SkipEvent -= OnSkip;
+            Complete();
         }
         
         private void OnSkip(SkipWinSequenceBehaviour skipWinSequenceBehaviour)
         {
             // The handler unsubscribes first so a repeated skip event does not stop the looper
-            // twice. The handler is only removed here, so a run that finishes without a skip stays
-            // subscribed.
+            // twice. A run that finishes without a skip removes the handler when looping completes.
             _winSequenceModel.SkipEvent -= OnSkip;
             _winLineDetailsLooper.StopLooping();
             
