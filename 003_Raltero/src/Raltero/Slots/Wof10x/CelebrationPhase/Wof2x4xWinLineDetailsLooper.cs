@@ -104,6 +104,10 @@ namespace Raltero.Slots.Wof10x.CelebrationPhase
             {
                 if (_loop)
                 {
+                    if (_winLines.Count == 0)
+                    {
+                        return;
+                    }
                     _currentIndex = 0;
                 }
                 else
