@@ -30,8 +30,8 @@ namespace Raltero.Slots.Wof10x.Features.PrizeWheel.Views
 		
 		public void Rotate(float delta)
 		{
-			// Rotates about the wheel's current euler angles taken as an axis, by -delta degrees.
-			_prizeWheelTransform.Rotate(_prizeWheelTransform.localEulerAngles, -delta);
+			// Rotates about the wheel's local forward axis, by -delta degrees.
+			_prizeWheelTransform.Rotate(Vector3.forward, -delta);
 		}
 	}
 }
