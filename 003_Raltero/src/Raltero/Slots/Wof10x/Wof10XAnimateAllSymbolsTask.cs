@@ -110,6 +110,8 @@ namespace Raltero.Slots.Wof10x
             {
                 _winlineHighlightPresenter.HideAll();
             }
+
+            Complete();
         }
     }
 }
