@@ -31,7 +31,7 @@ namespace Raltero.Slots.Wof3d.Features.MoneyWheel.Model
 
         private void Populate()
         {
-            // If the key is absent, the previous values are kept rather than reset.
+            // If the key is absent, the result is reset as if there were no wheel.
             if (_spinDataProvider.CurrentSpinResult.GameSpecificValues.ContainsKey(Wof3dValues.MONEY_WHEEL))
             {
                 var moneyWheelJsonObject = _spinDataProvider.CurrentSpinResult
@@ -47,6 +47,13 @@ namespace Raltero.Slots.Wof3d.Features.MoneyWheel.Model
                 Index = HasMoneyWheel ? moneyWheel.result.index : -1;
                 Prize = HasMoneyWheel ? moneyWheel.result.prize : 0;
                 Payout = HasMoneyWheel ? moneyWheel.payout : 0;
+            }
+            else
+            {
+                HasMoneyWheel = false;
+                Index = -1;
+                Prize = 0;
+                Payout = 0;
             }
         }
     }
