@@ -158,7 +158,7 @@ namespace Raltero.Slots.Wof3d.InformationPhase.Looper
         /// </summary>
         private void SkipRequested(SkipWinSequenceBehaviour skipWinSequenceBehaviour)
         {
-            if (!_loop)
+            if (!_loop && _winLines != null && !_winLines.IsEmpty())
             {
                 StopLooping();
                 OnWinLinesCompleted();
@@ -185,6 +185,7 @@ namespace Raltero.Slots.Wof3d.InformationPhase.Looper
                 {
                     _paylinesHighlightPresenter.HideAll();
                     _symbolDimmingPresenter.DimAllSymbols(_symbolDimmingParameter, false);
+                    _winLines = null;
                     OnWinLinesCompleted();
                     _onComplete();
                     return;
@@ -221,10 +222,9 @@ namespace Raltero.Slots.Wof3d.InformationPhase.Looper
         {
             if (_winLines != null)
             {
-                // The index already points past the finished line, so this reports the line after
-                // it. With 3 lines, finishing line 0 reports line 1, and finishing line 2 wraps to
-                // line 0.
-                OnWinLineCompleted(_winLines[_currentIndex % _winLines.Count]);
+                // The index already points past the finished line, so the finished line is the one
+                // before it.
+                OnWinLineCompleted(_winLines[_currentIndex - 1]);
             }
 
             AnimateNextLine();
@@ -368,7 +368,7 @@ namespace Raltero.Slots.Wof3d.InformationPhase.Looper
         }
 
         /// <summary>
-        /// With a zero or negative time, the next line starts right away within the same call.
+        /// With a zero or negative time, the next line starts on the next tick.
         /// Otherwise the handler unsubscribes itself from the ticker and the timer before moving
         /// on.
         /// </summary>
@@ -376,7 +376,13 @@ namespace Raltero.Slots.Wof3d.InformationPhase.Looper
         {
             if (_envelopeTime <= 0)
             {
-                AnimateNextLine();
+                Action<float> nextTick = null;
+                nextTick = f =>
+                {
+                    _ticker.SecondsTicked -= nextTick;
+                    AnimateNextLine();
+                };
+                _ticker.SecondsTicked += nextTick;
                 return;
             }
 
