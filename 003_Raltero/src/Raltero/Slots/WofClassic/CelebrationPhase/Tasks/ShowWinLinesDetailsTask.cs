@@ -51,7 +51,13 @@ namespace Raltero.Slots.WofClassic.CelebrationPhase.Tasks
                                                           _coinFormat, _anyId, _loop, _sfxId);
             // Completes either when the looper finishes or on a skip; both paths call Complete.
             _winSequenceModel.SkipEvent += OnSkip;
-            _winLineDetailsLooper.StartLooping(winLinesDetailsVo, Complete);
+            _winLineDetailsLooper.StartLooping(winLinesDetailsVo, OnLoopingFinished);
+        }
+
+        private void OnLoopingFinished()
+        {
+            _winSequenceModel.SkipEvent -= OnSkip;
+            Complete();
         }
 
         private void OnSkip(SkipWinSequenceBehaviour skipWinSequenceBehaviour)
