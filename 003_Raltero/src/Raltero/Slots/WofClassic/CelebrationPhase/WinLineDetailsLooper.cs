@@ -78,12 +78,12 @@ namespace Raltero.Slots.WofClassic.CelebrationPhase
         {
             if (_winLines == null) { return; }
             
-            // An empty list with loop off completes immediately; with loop on it would index an
-            // empty list.
+            // An empty list with loop off completes immediately; with loop on it shows nothing.
             if (_currentIndex == _winLines.Count)
             {
                 if (_loop)
                 {
+                    if (_winLines.Count == 0) { return; }
                     _currentIndex = 0;
                 }
                 else
