@@ -31,7 +31,7 @@ namespace Raltero.Slots.WofClassic.Features.PrizeWheel.Views
 
         public void Rotate(float delta)
         {
-            _prizeWheelTransform.Rotate(_prizeWheelTransform.localEulerAngles, -delta);
+            _prizeWheelTransform.Rotate(Vector3.forward, -delta);
         }
     }
 }
