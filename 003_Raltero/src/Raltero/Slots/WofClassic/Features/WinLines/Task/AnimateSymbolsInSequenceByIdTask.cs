@@ -49,8 +49,13 @@ namespace Raltero.Slots.WofClassic.Features.WinLines.Task
         public override void Execute()
         {
             _elapsedTime = 0;
-            // If no tile has the symbol, _tiles[0] throws on the first tick after the delay.
+            // If no tile has the symbol, the task completes at once.
             _tiles = _visibleStoppedTilesModel.GetTilesWithSymbolID(_symbolId);
+            if (_tiles.Count == 0)
+            {
+                Complete();
+                return;
+            }
             _ticker.SecondsTicked += OnTick;
         }
 
