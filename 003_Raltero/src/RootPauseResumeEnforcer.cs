@@ -86,7 +86,7 @@ public class RootPauseResumeEnforcer : MonoBehaviour
             {
                 if (particle != null)
                 {
-                    particle.Play();
+                    particle.Play(false);
                 }
             }
 
@@ -123,7 +123,7 @@ public class RootPauseResumeEnforcer : MonoBehaviour
     private void PauseMe()
     {
         animators = transform.GetComponentsInChildren<Animator>();
-        particles = transform.GetComponentsInChildren<ParticleSystem>();
+        particles = transform.GetComponentsInChildren<ParticleSystem>().Where(p => p.isPlaying).ToArray();
         // Only sources that were playing are stored, so sounds that were already stopped do not
         // start on resume.
         audios = transform.GetComponentsInChildren<AudioSource>().Where(a => a.isPlaying).ToArray();
