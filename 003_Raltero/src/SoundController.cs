@@ -99,6 +99,7 @@ public class SoundController : MonoBehaviour
             transform = { position = transform.position }
         }.AddComponent<AudioSource>();
         source.clip = clip;
+        source.outputAudioMixerGroup = sfxMixerGroup;
         source.loop = true;
         source.Play();
     }
