@@ -22,14 +22,16 @@ namespace WildSavanna
                     ExpandWildAtPosition?.Invoke(reelGridCoords[i]);
                 }
             }
-            // Raised after all positions are sent, and also when the list is null or empty, so
-            // waiting tasks still complete.
-            WildsExpanded?.Invoke();
+            else
+            {
+                // Raised here only when the list is null or empty, so
+                // waiting tasks still complete.
+                WildsExpanded?.Invoke();
+            }
         }
 
         /// <summary>
-        /// Called by the view once the expansion animation has finished, raising WildsExpanded a
-        /// second time.
+        /// Called by the view once the expansion animation has finished, raising WildsExpanded.
         /// </summary>
         public void AllWildsHaveExpanded()
         {
