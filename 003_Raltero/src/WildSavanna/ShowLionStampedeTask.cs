@@ -34,8 +34,14 @@ namespace WildSavanna
             }
             // Subscribe before ShowLions so that a completion raised during the call is not
             // missed.
-            _lionStampedeExecutor.Completed += Complete;
+            _lionStampedeExecutor.Completed += OnStampedeCompleted;
             _lionStampedeExecutor.ShowLions(symbols.Count);
+        }
+
+        private void OnStampedeCompleted()
+        {
+            _lionStampedeExecutor.Completed -= OnStampedeCompleted;
+            Complete();
         }
     }
 }
