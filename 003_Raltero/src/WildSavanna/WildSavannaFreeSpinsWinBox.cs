@@ -22,6 +22,7 @@ namespace WildSavanna
         private Queue<long> _winList = new Queue<long>();
         private long _currentWinAmount = 0;
         private bool _updatingWinAmount = false;
+        private Coroutine _lerpCoroutine;
         public override KeypadElementID ID => KeypadElementID.FREESPINS_WIN_BOX;
         [Zenject.Inject] private IWinBoxPM _winBoxPM;
 
@@ -49,13 +50,18 @@ namespace WildSavanna
             if (!_updatingWinAmount)
             {
                 _updatingWinAmount = true;
-                StartCoroutine(LerpWinAmount());
+                _lerpCoroutine = StartCoroutine(LerpWinAmount());
             }
         }
 
         private void OnClearWinAmount()
         {
             // Clearing resets the start point, so the next win counts up from zero.
+            if (_updatingWinAmount && _lerpCoroutine != null)
+            {
+                StopCoroutine(_lerpCoroutine);
+            }
+            _updatingWinAmount = false;
             _currentWinAmount = 0L;
             _winList.Clear();
             _textComponent.text = string.Empty;
