@@ -175,7 +175,7 @@ namespace Raltero.Slots.GameStates.SerializableConfig
             }
             else if (type == typeof(float))
             {
-                Parameters.Add(0);
+                Parameters.Add(0f);
             }    
             else if (type == typeof(Enum))
             {
