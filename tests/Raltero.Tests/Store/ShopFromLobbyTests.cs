@@ -1,5 +1,7 @@
 using System.Linq;
 using Frame.Authentication;
+using Frame.FeatureConfig;
+using Newtonsoft.Json.Linq;
 using Raltero.Modules.Analytics;
 using Raltero.Modules.Shop;
 using Raltero.Services.AppCommands;
@@ -66,6 +68,16 @@ namespace Raltero.Tests.Store
             Assert.Contains("POST /store/v1/orders/verify -> 200", app.App.Server.Log);
             Assert.True(completed.PurchaseSignal.TokensGained > 0);
             Assert.Equal(before + completed.PurchaseSignal.TokensGained, app.App.Server.GetBalance(user, "token"));
+        }
+
+        [Fact]
+        public void A_user_config_without_the_store_flag_still_opens_the_shop_with_its_catalogue()
+        {
+            using var app = AppHarness.Boot(editSettings: settings =>
+                ((JArray)settings["installers"]["Frame.Networking.SeamMonoInstaller"]["userFeatureConfigs"]).First(key => (string)key == "store.isEnabled").Remove());
+            Assert.False(app.Resolve<IFeatureConfigModel>().TryGetConfigValueAsBool("store.isEnabled", out _));
+
+            Assert.Equal(2, OpenShop(app).Length);
         }
     }
 }
