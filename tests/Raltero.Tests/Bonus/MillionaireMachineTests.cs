@@ -12,9 +12,9 @@ namespace Raltero.Tests.Bonus
 {
     public class MillionaireMachineTests
     {
-        static void Open(AppHarness app)
+        static void Open(AppHarness app, System.Action done = null)
         {
-            app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "OpenMillionaireMachine" }, null, DeepLinkSource.AppInternal);
+            app.Resolve<IDeepLinkService>().ExecuteDeepLink(new Dictionary<string, string> { ["Type"] = "OpenMillionaireMachine" }, done, DeepLinkSource.AppInternal);
             Assert.True(app.App.RunUntil(() => app.App.State == "MILLIONAIRE_MACHINE", "MILLIONAIRE_MACHINE"));
         }
 
@@ -55,6 +55,15 @@ namespace Raltero.Tests.Bonus
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<WinomaticMiniGame>());
             app.Resolve<IUIIrisService>().Close();
+        }
+
+        [Fact]
+        public void The_machine_link_tells_its_caller_it_is_done()
+        {
+            using var app = AppHarness.Boot();
+            var done = false;
+            Open(app, () => done = true);
+            Assert.True(done);
         }
 
         [Fact]
