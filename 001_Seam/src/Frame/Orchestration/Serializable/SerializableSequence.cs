@@ -61,7 +61,7 @@ namespace Frame.Orchestration.Serializable
         /// <returns>True if valid parent</returns>
         public bool IsAfterTaskValid(SerializableTask task)
         {
-            if (!task.HasAfterTask())
+            if (!task.HasAfterTask() && !task.HadAnAfterTask())
             {
                 return true;
             }
