@@ -55,7 +55,7 @@ namespace Frame.Orchestration.Serializable
                 return new List<string>();
             }
 
-            return SerializableTaskCache.GetTaskParameters(Id, Group).Select(x => x.Name).ToList();
+            return SerializableTaskCache.GetTaskParameters(Id, Group)?.Select(x => x.Name).ToList() ?? new List<string>();
         }
 
         public override List<Type> GetParameterTypes()
