@@ -77,8 +77,8 @@ namespace Raltero.Slots.InformationPhase.Paylines
             {
                 _paylinesHighlightPresenter.ShowWinlines(lines, CoinFormat.Plain, _showLineColors);
 
-                // Completion depends on the ticker; the timer's Update stays subscribed to
-                // SecondsTicked after completion.
+                // Completion depends on the ticker; the timer's Update is removed from
+                // SecondsTicked on completion.
                 _timer = new TimerTween(_durationSeconds);
                 _timer.Completed += f => { CleanUpEventsAndComplete(); };
                 _ticker.SecondsTicked += _timer.Update;
@@ -109,6 +109,10 @@ namespace Raltero.Slots.InformationPhase.Paylines
         /// </summary>
         private void CleanUpEventsAndComplete()
         {
+            if (_timer != null)
+            {
+                _ticker.SecondsTicked -= _timer.Update;
+            }
             _timer = null;
             _winSequenceModel.SkipEvent -= OnSkipWinSequence;
             _paylinesHighlightPresenter.HideAll();
