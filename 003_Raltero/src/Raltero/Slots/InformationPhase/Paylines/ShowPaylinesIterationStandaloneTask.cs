@@ -111,6 +111,10 @@ namespace Raltero.Slots.InformationPhase.Paylines
         private void CleanupAndComplete()
         {
             _winSequenceModel.SkipEvent -= OnSkip;
+            if (_timer != null)
+            {
+                _ticker.SecondsTicked -= _timer.Update;
+            }
             _timer = null;
             _paylinesHighlightPresenter.HideAll();
             Complete();
@@ -131,7 +135,7 @@ namespace Raltero.Slots.InformationPhase.Paylines
                 else
                 {
                     // The normal finish detaches the ticker but not the skip handler; the skip
-                    // path detaches the skip handler but not the ticker.
+                    // path detaches both.
                     _ticker.SecondsTicked -= timer.Update;
                     _paylinesHighlightPresenter.HideAll();
                     Complete();
