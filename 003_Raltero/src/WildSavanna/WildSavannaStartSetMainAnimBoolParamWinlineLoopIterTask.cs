@@ -31,12 +31,17 @@ namespace WildSavanna
         }
         public override void Execute()
         {
-            // The handler is detached once lines complete, but the completion lambda itself stays
-            // subscribed, so each run of this task adds another one.
-            _winLinesAnimationLooperNotifier.WinlinesCompleted += () => _winLinesAnimationLooperNotifier.WinlineShown -= OnWinLinwShow;
+            // Both handlers are detached once lines complete.
+            _winLinesAnimationLooperNotifier.WinlinesCompleted += OnWinlinesCompleted;
             _winLinesAnimationLooperNotifier.WinlineShown += OnWinLinwShow;
             // Completes at once; the parameter keeps being set from looper events afterwards.
             Complete();
+        }
+
+        private void OnWinlinesCompleted()
+        {
+            _winLinesAnimationLooperNotifier.WinlinesCompleted -= OnWinlinesCompleted;
+            _winLinesAnimationLooperNotifier.WinlineShown -= OnWinLinwShow;
         }
 
         private void OnWinLinwShow(WinLineVO vo)
