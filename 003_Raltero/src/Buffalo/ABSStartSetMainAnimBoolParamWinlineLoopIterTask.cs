@@ -32,18 +32,20 @@ namespace Buffalo
 
 		public override void Execute()
 		{
-			// A new completion handler is added on every Execute and never removed, so handlers
-			// pile up across runs.
-			_winLinesAnimationLooperNotifier.WinlinesCompleted += () =>
-			{
-				_winLinesAnimationLooperNotifier.WinlineShown -= OnWinLinwShow;
-			};
+			// The completion handler removes itself together with the win line handler.
+			_winLinesAnimationLooperNotifier.WinlinesCompleted += OnWinlinesCompleted;
 
 			// Subscribed after the completion hook; the next StopLooping raises WinlinesCompleted
 			// and unsubscribes this.
 			_winLinesAnimationLooperNotifier.WinlineShown += OnWinLinwShow;
 			
 			Complete();
+		}
+
+		private void OnWinlinesCompleted()
+		{
+			_winLinesAnimationLooperNotifier.WinlinesCompleted -= OnWinlinesCompleted;
+			_winLinesAnimationLooperNotifier.WinlineShown -= OnWinLinwShow;
 		}
 
 		private void OnWinLinwShow(WinLineVO vo)
