@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Frame.Authentication;
 using Raltero.Slots.GameStates;
 using Raltero.Slots.Pelvonia.TopBar;
@@ -67,6 +68,28 @@ namespace Raltero.Tests.SlotGames
             Assert.Equal(5, free);
             string user = app.Resolve<IUserModel>().User.Id;
             Assert.Equal(app.App.Server.GetBalance(user, "token"), app.Resolve<Frame.Balance.IBalanceModel>().GetBalance("token"));
+        }
+
+        /// <summary>The stop button quick-stops the tumbling reels: each reel reports its spin completed once, and the reels stop.</summary>
+        [Fact]
+        public void The_stop_button_stops_the_tumbling_reels_with_one_completion_per_reel()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "pelvonia.empress_of_time");
+            Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 10));
+            var reels = game.Resolve<ISpinScheduler>();
+            var grid = game.Resolve<Raltero.Slots.Reels.Models.IReelsGridStateModel>();
+            var reelCount = game.Resolve<Raltero.Slots.Reels.Models.IReelsModel>().GetInitialReelStops().Count;
+            var completions = new Dictionary<int, int>();
+            for (int i = 0; i < reelCount; i++) grid.GetReelSpinEvents(i).SpinCompleted += reel => completions[reel] = completions.GetValueOrDefault(reel) + 1;
+            var received = 0;
+            game.Resolve<SpinResultReceivedSignal>().Event += _ => received++;
+
+            game.Resolve<Raltero.Slots.Keypad.BaseGame.SpinButton.ISpinButtonExecutor>().RequestSpin();
+            Assert.True(app.App.RunUntil(() => received > 0 && reels.IsSpinning(), "spin result", 10));
+            game.Resolve<Raltero.Slots.Keypad.BaseGame.StopButton.IStopSpinButtonPM>().RequestStopSpin();
+            Assert.True(app.App.RunUntil(() => !reels.IsSpinning(), "reels stopped", 10));
+            Assert.Equal(Enumerable.Repeat(1, reelCount), Enumerable.Range(0, reelCount).Select(i => completions.GetValueOrDefault(i)));
         }
 
         /// <summary>The game's IDLE state asks the top bar for the TITLE message; its animator shows that message's state.</summary>
