@@ -1,6 +1,7 @@
 namespace Seam.SDK.Utils.Json
 {
 	using System;
+	using System.Globalization;
 	
 	public class JsonIsoDateTimeConverterAttribute : JsonConverterAttribute
 	{
@@ -23,9 +24,9 @@ namespace Seam.SDK.Utils.Json
 			DateTime dt;
 			// Parses with the current culture; unparseable input becomes MinValue instead of
 			// throwing.
-			if ( !DateTime.TryParse( value.ToString(), out dt ) )
+			if ( !DateTime.TryParse( value.ToString(), null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out dt ) )
 				return DateTime.MinValue;
-			// Treats an unspecified kind as local time before converting to UTC.
+			// Text with no offset is treated as UTC, matching what ToJson writes.
 			return dt.ToUniversalTime();
 		}
 
