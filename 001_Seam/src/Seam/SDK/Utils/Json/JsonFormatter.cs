@@ -6,8 +6,8 @@ namespace Seam.SDK.Utils.Json
 	using System;
 
 	/// <summary>
-	/// Pretty-prints nested dictionaries and lists using 4-space indents. Scalars are written with
-	/// ToString, without quotes or escaping.
+	/// Pretty-prints nested dictionaries and lists using 4-space indents. Scalars are written as
+	/// JSON values, with strings quoted and escaped.
 	/// </summary>
 	static public class JsonFormatter
 	{
@@ -62,7 +62,7 @@ namespace Seam.SDK.Utils.Json
 			else
 			{
 				sb.AppendFormat( "{0}", indent );
-				sb.AppendFormat( "{0}{1}", GetKeyName( kvp.Key ), kvp.Value );
+				sb.AppendFormat( "{0}{1}", GetKeyName( kvp.Key ), Newtonsoft.Json.JsonConvert.SerializeObject( kvp.Value ) );
 			}
 		}
 
