@@ -57,8 +57,10 @@ namespace Raltero.Slots.WinPresentation.Task
             Dictionary<string, KeyValuePair<int, AudioClip>> audioDictionary =
                 winAudioController.GetWinAudio(isBase);
 
+            // A winning SymbolID that is not a key in the dictionary has no audio and is skipped.
             foreach (var win in winDataProvider.GetWinLines())
-                attentionGrabbingWinLines.Add(new KeyValuePair<int, string>(audioDictionary[win.SymbolID].Key, win.SymbolID));
+                if (audioDictionary.ContainsKey(win.SymbolID))
+                    attentionGrabbingWinLines.Add(new KeyValuePair<int, string>(audioDictionary[win.SymbolID].Key, win.SymbolID));
 
             List<MultiplierVO> multipliers = multiplierModel.GetMultipliers();
             if (multipliers != null && !multipliers.IsEmpty())
@@ -68,7 +70,8 @@ namespace Raltero.Slots.WinPresentation.Task
                 multipliers = ResolveSubstitutionAndMultiplierList(multipliers);
 
                 foreach (var multiplier in multipliers)
-                    attentionGrabbingWinLines.Add(new KeyValuePair<int, string>(audioDictionary[multiplier.Name].Key, multiplier.Name));
+                    if (audioDictionary.ContainsKey(multiplier.Name))
+                        attentionGrabbingWinLines.Add(new KeyValuePair<int, string>(audioDictionary[multiplier.Name].Key, multiplier.Name));
             }
 
             if (attentionGrabbingWinLines.Count > 0)
