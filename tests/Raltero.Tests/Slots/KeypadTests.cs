@@ -148,6 +148,20 @@ namespace Raltero.Tests.Slots
         }
 
         [Fact]
+        public void A_win_tier_without_flow_steps_goes_straight_to_its_outro_and_returns_to_idle()
+        {
+            using var app = AppHarness.Boot();
+            var game = LoadGame(app);
+            var tiers = (Dictionary<WinTiers, WinTierConfig>)typeof(WinTiersModel).GetField("winTierToConfig", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game.Resolve<WinTiersModel>());
+            foreach (var tier in tiers.Values) tier.Steps.Clear();
+
+            var win = SpinUntilWin(app, game);
+            Assert.True(app.App.RunUntil(() => State(game) == "IDLE", "IDLE", 10));
+
+            Assert.Equal(FormattingTools.FormatCoins(win, CoinFormat.PlainOver10K), Object.FindObjectOfType<WinTiersView>()._amountText.text);
+        }
+
+        [Fact]
         public void A_win_highlights_the_symbols_on_its_win_lines_until_their_highlight_ends()
         {
             using var app = AppHarness.Boot();
