@@ -50,6 +50,23 @@ namespace Raltero.Tests.SlotGames
             Assert.Equal(result.WinData.TotalWin + model.Payout, game.Resolve<ISpinService>().GetCurrentGameSession().GameSessionWin);
         }
 
+        /// <summary>A result without the money wheel, after one with it, has no money wheel prize: the wheel neither spins nor pays again.</summary>
+        [Fact]
+        public void Wof3d_a_result_without_a_money_wheel_after_one_with_it_has_no_money_wheel_prize()
+        {
+            var spinData = new Raltero.Slots.Services.Providers.SpinDataProvider();
+            var model = new MoneyWheelModel(spinData, new Raltero.Slots.Wof3d.Features.MoneyWheel.Data.MoneyWheelConfiguration { prizesCount = 8 });
+            var withWheel = new Raltero.Slots.Services.SpinService.Data.SpinResultVO(new int[0]);
+            withWheel.GameSpecificValues["moneyWheel"] = new Dictionary<string, object> { ["result"] = new Dictionary<string, object> { ["index"] = 3L, ["prize"] = 500L }, ["payout"] = 500L };
+            spinData.OnSpinResultReceived(withWheel);
+            Assert.True(new Raltero.Slots.Wof3d.Features.MoneyWheel.Conditions.HasMoneyWheelPrizeCondition(model).isMet());
+
+            spinData.OnSpinResultReceived(new Raltero.Slots.Services.SpinService.Data.SpinResultVO(new int[0]));
+
+            Assert.False(new Raltero.Slots.Wof3d.Features.MoneyWheel.Conditions.HasMoneyWheelPrizeCondition(model).isMet());
+            Assert.Equal(0, model.Payout);
+        }
+
         [Fact]
         public void Wof3d_credit_envelope_pays_its_multiple_of_the_bet_in_the_win_box_and_a_spin_without_one_clears_it()
         {
