@@ -29,8 +29,8 @@ namespace Raltero.Slots.Wof3d.Features.Envelope.Model
 
         private void Populate()
         {
-            // If a spin result has no envelope key, nothing is changed and the values from the
-            // previous populated spin stay in place.
+            // If a spin result has no envelope key, the values are reset as if there were no
+            // envelope.
             if (_spinDataProvider.CurrentSpinResult.GameSpecificValues.ContainsKey(Wof3dValues.ENVELOPE))
             {
                 var value = _spinDataProvider.CurrentSpinResult.GameSpecificValues[Wof3dValues.ENVELOPE];
@@ -43,6 +43,13 @@ namespace Raltero.Slots.Wof3d.Features.Envelope.Model
                 Multiplier = HasEnvelope ? envelope.result.multiplier : 0;
                 HasWildBonus = HasEnvelope ? envelope.result.wildBonus : false;
                 Payout = HasEnvelope ? envelope.payout : 0;
+            }
+            else
+            {
+                HasEnvelope = false;
+                Multiplier = 0;
+                HasWildBonus = false;
+                Payout = 0;
             }
         }
     }
