@@ -33,7 +33,7 @@ namespace Raltero.Services.NetworkServices
 
     /// <summary>
     /// The updated event is triggered anytime the SetBalance or AddToBalance methods are called.
-    /// The first parameter is the new balance, the second is the amount that was added after any rounding etc.
+    /// The first parameter is the old balance, the second is the new balance after any rounding etc.
     /// the third is the balance type.
     /// </summary>
     event Action<long, long, BalanceType> BalanceUpdated;
