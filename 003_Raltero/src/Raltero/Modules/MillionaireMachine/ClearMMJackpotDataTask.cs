@@ -18,8 +18,8 @@ namespace Raltero.Modules.MillionaireMachine
         public override void Execute()
         {
             base.Execute();
-            // The task never calls Complete here.
             _jackpotService.ReleaseJackpotData(_mmService.JackpotName);
+            Complete();
         }
     }
 }
