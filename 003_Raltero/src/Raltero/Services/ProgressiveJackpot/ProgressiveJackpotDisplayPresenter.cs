@@ -18,10 +18,11 @@ namespace Raltero.Services.ProgressiveJackpot
     public class ProgressiveJackpotDisplayPresenter : Presenter<ProgressiveJackpotDisplayView>
     {
         /// <summary>
-        /// Winner names waiting to be shown; the local player's name is queued here too and is
-        /// taken out when the celebration ends.
+        /// Other players' winner names waiting to be shown; the local player's name is kept apart
+        /// and shown when the celebration ends.
         /// </summary>
         private readonly Queue<string> _lastWinners = new Queue<string>(); 
+        private string _localWinnerName;
         private IProgressiveJackpotService _jackpotService;
         private readonly CompositeDisposable _disposables = new CompositeDisposable();
         private SignalBus _signalBus;
@@ -327,11 +328,11 @@ namespace Raltero.Services.ProgressiveJackpot
 
             if (_user.User.HasFacebook)
             {
-                _lastWinners.Enqueue(_user.User.FbName);
+                _localWinnerName = _user.User.FbName;
             }
             else
             {
-                _lastWinners.Enqueue("Guest");
+                _localWinnerName = "Guest";
             }
             
             WaitForCelebration();
@@ -376,9 +377,8 @@ namespace Raltero.Services.ProgressiveJackpot
         {
             view.EndJackpotCelebration();
             _awardValue = 0;
-            // Takes the local player's name that LocalWin queued; if the queue is empty here,
-            // Dequeue throws.
-            view.DisplayLocalWinner(_lastWinners.Dequeue());
+            // Shows the local player's name that LocalWin kept; other winners stay queued.
+            view.DisplayLocalWinner(_localWinnerName);
             _currentDisplayState = DisplayState.EndingCelebration;
         }
     }
