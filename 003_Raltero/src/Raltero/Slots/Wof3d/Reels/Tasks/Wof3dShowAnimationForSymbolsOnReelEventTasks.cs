@@ -84,6 +84,7 @@ namespace Raltero.Slots.Wof3d.Reels.Tasks
             if (_skippable && _spinScheduler.IsQuickStopRequested())
             {
                 Complete();
+                return;
             }
             
             // The skip handler is attached before the reel event so a quick stop during the wait
