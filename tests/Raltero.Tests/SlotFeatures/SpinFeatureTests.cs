@@ -4,7 +4,9 @@ using Raltero.Slots.GameFeatures.Anticipation;
 using Raltero.Slots.GameFeatures.Anticipation.Conditions;
 using Raltero.Services.ProgressiveJackpot;
 using Raltero.Slots.ProgressiveJackpot;
+using Raltero.Slots.Reels.Tasks;
 using Raltero.Slots.Services.Providers;
+using Raltero.Slots.Tiles.Factories;
 using Xunit;
 
 namespace Raltero.Tests.SlotFeatures
@@ -64,6 +66,19 @@ namespace Raltero.Tests.SlotFeatures
                 Assert.Equal(balance - 100 + result.WinData.TotalWin, g.Server.GetBalance(g.UserId, "token")); // the pot paid once, in place of the line
             }
             Assert.Single(wins);
+        }
+
+        [Fact]
+        public void Waiting_for_a_symbols_animation_on_a_reel_that_does_not_show_the_symbol_ends_at_once()
+        {
+            using var g = new FeatureGame();
+            g.StopReelsOn(g.SpinForced(FeatureGame.Session(FeatureGame.Result("BASEGAME", "BASEGAME"))));
+            var task = g.Container.Instantiate<ShowAnimationForSymbolOnReelTask>(new object[] { 0, "SEVEN", TileAnimation.WIN, false });
+            bool done = false;
+            task.Completed += _ => done = true;
+
+            task.Execute();
+            Assert.True(done);
         }
 
         [Fact]
