@@ -84,9 +84,11 @@ namespace Raltero.Tests.VideoBingo
             foreach (int item in model.currentItemsStatus.Keys.ToList())
             {
                 int posts = Posts();
+                var shown = model.resultVO;
                 model.AddItemFound(item);
                 completion.Dispatch(false);
-                Assert.True(_app.App.RunUntil(() => Posts() > posts, "the find saved", 10));
+                // Its answer is awaited too: answers that arrive in the same frame are taken as one.
+                Assert.True(_app.App.RunUntil(() => Posts() > posts && model.resultVO != shown, "the find saved", 10));
             }
             long before = Tokens(_app);
             completion.Dispatch(true);
