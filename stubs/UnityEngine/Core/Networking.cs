@@ -33,7 +33,7 @@ namespace UnityEngine.Networking
         UnityWebRequestAsyncOperation m_Operation;
         CancellationTokenSource m_Cancel;
         Task m_Task;
-        bool m_Aborted, m_Done, m_HeadersDelivered;
+        bool m_Aborted, m_Done, m_HeadersDelivered, m_Settled;
 
         // Written by the worker task, read on the frame thread.
         readonly ConcurrentQueue<byte[]> m_Chunks = new ConcurrentQueue<byte[]>();
@@ -164,6 +164,13 @@ namespace UnityEngine.Networking
         internal bool Pump()
         {
             if (m_Done) return true;
+            if (!m_Settled)
+            {
+                // The first poll gives the worker up to two seconds to finish, so a stall of this machine
+                // (a busy core, a collection) does not carry the answer into a later frame than usual.
+                m_Settled = true;
+                try { m_Task.Wait(2000); } catch (AggregateException) { }
+            }
             var completed = m_Task.IsCompleted; // read first, so the headers and body the worker wrote before finishing are all seen below
             var snapshot = m_Snapshot;
             if (!m_HeadersDelivered && snapshot != null)
