@@ -36,7 +36,9 @@ namespace Raltero.Tests.Store
 
             Assert.Equal(2, OpenShop(app).Length);
             Assert.True(app.App.Press(typeof(GrandProductItemView), "PriceButton"));
-            Assert.True(app.App.RunUntil(() => failure != null && Object.FindObjectOfType<ShopView>() == null, "the purchase's end", 10));
+            // The order's cancel is awaited too: the failure is shown while it is on its way.
+            Assert.True(app.App.RunUntil(() => failure != null && Object.FindObjectOfType<ShopView>() == null
+                && app.App.Server.Log.Any(l => l.Contains("/cancel -> ")), "the purchase's end", 10));
 
             Assert.Equal("PaymentDeclined", failure);
             Assert.Contains(app.App.Server.Log, l => l.Contains("/cancel -> 200"));
