@@ -121,15 +121,15 @@ namespace Frame.AudioManager
 
         private float GetVolumeGroup(string groupName)
         {
-            // On failure v is left at its default 0, which reads as full volume and not muted.
-            if (!_audioMixer.GetFloat(groupName + _volumeParamSuffix, out var v))
+            // On failure volume is left at its default 0, which reads as full volume and not muted.
+            if (!_audioMixer.GetFloat(groupName + _volumeParamSuffix, out var volume))
             {
                 Frame.Logger.RalteroLog.LogError("AudioManagerService: No such exposed float named " + groupName +
                                              _volumeParamSuffix +
                                              " in audio mixer " + _audioMixer.name);
             }
 
-            return v;
+            return volume;
         }
 
         public void SetVolumeNormalized(float value)

@@ -32,10 +32,10 @@ namespace Frame.AudioManager
         public AudioSource GetIndependentAudioSource(AudioMixerGroup channel = null)
         {
             // The creation delegate adds a new AudioSource component on each call.
-            var a = _createAudioSource.Invoke();
-            a.outputAudioMixerGroup = channel == null ? defaultChannel : channel;
-            _activeAudiosources.Add(a);
-            return a;
+            var audioSource = _createAudioSource.Invoke();
+            audioSource.outputAudioMixerGroup = channel == null ? defaultChannel : channel;
+            _activeAudiosources.Add(audioSource);
+            return audioSource;
         }
 
         public void RemoveAudioSource(AudioSource audioSource)
