@@ -168,7 +168,7 @@ namespace Frame.AudioManager
         private void SetVolumeGroup(float value, string groupName)
         {
             // Values are kept within -80..0 dB, so boosting above 0 dB is impossible.
-            if (!_audioMixer.SetFloat(groupName + _volumeParamSuffix, Mathf.Clamp(value, MinVolume, 0f)))
+            if (!_audioMixer.SetFloat(groupName + _volumeParamSuffix, Mathf.Clamp(value, MinVolume, MaxVolume)))
             {
                 Frame.Logger.RalteroLog.LogError("AudioManagerService: No such exposed float named " + groupName +
                                              _volumeParamSuffix +
