@@ -164,23 +164,23 @@ namespace Frame.Orchestration
         
         public string GetSequenceTree(int tabLevel = 0)
         {
-            var b = new StringBuilder();
+            var tree = new StringBuilder();
             
-            string intend = "";
+            string indent = "";
             for (int i = 0; i < tabLevel; i++)
             {
-                intend += "\t";
+                indent += "\t";
             }
 
-            b.Append(intend);
-            b.Append("SEQUENCE ");
-            b.Append(Id);
-            b.Append(" {\n");
-            b.Append(GetTaskTree(STARTING_TASK, tabLevel + 1));
-            b.Append(intend);
-            b.Append("}\n");
+            tree.Append(indent);
+            tree.Append("SEQUENCE ");
+            tree.Append(Id);
+            tree.Append(" {\n");
+            tree.Append(GetTaskTree(STARTING_TASK, tabLevel + 1));
+            tree.Append(indent);
+            tree.Append("}\n");
            
-            return b.ToString();
+            return tree.ToString();
         }
 
         /// <summary>
@@ -189,23 +189,23 @@ namespace Frame.Orchestration
         /// </summary>
         private string GetTaskTree(ITask task, int tabLevel)
         {
-            StringBuilder b = new StringBuilder();
+            StringBuilder tree = new StringBuilder();
 
-            string intend = "";
+            string indent = "";
             for (int i = 0; i < tabLevel; i++)
             {
-                intend += "\t";
+                indent += "\t";
             }
 
             if (task is TaskSequence)
             {
-                b.Append(((TaskSequence)task).GetSequenceTree(tabLevel));
+                tree.Append(((TaskSequence)task).GetSequenceTree(tabLevel));
             }
             else if (task != STARTING_TASK)
             {
-                b.Append(intend);
-                b.Append(task.GetType().Name);
-                b.Append("\n");
+                tree.Append(indent);
+                tree.Append(task.GetType().Name);
+                tree.Append("\n");
             }
             else
             {
@@ -219,12 +219,12 @@ namespace Frame.Orchestration
                 tabLevel = tabLevel + 1;
                 foreach (var afterTask in nextTaskMap[task])
                 {
-                    b.Append(GetTaskTree(afterTask, tabLevel));
+                    tree.Append(GetTaskTree(afterTask, tabLevel));
                 }
             }
             
             
-            return b.ToString();
+            return tree.ToString();
         }
     }
 }
