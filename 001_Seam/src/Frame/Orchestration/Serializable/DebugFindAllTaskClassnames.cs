@@ -20,7 +20,7 @@ namespace Frame.Orchestration.Serializable
         public void OnClick()
         {
             IEnumerable<Type> tasks = null;
-            DateTime t = DateTime.Now;
+            DateTime startTime = DateTime.Now;
             for (int i = 0; i < 100000; i++)
             {
                 tasks = AppDomain.CurrentDomain.GetAssemblies()
@@ -29,7 +29,7 @@ namespace Frame.Orchestration.Serializable
             }
 
             FindTheClassNames(tasks);
-            TimeSpan dt = DateTime.Now - t;
+            TimeSpan dt = DateTime.Now - startTime;
             // The time is shown in seconds; for example, 2500 ms is shown as "2.5 s".
             elapsed.text = ((float)dt.TotalMilliseconds/1000f).ToString() + " s";
         }
@@ -39,10 +39,10 @@ namespace Frame.Orchestration.Serializable
             var sb = new StringBuilder();
             foreach (Type type in tasks)
             {
-                var t = type.GetCustomAttributes(typeof(Task), true).FirstOrDefault() as Task;
-                if (t != null)
+                var taskAttribute = type.GetCustomAttributes(typeof(Task), true).FirstOrDefault() as Task;
+                if (taskAttribute != null)
                 {
-                    sb.AppendLine(t.Name + " -> " + type.Name);
+                    sb.AppendLine(taskAttribute.Name + " -> " + type.Name);
                 }
             }
 

@@ -41,18 +41,18 @@ namespace Frame.Orchestration.Serializable
 
             foreach (Type type in tasks)
             {
-                var c = type.GetCustomAttributes(typeof(Condition), true).FirstOrDefault() as Condition;
-                if (!_conditionTypesByGroup.ContainsKey(c.Group))
+                var condition = type.GetCustomAttributes(typeof(Condition), true).FirstOrDefault() as Condition;
+                if (!_conditionTypesByGroup.ContainsKey(condition.Group))
                 {
-                    _conditionTypesByGroup.Add(c.Group, new Dictionary<string, Type>());
+                    _conditionTypesByGroup.Add(condition.Group, new Dictionary<string, Type>());
                 }
 
-                if (_conditionTypesByGroup[c.Group].ContainsKey(c.Id))
+                if (_conditionTypesByGroup[condition.Group].ContainsKey(condition.Id))
                 {
-                    throw new Exception($"Frame: The condition {c.Id} already exists for group {c.Group}.");
+                    throw new Exception($"Frame: The condition {condition.Id} already exists for group {condition.Group}.");
                 }
 
-                _conditionTypesByGroup[c.Group].Add(c.Id, type);
+                _conditionTypesByGroup[condition.Group].Add(condition.Id, type);
             }
         }
 

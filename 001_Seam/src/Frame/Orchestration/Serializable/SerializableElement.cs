@@ -160,8 +160,8 @@ namespace Frame.Orchestration.Serializable
                 }
                 else if (paramType == typeof(AnimationCurve))
                 {
-                    var obj = JsonUtility.FromJson(SerializedParameters[index], typeof(AnimationCurveSerializableWrapper)) as AnimationCurveSerializableWrapper;
-                    Parameters.Add(obj.AnimationCurve);
+                    var curveWrapper = JsonUtility.FromJson(SerializedParameters[index], typeof(AnimationCurveSerializableWrapper)) as AnimationCurveSerializableWrapper;
+                    Parameters.Add(curveWrapper.AnimationCurve);
                 }
                 else
                 {

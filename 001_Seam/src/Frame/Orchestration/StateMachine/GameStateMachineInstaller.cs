@@ -105,7 +105,7 @@ namespace Frame.Orchestration.StateMachine
 
         private ICondition InstantiateCondition(SerializableCondition transitionCondition)
         {
-            var strawMethodType = SerializableConditionsCache.GetConditionType(transitionCondition.Id, transitionCondition.Group);
+            var conditionType = SerializableConditionsCache.GetConditionType(transitionCondition.Id, transitionCondition.Group);
 
             ICondition condition;
             
@@ -113,7 +113,7 @@ namespace Frame.Orchestration.StateMachine
             // parameters is built as a plain one.
             if (transitionCondition.HasParameters())
             {
-                condition = (ICondition) _context.Container.Instantiate(strawMethodType, transitionCondition.Parameters.ToArray());
+                condition = (ICondition) _context.Container.Instantiate(conditionType, transitionCondition.Parameters.ToArray());
             }
             else if (transitionCondition.IsComposed())
             {
@@ -121,7 +121,7 @@ namespace Frame.Orchestration.StateMachine
             }
             else
             {
-                condition = (ICondition) _context.Container.Instantiate(strawMethodType);
+                condition = (ICondition) _context.Container.Instantiate(conditionType);
             }
                 
             return condition;
