@@ -76,9 +76,9 @@ namespace Frame.AssetLoading
 
         public void StopDownloads()
         {
-            foreach (var t in _downloadClients)
+            foreach (var downloadClient in _downloadClients)
             {
-                t.CancelPendingRequests();
+                downloadClient.CancelPendingRequests();
             }
         }
         
@@ -553,32 +553,32 @@ namespace Frame.AssetLoading
             }
             else
             {
-                using var uwr = UnityWebRequest.Get(bundleUrl + bundleId + BundleHashFileExtension);
-                uwr.timeout = _downloadTimeoutInSeconds; 
-                operation = uwr.SendWebRequest();
+                using var hashRequest = UnityWebRequest.Get(bundleUrl + bundleId + BundleHashFileExtension);
+                hashRequest.timeout = _downloadTimeoutInSeconds; 
+                operation = hashRequest.SendWebRequest();
                 progress = 0f;
                 while (!operation.isDone)
                 {
-                    if (uwr.downloadProgress > 0)
+                    if (hashRequest.downloadProgress > 0)
                     {
-                        if (uwr.downloadProgress > progress)
+                        if (hashRequest.downloadProgress > progress)
                         {
-                            progress = uwr.downloadProgress;
+                            progress = hashRequest.downloadProgress;
                             progressionCallback?.Invoke(progress/100f);
                         }
                     }
                     yield return null;
                 }
-                if (uwr.isNetworkError || uwr.isHttpError)
+                if (hashRequest.isNetworkError || hashRequest.isHttpError)
                 {
                     Logger.RalteroLog.LogError(
                         "Failed to download hash file for bundle '{0}' from url '{1}'. Error: '{2}'. Progress: '{3}'. Downloaded bytes: '{4}'. Response code: '{5}'.",
-                        bundleId, bundleUrl, uwr.error, uwr.downloadProgress,
-                        uwr.downloadedBytes, uwr.responseCode);
+                        bundleId, bundleUrl, hashRequest.error, hashRequest.downloadProgress,
+                        hashRequest.downloadedBytes, hashRequest.responseCode);
                 }
                 else
                 {
-                    hash = Hash128.Compute(uwr.downloadHandler.text);
+                    hash = Hash128.Compute(hashRequest.downloadHandler.text);
                     _idToBundleHash.Add(bundleId, (Hash128) hash);
                     List<Hash128> bundleVersions = new List<Hash128>();
                     // The first version in Unity's cache is taken as the previous one, and only
@@ -590,24 +590,24 @@ namespace Frame.AssetLoading
                     }
                 }
             }
-            using var uwr2 = GetBundleRequest(bundleId, bundleUrl,hash);
+            using var bundleRequest = GetBundleRequest(bundleId, bundleUrl,hash);
             var timeWhenItWasLastUpdated = Time.realtimeSinceStartup;
             bool timeout = false;
-            operation = uwr2.SendWebRequest();
+            operation = bundleRequest.SendWebRequest();
             progress = 0f;
             while (!operation.isDone)
             {
                 if (Time.realtimeSinceStartup - timeWhenItWasLastUpdated > _downloadTimeoutInSeconds)
                 {
                     timeout = true;
-                    uwr2.Abort();
+                    bundleRequest.Abort();
                 }
-                if (uwr2.downloadProgress > 0.01f)
+                if (bundleRequest.downloadProgress > 0.01f)
                 {
-                    if (uwr2.downloadProgress > progress)
+                    if (bundleRequest.downloadProgress > progress)
                     {
                         timeWhenItWasLastUpdated = Time.realtimeSinceStartup;
-                        progress = uwr2.downloadProgress;
+                        progress = bundleRequest.downloadProgress;
                         progressionCallback?.Invoke(progress);
                     }
                 }
@@ -617,18 +617,18 @@ namespace Frame.AssetLoading
             {
                 Logger.RalteroLog.LogError(
                     "Failed to download bundle '{0}' from url '{1}'. Error: '{2}'. Progress: '{3}'. Downloaded bytes: '{4}'. Response code: '{5}'.",
-                    bundleId, bundleUrl, "Timeout", uwr2.downloadProgress,
-                    uwr2.downloadedBytes, uwr2.responseCode);
+                    bundleId, bundleUrl, "Timeout", bundleRequest.downloadProgress,
+                    bundleRequest.downloadedBytes, bundleRequest.responseCode);
                 errorCallback?.Invoke("Timeout");
                 yield break;
             }
-            if (uwr2.isNetworkError || uwr2.isHttpError)
+            if (bundleRequest.isNetworkError || bundleRequest.isHttpError)
             {
                 Logger.RalteroLog.LogError(
                     "Failed to download bundle '{0}' from url '{1}'. Error: '{2}'. Progress: '{3}'. Downloaded bytes: '{4}'. Response code: '{5}'.",
-                    bundleId, bundleUrl, uwr2.error, uwr2.downloadProgress,
-                    uwr2.downloadedBytes, uwr2.responseCode);
-                errorCallback?.Invoke(uwr2.error);
+                    bundleId, bundleUrl, bundleRequest.error, bundleRequest.downloadProgress,
+                    bundleRequest.downloadedBytes, bundleRequest.responseCode);
+                errorCallback?.Invoke(bundleRequest.error);
                 yield break;
             }
             string[] previousBundles = new string[0];
@@ -636,7 +636,7 @@ namespace Frame.AssetLoading
             {
                 previousBundles = new string[1] {previousHash.Value.ToString()};
             }
-            var bundle = DownloadHandlerAssetBundle.GetContent(uwr2);
+            var bundle = DownloadHandlerAssetBundle.GetContent(bundleRequest);
             // Text assets are extracted only when a hash is known, since the extraction folder is
             // named by it.
             if (hash != null)
