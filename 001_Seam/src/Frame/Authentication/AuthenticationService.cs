@@ -611,21 +611,21 @@ namespace Frame.Authentication
             // The user id is read before the request. Every signal from this attempt, success or
             // failure, then reports the id that was being restored, even though a successful
             // response overwrites the stored id.
-            var prebootsTrapId = _nativeInterface.SEAMUserId;
+            var prebootstrapUserId = _nativeInterface.SEAMUserId;
             // The first attempt fires a begin signal and later attempts fire retry signals, so
             // analytics can tell retries apart from fresh starts.
             if (prebootstrapAttempt == 1)
             {
 	            _bus.Fire(new PrebootStrapBeginSignal
 	            {
-		            userId = prebootsTrapId
+		            userId = prebootstrapUserId
 	            });
             }
             else
             {
 	            _bus.Fire(new PrebootStrapRetrySignal
 	            {
-		            userId = prebootsTrapId
+		            userId = prebootstrapUserId
 	            });
             }
 
@@ -647,7 +647,7 @@ namespace Frame.Authentication
 						{
 							_bus.Fire(new PrebootStrapFailSignal
 							{
-								userId = prebootsTrapId,
+								userId = prebootstrapUserId,
 								errorCode = loginResult.SeamError.code.ToString(),
 								errorMessage = loginResult.SeamResponse.Json
 							});
@@ -677,7 +677,7 @@ namespace Frame.Authentication
 
 					_bus.Fire(new PrebootStrapSuccessSignal
 					{
-						userId = prebootsTrapId
+						userId = prebootstrapUserId
 					});
 					RalteroLog.LeaveBreadcrumbTrail("Seam Prebootstrap Success", exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(InitiateSeamPrebootstrap));
 
@@ -701,7 +701,7 @@ namespace Frame.Authentication
 
 						_bus.Fire(new PrebootStrapSuccessSignal
 						{
-							userId = prebootsTrapId
+							userId = prebootstrapUserId
 						});
 						RalteroLog.LeaveBreadcrumbTrail("Seam Prebootstrap Success", exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(InitiateSeamPrebootstrap));
 
@@ -724,7 +724,7 @@ namespace Frame.Authentication
 						RalteroLog.LogHandledException(new SeamLoginFailureException(loginResult.SeamResponse.Json));
 						_bus.Fire(new PrebootStrapFailSignal
 						{
-							userId = prebootsTrapId,
+							userId = prebootstrapUserId,
 							errorCode = loginResult.SeamError.code.ToString(),
 							errorMessage = loginResult.SeamResponse.Json
 						});
