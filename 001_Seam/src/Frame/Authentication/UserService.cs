@@ -335,7 +335,7 @@ namespace Frame.Authentication
 
             LoginStarted();
 
-            //WORKAROUND: If Login was triggered and network is already logged in when using FB, the login process needs to be aborted (SEAM-1511)
+            //WORKAROUND: If Login was triggered and network is already logged in when using FB, the login process needs to be aborted
             if (_authenticationService.CurrentSession.IsValid && UserModel.User.HasFacebook)
             {
                 RalteroLog.LogWarning(nameof(UserService), nameof(LoginAsFb), "There is already a valid facebook network session. Please logout of the session before logging in again.");
