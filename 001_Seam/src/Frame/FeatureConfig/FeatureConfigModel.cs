@@ -103,14 +103,14 @@ namespace Frame.FeatureConfig
 
         public bool TryGetConfigValueAsString(string configKey, out string value)
         {
-            object tmpVal = string.Empty;
+            object rawValue = string.Empty;
             value = string.Empty;
-            if (!TryGetConfigValue(configKey, out tmpVal))
+            if (!TryGetConfigValue(configKey, out rawValue))
             {
                 return false;
             }
 
-            value = Convert.ToString(tmpVal);
+            value = Convert.ToString(rawValue);
             return true;
         }
 
@@ -120,21 +120,21 @@ namespace Frame.FeatureConfig
         /// </summary>
         public bool TryGetConfigValueAsBool(string configKey, out bool value)
         {
-            object tmpVal = false;
+            object rawValue = false;
             value = false;
-            if (!TryGetConfigValue(configKey, out tmpVal))
+            if (!TryGetConfigValue(configKey, out rawValue))
             {
                 return false;
             }
 
             try
             {
-                value = Convert.ToBoolean(tmpVal);
+                value = Convert.ToBoolean(rawValue);
                 return true;
             }
             catch (FormatException)
             {
-                Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsBool - Config value was not in a format suitable for boolean conversion. Key - {0} Value - {1}", configKey, tmpVal);
+                Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsBool - Config value was not in a format suitable for boolean conversion. Key - {0} Value - {1}", configKey, rawValue);
             }
             catch (InvalidCastException)
             {
@@ -150,23 +150,23 @@ namespace Frame.FeatureConfig
         /// </summary>
         public bool TryGetConfigValueAsInt(string configKey, out int value)
         {
-            string tmpVal = string.Empty;
+            string stringValue = string.Empty;
             value = 0;
-            if (!TryGetConfigValueAsString(configKey, out tmpVal))
+            if (!TryGetConfigValueAsString(configKey, out stringValue))
             {
                 return false;
             }
 
             try
             {
-                if (!string.IsNullOrEmpty(tmpVal))
+                if (!string.IsNullOrEmpty(stringValue))
                 {
-                    return int.TryParse(tmpVal, out value);
+                    return int.TryParse(stringValue, out value);
                 }
             }
             catch (FormatException)
             {
-                Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsBool - Config value was not in a format suitable for boolean conversion. Key - {0} Value - {1}", configKey, tmpVal);
+                Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsBool - Config value was not in a format suitable for boolean conversion. Key - {0} Value - {1}", configKey, stringValue);
             }
             catch (InvalidCastException)
             {
@@ -181,23 +181,23 @@ namespace Frame.FeatureConfig
         /// </summary>
         public bool TryGetConfigValueAsLong(string configKey, out long value)
         {
-            string tmpVal = string.Empty;
+            string stringValue = string.Empty;
             value = 0;
-            if (!TryGetConfigValueAsString(configKey, out tmpVal))
+            if (!TryGetConfigValueAsString(configKey, out stringValue))
             {
                 return false;
             }
 
             try
             {
-                if (!string.IsNullOrEmpty(tmpVal))
+                if (!string.IsNullOrEmpty(stringValue))
                 {
-                    return long.TryParse(tmpVal, out value);
+                    return long.TryParse(stringValue, out value);
                 }
             }
             catch (FormatException)
             {
-                Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsBool - Config value was not in a format suitable for boolean conversion. Key - {0} Value - {1}", configKey, tmpVal);
+                Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsBool - Config value was not in a format suitable for boolean conversion. Key - {0} Value - {1}", configKey, stringValue);
             }
             catch (InvalidCastException)
             {
@@ -214,24 +214,24 @@ namespace Frame.FeatureConfig
         public bool TryGetConfigValueAsType<T>(string configKey, out T value)
         {
             value = default(T);
-            string tmpVal = string.Empty;
-            if (!TryGetConfigValueAsString(configKey, out tmpVal))
+            string stringValue = string.Empty;
+            if (!TryGetConfigValueAsString(configKey, out stringValue))
             {
                 return false;
             }
 
             try
             {
-                if (!string.IsNullOrEmpty(tmpVal))
+                if (!string.IsNullOrEmpty(stringValue))
                 {
-                    value = (T)JsonHelpers.AutoDeserialize(typeof(T), tmpVal);
+                    value = (T)JsonHelpers.AutoDeserialize(typeof(T), stringValue);
                     return true;
                 }
             }
             catch (Exception e)
             {
                 Debug.LogErrorFormat("SeamFeatureConfig::TryGetConfigValueAsType - Config value was not in a format suitable for JSON parsing. Key - {0} Value - {1}.\n{2}", 
-                    configKey, tmpVal, e);
+                    configKey, stringValue, e);
             }
 
             return false;
