@@ -219,12 +219,12 @@ namespace Frame.Purchases.Mocks
             // POPUP images in that order.
             string tagMock = "STORE";
             ImageType[] imageTypes = _imageTypesByTag[tagMock];
-            foreach (var type1 in imageTypes)
+            foreach (var imageType in imageTypes)
             {
                 // A missing image type or a null images map adds an empty URL, keeping imageUrls
                 // index-aligned with imageTypes.
                 string url = string.Empty;
-                if (seamPromotion.images != null && seamPromotion.images.TryGetValue(type1.ToString(), out var imageUrl))
+                if (seamPromotion.images != null && seamPromotion.images.TryGetValue(imageType.ToString(), out var imageUrl))
                 {
                     url = (string) imageUrl;
                 }
