@@ -307,14 +307,14 @@ namespace Frame.ScreenManagement
         {
             if (content != null)
             {
-                var originalRotatation = content.transform.position;
-                var originalScale = content.transform.rotation;
+                var originalPosition = content.transform.position;
+                var originalRotation = content.transform.rotation;
                 var originalContentScale = content.transform.localScale;
                 content.transform.SetParent(gameObjectContainer.transform);
                 // The world position read earlier is applied as a local position under the new
                 // parent.
-                content.transform.localPosition = originalRotatation;
-                content.transform.rotation = originalScale;
+                content.transform.localPosition = originalPosition;
+                content.transform.rotation = originalRotation;
                 content.transform.localScale = originalContentScale;
             }
         }
