@@ -82,10 +82,10 @@ namespace Frame.Utils
 
         void AddProperties()
         {
-            foreach (var p in graphProperties)
+            foreach (var property in graphProperties)
             {
                 // "rankdir=LR" becomes " rankdir=LR;".
-                output.AppendLine(" " + p + ";");
+                output.AppendLine(" " + property + ";");
             }
         }
 
