@@ -36,8 +36,8 @@ namespace Frame.Plugins.Android
 
             // The class handle is disposed right after the call; only a returned value outlives
             // it.
-            using(var jcs = new AndroidJavaClass(javaClassName))
-                jcs.CallStatic(methodName, args);
+            using(var javaClass = new AndroidJavaClass(javaClassName))
+                javaClass.CallStatic(methodName, args);
         }
         public static T CallStatic<T>(string javaClassName, string methodName)
         {
@@ -46,16 +46,16 @@ namespace Frame.Plugins.Android
 
             // The zero-argument overload passes an empty array rather than null, so the Java call
             // gets no arguments.
-            using (var jcs = new AndroidJavaClass(javaClassName))
-                return jcs.CallStatic<T>(methodName, new object[0]);
+            using (var javaClass = new AndroidJavaClass(javaClassName))
+                return javaClass.CallStatic<T>(methodName, new object[0]);
         }
         public static T CallStatic<T>(string javaClassName, string methodName, params object[] args)
         {
             if (LogCalls)
                 Debug.Log($"Call static {typeof(T).Name} {javaClassName}.{methodName}({FormatParameters(args)})");
             
-            using (var jcs = new AndroidJavaClass(javaClassName))
-                return jcs.CallStatic<T>(methodName, args);
+            using (var javaClass = new AndroidJavaClass(javaClassName))
+                return javaClass.CallStatic<T>(methodName, args);
         }
         
         private static string FormatParameters(object[] args)
