@@ -8,23 +8,23 @@ namespace Frame.Orchestration
     [Condition(nameof(Not), "Frame", true)]
     public class Not : ICondition
     {
-        private ICondition a;
+        private ICondition condition;
 
-        public Not(ICondition a)
+        public Not(ICondition condition)
         {
-            this.a = a;
+            this.condition = condition;
         }
 
         public bool isMet()
         {
-            return !a.isMet();
+            return !condition.isMet();
         }
 
         public override string ToString()
         {
-            string str = a.GetType().Name;
-            if (a is Not || a is Or || a is And)
-                str = a.ToString();
+            string str = condition.GetType().Name;
+            if (condition is Not || condition is Or || condition is And)
+                str = condition.ToString();
             return "(Not(" + str + "))";
         }
     }
