@@ -15,7 +15,7 @@ namespace Frame.Orchestration
     {
         public event Action<ITask> Completed = a => { };
         private Dictionary<ITask, List<ITask>> nextTaskMap = new Dictionary<ITask, List<ITask>>();
-        private HashSet<ITask> runningTask = new HashSet<ITask>();
+        private HashSet<ITask> runningTasks = new HashSet<ITask>();
         protected List<ITask> executedTasks = new List<ITask>();
         public int LastExecutionMiliseconds { get; private set; }
         private float executionStartTimestamp;
@@ -33,9 +33,9 @@ namespace Frame.Orchestration
         {
             HashSet<ITask> tasks = new HashSet<ITask>();            
             // The copy is returned so callers cannot change the live running set.
-            tasks.UnionWith(runningTask);
+            tasks.UnionWith(runningTasks);
 
-            foreach (var runningTask in runningTask)
+            foreach (var runningTask in runningTasks)
             {
                 if (runningTask is TaskSequence)
                 {
@@ -64,7 +64,7 @@ namespace Frame.Orchestration
             aborted = false;
             // Execute resets per-run state, which makes a sequence re-runnable.
             executedTasks.Clear();
-            runningTask.Clear();            
+            runningTasks.Clear();            
             executeTaskAfter(STARTING_TASK);
         }
 
@@ -104,7 +104,7 @@ namespace Frame.Orchestration
             
             // All siblings are marked running before any executes, so a synchronous completion
             // cannot empty the set early and finish the sequence.
-            runningTask.UnionWith(nextTaskMap[afterTask]);
+            runningTasks.UnionWith(nextTaskMap[afterTask]);
             foreach (var taskToExecute in nextTaskMap[afterTask])
             {
                 ExecuteTask(taskToExecute);
@@ -127,7 +127,7 @@ namespace Frame.Orchestration
 
         private void CompleteIfNoRunningTask()
         {
-            if (runningTask.Count == 0)
+            if (runningTasks.Count == 0)
             {
                 LastExecutionMiliseconds = Mathf.FloorToInt((Time.realtimeSinceStartup - executionStartTimestamp) * 1000);
                 
@@ -146,7 +146,7 @@ namespace Frame.Orchestration
         {
             executedTasks.Add(task);
             task.Completed -= onTaskCompleted;
-            runningTask.Remove(task);
+            runningTasks.Remove(task);
             executeTaskAfter(task);
         }
 
@@ -155,8 +155,8 @@ namespace Frame.Orchestration
             aborted = true;
 
             // ToList snapshots the set, because an abort that completes synchronously removes
-            // entries from runningTask during the loop.
-            foreach (var task in runningTask.Where(task => task is IAbortable).ToList())
+            // entries from runningTasks during the loop.
+            foreach (var task in runningTasks.Where(task => task is IAbortable).ToList())
             {
                 ((IAbortable)task).Abort();
             }
