@@ -23,7 +23,7 @@ namespace Frame.Progressions
         {
             // Records whether the stored entry was already finished, so that finishing again is
             // not reported as a second level-up.
-            bool wasLevel = ProgressDict.ContainsKey(id) && (ProgressDict[id].Action == "done" || ProgressDict[id].Action == "completed");
+            bool wasFinished = ProgressDict.ContainsKey(id) && (ProgressDict[id].Action == "done" || ProgressDict[id].Action == "completed");
 
             ProgressDict[id] = progress;
             
@@ -33,7 +33,7 @@ namespace Frame.Progressions
 
                 // "up" always counts as a level-up; "done" or "completed" counts only the first
                 // time the progression finishes.
-                if (progress.Action == "up" || (!wasLevel && (progress.Action == "done" || progress.Action == "completed")))
+                if (progress.Action == "up" || (!wasFinished && (progress.Action == "done" || progress.Action == "completed")))
                 {
                     ProgressionLevelUp?.Invoke(id, rewards);
 
