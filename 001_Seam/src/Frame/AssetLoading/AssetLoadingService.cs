@@ -41,7 +41,7 @@ namespace Frame.AssetLoading
 
         public event Action<GameObject> OnPrefabInstantiated;
 
-        public AssetLoadingService(IInstantiator instantiator, CoroutineProxy coroutines, IBundleURLProvider bundleURLProvider,int donwloadTimeout,int assetsDownloadChunkSize, bool downloadFromStreamingAssets)
+        public AssetLoadingService(IInstantiator instantiator, CoroutineProxy coroutines, IBundleURLProvider bundleURLProvider,int downloadTimeout,int assetsDownloadChunkSize, bool downloadFromStreamingAssets)
         {
             _instantiator = instantiator;
             _coroutines = coroutines;
@@ -53,7 +53,7 @@ namespace Frame.AssetLoading
             _idToBundleHash = new Dictionary<string, Hash128>();
             _bundlesInProgress = new Dictionary<string, BundleLoadingOperation>();
             _bundleUrlProvider = bundleURLProvider;
-            _downloadTimeoutInSeconds = donwloadTimeout;
+            _downloadTimeoutInSeconds = downloadTimeout;
             _assetsDownloadChunkSize = assetsDownloadChunkSize;
             _downloadFromStreamingAssets = downloadFromStreamingAssets;
             _downloadClients = new List<HttpClient>();
