@@ -19,7 +19,7 @@ namespace Frame.Utils
                 .AddGraphProperty("style=filled")
                 .SetIsDigraph(true);
             var clusters = new List<string>();
-            var sonTasks = new Dictionary<string, SerializableGameState>();
+            var statesByName = new Dictionary<string, SerializableGameState>();
 
             foreach (var state in stateMachine.States)
             {
@@ -33,10 +33,10 @@ namespace Frame.Utils
                 }
 
                 // Dictionary.Add throws ArgumentException if two states share a Name.
-                sonTasks.Add(state.Name, state);
+                statesByName.Add(state.Name, state);
             }
 
-            foreach (var stateName in sonTasks.Keys)
+            foreach (var stateName in statesByName.Keys)
             {
                 if (currentState != "" && stateName == currentState)
                     graphClusterBuilder.AddNodeProperties(stateName, "style=filled", "color=red");
