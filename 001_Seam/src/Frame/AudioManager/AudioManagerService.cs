@@ -121,15 +121,15 @@ namespace Frame.AudioManager
 
         private float GetVolumeGroup(string groupName)
         {
-            // On failure v is left at its default 0, which reads as full volume and not muted.
-            if (!_audioMixer.GetFloat(groupName + _volumeParamSuffix, out var v))
+            // On failure volume is left at its default 0, which reads as full volume and not muted.
+            if (!_audioMixer.GetFloat(groupName + _volumeParamSuffix, out var volume))
             {
                 Frame.Logger.RalteroLog.LogError("AudioManagerService: No such exposed float named " + groupName +
                                              _volumeParamSuffix +
                                              " in audio mixer " + _audioMixer.name);
             }
 
-            return v;
+            return volume;
         }
 
         public void SetVolumeNormalized(float value)
@@ -168,7 +168,7 @@ namespace Frame.AudioManager
         private void SetVolumeGroup(float value, string groupName)
         {
             // Values are kept within -80..0 dB, so boosting above 0 dB is impossible.
-            if (!_audioMixer.SetFloat(groupName + _volumeParamSuffix, Mathf.Clamp(value, MinVolume, 0f)))
+            if (!_audioMixer.SetFloat(groupName + _volumeParamSuffix, Mathf.Clamp(value, MinVolume, MaxVolume)))
             {
                 Frame.Logger.RalteroLog.LogError("AudioManagerService: No such exposed float named " + groupName +
                                              _volumeParamSuffix +
