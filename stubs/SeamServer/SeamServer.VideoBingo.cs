@@ -446,7 +446,7 @@ namespace SeamServerStub
                 ["totalPayout"] = won,
                 ["collectibleCount"] = collectibles,
                 ["metaGameWins"] = wins,
-                ["preProcessBingoCount"] = player.MetaBingos - (int)(wins.FirstOrDefault()?["matchedPatternIds"]?.Count() ?? 0),
+                ["preProcessBingoCount"] = player.MetaBingos - (wins.FirstOrDefault()?["matchedPatternIds"]?.Count() ?? 0),
                 ["metaGameCompletionTriggered"] = max > 0 && player.MetaBingos >= max,
                 ["newGameState"] = BingoState(user)
             };

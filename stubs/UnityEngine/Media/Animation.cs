@@ -245,7 +245,7 @@ namespace UnityEngine
         }
 
         private StateMachineBehaviour[] Live => s_Live.GetValue(this, a =>
-            (a.m_Behaviours ?? new List<StateMachineBehaviour>()).Select(b => (StateMachineBehaviour)Instantiate(b)).ToArray());
+            (a.m_Behaviours ?? new List<StateMachineBehaviour>()).Select(b => Instantiate(b)).ToArray());
 
         private IEnumerable<StateMachineBehaviour> On(int hash) => Live.Where(b => StringToHash(b.m_State) == hash).ToList();
 
