@@ -190,7 +190,7 @@ namespace Raltero.Slots.Debug {
                 throw new System.Exception("WWW download had an error:" + download.error);
             }
 
-            AssetBundle bundle = (AssetBundle)download.assetBundle;
+            AssetBundle bundle = download.assetBundle;
 
             console = "Download complete";
 
@@ -235,7 +235,7 @@ namespace Raltero.Slots.Debug {
                 loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
             }
-            AssetBundle bundle = (AssetBundle)download.assetBundle;
+            AssetBundle bundle = download.assetBundle;
             Debug.Log("Download complete");
             console = "Download complete";
 
@@ -307,7 +307,7 @@ namespace Raltero.Slots.Debug {
                 loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
             }
-            AssetBundle bundle = (AssetBundle)download.assetBundle;
+            AssetBundle bundle = download.assetBundle;
             console = "Download complete";
 
             console = "Loading prefab";
@@ -370,7 +370,7 @@ namespace Raltero.Slots.Debug {
                 loading = false;
                 throw new System.Exception("WWW download had an error:" + download.error);
             }
-            AssetBundle bundle = (AssetBundle)download.assetBundle;
+            AssetBundle bundle = download.assetBundle;
             console = "Download complete";
 
             console = "Loading prefab";

@@ -34,7 +34,7 @@ namespace Raltero.Slots.Tiles.Factories
         {
             if (prefabMap.ContainsKey(reelSymbolsId))
             {
-                GameObject prefab = (GameObject)prefabMap[reelSymbolsId];
+                GameObject prefab = prefabMap[reelSymbolsId];
                 return instantiator.InstantiatePrefab(prefab);
             }
 
