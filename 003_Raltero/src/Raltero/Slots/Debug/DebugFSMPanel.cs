@@ -135,11 +135,11 @@ namespace Raltero.Slots.Debug
             if (fsm != null && fsm.State.Name != previousState)
             {
                 currentStateText.text = $"State: {fsm.State.Name}";
-                var b = Instantiate(taskInfoButtonPrefab);
-                b.label = $"{previousState} -> {fsm.State.Name}";
+                var transitionButton = Instantiate(taskInfoButtonPrefab);
+                transitionButton.label = $"{previousState} -> {fsm.State.Name}";
                 // Passing false keeps the prefab's local layout instead of preserving its world
                 // position under the new parent.
-                b.transform.SetParent(executingTasksContainer, false);
+                transitionButton.transform.SetParent(executingTasksContainer, false);
                 previousState = fsm.State.Name;
                 
                 //save state names in logs

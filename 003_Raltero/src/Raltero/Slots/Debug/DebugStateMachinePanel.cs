@@ -133,11 +133,11 @@ namespace Raltero.Slots.Debug
             if (stateMachine != null && stateMachine.GetCurrentState() != previousState)
             {
                 currentStateText.text = $"State: {stateMachine.GetCurrentState()}";
-                var b = Instantiate(taskInfoButtonPrefab);
-                b.label = $"{previousState} -> {stateMachine.GetCurrentState()}";
+                var transitionButton = Instantiate(taskInfoButtonPrefab);
+                transitionButton.label = $"{previousState} -> {stateMachine.GetCurrentState()}";
                 // Without the false argument the world position is preserved, so layout can differ
                 // from DebugFSMPanel.
-                b.transform.SetParent(executingTasksContainer);
+                transitionButton.transform.SetParent(executingTasksContainer);
                 previousState = stateMachine.GetCurrentState();
                 
                 //save state names in logs

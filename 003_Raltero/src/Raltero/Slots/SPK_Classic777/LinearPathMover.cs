@@ -18,11 +18,11 @@ namespace Raltero.Slots.SPK_Classic777
 		/// Jumps to the first point; every later point is reached by a linear iTween move that
 		/// calls MotionStep on completion.
 		/// </summary>
-		public void StartMotion (Vector3[] p, float s, bool l)
+		public void StartMotion (Vector3[] points, float unitsPerSecond, bool inLocalSpace)
 		{
-			path = p;
-			speed = s;
-			isLocal = l;
+			path = points;
+			speed = unitsPerSecond;
+			isLocal = inLocalSpace;
 
 			index = 1;
 

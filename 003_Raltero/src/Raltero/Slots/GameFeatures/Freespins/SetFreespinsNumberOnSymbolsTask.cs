@@ -48,14 +48,14 @@ namespace Raltero.Slots.GameFeatures.Freespins
 
                 for (int j = 0; j < textList.Count; j++)
                 {
-                    var y = textList[j];
+                    var textMesh = textList[j];
 #pragma warning disable CS0618 // Type or member is obsolete
                     // Only the first child whose name matches exactly is updated, by ordinal
                     // comparison.
-                    if (y.name.Equals(textComponentName, System.StringComparison.Ordinal))
+                    if (textMesh.name.Equals(textComponentName, System.StringComparison.Ordinal))
 #pragma warning restore CS0618 // Type or member is obsolete
                     {
-                        y.text = freeSpinsText;
+                        textMesh.text = freeSpinsText;
                         break;
                     }
                 }

@@ -138,9 +138,9 @@ public class TumblingReelsTilesGenerator
 		// either removed or falls.
 		for (var i = tileIndexesDestroyedOnWin.Max()+1; i < presentTiles.Count; i++)
 		{
-			var t = presentTiles[i];
-			t.NeedToMove = false;
-			tilesThatDoNotNeedToMove.Add(t);
+			var tile = presentTiles[i];
+			tile.NeedToMove = false;
+			tilesThatDoNotNeedToMove.Add(tile);
 		}
 
 		return tilesThatDoNotNeedToMove;
