@@ -954,7 +954,7 @@ namespace Raltero.Modules.MillionaireMachine
 
             // The jackpot gets a longer display and waits for the celebration prefab's own time.
             // If loading gives no component, the wait is 0.
-            if (_winningResultIndex == 5) 
+            if (_winningResultIndex == MillionaireMachineService.JackpotRewardIndex) 
             {
                 rewardTime = 5f;
                 _assetService.InstantiatePrefab(JackpotCelebrationName, celebration => 

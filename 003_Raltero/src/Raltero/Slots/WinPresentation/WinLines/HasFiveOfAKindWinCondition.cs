@@ -1,5 +1,6 @@
 using Raltero.Slots.GameStates.SerializableConfig;
 using Raltero.Slots.Sequences.Conditions;
+using Raltero.Slots.WinPresentation.Features.FiveOAK;
 using Raltero.Slots.Services.Providers;
 using Zenject;
 
@@ -24,7 +25,7 @@ namespace Raltero.Slots.WinPresentation.WinLines
         {
             foreach (var win in winDataProvider.GetWinLines())
             {
-                if (win.WinsInARow >= 5) return true;
+                if (win.WinsInARow >= FiveOASKConstants.REQUIRED_WIN_COORDS) return true;
             }
             return false;
         }
