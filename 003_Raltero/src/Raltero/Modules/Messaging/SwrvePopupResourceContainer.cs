@@ -16,17 +16,17 @@ namespace Raltero.Modules.Messaging
 
         public Texture LoadTexture(string cachedFileName)
         {
-            Texture t = null;
+            Texture texture = null;
             if (_textures.ContainsKey(cachedFileName))
             {
-                t = _textures[cachedFileName];
+                texture = _textures[cachedFileName];
             }
             else
             {
-                t = SwrveComponent.Instance.SDK.LoadImage(cachedFileName);
-                _textures.Add(cachedFileName, t);
+                texture = SwrveComponent.Instance.SDK.LoadImage(cachedFileName);
+                _textures.Add(cachedFileName, texture);
             }
-            return t;
+            return texture;
         }
 
         public void FreeResources()

@@ -68,12 +68,12 @@ namespace Raltero.Modules.WinnersRush
 				return;
 			}
 
-			Notification n = _notifications.Dequeue();
+			Notification notification = _notifications.Dequeue();
 			
-			_text1.text = n.Text1;
-			_text2.text = n.Text2;
-			_text3.text = n.Text3;
-			_chip.SetActive(n.ChipVisible);
+			_text1.text = notification.Text1;
+			_text2.text = notification.Text2;
+			_text3.text = notification.Text3;
+			_chip.SetActive(notification.ChipVisible);
 			_showingNotification = true;
 			
 			// The handler subscribes per show and unsubscribes in OnAnimCompletes, so handlers do
