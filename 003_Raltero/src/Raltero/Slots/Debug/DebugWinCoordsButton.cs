@@ -9,9 +9,9 @@ namespace Raltero.Slots.Debug
     {
       // Throws if no object named WinCoordsText exists or it has no Text; the text must be
       // comma-separated integers.
-      GameObject o = GameObject.Find ("WinCoordsText");
-      Text t = o.GetComponent<Text>();
-      string[] stringArr = t.text.Split(',');
+      GameObject winCoordsObject = GameObject.Find ("WinCoordsText");
+      Text winCoordsText = winCoordsObject.GetComponent<Text>();
+      string[] stringArr = winCoordsText.text.Split(',');
       int[] intArr = new int[stringArr.Length];
       for(int i = 0; i < stringArr.Length; i++)
       {

@@ -324,17 +324,17 @@ namespace Raltero.Slots.Utils.Json
         /// <returns>A DateTime instance for the parsed date</returns>
         public override object FromJson(object value)
         {
-            DateTime temp;
+            DateTime parsedDate;
             // Parsing ignores DateFormat and accepts any text DateTime.TryParse accepts under the
             // current culture. Text that does not parse gives DateTime.MinValue instead of
             // throwing. A null value throws on ToString.
-            if (!DateTime.TryParse(value.ToString(), null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out temp))
+            if (!DateTime.TryParse(value.ToString(), null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out parsedDate))
             {
                 return DateTime.MinValue;
             }
 
             // Text with no offset is treated as UTC, matching what ToJson writes.
-            return temp.ToUniversalTime();
+            return parsedDate.ToUniversalTime();
         }
 
         /// <summary>
@@ -345,11 +345,11 @@ namespace Raltero.Slots.Utils.Json
         /// <returns>A string value for the given DateTime in the specified date format</returns>
         public override object ToJson(object value)
         {
-            var temp = (DateTime)value;
+            var dateTime = (DateTime)value;
             // An unspecified-kind value is treated as local time when converted. With the "o"
             // format the UTC result ends in Z.
-            temp = temp.ToUniversalTime();
-            return temp.ToString(DateFormat ?? DefaultDateFormat);
+            dateTime = dateTime.ToUniversalTime();
+            return dateTime.ToString(DateFormat ?? DefaultDateFormat);
         }
 
         /// <summary>
