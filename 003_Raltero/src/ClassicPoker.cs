@@ -79,7 +79,7 @@ public class ClassicPoker : MonoBehaviour
 
     private IBalanceModel _balanceModel;
     private IBalanceService _balanceService;
-    private IGameActivationService _gameActivationService; //presence indicates Loading sequence [see LC-657 for how to remove it].
+    private IGameActivationService _gameActivationService; //presence indicates Loading sequence.
     private IScreenModel _screenModel;
     private IInstantiator _instantiator;
     private IFeatureConfigModel _featureConfigModel;
@@ -129,7 +129,7 @@ public class ClassicPoker : MonoBehaviour
         EventManager.RegisterEvent("DONDeal", Event_DON_Deal);
         EventManager.RegisterEvent("BetPhase", Event_BetPhase);
 
-        // LC-657 : Loading sequence update
+        // Loading sequence update
         _gameActivationService.UpdateGameActivateState(GameActivationState.Started);
         _balanceService.LoadBalanceAsync(null, Raltero.Services.NetworkServices.BalanceType.token);
         _wrapper = _instantiator.Instantiate<PokerGameEventPropertyWrapper>();
@@ -163,7 +163,7 @@ public class ClassicPoker : MonoBehaviour
             while (Mathf.Abs(bal - BETS[i]) > Mathf.Abs(bal - BETS[i + 1]))
             {
                 i++;
-                IncreaseBetImpl(false); // LC-2252 : Don't send analytics
+                IncreaseBetImpl(false); // Don't send analytics
                 if (i == BETS.Length - 1) break;
             }
         }
