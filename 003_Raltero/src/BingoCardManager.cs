@@ -336,13 +336,13 @@ public class BingoCardManager : MonoBehaviour, IBingoEventListener
 				continue;
 			}
 			BingoEventManager instance = SceneSingleton<BingoEventManager>.Instance;
-			BingoNumberGrid[] componentsInChildren = cardList[i].GetComponentsInChildren<BingoNumberGrid>(includeInactive: true);
-			foreach (BingoNumberGrid bingoNumberGrid in componentsInChildren)
+			BingoNumberGrid[] numberGrids = cardList[i].GetComponentsInChildren<BingoNumberGrid>(includeInactive: true);
+			foreach (BingoNumberGrid bingoNumberGrid in numberGrids)
 			{
 				bingoNumberGrid.CleanupListeners(instance);
 			}
-			BingoCardNumber[] componentsInChildren2 = cardList[i].GetComponentsInChildren<BingoCardNumber>(includeInactive: true);
-			foreach (BingoCardNumber bingoCardNumber in componentsInChildren2)
+			BingoCardNumber[] cardNumbers = cardList[i].GetComponentsInChildren<BingoCardNumber>(includeInactive: true);
+			foreach (BingoCardNumber bingoCardNumber in cardNumbers)
 			{
 				bingoCardNumber.CleanupListeners(instance);
 				foreach (Transform item in bingoCardNumber.transform)
@@ -351,8 +351,8 @@ public class BingoCardManager : MonoBehaviour, IBingoEventListener
 				}
 				UnityEngine.Object.Destroy(bingoCardNumber);
 			}
-			BingoCard[] componentsInChildren3 = cardList[i].GetComponentsInChildren<BingoCard>(includeInactive: true);
-			foreach (BingoCard bingoCard in componentsInChildren3)
+			BingoCard[] cards = cardList[i].GetComponentsInChildren<BingoCard>(includeInactive: true);
+			foreach (BingoCard bingoCard in cards)
 			{
 				bingoCard.CleanupListeners(instance);
 			}
@@ -370,20 +370,20 @@ public class BingoCardManager : MonoBehaviour, IBingoEventListener
 			{
 				continue;
 			}
-			BingoNumberGrid[] componentsInChildren = cardList[i].GetComponentsInChildren<BingoNumberGrid>(includeInactive: true);
-			foreach (BingoNumberGrid o in componentsInChildren)
+			BingoNumberGrid[] numberGrids = cardList[i].GetComponentsInChildren<BingoNumberGrid>(includeInactive: true);
+			foreach (BingoNumberGrid numberGrid in numberGrids)
 			{
-				UnityEngine.Object.Destroy(o);
+				UnityEngine.Object.Destroy(numberGrid);
 			}
-			BingoCardNumber[] componentsInChildren2 = cardList[i].GetComponentsInChildren<BingoCardNumber>(includeInactive: true);
-			foreach (BingoCardNumber o2 in componentsInChildren2)
+			BingoCardNumber[] cardNumbers = cardList[i].GetComponentsInChildren<BingoCardNumber>(includeInactive: true);
+			foreach (BingoCardNumber cardNumber in cardNumbers)
 			{
-				UnityEngine.Object.Destroy(o2);
+				UnityEngine.Object.Destroy(cardNumber);
 			}
-			BingoCard[] componentsInChildren3 = cardList[i].GetComponentsInChildren<BingoCard>(includeInactive: true);
-			foreach (BingoCard o3 in componentsInChildren3)
+			BingoCard[] cards = cardList[i].GetComponentsInChildren<BingoCard>(includeInactive: true);
+			foreach (BingoCard card in cards)
 			{
-				UnityEngine.Object.Destroy(o3);
+				UnityEngine.Object.Destroy(card);
 			}
 			UnityEngine.Object.Destroy(cardList[i].gameObject);
 		}

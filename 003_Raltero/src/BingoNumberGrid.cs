@@ -239,13 +239,13 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
             {
                 for(int c = 0; c < columns; c++)
                 {
-                    GameObject c1 = cells[r,c];
-                    c1.name = "Number_"+counter;
-                    BingoBoardNumber c2 = c1.GetComponent<BingoBoardNumber>();
-                    c2.Number = counter;
+                    GameObject cell = cells[r,c];
+                    cell.name = "Number_"+counter;
+                    BingoBoardNumber boardNumber = cell.GetComponent<BingoBoardNumber>();
+                    boardNumber.Number = counter;
                     
                     // counter starts at 1, so the array slot is counter-1.
-                    objectsToHandle[counter-1] = c2;
+                    objectsToHandle[counter-1] = boardNumber;
                     counter++;
                 }
             }
@@ -256,12 +256,12 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
             {
                 for(int r = 0; r < rows; r++)
                 {
-                    GameObject c1 = cells[c,r];
-                    c1.name = "Number_"+counter;
-                    BingoBoardNumber c2 = c1.GetComponent<BingoBoardNumber>();
-                    c2.Number = counter;
+                    GameObject cell = cells[c,r];
+                    cell.name = "Number_"+counter;
+                    BingoBoardNumber boardNumber = cell.GetComponent<BingoBoardNumber>();
+                    boardNumber.Number = counter;
 
-                    objectsToHandle[counter-1] = c2;
+                    objectsToHandle[counter-1] = boardNumber;
                     counter++;
                 }
             }
@@ -293,23 +293,23 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
             
             for(int r = 0; r < rows; r++)
             {
-                GameObject c1 = cells[r,c];
-                c1.name = "Number_"+randomNumbers[r];
-                BingoCardNumber c2 = c1.GetComponent<BingoCardNumber>();
-                c2.Number = randomNumbers[r];
-                c2.centerNumber = false;
+                GameObject cell = cells[r,c];
+                cell.name = "Number_"+randomNumbers[r];
+                BingoCardNumber cardNumber = cell.GetComponent<BingoCardNumber>();
+                cardNumber.Number = randomNumbers[r];
+                cardNumber.centerNumber = false;
                 
-                objectsToHandle[counter-1] = c2;
+                objectsToHandle[counter-1] = cardNumber;
                 counter++;
 
                 // The centre cell is the free space: pre-selected, number 0 and blank label. This
                 // assumes at least a 3x3 grid.
                 if(c == 2 && r == 2)
                 {
-                    c2.centerNumber = true;
-                    c2.ChangeState(BINGO_BALL_SCORE_STATE.SELECTED);
-                    c2.Number = 0;
-                    c2.label.text = "";
+                    cardNumber.centerNumber = true;
+                    cardNumber.ChangeState(BINGO_BALL_SCORE_STATE.SELECTED);
+                    cardNumber.Number = 0;
+                    cardNumber.label.text = "";
                 }
             }
         }
@@ -348,12 +348,12 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
     }
 
     /// <summary>
-    /// Builds a card on which tempBingoCount whole lines can be completed by balls already in the
+    /// Builds a card on which bingoCount whole lines can be completed by balls already in the
     /// selection basket, by overwriting line cells with basket numbers from that column.
     /// </summary>
     private void PopulateGridObjectsScriptedBonus()
     {
-        int tempBingoCount = 0;
+        int bingoCount = 0;
         List<List<int>> numbersByColumn = new List<List<int>>();
         List<List<bool>> availableSquares = new List<List<bool>>();
         List<int[,]> prizeSquares = new List<int[,]>();
@@ -362,47 +362,47 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
         List<int> horizontalChoices = new List<int>();
         List<int> verticalChoices = new List<int>();
 
-       // Any other value leaves tempBingoCount at 0, giving a plain random card.
+       // Any other value leaves bingoCount at 0, giving a plain random card.
        switch (scriptedBonusResult)
         {
             case "SingleBingo":
-                tempBingoCount = 1;
+                bingoCount = 1;
                 break;
             case "DoubleBingo":
-                tempBingoCount = 2;
+                bingoCount = 2;
                 break;
             case "TripleBingo":
-                tempBingoCount = 3;
+                bingoCount = 3;
                 break;
             case "MegaBingo":
-                tempBingoCount = 4;
+                bingoCount = 4;
                 break;
         }
 
         // create the number lists per column and push them to list
         for (int i = 0; i < 5; i++)
         {
-            List<int> tempNum = new List<int>();
+            List<int> columnNumbers = new List<int>();
             for (int j = 0; j < bingoSelectionBasket.BallList.Count; j++)
             {
                 // Column i takes basket numbers in (15i, 15(i+1)]; numberless balls are skipped.
                 if(!bingoSelectionBasket.BallList[j].Numberless && (bingoSelectionBasket.BallList[j].Number <= (15 * (i+1)) && bingoSelectionBasket.BallList[j].Number > (15 * i)))
                 {
-                    tempNum.Add(bingoSelectionBasket.BallList[j].Number);
+                    columnNumbers.Add(bingoSelectionBasket.BallList[j].Number);
                 }
             }
-            numbersByColumn.Add (tempNum);
+            numbersByColumn.Add (columnNumbers);
         }
 
         // create the available list of squares for prize then push to list
         for (int i = 0; i < 5; i++)
         {
-            List<bool> tempBool= new List<bool>();
+            List<bool> columnSquares= new List<bool>();
             for (int j = 0; j < 5; j++)
             {
-                tempBool.Add (true);
+                columnSquares.Add (true);
             }
-            availableSquares.Add (tempBool);
+            availableSquares.Add (columnSquares);
         }
         // free space has already been used, set to false
         availableSquares[2][2] = false;
@@ -435,9 +435,9 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
 
         // Each pass picks a distinct line; a type is dropped from lineTypeChoices once all its
         // lines are used.
-        for (int i = 0; i < tempBingoCount; i++)
+        for (int i = 0; i < bingoCount; i++)
         {
-            int[,] tempPrizeIndex = new int[5,5];
+            int[,] prizeLine = new int[5,5];
             //Randomize: row, col, diagonal
             int selectedInt = lineTypeChoices[UnityEngine.Random.Range(0,lineTypeChoices.Count)];
 
@@ -445,65 +445,65 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
             {
                 case 0:
                     // check the available diagonals
-                    int tempIndex = UnityEngine.Random.Range(0,diagonalChoices.Count);
-                    int tempA = diagonalChoices[tempIndex];
-                    // Entries are {column, row}. tempA 0 gives the down-right diagonal
-                    // (0,0)..(4,4); tempA 1 gives |k-4|, i.e. (4,0),(3,1),(2,2),(1,3),(0,4).
-                    tempPrizeIndex = new int[,]
+                    int diagonalChoice = UnityEngine.Random.Range(0,diagonalChoices.Count);
+                    int diagonal = diagonalChoices[diagonalChoice];
+                    // Entries are {column, row}. diagonal 0 gives the down-right diagonal
+                    // (0,0)..(4,4); diagonal 1 gives |k-4|, i.e. (4,0),(3,1),(2,2),(1,3),(0,4).
+                    prizeLine = new int[,]
                     {
-                        {Mathf.Abs(0-tempA*4),0},  
-                        {Mathf.Abs(1-tempA*4),1}, 
+                        {Mathf.Abs(0-diagonal*4),0},  
+                        {Mathf.Abs(1-diagonal*4),1}, 
                         {2,2}, 
-                        {Mathf.Abs(3-tempA*4),3} , 
-                        {Mathf.Abs(4-tempA*4),4} 
+                        {Mathf.Abs(3-diagonal*4),3} , 
+                        {Mathf.Abs(4-diagonal*4),4} 
                     }; 
 
-                    diagonalChoices.RemoveAt(tempIndex);
+                    diagonalChoices.RemoveAt(diagonalChoice);
                     // Types are removed by value, since an earlier removal shifts the indices.
                     if(diagonalChoices.Count < 1)
                         lineTypeChoices.Remove(0);
-                    Debug.LogError("SBS VB: Diagonal Bingo in direction " + tempA + " on " + gameObject.transform.parent.name);
+                    Debug.LogError("SBS VB: Diagonal Bingo in direction " + diagonal + " on " + gameObject.transform.parent.name);
                 break;
                 case 1:
                     // check the available rows
-                    int tempIndex1 = UnityEngine.Random.Range(0,horizontalChoices.Count);
-                    int tempB = horizontalChoices[tempIndex1];
-                    tempPrizeIndex = new int[,]
+                    int rowChoice = UnityEngine.Random.Range(0,horizontalChoices.Count);
+                    int row = horizontalChoices[rowChoice];
+                    prizeLine = new int[,]
                     {
-                        {0,tempB},  
-                        {1,tempB}, 
-                        {2,tempB}, 
-                        {3,tempB} , 
-                        {4,tempB} 
+                        {0,row},  
+                        {1,row}, 
+                        {2,row}, 
+                        {3,row} , 
+                        {4,row} 
                     }; 
 
-                    horizontalChoices.RemoveAt(tempIndex1);
+                    horizontalChoices.RemoveAt(rowChoice);
                     if(horizontalChoices.Count < 1)
                         lineTypeChoices.Remove(1);
-                    Debug.LogError("SBS VB: Horizontal Bingo in row " + (tempB + 1) + " on " + gameObject.transform.parent.name);
+                    Debug.LogError("SBS VB: Horizontal Bingo in row " + (row + 1) + " on " + gameObject.transform.parent.name);
                 break;
                 case 2:
                     // check the available cols
-                    int tempIndex3 = UnityEngine.Random.Range(0,verticalChoices.Count);
-                    int tempC = verticalChoices[tempIndex3];
-                    tempPrizeIndex = new int[,]
+                    int columnChoice = UnityEngine.Random.Range(0,verticalChoices.Count);
+                    int column = verticalChoices[columnChoice];
+                    prizeLine = new int[,]
                     {
-                        {tempC,0},  
-                        {tempC,1}, 
-                        {tempC,2}, 
-                        {tempC,3} , 
-                        {tempC,4} 
+                        {column,0},  
+                        {column,1}, 
+                        {column,2}, 
+                        {column,3} , 
+                        {column,4} 
                     }; 
 
-                    verticalChoices.RemoveAt(tempIndex3);
+                    verticalChoices.RemoveAt(columnChoice);
                     if(verticalChoices.Count < 1)
                         lineTypeChoices.Remove(2);
-                    Debug.LogError("SBS VB: Vertical Bingo in col " + (tempC + 1) + " on " + gameObject.transform.parent.name);
+                    Debug.LogError("SBS VB: Vertical Bingo in col " + (column + 1) + " on " + gameObject.transform.parent.name);
                 break;
             }
 
             //pass on result for reference for later for board game
-            prizeSquares.Add (tempPrizeIndex);
+            prizeSquares.Add (prizeLine);
         
         }   
 
@@ -511,7 +511,7 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
         //generate the squares and set them to their columns
         BingoCardNumber[] objectsToHandle = new BingoCardNumber[rows*columns];
         {
-            int counter1 = 0;
+            int counter = 0;
             for(int c = 0; c < columns; c++)
             {
                 int rangeMin =  1 + (c*15);
@@ -530,7 +530,7 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
                     }
                 }
                 // overwrite numbers on bingo squares
-                for (int j = 0; j < tempBingoCount; j++)
+                for (int j = 0; j < bingoCount; j++)
                 {
                     // iterate through prize squares to check for column
                     for (int k = 0; k < prizeSquares[j].GetUpperBound(0)+1; k++)
@@ -582,22 +582,22 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
                 // iterate through board and create objects based on how many spaces give the number, in case of bingo numbers
                 for(int r = 0; r < rows; r++)
                 {
-                    GameObject tempGameO = cells[r,c];
-                    tempGameO.name = "Number_"+randomNumbers[r];
-                    BingoCardNumber tempBingoCardNumber = tempGameO.GetComponent<BingoCardNumber>();
-                    tempBingoCardNumber.Number = randomNumbers[r];
-                    tempBingoCardNumber.centerNumber = false;
+                    GameObject cell = cells[r,c];
+                    cell.name = "Number_"+randomNumbers[r];
+                    BingoCardNumber cardNumber = cell.GetComponent<BingoCardNumber>();
+                    cardNumber.Number = randomNumbers[r];
+                    cardNumber.centerNumber = false;
                     
-                    objectsToHandle[counter1] = tempBingoCardNumber;
-                    counter1++;
+                    objectsToHandle[counter] = cardNumber;
+                    counter++;
 
                     // reset the center piece
                     if(c == 2 && r == 2)
                     {
-                        tempBingoCardNumber.centerNumber = true;
-                        tempBingoCardNumber.ChangeState(BINGO_BALL_SCORE_STATE.SELECTED);
-                        tempBingoCardNumber.Number = 0;
-                        tempBingoCardNumber.label.text = "";
+                        cardNumber.centerNumber = true;
+                        cardNumber.ChangeState(BINGO_BALL_SCORE_STATE.SELECTED);
+                        cardNumber.Number = 0;
+                        cardNumber.label.text = "";
                     }
                 }
             }

@@ -137,37 +137,37 @@ public class BingoRocketButton : MonoBehaviour, IBingoEventListener
                 gameObject.GetComponent<UIAnchor>().relativeOffset = new Vector2(10000f, 0f);
             }
 
-            GameObject val = GameObject.Find("Bingo Card #1");
-            GameObject val2 = GameObject.Find("Bingo Card #2");
-            GameObject val3 = GameObject.Find("Bingo Card #3");
-            if ((bool)val)
+            GameObject card1 = GameObject.Find("Bingo Card #1");
+            GameObject card2 = GameObject.Find("Bingo Card #2");
+            GameObject card3 = GameObject.Find("Bingo Card #3");
+            if ((bool)card1)
             {
-                card1OriginalPosition = val.transform.localPosition;
+                card1OriginalPosition = card1.transform.localPosition;
             }
-            if ((bool)val2)
+            if ((bool)card2)
             {
-                card2OriginalPosition = val2.transform.localPosition;
+                card2OriginalPosition = card2.transform.localPosition;
             }
-            if ((bool)val3)
+            if ((bool)card3)
             {
-                card3OriginalPosition = val3.transform.localPosition;
+                card3OriginalPosition = card3.transform.localPosition;
             }
             // Cards are spaced 800 apart for three cards and ±400 for two. Each layout expects the
             // cards it moves to exist.
             if (BingoScoreCalculator.Instance.SelectedCards == 3)
             {
-                val.transform.localPosition = new Vector3(-800f, 0f, 0f);
-                val2.transform.localPosition = Vector3.zero;
-                val3.transform.localPosition = new Vector3(800f, 0f, 0f);
+                card1.transform.localPosition = new Vector3(-800f, 0f, 0f);
+                card2.transform.localPosition = Vector3.zero;
+                card3.transform.localPosition = new Vector3(800f, 0f, 0f);
             }
             else if (BingoScoreCalculator.Instance.SelectedCards == 2)
             {
-                val.transform.localPosition = new Vector3(-400f, 0f, 0f);
-                val2.transform.localPosition = new Vector3(400f, 0f, 0f);
+                card1.transform.localPosition = new Vector3(-400f, 0f, 0f);
+                card2.transform.localPosition = new Vector3(400f, 0f, 0f);
             }
             else if (BingoScoreCalculator.Instance.SelectedCards == 1)
             {
-                val.transform.localPosition = Vector3.zero;
+                card1.transform.localPosition = Vector3.zero;
             }
         }
         rocketMessageLabel.gameObject.SetActive(true);
@@ -188,20 +188,20 @@ public class BingoRocketButton : MonoBehaviour, IBingoEventListener
             cardContainer.transform.parent = cardContainerOriginalParent;
             cardContainer.transform.localPosition = cardContainerOriginalPosition;
             cardContainer.transform.localScale = Vector3.one;
-            GameObject val = GameObject.Find("Bingo Card #1");
-            GameObject val2 = GameObject.Find("Bingo Card #2");
-            GameObject val3 = GameObject.Find("Bingo Card #3");
-            if ((bool)val)
+            GameObject card1 = GameObject.Find("Bingo Card #1");
+            GameObject card2 = GameObject.Find("Bingo Card #2");
+            GameObject card3 = GameObject.Find("Bingo Card #3");
+            if ((bool)card1)
             {
-                val.transform.localPosition = card1OriginalPosition;
+                card1.transform.localPosition = card1OriginalPosition;
             }
-            if ((bool)val2)
+            if ((bool)card2)
             {
-                val2.transform.localPosition = card2OriginalPosition;
+                card2.transform.localPosition = card2OriginalPosition;
             }
-            if ((bool)val3)
+            if ((bool)card3)
             {
-                val3.transform.localPosition = card3OriginalPosition;
+                card3.transform.localPosition = card3OriginalPosition;
             }
             reviewBoardToggleScript.Unlock();
         }
@@ -257,16 +257,16 @@ public class BingoRocketButton : MonoBehaviour, IBingoEventListener
                 // cardCoveredSpots and cardLocations together, so at most three cards are handled.
                 break;
             }
-            foreach (BingoCardNumber cardNumber2 in BingoCardManager.Instance.cardList[count].CardNumbers)
+            foreach (BingoCardNumber cardNumber in BingoCardManager.Instance.cardList[count].CardNumbers)
             {
                 BingoCardNumber cardCoveredSpot = null;
                 foreach (BingoCardNumber covered in allFireworkLocations)
                 {
                     // A number already chosen for an earlier card is covered here too, counting
                     // toward this card's two without firing a second ball.
-                    if (covered.Number == cardNumber2.Number)
+                    if (covered.Number == cardNumber.Number)
                     {
-                        cardCoveredSpot = cardNumber2;
+                        cardCoveredSpot = cardNumber;
                         cardCoveredSpots[count]++;
                         break;
                     }
@@ -275,25 +275,25 @@ public class BingoRocketButton : MonoBehaviour, IBingoEventListener
                 {
                     allFireworkLocations.Add(cardCoveredSpot);
                 }
-                else if (cardNumber2.Number > 0 && !NumberAlreadyDrawn(cardNumber2.Number, selectionBasket))
+                else if (cardNumber.Number > 0 && !NumberAlreadyDrawn(cardNumber.Number, selectionBasket))
                 {
                     if (count == 1)
                     {
-                        if (!NumberIsOnCard(cardNumber2, cardLocations[0]))
+                        if (!NumberIsOnCard(cardNumber, cardLocations[0]))
                         {
-                            cardLocations[count].Add(cardNumber2);
+                            cardLocations[count].Add(cardNumber);
                         }
                     }
                     else if (count == 2)
                     {
-                        if (!NumberIsOnCard(cardNumber2, cardLocations[0]) && !NumberIsOnCard(cardNumber2, cardLocations[1]))
+                        if (!NumberIsOnCard(cardNumber, cardLocations[0]) && !NumberIsOnCard(cardNumber, cardLocations[1]))
                         {
-                            cardLocations[count].Add(cardNumber2);
+                            cardLocations[count].Add(cardNumber);
                         }
                     }
                     else if (count == 0)
                     {
-                        cardLocations[count].Add(cardNumber2);
+                        cardLocations[count].Add(cardNumber);
                     }
                 }
             }
@@ -370,9 +370,9 @@ public class BingoRocketButton : MonoBehaviour, IBingoEventListener
 
     private bool NumberIsOnCard(BingoCardNumber number, List<BingoCardNumber> previousCardNumbers)
     {
-        foreach (BingoCardNumber number2 in previousCardNumbers)
+        foreach (BingoCardNumber previousNumber in previousCardNumbers)
         {
-            if (number.Number == number2.Number)
+            if (number.Number == previousNumber.Number)
             {
                 return true;
             }
