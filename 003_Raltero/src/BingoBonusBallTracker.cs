@@ -34,9 +34,9 @@ public class BingoBonusBallTracker  : MonoBehaviour, IBingoEventListener {
             return;
         }
         GameObject animSprite = (GameObject)Instantiate(floatSprite);
-        Vector3 temp = animSprite.transform.localScale;
+        Vector3 originalScale = animSprite.transform.localScale;
         animSprite.transform.parent = transform.parent;
-        animSprite.transform.localScale = temp;
+        animSprite.transform.localScale = originalScale;
         // The float sprite starts 50 units above the tracker and 2 units toward the camera.
         animSprite.transform.localPosition = transform.localPosition + new Vector3(0,50,-2);
 

@@ -169,24 +169,24 @@ public class BingoBonusTokenAnimation : MonoBehaviour
 
         yield return new WaitForSeconds(0.2f);
 
-        float f = 0;
-        while (f < 1)
+        float alpha = 0;
+        while (alpha < 1)
         {
-            burstSprite.alpha = f;
+            burstSprite.alpha = alpha;
             // Each step waits about one frame, and alpha advances by rate times frame time, so the
             // fade is frame-rate independent.
             yield return new WaitForSeconds(Time.deltaTime);
-            f += alphaFadeSpeed * Time.deltaTime;
+            alpha += alphaFadeSpeed * Time.deltaTime;
         }
 
         yield return new WaitForSeconds(1f);
 
-        f = 1;
-        while (f > 0)
+        alpha = 1;
+        while (alpha > 0)
         {
-            burstSprite.alpha = f;
+            burstSprite.alpha = alpha;
             yield return new WaitForSeconds(Time.deltaTime);
-            f -= alphaFadeSpeed * Time.deltaTime;
+            alpha -= alphaFadeSpeed * Time.deltaTime;
         }
 
         starParticles.Stop();

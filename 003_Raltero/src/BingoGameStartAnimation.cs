@@ -140,22 +140,22 @@ public class BingoGameStartAnimation : MonoBehaviour
         starParticles.transform.position = burst.transform.position;
         starParticles.Play();
 
-        float f = 0;
-        while (f < 1)
+        float alpha = 0;
+        while (alpha < 1)
         {
-            burstSprite.alpha = f;
+            burstSprite.alpha = alpha;
             yield return new WaitForSeconds(Time.deltaTime);
-            f += alphaFadeSpeed * Time.deltaTime;
+            alpha += alphaFadeSpeed * Time.deltaTime;
         }
 
         yield return new WaitForSeconds(0.4f);
 
-        f = 1;
-        while (f > 0)
+        alpha = 1;
+        while (alpha > 0)
         {
-            burstSprite.alpha = f;
+            burstSprite.alpha = alpha;
             yield return new WaitForSeconds(Time.deltaTime);
-            f -= alphaFadeSpeed * Time.deltaTime;
+            alpha -= alphaFadeSpeed * Time.deltaTime;
         }
 
         burst.GetComponent<UISprite>().enabled = false;

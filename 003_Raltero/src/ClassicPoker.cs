@@ -380,9 +380,9 @@ public class ClassicPoker : MonoBehaviour
 
         if (firstDeal)
         {
-            bool b = _balanceModel.CanWager(GetBet(), BalanceType.token);
+            bool canWager = _balanceModel.CanWager(GetBet(), BalanceType.token);
 
-            if (b == false)
+            if (canWager == false)
             {
                 betDown.disabled = false;
                 betUp.disabled = false;

@@ -108,15 +108,15 @@ public class DwPokerPlayingCard : MonoBehaviour {
 	/// </summary>
 	public void FlipCardUp() {
 		if( this.isOpeningDeal ) {
-			tk2dSprite temp = this.CardSprite.GetComponent<tk2dSprite>();
-			temp.spriteId = temp.GetSpriteIdByName(this.cardType);
+			tk2dSprite sprite = this.CardSprite.GetComponent<tk2dSprite>();
+			sprite.spriteId = sprite.GetSpriteIdByName(this.cardType);
 		} else {
 			if( !this.isFlipBack ) {
-				tk2dSprite temp = this.CardSprite.GetComponent<tk2dSprite>();
-				temp.spriteId = temp.GetSpriteIdByName(this.cardType);
+				tk2dSprite sprite = this.CardSprite.GetComponent<tk2dSprite>();
+				sprite.spriteId = sprite.GetSpriteIdByName(this.cardType);
 			} else {
-				tk2dSprite temp = this.CardSprite.GetComponent<tk2dSprite>();
-				temp.spriteId = temp.GetSpriteIdByName("cardback");
+				tk2dSprite sprite = this.CardSprite.GetComponent<tk2dSprite>();
+				sprite.spriteId = sprite.GetSpriteIdByName("cardback");
 			}
 		}
 	}
@@ -203,11 +203,11 @@ public class DwPokerPlayingCard : MonoBehaviour {
 		this.BonusOverlay.transform.localScale = new Vector3(0.0f,1.0f,1.0f);
 		this.BonusOverlay.SetActiveRecursively(false);		
 
-		tk2dSprite temp = this.CardSprite.GetComponent<tk2dSprite>();
+		tk2dSprite sprite = this.CardSprite.GetComponent<tk2dSprite>();
 
 		// With showBack false the current face stays on screen.
 		if( showBack ) {
-			temp.spriteId = temp.GetSpriteIdByName("cardback");
+			sprite.spriteId = sprite.GetSpriteIdByName("cardback");
 		}					
 	}
 

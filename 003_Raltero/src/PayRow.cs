@@ -37,20 +37,20 @@ public class PayRow : MonoBehaviour
         {
             // 10e5 is 1,000,000. Example: bet 2000 on multiplier 500 gives 1,000,000, shown as
             // "1M".
-            double x = 10e5;
+            double million = 10e5;
             for (int i = 0; i < prizes.Length; ++i)
             {
                 double prize = PayoutValues[i] * betValue;
-                if (prize < x)
+                if (prize < million)
                 {
                     prizes[i].text = string.Format(CultureInfo.InvariantCulture, "{0:n0}", prize);
                 }
                 else
                 {
-                    double thousand = prize / x;
+                    double millions = prize / million;
                     // Uses the default number formatting, so a fractional result such as 1.25
                     // shows as "1.25M".
-                    prizes[i].text = thousand + "M";
+                    prizes[i].text = millions + "M";
                 }
             }
         }
@@ -58,23 +58,23 @@ public class PayRow : MonoBehaviour
         {
             // High-roller rows switch to thousands, right-aligned at x = 107. Example: 5000 shows
             // as "5K".
-            double x = 1000;
+            double thousand = 1000;
             for (int i = 0; i < prizes.Length; ++i)
             {
                 prizes[i].text = "0";
                 prizes[i].transform.localPosition = new Vector3(107,prizes[i].transform.localPosition.y,prizes[i].transform.localPosition.z);
                 prizes[i].pivot = UIWidget.Pivot.Right;
                 double prize = PayoutValues[i] * betValue;
-                if (prize < x)
+                if (prize < thousand)
                 {
                     prizes[i].text = string.Format(CultureInfo.InvariantCulture, "{0:n0}", prize);
                 }
                 else
                 {
-                    double thousand = prize / x;
+                    double thousands = prize / thousand;
                     // n0 rounds to a whole number, so 2500 shows as "3K" (or "2K" under banker's
                     // rounding).
-                    prizes[i].text = string.Format(CultureInfo.InvariantCulture, "{0:n0}", thousand);
+                    prizes[i].text = string.Format(CultureInfo.InvariantCulture, "{0:n0}", thousands);
                     prizes[i].text += "K";
                 }
             }            

@@ -14,10 +14,10 @@ public class PulseShine : MonoBehaviour
     void Awake()
     {
         // get the alpha from the sprite color -- acts as the max desired alpha
-        var s = gameObject.GetComponent<UISprite>();
-        if (s != null)
+        var sprite = gameObject.GetComponent<UISprite>();
+        if (sprite != null)
         {
-            _alpha = s.color.a;
+            _alpha = sprite.color.a;
         }
 
         TweenAlpha.Begin(gameObject, 0f, 0);

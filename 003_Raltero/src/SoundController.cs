@@ -44,23 +44,23 @@ public class SoundController : MonoBehaviour
 
     private void Event_StopSoundLooping(object[] param)
     {
-        GameObject fs = GameObject.Find((string)param[0]);
-        float f = 0.0f;
+        GameObject soundObject = GameObject.Find((string)param[0]);
+        float fadeTime = 0.0f;
         // The optional second parameter is the fade time in seconds. Without it the loop is
         // destroyed at once.
         if (param.Length > 1)
         {
-            f = (float)param[1];
+            fadeTime = (float)param[1];
         }
-        if (fs)
+        if (soundObject)
         {
-            if (f > Mathf.Epsilon)
+            if (fadeTime > Mathf.Epsilon)
             {
-                StartCoroutine(FadeSound(fs.GetComponent<AudioSource>(), f));
+                StartCoroutine(FadeSound(soundObject.GetComponent<AudioSource>(), fadeTime));
             }
             // The destroy is delayed by the same time, so the fade can finish before the source
             // goes.
-            Destroy(fs, f);
+            Destroy(soundObject, fadeTime);
         }
     }
 

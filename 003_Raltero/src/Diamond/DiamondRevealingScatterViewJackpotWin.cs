@@ -102,11 +102,11 @@ namespace Diamond
             public DiamondRevealingScatterViewJackpotWin Create(string param)
             {
                 GameObject symbol = null;
-                foreach (var temp in prefab)
+                foreach (var entry in prefab)
                 {
-                    if (temp.name == param)
+                    if (entry.name == param)
                     {
-                        symbol = temp.prefab;
+                        symbol = entry.prefab;
                         break;
                     }
                 }

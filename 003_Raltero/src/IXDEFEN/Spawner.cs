@@ -48,10 +48,10 @@ namespace IXDEFEN
                 if ( instantiatedObjects.Count >= maxObjects )
                     return;
             }
-            GameObject g = Instantiate( prefab, mRoot.position, mRoot.rotation );
-            g.transform.parent = gameObject.transform;
+            GameObject spawned = Instantiate( prefab, mRoot.position, mRoot.rotation );
+            spawned.transform.parent = gameObject.transform;
             if ( maxObjects >= 0 )
-                instantiatedObjects.Add( g );
+                instantiatedObjects.Add( spawned );
         }
 
         public int GetSpawnObjectCount()
@@ -74,9 +74,9 @@ namespace IXDEFEN
             int count = instantiatedObjects.Count;
             for ( int i = 0; i < count; i++ )
             {
-                GameObject g = instantiatedObjects[i];
-                if ( g != null )
-                    Destroy( g );
+                GameObject spawned = instantiatedObjects[i];
+                if ( spawned != null )
+                    Destroy( spawned );
             }
             instantiatedObjects.Clear();
         }

@@ -20,11 +20,11 @@ namespace IxnoLio
             public EventResponder(EventCallback cb, float p) { this.Callback = cb; this.Priority = p; }
             public int CompareTo(object obj)
             {
-                var o = obj as EventResponder;
-                if (o == null) return 1;
-                if (o.Priority < this.Priority)
+                var other = obj as EventResponder;
+                if (other == null) return 1;
+                if (other.Priority < this.Priority)
                     return -1;
-                if (o.Priority == this.Priority)
+                if (other.Priority == this.Priority)
                     return 0;
                 return 1;
             }

@@ -53,9 +53,9 @@ namespace WildSavanna
         {
             // With _reverseOrder on, the value is shown as it is; otherwise the count shown is
             // total minus value, e.g. value 3 of total 10 shows 7.
-            int tmp = _reverseOrder ? value : (total-value);
+            int shownCount = _reverseOrder ? value : (total-value);
             if (_totalText != null)
-                _totalText.text = tmp.ToString();
+                _totalText.text = shownCount.ToString();
         }
 
         public void OnShowTotalFS(int total)
