@@ -108,7 +108,7 @@ namespace JackpotBoogie
             {
                 yield return null;
             }
-            if ((bool)_giftBox.isSpeedRun)
+            if (_giftBox.isSpeedRun)
             {
                 yield return new WaitForSeconds(0.2f);
             }
@@ -129,7 +129,7 @@ namespace JackpotBoogie
             {
                 yield return null;
             }
-            if ((bool)_giftBox.isSpeedRun)
+            if (_giftBox.isSpeedRun)
             {
                 yield return new WaitForSeconds(0.2f);
             }
@@ -149,7 +149,7 @@ namespace JackpotBoogie
             {
                 yield return null;
             }
-            if ((bool)_giftBox.isSpeedRun)
+            if (_giftBox.isSpeedRun)
             {
                 yield return new WaitForSeconds(0.2f);
             }
@@ -262,7 +262,7 @@ namespace JackpotBoogie
                     _missedCounter++;
                 }
             }
-            if ((bool)_giftBox.isSpeedRun)
+            if (_giftBox.isSpeedRun)
             {
                 yield return new WaitForSeconds(0.5f);
             }
@@ -282,7 +282,7 @@ namespace JackpotBoogie
 
         private IEnumerator CompleteGame()
         {
-            if ((bool)_giftBox.isSpeedRun)
+            if (_giftBox.isSpeedRun)
             {
                 yield return new WaitForSeconds(0.5f);
             }
