@@ -104,7 +104,7 @@ public class BingoBallQueue : MonoBehaviour, IBingoEventListener
         if (nextBallToDisplay != null)
         {
             // Create the new ball and store its parent
-            GameObject currentBall = Instantiate(queueBallDisplayPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject currentBall = Instantiate(queueBallDisplayPrefab, Vector3.zero, Quaternion.identity);
             // The prefab scale is saved before the ball is shrunk, so it can be restored after the
             // delay.
             Vector3 ballScale = currentBall.transform.localScale;
@@ -199,7 +199,7 @@ public class BingoBallQueue : MonoBehaviour, IBingoEventListener
     void BallSpawnEffects(GameObject prefab)
     {
         // Create the new ball and store its parent
-        GameObject enterAnimation = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject enterAnimation = Instantiate(prefab, Vector3.zero, Quaternion.identity);
         Vector3 animationScale = enterAnimation.transform.localScale;
 
         // Set up the callBall's parent and initial local position

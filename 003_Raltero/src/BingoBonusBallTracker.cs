@@ -33,7 +33,7 @@ public class BingoBonusBallTracker  : MonoBehaviour, IBingoEventListener {
         if(floatSprite == null) {
             return;
         }
-        GameObject animSprite = (GameObject)Instantiate(floatSprite);
+        GameObject animSprite = Instantiate(floatSprite);
         Vector3 originalScale = animSprite.transform.localScale;
         animSprite.transform.parent = transform.parent;
         animSprite.transform.localScale = originalScale;

@@ -65,7 +65,7 @@ public class BingoBonusBallsView : MonoBehaviour, IBingoEventListener
         {
             if (!bonusBalls[i] && !spentBonusBalls[i].activeSelf)
             {
-                bonusBalls[i] = GameObject.Instantiate(bonusBallPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                bonusBalls[i] = GameObject.Instantiate(bonusBallPrefab, Vector3.zero, Quaternion.identity);
                 Vector3 objectScale = bonusBalls[i].transform.localScale;
                 bonusBalls[i].transform.parent = bonusBallSlots[i].transform;
                 bonusBalls[i].transform.localPosition = Vector3.zero;
@@ -125,7 +125,7 @@ public class BingoBonusBallsView : MonoBehaviour, IBingoEventListener
             bonusBallSlots[i].SetActive(false);
         }
         
-        maxBonusBallsAnim = Instantiate(maxBonusBallsAnimPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        maxBonusBallsAnim = Instantiate(maxBonusBallsAnimPrefab, Vector3.zero, Quaternion.identity);
         Vector3 objectScale = maxBonusBallsAnim.transform.localScale;
         // Position and scale are captured before parenting so the animation keeps the prefab's own
         // values under this transform.

@@ -161,7 +161,7 @@ public class BingoBonusTokenAnimation : MonoBehaviour
 
         burst.GetComponent<UISprite>().enabled = true;
 
-        ParticleSystem starParticles = (Instantiate(starsPrefab) as GameObject).GetComponent<ParticleSystem>();
+        ParticleSystem starParticles = Instantiate(starsPrefab).GetComponent<ParticleSystem>();
         activeStarParticles = starParticles;
         starParticles.gameObject.name = "prize particles";
         starParticles.transform.position = burst.transform.position;

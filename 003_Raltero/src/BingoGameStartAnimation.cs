@@ -135,7 +135,7 @@ public class BingoGameStartAnimation : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f);
 
-        ParticleSystem starParticles = (Instantiate(starsPrefab) as GameObject).GetComponent<ParticleSystem>();
+        ParticleSystem starParticles = Instantiate(starsPrefab).GetComponent<ParticleSystem>();
         starParticles.gameObject.name = "game start stars";
         starParticles.transform.position = burst.transform.position;
         starParticles.Play();

@@ -137,7 +137,7 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
             {
                 for(int c = 0; c < columns; c++)
                 {
-                    cells[r,c] = (GameObject)Instantiate(numberPrefab);
+                    cells[r,c] = Instantiate(numberPrefab);
                     if(isCard && !displayOnly)
                         cells[r,c].GetComponent<BingoCardNumber>().ListenerSetup(instance);
                     else if(displayOnly)
@@ -151,7 +151,7 @@ public class BingoNumberGrid : MonoBehaviour, IBingoEventListener
             {
                 for(int r = 0; r < rows; r++)
                 {
-                    cells[c,r] = (GameObject)Instantiate(numberPrefab);
+                    cells[c,r] = Instantiate(numberPrefab);
                     if(isCard && !displayOnly)
                         cells[c,r].GetComponent<BingoCardNumber>().ListenerSetup(instance);
                     else if(displayOnly)

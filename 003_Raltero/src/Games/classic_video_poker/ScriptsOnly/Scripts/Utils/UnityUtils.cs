@@ -320,7 +320,7 @@ public static class UnityUtils
     /// <param name="prefab">prefab to create  a new instance of</param>
     public static GameObject Instantiate(GameObject parent, GameObject prefab, InstantiateDelegate initDelegate)
     {
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         if (go != null)
         {
             if (parent != null)
