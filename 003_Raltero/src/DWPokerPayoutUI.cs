@@ -219,22 +219,22 @@ public class DwPokerPayoutUI : MonoBehaviour {
 	/// changes, tint is kept.
 	/// </summary>
 	private void ResetAlphas() {
-		Color temp;
+		Color color;
 		for( int i = 0; i < this.hand.Length; ++i) {
-			temp = this.hand[i].color;
-			temp.a = 1.0f;
-			this.hand[i].color = temp;
+			color = this.hand[i].color;
+			color.a = 1.0f;
+			this.hand[i].color = color;
 		}
 		for( int i = 0; i < this.buttons.Length; ++i) {
-			temp = this.buttons[i].color;
-			temp.a = 0.0f;
-			this.buttons[i].color = temp;
+			color = this.buttons[i].color;
+			color.a = 0.0f;
+			this.buttons[i].color = color;
 		}
 	}
 
 	private void SetButtonAlpha( int buttonIndex ) {
-		Color temp = this.buttons[buttonIndex].color;
-		temp.a = 1.0f;
-		this.buttons[buttonIndex].color = temp;
+		Color color = this.buttons[buttonIndex].color;
+		color.a = 1.0f;
+		this.buttons[buttonIndex].color = color;
 	}
 }

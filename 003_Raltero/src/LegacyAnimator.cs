@@ -16,33 +16,33 @@ public class LegacyAnimator : MonoBehaviour {
 
         Quaternion fromQuat = Quaternion.Euler(fromRotation);
         Quaternion toQuat;
-        float tempStartTime = startTime;
-        float tempEnd = endTime;
+        float segmentStart = startTime;
+        float segmentEnd = endTime;
         for(int i=1 ; i <= ROTATION_FACTOR; i++) {
             toQuat = Quaternion.Euler( fromRotation + i * ( ( toRotation - fromRotation ) / ROTATION_FACTOR ) );
-            tempEnd = startTime + i * ( ( endTime - startTime ) / ROTATION_FACTOR );
+            segmentEnd = startTime + i * ( ( endTime - startTime ) / ROTATION_FACTOR );
             Vector4 start = new Vector4(fromQuat.x, fromQuat.y, fromQuat.z, fromQuat.w);
             Vector4 end = new Vector4(toQuat.x, toQuat.y, toQuat.z, toQuat.w);
             
 
-            rotX.AddKey(tempStartTime, start.x);
-            rotY.AddKey(tempStartTime, start.y);
-            rotZ.AddKey(tempStartTime, start.z);
-            rotW.AddKey(tempStartTime, start.w);
+            rotX.AddKey(segmentStart, start.x);
+            rotY.AddKey(segmentStart, start.y);
+            rotZ.AddKey(segmentStart, start.z);
+            rotW.AddKey(segmentStart, start.w);
 
-            float avg = tempStartTime + (tempEnd - tempStartTime) * 0.5f;
+            float avg = segmentStart + (segmentEnd - segmentStart) * 0.5f;
             rotX.Evaluate(avg);
             rotY.Evaluate(avg);
             rotZ.Evaluate(avg);
             rotW.Evaluate(avg);
-            rotX.AddKey(tempEnd, end.x);
-            rotY.AddKey(tempEnd, end.y );
-            rotZ.AddKey(tempEnd, end.z );
-            rotW.AddKey(tempEnd, end.w );
+            rotX.AddKey(segmentEnd, end.x);
+            rotY.AddKey(segmentEnd, end.y );
+            rotZ.AddKey(segmentEnd, end.z );
+            rotW.AddKey(segmentEnd, end.w );
 
 
             fromQuat = toQuat;
-            tempStartTime = tempEnd;
+            segmentStart = segmentEnd;
         }
 
         clip.legacy = true;

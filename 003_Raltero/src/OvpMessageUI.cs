@@ -81,10 +81,10 @@ public class OvpMessageUI : MonoBehaviour{
         // raised.
         youWinPoup.transform.localScale = new Vector3(0.0f, 0.0f, 1.0f);
         youWinPoup.SetActive(true);
-        tk2dTextMesh tmpMesh = youWinPoup.GetComponentInChildren<tk2dTextMesh>();
+        tk2dTextMesh amountText = youWinPoup.GetComponentInChildren<tk2dTextMesh>();
         // With "#,#", 1234567 prints as "1,234,567" and a zero amount prints nothing.
-        tmpMesh.text = winAmount.ToString("#,#", CultureInfo.InvariantCulture);
-        tmpMesh.Commit();
+        amountText.text = winAmount.ToString("#,#", CultureInfo.InvariantCulture);
+        amountText.Commit();
         handOutCome.text = handOutcomeMsg;
         handOutCome.Commit();
         // The double-up offer follows after 0.25 s in total (0.1 + 0.15).
@@ -118,9 +118,9 @@ public class OvpMessageUI : MonoBehaviour{
         else StartCoroutine(DelayedOutMessage("lose"));
         youLosePopup.transform.localScale = new Vector3(0.0f, 0.0f, 1.0f);
         youLosePopup.SetActive(true);
-        tk2dTextMesh tmpMesh = youLosePopup.GetComponentInChildren<tk2dTextMesh>();
-        tmpMesh.text = loseAmount.ToString("#,#", CultureInfo.InvariantCulture);
-        tmpMesh.Commit();
+        tk2dTextMesh amountText = youLosePopup.GetComponentInChildren<tk2dTextMesh>();
+        amountText.text = loseAmount.ToString("#,#", CultureInfo.InvariantCulture);
+        amountText.Commit();
         handOutCome.text = handOutcomeMsg;
         handOutCome.Commit();
     }
@@ -173,9 +173,9 @@ public class OvpMessageUI : MonoBehaviour{
     {
         pushPopup.transform.localScale = new Vector3(0.0f, 0.0f, 1.0f);
         pushPopup.SetActive(true);
-        tk2dTextMesh tmpMesh = pushPopup.GetComponentInChildren<tk2dTextMesh>();
-        tmpMesh.text = pushAmount.ToString("#,#", CultureInfo.InvariantCulture);
-        tmpMesh.Commit();
+        tk2dTextMesh amountText = pushPopup.GetComponentInChildren<tk2dTextMesh>();
+        amountText.text = pushAmount.ToString("#,#", CultureInfo.InvariantCulture);
+        amountText.Commit();
         // In a double game the push text is not shown, and the flag is cleared for the next hand.
         if (isDoubleGame) isDoubleGame = false;
         else
@@ -265,9 +265,9 @@ public class OvpMessageUI : MonoBehaviour{
         // There is no zero-scale reset here, unlike DelayWinMessage, and the amount shown is the
         // parameter, not the stored winAmount.
         youWinPoup.SetActive(true);
-        tk2dTextMesh tmpMesh = youWinPoup.GetComponentInChildren<tk2dTextMesh>();
-        tmpMesh.text = winAmount.ToString("#,#", CultureInfo.InvariantCulture);
-        tmpMesh.Commit();
+        tk2dTextMesh amountText = youWinPoup.GetComponentInChildren<tk2dTextMesh>();
+        amountText.text = winAmount.ToString("#,#", CultureInfo.InvariantCulture);
+        amountText.Commit();
     }
 
     public void HideInfoMsg(){

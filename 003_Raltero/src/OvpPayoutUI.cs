@@ -184,19 +184,19 @@ public class OvpPayoutUI : MonoBehaviour {
     }
 
     private void ResetAlphas(){
-        Color tmpColor;
+        Color color;
         for (int i = 0; i < buttons.Length; i++){
-            tmpColor = buttons[i].color;
-            tmpColor.a = 0.0f;
-            buttons[i].color = tmpColor;
+            color = buttons[i].color;
+            color.a = 0.0f;
+            buttons[i].color = color;
         }
     }
 
     private void SetButtonAlpha(int buttonIndex){
-        Color tmpColor;
-        tmpColor = buttons[buttonIndex].color;
-        tmpColor.a = 1;
-        buttons[buttonIndex].color = tmpColor;
+        Color color;
+        color = buttons[buttonIndex].color;
+        color.a = 1;
+        buttons[buttonIndex].color = color;
     }
 
 }

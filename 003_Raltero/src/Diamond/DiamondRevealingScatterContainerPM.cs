@@ -126,27 +126,27 @@ namespace Diamond
             bool freespinsIsSetup = false;
             for (int i = 0; i < 3; i++)
             {
-                ScatterInfo tempScatter;
+                ScatterInfo scatterInfo;
                 if (i == positionForMultiplier)
                 {
-                    tempScatter.AwardAmount = multiplier;
-                    tempScatter.AwardType = ScatterAwardType.Multipler;
+                    scatterInfo.AwardAmount = multiplier;
+                    scatterInfo.AwardType = ScatterAwardType.Multipler;
                 }
                 else
                 {
-                    tempScatter.AwardType = ScatterAwardType.Spins;
+                    scatterInfo.AwardType = ScatterAwardType.Spins;
                     if(!freespinsIsSetup)
                     {
-                        tempScatter.AwardAmount = freespinsAmountForLeft;
+                        scatterInfo.AwardAmount = freespinsAmountForLeft;
                         freespinsIsSetup = true;
                     }
                     else
                     {
-                        tempScatter.AwardAmount = freespinsAwarded - freespinsAmountForLeft;
+                        scatterInfo.AwardAmount = freespinsAwarded - freespinsAmountForLeft;
                     }
                 }
 
-                scatterInfos.Add(tempScatter);
+                scatterInfos.Add(scatterInfo);
             }
 
             return scatterInfos;

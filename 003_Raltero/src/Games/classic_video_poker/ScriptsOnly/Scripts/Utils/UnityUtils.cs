@@ -186,14 +186,14 @@ public static class UnityUtils
         // Each path segment is searched anywhere below the previous match, not only among direct
         // children, e.g. "a/b" finds b at any depth under a.
         var names = path.Split('/');
-        var tmp = parent.transform;
+        var current = parent.transform;
         foreach (var name in names)
         {
-            tmp = FindTransform(tmp.transform, name);
-            if (tmp == null)
+            current = FindTransform(current.transform, name);
+            if (current == null)
                 break;
         }
-        return tmp != null ? tmp.gameObject : null;
+        return current != null ? current.gameObject : null;
     }
     
     /// <summary>

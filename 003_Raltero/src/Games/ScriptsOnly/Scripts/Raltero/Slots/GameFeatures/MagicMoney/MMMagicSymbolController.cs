@@ -39,7 +39,7 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.MagicMoney
         public Color grandColor;
         DiContainer _container;
 
-        GameObject temp;
+        GameObject particle;
 
         public Vector3 _targetPos;
 
@@ -191,8 +191,8 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.MagicMoney
 
             var childTransform = particalObject;
 
-            temp = null;
-            temp = Instantiate(childTransform, symbolTransform, gameObject.transform.rotation);
+            particle = null;
+            particle = Instantiate(childTransform, symbolTransform, gameObject.transform.rotation);
 
             StartCoroutine(SetNoWinTrigger(sequenceNo));
         }
@@ -212,10 +212,10 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.MagicMoney
 
                 // The particle is destroyed only after the callback. If the callback throws, the
                 // particle stays.
-                LeanTween.move(temp , path ,.5f)
+                LeanTween.move(particle , path ,.5f)
                  .setOnComplete(() => {
                      AnimationComplete.Invoke(sequenceNo);
-                     Destroy(temp);
+                     Destroy(particle);
                  });
         }
     }

@@ -92,11 +92,11 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.MagicMoney
             {
                 if (pooledObjects[i].activeInHierarchy)
                 {
-                    MMMagicSymbolController temp = pooledObjects[i].GetComponentInParent<MMMagicSymbolController>();
-                    if (temp != null)
+                    MMMagicSymbolController symbolController = pooledObjects[i].GetComponentInParent<MMMagicSymbolController>();
+                    if (symbolController != null)
                     {
-                        temp.ResetSymbol();
-                        temp.DImSymbol(false);
+                        symbolController.ResetSymbol();
+                        symbolController.DImSymbol(false);
                     }
                     pooledObjects[i].transform.parent = PoolContainer.transform;
                     pooledObjects[i].SetActive(false);

@@ -95,11 +95,11 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
                         // Hot reel ids are 1-based; the reels model is 0-based.
                         for (int j = 0; j < _reelsModel.GetNumberOfSymbolsOnReel(id-1); j++)
                         {
-                            string tempSymbols = _reelsModel.GetSymbolOnReel(id-1, j).ToLower();
-                            if(tempSymbols == _hotReelConfig.getHotWildSymbolId())
+                            string symbolId = _reelsModel.GetSymbolOnReel(id-1, j).ToLower();
+                            if(symbolId == _hotReelConfig.getHotWildSymbolId())
                             {
                                 // Writes back the lowercased symbol that matched the wild id.
-                                _reelsModel.ReplaceSymbolInReel(id-1, j, tempSymbols);
+                                _reelsModel.ReplaceSymbolInReel(id-1, j, symbolId);
                             }
                         }
                     }
@@ -205,10 +205,10 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
         {
             for (int i = 0; i < _reelsModel.GetNumberOfSymbolsOnReel(reelIndex); i++)
             {
-                string tempSymbols = _reelsModel.GetSymbolOnReel(reelIndex, i).ToLower();
-                if (tempSymbols == _hotReelConfig.HotWildSymbolId)
+                string symbolId = _reelsModel.GetSymbolOnReel(reelIndex, i).ToLower();
+                if (symbolId == _hotReelConfig.HotWildSymbolId)
                 {
-                    _reelsModel.ReplaceSymbolInReel(reelIndex, i, tempSymbols);
+                    _reelsModel.ReplaceSymbolInReel(reelIndex, i, symbolId);
                 }
             }
         }
