@@ -33,10 +33,10 @@ public class BingoBonusBallTracker  : MonoBehaviour, IBingoEventListener {
         if(floatSprite == null) {
             return;
         }
-        GameObject animSprite = (GameObject)Instantiate(floatSprite);
-        Vector3 temp = animSprite.transform.localScale;
+        GameObject animSprite = Instantiate(floatSprite);
+        Vector3 originalScale = animSprite.transform.localScale;
         animSprite.transform.parent = transform.parent;
-        animSprite.transform.localScale = temp;
+        animSprite.transform.localScale = originalScale;
         // The float sprite starts 50 units above the tracker and 2 units toward the camera.
         animSprite.transform.localPosition = transform.localPosition + new Vector3(0,50,-2);
 
