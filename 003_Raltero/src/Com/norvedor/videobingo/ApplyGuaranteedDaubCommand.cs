@@ -18,8 +18,8 @@ namespace com.norvedor.videobingo
             // dispatched.
             foreach (var ball in callerModel.numbersToAutodaub)
             {
-                var num = Utility.NumberToBingoNumber(ball);
-                onBingoNumberCallSignal.Dispatch(num);
+                var bingoNumber = Utility.NumberToBingoNumber(ball);
+                onBingoNumberCallSignal.Dispatch(bingoNumber);
             }
 
             onAutoDaub.Dispatch(daubType);

@@ -541,7 +541,7 @@ namespace com.norvedor.videobingo
 
             for (int i = recentCachedBalls.Count - 1; i >= 0; i--)
             {
-                var a = recentCachedBalls[i];
+                var cachedBallNumber = recentCachedBalls[i];
                 currentBall = GetNewBallFromCache();
 
                 currentBall.transform.localPosition = _cachedPositions[i];
@@ -549,7 +549,7 @@ namespace com.norvedor.videobingo
                 currentBall.transform.rotation = Quaternion.identity;
 
                 // Get the ball and number
-                CallerBall ball = callerModel.GetBallByNumber(a);
+                CallerBall ball = callerModel.GetBallByNumber(cachedBallNumber);
                 int bingoNumberInt = int.Parse(ball.ballNumber);
                 BingoNumber bingoNumber = Utility.NumberToBingoNumber(bingoNumberInt);
 
@@ -558,7 +558,7 @@ namespace com.norvedor.videobingo
 
                 // Init ball
                 currentBall.GetComponent<BingoBallView>().UpdateView(bingoNumber, ball.ballType, skin);
-                BallInfo newBall = new BallInfo(currentBall, a);
+                BallInfo newBall = new BallInfo(currentBall, cachedBallNumber);
 
                 _activeCachedBalls.Insert(0, newBall);
             }

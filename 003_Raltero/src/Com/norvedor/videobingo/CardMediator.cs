@@ -270,10 +270,10 @@ namespace com.norvedor.videobingo
             List<Vector3> wayPoints = new List<Vector3>();
             foreach (var tile in path)
             {
-                var c = view.cellsView.Cells.Find(n => n.id == tile);
+                var cell = view.cellsView.Cells.Find(n => n.id == tile);
                 // Waypoints are given in pNode's local space because MoveThrough animates the
                 // child image relative to pNode.
-                wayPoints.Add(pNode.transform.InverseTransformPoint(c.transform.position));
+                wayPoints.Add(pNode.transform.InverseTransformPoint(cell.transform.position));
             }
             wayPoints.Add(pNode.transform.InverseTransformPoint(view.refPositions[Utility.XIndexFromId(path[path.Count - 1], 5)].position));
 

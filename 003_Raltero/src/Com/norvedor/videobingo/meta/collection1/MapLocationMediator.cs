@@ -52,7 +52,7 @@ namespace com.norvedor.videobingo.meta.collection1
         /// </summary>
         private void OnLongPressed(){
             Vector3 pos = new Vector3(0f,1f,0f)+view.transform.position;
-            string str = "";
+            string tooltipText = "";
 
             // view.id indexes both the map locations and the puzzle data, so both lists must cover
             // every location id.
@@ -63,8 +63,8 @@ namespace com.norvedor.videobingo.meta.collection1
                 {
                     case ENTRY_STATUS.None:
                         
-                        str = $" {config.name} \n Locked ";
-                        showTooltip.Dispatch(str,pos);
+                        tooltipText = $" {config.name} \n Locked ";
+                        showTooltip.Dispatch(tooltipText,pos);
                         break;
                      
                    case ENTRY_STATUS.Unlocked:
@@ -78,20 +78,20 @@ namespace com.norvedor.videobingo.meta.collection1
                                collLeft = newConfig.collectiblesRequired - collectionsModel.GetCollectiblesCount();
                            }
                            
-                           str = $" {config.name} \n {collLeft} Tickets left ";
-                            showTooltip.Dispatch(str,pos);
+                           tooltipText = $" {config.name} \n {collLeft} Tickets left ";
+                            showTooltip.Dispatch(tooltipText,pos);
                        }
 
                         break; 
                    case ENTRY_STATUS.InProgress:
                        {
-                           str = $"In progress";
-                           showTooltip.Dispatch(str,pos);
+                           tooltipText = $"In progress";
+                           showTooltip.Dispatch(tooltipText,pos);
                        }
                        break; 
                     case ENTRY_STATUS.Completed:{
-                        str = $" {config.name} \n {Utility.FormatNumber((ulong)config.tokenAward)} Tokens \n Reward Collected! ";
-                        showTooltip.Dispatch(str,pos);
+                        tooltipText = $" {config.name} \n {Utility.FormatNumber((ulong)config.tokenAward)} Tokens \n Reward Collected! ";
+                        showTooltip.Dispatch(tooltipText,pos);
                     }
                         break;
 

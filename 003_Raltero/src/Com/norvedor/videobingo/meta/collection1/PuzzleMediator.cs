@@ -151,8 +151,8 @@ namespace com.norvedor.videobingo.meta.collection1
         {
             _order = vo.sequence;
             var puzzleData = metaModel.puzzleSetData.puzzlesData[vo.id];
-            var str = puzzleData.staticData.config.name;
-            view.SetName(str);
+            var puzzleName = puzzleData.staticData.config.name;
+            view.SetName(puzzleName);
         }
 
         private void OnPuzzleState(PuzzleStateVO vo)

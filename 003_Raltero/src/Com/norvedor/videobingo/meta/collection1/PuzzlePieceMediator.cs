@@ -70,8 +70,8 @@ namespace com.norvedor.videobingo.meta.collection1
             var puzzleData = metaModel.puzzleSetData.puzzlesData[vo.id];
             // view.id doubles as the index into the puzzle's images list, so ids must run from 0
             // to images.Count - 1.
-            var str = puzzleData.staticData.images[view.id];
-            var spr = assetManager.GetSpriteByName(str);
+            var imageName = puzzleData.staticData.images[view.id];
+            var spr = assetManager.GetSpriteByName(imageName);
             view.SetImage(spr);
         }
 

@@ -418,15 +418,15 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 				case ENUM_NODE_PROGRESSION_STATUS.LOCKED:
 					// Only the current node shows its award and remaining count while locked.
 					// Other locked nodes show only "LOCKED".
-					string str1 = (progressionModel.CurrentNode != nodeView.nodeID) ? "LOCKED" : (tokenAward + " Tokens");
-					string str2 = (progressionModel.CurrentNode != nodeView.nodeID) ? "" : (remainingCollectibles + " Left");
-					showNodeTooltip.Dispatch(new NodeTooltipVO(levelName, str2, str1, statusPos));
+					string lockedAwardText = (progressionModel.CurrentNode != nodeView.nodeID) ? "LOCKED" : (tokenAward + " Tokens");
+					string lockedRemainingText = (progressionModel.CurrentNode != nodeView.nodeID) ? "" : (remainingCollectibles + " Left");
+					showNodeTooltip.Dispatch(new NodeTooltipVO(levelName, lockedRemainingText, lockedAwardText, statusPos));
 					break;
 				case ENUM_NODE_PROGRESSION_STATUS.UNLOCKED:
 				case ENUM_NODE_PROGRESSION_STATUS.INPROGRESS:
-					string str4 = tokenAward + " Tokens";
-					string str5 = remainingCollectibles + " Left";
-					showNodeTooltip.Dispatch(new NodeTooltipVO(levelName, str5, str4, statusPos));
+					string openAwardText = tokenAward + " Tokens";
+					string openRemainingText = remainingCollectibles + " Left";
+					showNodeTooltip.Dispatch(new NodeTooltipVO(levelName, openRemainingText, openAwardText, statusPos));
 					break;
 				case ENUM_NODE_PROGRESSION_STATUS.COMPLETED:
 					showNodeTooltip.Dispatch(new NodeTooltipVO(levelName, "", "Reward Collected", statusPos));
