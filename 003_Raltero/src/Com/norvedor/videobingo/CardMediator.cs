@@ -196,7 +196,7 @@ namespace com.norvedor.videobingo
         /// </summary>
         private void CheckPath(DaubVO daubVO)
         {
-            //if new user then return;[PARK-24040]
+            //if new user then return;
             if (playerModel.IsFirstTimeUser || (metaGameModel != null && metaGameModel.isMetaGameComplete))
                 return;
 
