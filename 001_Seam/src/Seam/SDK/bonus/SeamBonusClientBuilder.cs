@@ -88,7 +88,7 @@ namespace Seam.SDK.bonus
             // All shorter overloads funnel into the eight-string Build, so connection setup lives
             // in one place.
             var client = Build(REGION, STAGE, END_POINT, APP_ID, APP_SECRET, USER_SECRET, MASTER_SECRET, options);
-            return (SeamBonusClient)client;
+            return client;
         }
 
         /// <summary>
@@ -142,9 +142,8 @@ namespace Seam.SDK.bonus
             var configuration = new SeamClient();
             // new Uri throws on a null or malformed endpoint before any initialization runs.
             var apigClient = configuration.initializeWithOptions(region, stage, new Uri(endpoint), appId, appSecret, userSecret, masterSecret, options);
-            // The returned client wraps the initialized gateway client; the cast is to the type
-            // already constructed.
-            return (SeamBonusClient) new SeamBonusClient(apigClient);
+            // The returned client wraps the initialized gateway client.
+            return new SeamBonusClient(apigClient);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace Seam.SDK.rewards
                 CreateRewardResult pathResult = new CreateRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 // ResponseCode is cast to long so the switch can match the literal status codes.
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 201:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -132,7 +132,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, 3, (seamResponse) => {
                 GetRewardResult pathResult = new GetRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     // Only 200 fills RewardsV1RewardModel; on every other status it stays unset.
                     case 200:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
@@ -182,7 +182,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1RewardModel).ToString(), "application/json", 3, (seamResponse) => {
                 UpdateRewardResult pathResult = new UpdateRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -228,7 +228,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, 3, (seamResponse) => {
                 SearchRewardResult pathResult = new SearchRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         // Search returns a search model, not a single reward, so the result field
                         // differs from getReward.
@@ -274,7 +274,7 @@ namespace Seam.SDK.rewards
                 // Success here is 204, which has no body to read. Both branches invoke the
                 // callback the same way and nothing is logged, so callers tell success from
                 // failure only by SeamResponse.ResponseCode.
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 204:
                         if (callback != null) callback(pathResult);
                         break;
@@ -313,7 +313,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1RewardModel).ToString(), "application/json", 3, (seamResponse) => {
                 ValidateRewardResult pathResult = new ValidateRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -354,7 +354,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1AssignJackPotRewardsModel).ToString(), "application/json", 3, (seamResponse) => {
                 AssignJackpotRewardResult pathResult = new AssignJackpotRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     // On 200 the result carries a RewardsV1AssignJackpotRewardClusterModel, a
                     // different type from the request model.
                     case 200:
@@ -396,7 +396,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1AssignRewardsModel).ToString(), "application/json", 3, (seamResponse) => {
                 AssignRewardResult pathResult = new AssignRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         pathResult.RewardsV1AssignRewardsResponseModel = JsonHelpers.AutoDeserialize<RewardsV1AssignRewardsResponseModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -452,7 +452,7 @@ namespace Seam.SDK.rewards
                 pathResult.SeamResponse = seamResponse;
                 // No payload is read on either branch and failures are not logged. The callback
                 // gets only SeamResponse.
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         if (callback != null) callback(pathResult);
                         break;
@@ -493,7 +493,7 @@ namespace Seam.SDK.rewards
                 pathResult.SeamResponse = seamResponse;
                 // Claim results expose only SeamResponse. Success (200) and failure take the same
                 // path, and neither is logged.
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         if (callback != null) callback(pathResult);
                         break;
@@ -527,7 +527,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1ClaimRewardsModel).ToString(), "application/json",3, (seamResponse) => {
                 ClaimRewardsResult pathResult = new ClaimRewardsResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         if (callback != null) callback(pathResult);
                         break;
@@ -567,7 +567,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1UserRewardModel).ToString(), "application/json", 3, (seamResponse) => {
                 UpdateUserRewardResult pathResult = new UpdateUserRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         // On 200 the result holds the updated RewardsV1UserRewardModel; otherwise
                         // it stays unset.
@@ -629,7 +629,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, sessionToken, 2, (seamResponse) => {
                 GetUserRewardsResult pathResult = new GetUserRewardsResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         // The paged list is read into RewardsV1UserRewardsModel only on 200.
                         pathResult.RewardsV1UserRewardsModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardsModel>(seamResponse.Json);
@@ -679,7 +679,7 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, 3, (seamResponse) => {
                 SearchUserRewardsResult pathResult = new SearchUserRewardsResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 200:
                         pathResult.RewardsV1UserRewardsSearchModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardsSearchModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
