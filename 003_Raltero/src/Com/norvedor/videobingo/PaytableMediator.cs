@@ -20,7 +20,7 @@ namespace com.norvedor.videobingo
             set
             {
                 _view = value;
-                base.view = _view as PaytableView;
+                base.view = _view;
             }
         }
 

@@ -22,7 +22,7 @@ namespace com.norvedor.videobingo
             set
             {
                 _view = value;
-                base.view = _view as PlayButtonView;
+                base.view = _view;
             }
         }
 

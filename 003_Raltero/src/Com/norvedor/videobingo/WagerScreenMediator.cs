@@ -24,7 +24,7 @@ namespace com.norvedor.videobingo
             set
             {
                 _view = value;
-                base.view = _view as WagerScreenView;
+                base.view = _view;
             }
         }
 
@@ -123,11 +123,11 @@ namespace com.norvedor.videobingo
             isDiabledOnFTUE = true;
             for (int i = 0; i < orderedExecution._sceneViews.Count;i ++){
                 if (orderedExecution._sceneViews[i].GetType() != typeof(PlayButtonView)){
-					var buttons = orderedExecution._sceneViews[i].GetComponentsInChildren<Button>() as Button[];
+					var buttons = orderedExecution._sceneViews[i].GetComponentsInChildren<Button>();
 					for(int j = 0; j < buttons.Length; j ++){
 						buttons[j].enabled = !disable;
 					}
-					var toggles = orderedExecution._sceneViews[i].GetComponentsInChildren<Toggle>() as Toggle[];
+					var toggles = orderedExecution._sceneViews[i].GetComponentsInChildren<Toggle>();
 					for(int j = 0; j < toggles.Length; j ++){
 						toggles[j].enabled = !disable;
 					}

@@ -11,7 +11,7 @@ namespace com.norvedor.videobingo.meta
 			}
 			set 
 			{
-				_view = (NodeSceneView)value;
+				_view = value;
 				base.view = _view;
 			}
 		}

@@ -47,7 +47,7 @@ namespace com.norvedor.videobingo.meta.collection1
 		
 		protected void OnSaveCallback(MetagameCollection1SpinResultVO result)
 		{
-			IMetaSpinResultVO baseResult = (IMetaSpinResultVO)result;
+			IMetaSpinResultVO baseResult = result;
 
 			OnCallback(baseResult, (result == null));
 		}

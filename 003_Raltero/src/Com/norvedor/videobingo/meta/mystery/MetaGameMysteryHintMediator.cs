@@ -14,10 +14,10 @@ namespace com.norvedor.videobingo.meta.mystery{
 		[Inject]
 		public MetaGameMysteryHintView view{
 			set{
-				_view = value as MetaGameMysteryHintView;
+				_view = value;
 				base.view = _view;
 			}
-			get{return (MetaGameMysteryHintView)_view;}
+			get{return _view;}
 		}
 
 		[Inject]

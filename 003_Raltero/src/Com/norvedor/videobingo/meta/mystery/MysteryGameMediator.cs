@@ -19,10 +19,10 @@ namespace com.norvedor.videobingo.meta.mystery{
 		[Inject]
 		public MysteryGameView view{
 			set{
-				_view = value as MysteryGameView;
+				_view = value;
 				base.view = _view;
 			}
-			get{return (MysteryGameView)_view;}
+			get{return _view;}
 		}
 
 		[Inject]

@@ -12,10 +12,10 @@ namespace com.norvedor.videobingo.meta.mystery{
 		[Inject]
 		public MysteryItemMenuView view{
 			set{
-				_view = value as MysteryItemMenuView;
+				_view = value;
 				base.view = _view;
 			}
-			get{return (MysteryItemMenuView)_view;}
+			get{return _view;}
 		}
 
 		[Inject]

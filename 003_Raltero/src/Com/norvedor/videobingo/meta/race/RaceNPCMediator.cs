@@ -28,7 +28,7 @@ namespace com.norvedor.videobingo.meta.race
             set
             {
                 _view = value;
-                base.view = (VBSceneView) _view;
+                base.view = _view;
             }
         }
 
