@@ -82,7 +82,7 @@ namespace Seam.SDK.balance {
         // null and only logs the error. Callers should check SeamResponse.ResponseCode before
         // reading the model.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceSearchResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceSearchResponseModel>(seamResponse.Json);
             break;
           default:
@@ -179,7 +179,7 @@ namespace Seam.SDK.balance {
         // A 200 response carries the balance after the reservation has ended. Other codes leave
         // BalanceV1BalanceResponseModel null.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
           default:
@@ -274,7 +274,7 @@ namespace Seam.SDK.balance {
 
         // A 200 response returns the balance model, not an adjustment model.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
           default:
@@ -368,7 +368,7 @@ namespace Seam.SDK.balance {
 
         // A 200 response returns the adjustment response model, not the balance model.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1AdjustmentResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1AdjustmentResponseModel>(seamResponse.Json);
             break;
           default:
@@ -447,7 +447,7 @@ namespace Seam.SDK.balance {
         // In this overload, non-200 codes are not logged. The result still carries SeamResponse,
         // so callers must inspect the response code themselves.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1AdjustmentResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1AdjustmentResponseModel>(seamResponse.Json);
             break;
           default:
@@ -491,7 +491,7 @@ namespace Seam.SDK.balance {
         ret.SeamResponse = seamResponse;
 
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1PostAdjustmentsResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1PostAdjustmentsResponseModel>(seamResponse.Json);
             break;
           default:
@@ -581,7 +581,7 @@ namespace Seam.SDK.balance {
 
 
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             // A 200 response returns a balance model.
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
@@ -681,7 +681,7 @@ namespace Seam.SDK.balance {
         ret.SeamResponse = seamResponse;
 
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1AdjustmentsCountResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1AdjustmentsCountResponseModel>(seamResponse.Json);
             break;
           default:
@@ -765,7 +765,7 @@ namespace Seam.SDK.balance {
         // In this overload, non-200 codes are not logged. Callers must inspect SeamResponse
         // themselves.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1AdjustmentsCountResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1AdjustmentsCountResponseModel>(seamResponse.Json);
             break;
           default:
@@ -848,7 +848,7 @@ namespace Seam.SDK.balance {
         ret.SeamResponse = seamResponse;
 
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1AdjustmentsResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1AdjustmentsResponseModel>(seamResponse.Json);
             break;
           default:
@@ -926,7 +926,7 @@ namespace Seam.SDK.balance {
         // In this overload, non-200 codes are not logged. Callers must inspect SeamResponse
         // themselves.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1AdjustmentsResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1AdjustmentsResponseModel>(seamResponse.Json);
             break;
           default:
@@ -1008,7 +1008,7 @@ namespace Seam.SDK.balance {
         ret.SeamResponse = seamResponse;
 
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
           default:
@@ -1085,7 +1085,7 @@ namespace Seam.SDK.balance {
 
         // In this overload, non-200 codes are not logged, and the model stays null.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
           default:
@@ -1258,7 +1258,7 @@ namespace Seam.SDK.balance {
 
 
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
           default:
@@ -1351,7 +1351,7 @@ namespace Seam.SDK.balance {
 
         switch (seamResponse.ResponseCode) {
           // A 200 response still carries a balance model, which is deserialized like the others.
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             ret.BalanceV1BalanceResponseModel = JsonHelpers.AutoDeserialize<Seam.SDK.balance.Model.BalanceV1BalanceResponseModel>(seamResponse.Json);
             break;
           default:
@@ -1397,7 +1397,7 @@ namespace Seam.SDK.balance {
         // Both branches do nothing, so the result only ever carries SeamResponse. Callers judge
         // success by the response code.
         switch (seamResponse.ResponseCode) {
-          case 200:
+          case SeamHttpStatusCodes.Ok:
             break;
           default:
             break;

@@ -167,7 +167,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandBatchModel = JsonHelpers.AutoDeserialize<CompositeV1CommandBatchModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -212,7 +212,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandBatchModel = JsonHelpers.AutoDeserialize<CompositeV1CommandBatchModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -263,7 +263,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandBatchModel = JsonHelpers.AutoDeserialize<CompositeV1CommandBatchModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -370,7 +370,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1RemoteServiceEndpointModel = JsonHelpers.AutoDeserialize<CompositeV1RemoteServiceEndpointModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -421,7 +421,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1RemoteServiceEndpointModel = JsonHelpers.AutoDeserialize<CompositeV1RemoteServiceEndpointModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -490,7 +490,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1RemoteServiceModelModel = JsonHelpers.AutoDeserialize<CompositeV1RemoteServiceModelModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -541,7 +541,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1RemoteServiceModelModel = JsonHelpers.AutoDeserialize<CompositeV1RemoteServiceModelModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -601,7 +601,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandBatchSearchModel = JsonHelpers.AutoDeserialize<CompositeV1CommandBatchSearchModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -645,7 +645,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1RemoteServiceSearchModel = JsonHelpers.AutoDeserialize<CompositeV1RemoteServiceSearchModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -684,7 +684,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandsResultModel = JsonHelpers.AutoDeserialize<CompositeV1CommandsResultModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -730,7 +730,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandsResultModel = JsonHelpers.AutoDeserialize<CompositeV1CommandsResultModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);
@@ -767,7 +767,7 @@ namespace Seam.SDK.composite
                  result.SeamResponse = seamResponse;
                  switch (seamResponse.ResponseCode) 
                  {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CompositeV1CommandsResultModel = JsonHelpers.AutoDeserialize<CompositeV1CommandsResultModel>(seamResponse.Json);
                          if (callback != null) {
                             callback(result);

@@ -97,7 +97,7 @@ public void register(DevicesV1DeviceModel devicesV1DeviceModel, Dictionary<strin
                 // the default branch.
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // This model is filled only on 200 and stays null otherwise, so callers
                         // should check ResponseStatusCode before reading it.
                         res.DevicesV1DevicesResponseModel = JsonHelpers.AutoDeserialize<DevicesV1DevicesResponseModel>(seamResponse.Json);
@@ -188,7 +188,7 @@ public void link(LinkPathObject pathParams, string sessionToken, Dictionary<stri
                 res.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Link returns only the device id model, the same shape that register
                         // returns.
                         res.DevicesV1DevicesResponseModel = JsonHelpers.AutoDeserialize<DevicesV1DevicesResponseModel>(seamResponse.Json);
@@ -269,7 +269,7 @@ public void userDevices(DevicesV1UserDevicesRequestModel devicesV1UserDevicesReq
                 res.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // On 200 the body is a JSON array with one entry per user.
                         res.DevicesV1UserDevicesResponseModel = JsonHelpers.AutoDeserialize<DevicesV1UserDevicesResponseModel>(seamResponse.Json);
 
@@ -354,7 +354,7 @@ public void lastUserDevice(LastUserDevicePathObject pathParams, Dictionary<strin
                 res.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         res.DevicesV1DeviceModel = JsonHelpers.AutoDeserialize<DevicesV1DeviceModel>(seamResponse.Json);
 
                         if (callback != null)
@@ -439,7 +439,7 @@ public void deviceHandler(DeviceHandlerPathObject pathParams, Dictionary<string,
                 res.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         res.DevicesV1DeviceModel = JsonHelpers.AutoDeserialize<DevicesV1DeviceModel>(seamResponse.Json);
 
                         if (callback != null)
@@ -521,7 +521,7 @@ public void deviceListHandler(DevicesV1DeviceListRequestModel devicesV1DeviceLis
                 res.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // On 200 the body is a JSON array of full device models.
                         res.DevicesV1DeviceListResponseModel = JsonHelpers.AutoDeserialize<DevicesV1DeviceListResponseModel>(seamResponse.Json);
 

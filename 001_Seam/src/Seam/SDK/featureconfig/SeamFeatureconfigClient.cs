@@ -86,7 +86,7 @@ namespace Seam.SDK.featureconfig
                 // must check the response before using the model.
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.FeatureconfigV1ConfigResponseModel = JsonHelpers.AutoDeserialize<FeatureconfigV1ConfigResponseModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;
@@ -190,7 +190,7 @@ namespace Seam.SDK.featureconfig
                 switch (seamResponse.ResponseCode)
                 {
                     // On any other code, SearchResultModel stays null.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.SearchResultModel = JsonHelpers.AutoDeserialize<SearchResultModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;
@@ -230,7 +230,7 @@ namespace Seam.SDK.featureconfig
                 {
                     // Only 200 is treated as success. Any other code leaves FeatureConfigModel
                     // null.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.FeatureConfigModel = JsonHelpers.AutoDeserialize<FeatureConfigModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;
@@ -282,7 +282,7 @@ namespace Seam.SDK.featureconfig
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UserConfigModel = JsonHelpers.AutoDeserialize<UserConfigModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;
@@ -325,7 +325,7 @@ namespace Seam.SDK.featureconfig
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UserConfigModel = JsonHelpers.AutoDeserialize<UserConfigModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;
@@ -363,7 +363,7 @@ namespace Seam.SDK.featureconfig
                 switch (seamResponse.ResponseCode)
                 {
                     // Only 200 fills UserConfigModel. Any other code leaves it null.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UserConfigModel = JsonHelpers.AutoDeserialize<UserConfigModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;
@@ -417,7 +417,7 @@ namespace Seam.SDK.featureconfig
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.FeatureConfigModel = JsonHelpers.AutoDeserialize<FeatureConfigModel>(seamResponse.Json);
                         if (callback != null) callback(result);
                         break;

@@ -107,7 +107,7 @@ namespace Seam.SDK.gdpr
                 // null, the response is logged, and the callback still fires.
                 switch (code)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ValidateAndRetrieveResponseModel = JsonHelpers.AutoDeserialize<ValidateAndRetrieveResponseModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -158,7 +158,7 @@ namespace Seam.SDK.gdpr
                 // otherwise, while the callback fires either way.
                 switch (code)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.OptInResponseModel = JsonHelpers.AutoDeserialize<OptInResponseModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);

@@ -159,7 +159,7 @@ namespace Seam.SDK.leaderboard
 								switch (seamResponse.ResponseCode)
 								{
 
-									case 200:
+									case SeamHttpStatusCodes.Ok:
 										callbackResult.LeaderBoardV1ConfModel = JsonHelpers.AutoDeserialize<LeaderBoardV1ConfModel>(seamResponse.Json);
 										if (callback != null)
 										{
@@ -378,7 +378,7 @@ namespace Seam.SDK.leaderboard
 								switch (seamResponse.ResponseCode)
 								{
 
-									case 200:
+									case SeamHttpStatusCodes.Ok:
 										callbackResult.LeaderBoardV1ConfSearchModel = JsonHelpers.AutoDeserialize<LeaderBoardV1ConfSearchModel>(seamResponse.Json);
 										if (callback != null)
 										{
@@ -485,7 +485,7 @@ namespace Seam.SDK.leaderboard
 								switch (seamResponse.ResponseCode)
 								{
 
-									case 200:
+									case SeamHttpStatusCodes.Ok:
 										callbackResult.LeaderBoardV1RanksModel = JsonHelpers.AutoDeserialize<LeaderBoardV1RanksModel>(seamResponse.Json);
 										if (callback != null)
 										{

@@ -160,7 +160,7 @@ namespace Seam.SDK.progression {
                 searchProgressionLevelResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // The body is deserialized only on 200. Statuses such as 201 or 204 fall
                         // to the failure branch.
                         searchProgressionLevelResult.ProgressionV1LevelSearchModel = JsonHelpers.AutoDeserialize<ProgressionV1LevelSearchModel>(seamResponse.Json);
@@ -245,7 +245,7 @@ namespace Seam.SDK.progression {
                 getProgressionTypeResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         getProgressionTypeResult.ProgressionV1Model = JsonHelpers.AutoDeserialize<ProgressionV1Model>(seamResponse.Json);
                         if (null != callback) {
                             callback(getProgressionTypeResult);
@@ -287,7 +287,7 @@ namespace Seam.SDK.progression {
                 getProgressionTypeResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         getProgressionTypeResult.ProgressionV1Model = JsonHelpers.AutoDeserialize<ProgressionV1Model>(seamResponse.Json);
                         if (null != callback) {
                             callback(getProgressionTypeResult);
@@ -408,7 +408,7 @@ namespace Seam.SDK.progression {
                 searchProgressionTypeResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         searchProgressionTypeResult.ProgressionV1SearchModel = JsonHelpers.AutoDeserialize<ProgressionV1SearchModel>(seamResponse.Json);
                         if (null != callback) {
                             callback(searchProgressionTypeResult);
@@ -446,7 +446,7 @@ namespace Seam.SDK.progression {
                 // A 200 response returns the player's resulting progression. Any other status
                 // leaves ProgressionV1MyProgressionModel null.
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         contributeResult.ProgressionV1MyProgressionModel = JsonHelpers.AutoDeserialize<ProgressionV1MyProgressionModel>(seamResponse.Json);
                         if (null != callback) {
                             callback(contributeResult);
@@ -484,7 +484,7 @@ namespace Seam.SDK.progression {
                 overwriteProgressionResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         overwriteProgressionResult.ProgressionV1MyProgressionModel = JsonHelpers.AutoDeserialize<ProgressionV1MyProgressionModel>(seamResponse.Json);
                         if (null != callback) {
                             callback(overwriteProgressionResult);
@@ -520,7 +520,7 @@ namespace Seam.SDK.progression {
                 overwriteProgressionResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         overwriteProgressionResult.ProgressionV1MyProgressionModel = JsonHelpers.AutoDeserialize<ProgressionV1MyProgressionModel>(seamResponse.Json);
                         if (null != callback) {
                             callback(overwriteProgressionResult);
@@ -565,7 +565,7 @@ namespace Seam.SDK.progression {
                 myProgressionResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         myProgressionResult.ProgressionV1MyProgressionModel = JsonHelpers.AutoDeserialize<ProgressionV1MyProgressionModel>(seamResponse.Json);
                         if (null != callback) {
                             callback(myProgressionResult);
@@ -607,7 +607,7 @@ namespace Seam.SDK.progression {
                 userProgressionResult.SeamResponse = seamResponse;
                 long responseCode = seamResponse.ResponseCode;
                 switch (responseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         userProgressionResult.ProgressionV1MyProgressionModel = JsonHelpers.AutoDeserialize<ProgressionV1MyProgressionModel>(seamResponse.Json);
                         if (null != callback) {
                             callback(userProgressionResult);

@@ -144,7 +144,7 @@ UnityEngine.Debug.LogError("createPromotion response failed: (" + seamResponse.R
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1PromotionSearchModel = JsonHelpers.AutoDeserialize<PromotionV1PromotionSearchModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -188,7 +188,7 @@ UnityEngine.Debug.LogError("searchPromotion response failed: (" + seamResponse.R
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1CurrentPromotionsModel = JsonHelpers.AutoDeserialize<PromotionV1CurrentPromotionsModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -232,7 +232,7 @@ UnityEngine.Debug.LogError("currentPromotion response failed: (" + seamResponse.
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1PromotedDocsModel = JsonHelpers.AutoDeserialize<PromotionV1PromotedDocsModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -289,7 +289,7 @@ UnityEngine.Debug.LogError("applyCurrentPromotions response failed: (" + seamRes
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1PromotedDocsModel = JsonHelpers.AutoDeserialize<PromotionV1PromotedDocsModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -352,7 +352,7 @@ UnityEngine.Debug.LogError("applyPromotion response failed: (" + seamResponse.Re
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1PromotionModel = JsonHelpers.AutoDeserialize<PromotionV1PromotionModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -404,7 +404,7 @@ UnityEngine.Debug.LogError("readPromotion response failed: (" + seamResponse.Res
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1PromotionModel = JsonHelpers.AutoDeserialize<PromotionV1PromotionModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -477,7 +477,7 @@ UnityEngine.Debug.LogError("readPromotion response failed: (" + seamResponse.Res
 
                 switch(seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.PromotionV1PromotionModel = JsonHelpers.AutoDeserialize<PromotionV1PromotionModel>(seamResponse.Json);
                         if (callback != null)
                         {

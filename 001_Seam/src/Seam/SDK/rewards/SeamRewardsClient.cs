@@ -134,7 +134,7 @@ namespace Seam.SDK.rewards
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
                     // Only 200 fills RewardsV1RewardModel; on every other status it stays unset.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -183,7 +183,7 @@ namespace Seam.SDK.rewards
                 UpdateRewardResult pathResult = new UpdateRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -229,7 +229,7 @@ namespace Seam.SDK.rewards
                 SearchRewardResult pathResult = new SearchRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Search returns a search model, not a single reward, so the result field
                         // differs from getReward.
                         pathResult.RewardsV1RewardSearchModel = JsonHelpers.AutoDeserialize<RewardsV1RewardSearchModel>(seamResponse.Json);
@@ -314,7 +314,7 @@ namespace Seam.SDK.rewards
                 ValidateRewardResult pathResult = new ValidateRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -357,7 +357,7 @@ namespace Seam.SDK.rewards
                 switch (seamResponse.ResponseCode) {
                     // On 200 the result carries a RewardsV1AssignJackpotRewardClusterModel, a
                     // different type from the request model.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1AssignJackpotRewardClusterModel = JsonHelpers.AutoDeserialize<RewardsV1AssignJackpotRewardClusterModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -397,7 +397,7 @@ namespace Seam.SDK.rewards
                 AssignRewardResult pathResult = new AssignRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1AssignRewardsResponseModel = JsonHelpers.AutoDeserialize<RewardsV1AssignRewardsResponseModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -453,7 +453,7 @@ namespace Seam.SDK.rewards
                 // No payload is read on either branch and failures are not logged. The callback
                 // gets only SeamResponse.
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         if (callback != null) callback(pathResult);
                         break;
                     default:
@@ -494,7 +494,7 @@ namespace Seam.SDK.rewards
                 // Claim results expose only SeamResponse. Success (200) and failure take the same
                 // path, and neither is logged.
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         if (callback != null) callback(pathResult);
                         break;
                     default:
@@ -528,7 +528,7 @@ namespace Seam.SDK.rewards
                 ClaimRewardsResult pathResult = new ClaimRewardsResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         if (callback != null) callback(pathResult);
                         break;
                     default:
@@ -568,7 +568,7 @@ namespace Seam.SDK.rewards
                 UpdateUserRewardResult pathResult = new UpdateUserRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // On 200 the result holds the updated RewardsV1UserRewardModel; otherwise
                         // it stays unset.
                         pathResult.RewardsV1UserRewardModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardModel>(seamResponse.Json);
@@ -630,7 +630,7 @@ namespace Seam.SDK.rewards
                 GetUserRewardsResult pathResult = new GetUserRewardsResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // The paged list is read into RewardsV1UserRewardsModel only on 200.
                         pathResult.RewardsV1UserRewardsModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardsModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -680,7 +680,7 @@ namespace Seam.SDK.rewards
                 SearchUserRewardsResult pathResult = new SearchUserRewardsResult();
                 pathResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1UserRewardsSearchModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardsSearchModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;

@@ -161,7 +161,7 @@ namespace Seam.SDK.store
                 {
                     // Success is 200 only. A 204 or any other 2xx code takes the default branch
                     // and leaves the model unassigned.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductsResponseModel = JsonHelpers.AutoDeserialize<StoreV1ProductsResponseModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -214,7 +214,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductsResponseModel = JsonHelpers.AutoDeserialize<StoreV1ProductsResponseModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -266,7 +266,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1CategoryModel = JsonHelpers.AutoDeserialize<StoreV1CategoryModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -316,7 +316,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1CategoryModel = JsonHelpers.AutoDeserialize<StoreV1CategoryModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -385,7 +385,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1CategoryAscendantsModel = JsonHelpers.AutoDeserialize<StoreV1CategoryAscendantsModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -444,7 +444,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1CategoryTreeModel = JsonHelpers.AutoDeserialize<StoreV1CategoryTreeModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -498,7 +498,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Same model type as the tree-by-id call, filled only on 200.
                         result.StoreV1CategoryTreeModel = JsonHelpers.AutoDeserialize<StoreV1CategoryTreeModel>(seamResponse.Json);
                         if (callback != null)
@@ -562,7 +562,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1CategoryModel = JsonHelpers.AutoDeserialize<StoreV1CategoryModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -678,7 +678,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only 200 fills StoreV1CategorySearchModel.
                         result.StoreV1CategorySearchModel = JsonHelpers.AutoDeserialize<StoreV1CategorySearchModel>(seamResponse.Json);
                         if (callback != null)
@@ -730,7 +730,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only 200 fills StoreV1CategoryRestrictedModel.
                         result.StoreV1CategoryRestrictedModel = JsonHelpers.AutoDeserialize<StoreV1CategoryRestrictedModel>(seamResponse.Json);
                         if (callback != null)
@@ -775,7 +775,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1CategoryModel = JsonHelpers.AutoDeserialize<StoreV1CategoryModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -889,7 +889,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1AttributeSetModel = JsonHelpers.AutoDeserialize<StoreV1AttributeSetModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -949,7 +949,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1AttributeSetModel = JsonHelpers.AutoDeserialize<StoreV1AttributeSetModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1057,7 +1057,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only 200 fills StoreV1AttributeSetSearchModel.
                         result.StoreV1AttributeSetSearchModel = JsonHelpers.AutoDeserialize<StoreV1AttributeSetSearchModel>(seamResponse.Json);
                         if (callback != null)
@@ -1102,7 +1102,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1AttributeSetModel = JsonHelpers.AutoDeserialize<StoreV1AttributeSetModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1208,7 +1208,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductsResponseModel = JsonHelpers.AutoDeserialize<StoreV1ProductsResponseModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1259,7 +1259,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductsResponseModel = JsonHelpers.AutoDeserialize<StoreV1ProductsResponseModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1308,7 +1308,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductsResponseModel = JsonHelpers.AutoDeserialize<StoreV1ProductsResponseModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1360,7 +1360,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductModel = JsonHelpers.AutoDeserialize<StoreV1ProductModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1409,7 +1409,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductModel = JsonHelpers.AutoDeserialize<StoreV1ProductModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1478,7 +1478,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductModel = JsonHelpers.AutoDeserialize<StoreV1ProductModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1586,7 +1586,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only 200 fills StoreV1ProductSearchModel.
                         result.StoreV1ProductSearchModel = JsonHelpers.AutoDeserialize<StoreV1ProductSearchModel>(seamResponse.Json);
                         if (callback != null)
@@ -1630,7 +1630,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ProductModel = JsonHelpers.AutoDeserialize<StoreV1ProductModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1687,7 +1687,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only 200 fills StoreV1OrderSearchModel.
                         result.StoreV1OrderSearchModel = JsonHelpers.AutoDeserialize<StoreV1OrderSearchModel>(seamResponse.Json);
                         if (callback != null)
@@ -1738,7 +1738,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1860,7 +1860,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1916,7 +1916,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -1985,7 +1985,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -2034,7 +2034,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -2622,7 +2622,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -2676,7 +2676,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1OrderModel = JsonHelpers.AutoDeserialize<StoreV1OrderModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -2850,7 +2850,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventoryItemModel = JsonHelpers.AutoDeserialize<StoreV1InventoryItemModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -2899,7 +2899,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventoryItemModel = JsonHelpers.AutoDeserialize<StoreV1InventoryItemModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -2959,7 +2959,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only 200 fills StoreV1InventoryItemsModel, the plural model.
                         result.StoreV1InventoryItemsModel = JsonHelpers.AutoDeserialize<StoreV1InventoryItemsModel>(seamResponse.Json);
                         if (callback != null)
@@ -3011,7 +3011,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventoryItemModel = JsonHelpers.AutoDeserialize<StoreV1InventoryItemModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -3070,7 +3070,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventorySearchModel = JsonHelpers.AutoDeserialize<StoreV1InventorySearchModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -3118,7 +3118,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventorySearchModel = JsonHelpers.AutoDeserialize<StoreV1InventorySearchModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -3169,7 +3169,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventoryItemModel = JsonHelpers.AutoDeserialize<StoreV1InventoryItemModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -3218,7 +3218,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1InventoryItemModel = JsonHelpers.AutoDeserialize<StoreV1InventoryItemModel>(seamResponse.Json);
                         if (callback != null)
                         {
@@ -3262,7 +3262,7 @@ namespace Seam.SDK.store
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.StoreV1ResponseGrantModel = JsonHelpers.AutoDeserialize<StoreV1ResponseGrantModel>(seamResponse.Json);
                         if (callback != null)
                         {

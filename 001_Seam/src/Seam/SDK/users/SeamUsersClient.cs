@@ -114,7 +114,7 @@ namespace Seam.SDK.users
                 // left null, so callers must check SeamResponse.ResponseCode before reading it.
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         // Only the 200 branch deserializes; a failure body is never parsed into
                         // the model.
                         result.UserBalanceModel = JsonHelpers.AutoDeserialize<UserBalanceModel>(seamResponse.Json);
@@ -225,7 +225,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.AuthenticatedModel = JsonHelpers.AutoDeserialize<AuthenticatedModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -284,7 +284,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UsersModel = JsonHelpers.AutoDeserialize<UsersModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -333,7 +333,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UsersModel = JsonHelpers.AutoDeserialize<UsersModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -382,7 +382,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.IdsModel = JsonHelpers.AutoDeserialize<IdsModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -429,7 +429,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.IdsModel = JsonHelpers.AutoDeserialize<IdsModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -476,7 +476,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CountModel = JsonHelpers.AutoDeserialize<CountModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -523,7 +523,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.CountModel = JsonHelpers.AutoDeserialize<CountModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -574,7 +574,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -623,7 +623,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -691,7 +691,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -740,7 +740,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -799,7 +799,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.BulkUpdateModel = JsonHelpers.AutoDeserialize<BulkUpdateModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -992,7 +992,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ValidatedModel = JsonHelpers.AutoDeserialize<ValidatedModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1181,7 +1181,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ValidatedModel = JsonHelpers.AutoDeserialize<ValidatedModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1233,7 +1233,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.AuthenticatedModel = JsonHelpers.AutoDeserialize<AuthenticatedModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1299,7 +1299,7 @@ namespace Seam.SDK.users
                 // Both 200 and 201 fill ProfileModel.
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1354,7 +1354,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1425,7 +1425,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1480,7 +1480,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1642,7 +1642,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1691,7 +1691,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.ProfileModel = JsonHelpers.AutoDeserialize<ProfileModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -1792,7 +1792,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.AuthenticatedModel = JsonHelpers.AutoDeserialize<AuthenticatedModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -2007,7 +2007,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UsersV1ValidateEmailResponseModel = JsonHelpers.AutoDeserialize<UsersV1ValidateEmailResponseModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);
@@ -2050,7 +2050,7 @@ namespace Seam.SDK.users
                 result.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode)
                 {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.UsersV1ValidateEmailResponseModel = JsonHelpers.AutoDeserialize<UsersV1ValidateEmailResponseModel>(seamResponse.Json);
                         if (callback != null) {
                             callback(result);

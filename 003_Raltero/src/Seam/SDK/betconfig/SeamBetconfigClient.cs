@@ -61,7 +61,7 @@ namespace Seam.SDK.betconfig {
                 GetUserBetHistoryResult getUserBetHistoryResult = new GetUserBetHistoryResult();
                 getUserBetHistoryResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                case 200:
+                case SeamHttpStatusCodes.Ok:
                     // Only a 200 fills the model. On any other code the result carries just the
                     // raw response, with the model left null.
                     getUserBetHistoryResult.BetConfigResponseModel = JsonHelpers.AutoDeserialize<BetConfigResponseModel>(seamResponse.Json);
@@ -106,7 +106,7 @@ namespace Seam.SDK.betconfig {
                 // Both branches do the same thing and nothing is logged, so success and failure
                 // look alike except through SeamResponse.
                 switch (seamResponse.ResponseCode) {
-                case 200:
+                case SeamHttpStatusCodes.Ok:
                     if (callback != null) {
                         callback(createUserBetHistoryResult);
                     }
@@ -143,7 +143,7 @@ namespace Seam.SDK.betconfig {
                 FetchUserBetHistoryResult fetchUserBetHistoryResult = new FetchUserBetHistoryResult();
                 fetchUserBetHistoryResult.SeamResponse = seamResponse;
                 switch (seamResponse.ResponseCode) {
-                case 200:
+                case SeamHttpStatusCodes.Ok:
                     // As in the GET, the model is set only on 200 and stays null otherwise.
                     fetchUserBetHistoryResult.BetConfigResponseModel = JsonHelpers.AutoDeserialize<BetConfigResponseModel>(seamResponse.Json);
                     if (callback != null) {

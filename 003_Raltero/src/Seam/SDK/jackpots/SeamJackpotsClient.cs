@@ -125,7 +125,7 @@ using Seam.SDK.jackpots.Result;
                 switch(seamResponse.ResponseCode) {
                     // Only 200 fills JackpotModel; any other code, including other 2xx codes,
                     // leaves it null.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotModel = seamResponse.Json.AutoDeserialize<JackpotModel>();
                         if (callback != null) {
                             callback(result);
@@ -172,7 +172,7 @@ using Seam.SDK.jackpots.Result;
                 PostJackpotUpdateResult result = new PostJackpotUpdateResult();
                 result.SeamResponse = seamResponse;
                 switch(seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotModel = seamResponse.Json.AutoDeserialize<JackpotModel>();
                         if (callback != null) {
                             callback(result);
@@ -219,7 +219,7 @@ using Seam.SDK.jackpots.Result;
                 PutJackpotOverwiteResult result = new PutJackpotOverwiteResult();
                 result.SeamResponse = seamResponse;
                 switch(seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotModel = seamResponse.Json.AutoDeserialize<JackpotModel>();
                         if (callback != null) {
                             callback(result);
@@ -320,7 +320,7 @@ using Seam.SDK.jackpots.Result;
                 GetJackpotSearchResult result = new GetJackpotSearchResult();
                 result.SeamResponse = seamResponse;
                 switch(seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotSearchResultModel = seamResponse.Json.AutoDeserialize<JackpotSearchResultModel>();
                         if (callback != null) {
                             callback(result);
@@ -370,7 +370,7 @@ using Seam.SDK.jackpots.Result;
                 GetJackpotJackpotConfigResult result = new GetJackpotJackpotConfigResult();
                 result.SeamResponse = seamResponse;
                 switch(seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotConfigModel = seamResponse.Json.AutoDeserialize<JackpotConfigModel>();
                         if (callback != null) {
                             callback(result);
@@ -422,7 +422,7 @@ using Seam.SDK.jackpots.Result;
                 GetJackpotStatusResult result = new GetJackpotStatusResult();
                 result.SeamResponse = seamResponse;
                 switch(seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotStatusModel = seamResponse.Json.AutoDeserialize<JackpotStatusModel>();
                         if (callback != null) {
                             callback(result);
@@ -484,7 +484,7 @@ using Seam.SDK.jackpots.Result;
                 PostJackpotClaimResult result = new PostJackpotClaimResult();
                 result.SeamResponse = seamResponse;
                 switch(seamResponse.ResponseCode) {
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         result.JackpotClaimModel = seamResponse.Json.AutoDeserialize<JackpotClaimModel>();
                         if (callback != null) {
                             callback(result);

@@ -34,7 +34,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.get(this.seamClient, url, sessionToken, 2, (SeamResponse seamResponse) => {
                 GetEngineConfigResult result = new GetEngineConfigResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.EngineConfigResponseModel = JsonHelpers.AutoDeserialize<EngineConfigResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -55,7 +55,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.get(this.seamClient, url, sessionToken, 2, (SeamResponse seamResponse) => {
                 GetInitialStateResult result = new GetInitialStateResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.InitialStateResponseModel = JsonHelpers.AutoDeserialize<InitialStateResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -76,7 +76,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.post(this.seamClient, url, JsonHelpers.Serialize(playBingoRequestModel).ToString(), "application/json", sessionToken, 2, (SeamResponse seamResponse) => {
                 PostPlayBingoHandlerResult result = new PostPlayBingoHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.PlayBingoResponseModel = JsonHelpers.AutoDeserialize<PlayBingoResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -97,7 +97,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.put(this.seamClient, url, JsonHelpers.Serialize(powerUpRequestModel).ToString(), "application/json", sessionToken, 2, (SeamResponse seamResponse) => {
                 PutPowerUpHandlerResult result = new PutPowerUpHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.PowerUpResponseModel = JsonHelpers.AutoDeserialize<PowerUpResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -118,7 +118,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.put(this.seamClient, url, JsonHelpers.Serialize(verifyBingoRequestModel).ToString(), "application/json", sessionToken, 2, (SeamResponse seamResponse) => {
                 PutVerifyBingoHandlerResult result = new PutVerifyBingoHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.VerifyBingoResponseModel = JsonHelpers.AutoDeserialize<VerifyBingoResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -139,7 +139,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.put(this.seamClient, url, JsonHelpers.Serialize(collectibleRequestModel).ToString(), "application/json", sessionToken, 2, (SeamResponse seamResponse) => {
                 UpdateCollectableHandlerResult result = new UpdateCollectableHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.CollectibleResponseModel = JsonHelpers.AutoDeserialize<CollectibleResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -160,7 +160,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.get(this.seamClient, url, sessionToken, 2, (SeamResponse seamResponse) => {
                 GetMiniGameHandlerResult result = new GetMiniGameHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.MiniGameResponseModel = JsonHelpers.AutoDeserialize<MiniGameResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -181,7 +181,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.put(this.seamClient, url, JsonHelpers.Serialize(miniGameRequestModel).ToString(), "application/json", sessionToken, 2, (SeamResponse seamResponse) => {
                 UpdateMiniGameHandlerResult result = new UpdateMiniGameHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.MiniGameResponseModel = JsonHelpers.AutoDeserialize<MiniGameResponseModel>(seamResponse.Json);
                 }
                 else {
@@ -202,7 +202,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.delete(this.seamClient, url, sessionToken, 2, (SeamResponse seamResponse) => {
                 DeleteGameStateHandlerResult result = new DeleteGameStateHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                 }
                 else {
                     UnityEngine.Debug.LogError("deleteGameStateHandler response failed: (" + seamResponse.ResponseCode + ")  " + seamResponse.Json);
@@ -222,7 +222,7 @@ namespace Seam.SDK.videobingo {
             SeamMonobehavior.RunCoroutine(SeamRequest.post(this.seamClient, url, JsonHelpers.Serialize(miniGameRequestModel).ToString(), "application/json", sessionToken, 2, (SeamResponse seamResponse) => {
                 PostMiniGameHandlerResult result = new PostMiniGameHandlerResult();
                 result.SeamResponse = seamResponse;
-                if (seamResponse.ResponseCode == 200) {
+                if (seamResponse.ResponseCode == SeamHttpStatusCodes.Ok) {
                     result.MiniGameResponseModel = JsonHelpers.AutoDeserialize<MiniGameResponseModel>(seamResponse.Json);
                 }
                 else {
