@@ -76,7 +76,7 @@ namespace Seam.SDK.rewards
                 CreateRewardResult pathResult = new CreateRewardResult();
                 pathResult.SeamResponse = seamResponse;
                 // ResponseCode is cast to long so the switch can match the literal status codes.
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 201:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -132,9 +132,9 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, 3, (seamResponse) => {
                 GetRewardResult pathResult = new GetRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     // Only 200 fills RewardsV1RewardModel; on every other status it stays unset.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -182,8 +182,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1RewardModel).ToString(), "application/json", 3, (seamResponse) => {
                 UpdateRewardResult pathResult = new UpdateRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -228,8 +228,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, 3, (seamResponse) => {
                 SearchRewardResult pathResult = new SearchRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         // Search returns a search model, not a single reward, so the result field
                         // differs from getReward.
                         pathResult.RewardsV1RewardSearchModel = JsonHelpers.AutoDeserialize<RewardsV1RewardSearchModel>(seamResponse.Json);
@@ -274,7 +274,7 @@ namespace Seam.SDK.rewards
                 // Success here is 204, which has no body to read. Both branches invoke the
                 // callback the same way and nothing is logged, so callers tell success from
                 // failure only by SeamResponse.ResponseCode.
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     case 204:
                         if (callback != null) callback(pathResult);
                         break;
@@ -313,8 +313,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1RewardModel).ToString(), "application/json", 3, (seamResponse) => {
                 ValidateRewardResult pathResult = new ValidateRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1RewardModel = JsonHelpers.AutoDeserialize<RewardsV1RewardModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -354,10 +354,10 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1AssignJackPotRewardsModel).ToString(), "application/json", 3, (seamResponse) => {
                 AssignJackpotRewardResult pathResult = new AssignJackpotRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
+                switch (seamResponse.ResponseCode) {
                     // On 200 the result carries a RewardsV1AssignJackpotRewardClusterModel, a
                     // different type from the request model.
-                    case 200:
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1AssignJackpotRewardClusterModel = JsonHelpers.AutoDeserialize<RewardsV1AssignJackpotRewardClusterModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -396,8 +396,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.post(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1AssignRewardsModel).ToString(), "application/json", 3, (seamResponse) => {
                 AssignRewardResult pathResult = new AssignRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1AssignRewardsResponseModel = JsonHelpers.AutoDeserialize<RewardsV1AssignRewardsResponseModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
@@ -452,8 +452,8 @@ namespace Seam.SDK.rewards
                 pathResult.SeamResponse = seamResponse;
                 // No payload is read on either branch and failures are not logged. The callback
                 // gets only SeamResponse.
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         if (callback != null) callback(pathResult);
                         break;
                     default:
@@ -493,8 +493,8 @@ namespace Seam.SDK.rewards
                 pathResult.SeamResponse = seamResponse;
                 // Claim results expose only SeamResponse. Success (200) and failure take the same
                 // path, and neither is logged.
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         if (callback != null) callback(pathResult);
                         break;
                     default:
@@ -527,8 +527,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1ClaimRewardsModel).ToString(), "application/json",3, (seamResponse) => {
                 ClaimRewardsResult pathResult = new ClaimRewardsResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         if (callback != null) callback(pathResult);
                         break;
                     default:
@@ -567,8 +567,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.put(seamClient, pathParam + queryParamStr, JsonHelpers.Serialize(rewardsV1UserRewardModel).ToString(), "application/json", 3, (seamResponse) => {
                 UpdateUserRewardResult pathResult = new UpdateUserRewardResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         // On 200 the result holds the updated RewardsV1UserRewardModel; otherwise
                         // it stays unset.
                         pathResult.RewardsV1UserRewardModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardModel>(seamResponse.Json);
@@ -629,8 +629,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, sessionToken, 2, (seamResponse) => {
                 GetUserRewardsResult pathResult = new GetUserRewardsResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         // The paged list is read into RewardsV1UserRewardsModel only on 200.
                         pathResult.RewardsV1UserRewardsModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardsModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
@@ -679,8 +679,8 @@ namespace Seam.SDK.rewards
             SeamMonobehavior.RunCoroutine(SeamRequest.get(seamClient, pathParam + queryParamStr, 3, (seamResponse) => {
                 SearchUserRewardsResult pathResult = new SearchUserRewardsResult();
                 pathResult.SeamResponse = seamResponse;
-                switch ((long)seamResponse.ResponseCode) {
-                    case 200:
+                switch (seamResponse.ResponseCode) {
+                    case SeamHttpStatusCodes.Ok:
                         pathResult.RewardsV1UserRewardsSearchModel = JsonHelpers.AutoDeserialize<RewardsV1UserRewardsSearchModel>(seamResponse.Json);
                         if (callback != null) callback(pathResult);
                         break;
