@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Seam.SDK.Core;
 
 namespace Seam.SDK.ads {
 /// <summary>
@@ -85,7 +86,7 @@ public class SeamAdsClient : SeamAds {
             Result.ReadAdsConfigResult parsedResult = new Result.ReadAdsConfigResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.AdsV1AdsConfig = Utils.Json.JsonHelpers.AutoDeserialize<Model.AdsV1AdsConfig>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -123,7 +124,7 @@ public class SeamAdsClient : SeamAds {
             Result.GetAdsConfigurationResult parsedResult = new Result.GetAdsConfigurationResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.AdsV1AdsConfig = Utils.Json.JsonHelpers.AutoDeserialize<Model.AdsV1AdsConfig>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -166,7 +167,7 @@ public class SeamAdsClient : SeamAds {
             Result.UpdateAdsConfigResult parsedResult = new Result.UpdateAdsConfigResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.AdsV1AdsConfig = Utils.Json.JsonHelpers.AutoDeserialize<Model.AdsV1AdsConfig>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);

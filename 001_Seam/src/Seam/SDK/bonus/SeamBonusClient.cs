@@ -167,7 +167,7 @@ namespace Seam.SDK.bonus {
                     
                         
                     // Reads treat only 200 as success; any other code leaves the payload null.
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1BonusConfig = JsonHelpers.AutoDeserialize<BonusV1BonusConfig>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -237,7 +237,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1BonusConfig = JsonHelpers.AutoDeserialize<BonusV1BonusConfig>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -308,7 +308,7 @@ namespace Seam.SDK.bonus {
                     
                         
                     // Update success is 200, not 201 as on create.
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1BonusConfig = JsonHelpers.AutoDeserialize<BonusV1BonusConfig>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -384,7 +384,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         // A search result goes into BonusV1BonusConfigSearch, not
                         // BonusV1BonusConfig.
                         result.BonusV1BonusConfigSearch = JsonHelpers.AutoDeserialize<BonusV1BonusConfigSearch>(seamResponse.Json);	
@@ -501,7 +501,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         // On 200 the multi-choice data is deserialized into BonusV1MultiBonus; on
                         // any other code it stays null.
                         result.BonusV1MultiBonus = JsonHelpers.AutoDeserialize<BonusV1MultiBonus>(seamResponse.Json);	
@@ -576,7 +576,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         // Claim success is 200 even though this is a POST; a 201 counts as failure
                         // and leaves BonusV1MultiBonusClaim null.
                         result.BonusV1MultiBonusClaim = JsonHelpers.AutoDeserialize<BonusV1MultiBonusClaim>(seamResponse.Json);	
@@ -776,7 +776,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1SimpleBonus = JsonHelpers.AutoDeserialize<BonusV1SimpleBonus>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -842,7 +842,7 @@ namespace Seam.SDK.bonus {
                         
                     // A successful claim returns the same BonusV1SimpleBonus shape as the status
                     // read.
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1SimpleBonus = JsonHelpers.AutoDeserialize<BonusV1SimpleBonus>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -1157,7 +1157,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         // The result is a search wrapper, BonusV1ScratcherConfigSearch, not a
                         // single config.
                         result.BonusV1ScratcherConfigSearch = JsonHelpers.AutoDeserialize<BonusV1ScratcherConfigSearch>(seamResponse.Json);	
@@ -1218,7 +1218,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1ScratcherConfig = JsonHelpers.AutoDeserialize<BonusV1ScratcherConfig>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -1286,7 +1286,7 @@ namespace Seam.SDK.bonus {
                     
                         
                     // Update success is 200; a 201 would be treated as failure.
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         result.BonusV1ScratcherConfig = JsonHelpers.AutoDeserialize<BonusV1ScratcherConfig>(seamResponse.Json);	
                         if(callback != null) {
                         callback(result);
@@ -1347,7 +1347,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         // On 200 the next scratcher is parsed into BonusV1Scratcher; otherwise it
                         // stays null.
                         result.BonusV1Scratcher = JsonHelpers.AutoDeserialize<BonusV1Scratcher>(seamResponse.Json);	
@@ -1415,7 +1415,7 @@ namespace Seam.SDK.bonus {
                     long response_code = seamResponse.ResponseCode;
                     
                         
-                    if(response_code == 200){
+                    if(response_code == SeamHttpStatusCodes.Ok){
                         // The claimed scratcher comes back in the same BonusV1Scratcher shape as
                         // getMyNextScratcher.
                         result.BonusV1Scratcher = JsonHelpers.AutoDeserialize<BonusV1Scratcher>(seamResponse.Json);	

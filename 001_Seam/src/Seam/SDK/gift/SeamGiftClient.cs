@@ -67,7 +67,7 @@ public class SeamGiftClient : SeamGift {
       var responseCode = seamResponse.ResponseCode;
       // Only 200 fills GiftV1Claimed; on any other code the callback still runs, with
       // GiftV1Claimed null and the raw response in SeamResponse.
-      if(responseCode == 200) {
+      if(responseCode == SeamHttpStatusCodes.Ok) {
         result.GiftV1Claimed = JsonHelpers.AutoDeserialize<SDK.gift.Model.GiftV1Claimed>(seamResponse.Json);
         if(callback != null) { callback(result); }
         return;
@@ -142,7 +142,7 @@ public class SeamGiftClient : SeamGift {
       var result = new SDK.gift.Result.ReadGiftResult();
       result.SeamResponse = seamResponse;
       var responseCode = seamResponse.ResponseCode;
-      if(responseCode == 200) {
+      if(responseCode == SeamHttpStatusCodes.Ok) {
         result.GiftV1Model = JsonHelpers.AutoDeserialize<SDK.gift.Model.GiftV1Model>(seamResponse.Json);
         if(callback != null) { callback(result); }
         return;
@@ -180,7 +180,7 @@ public class SeamGiftClient : SeamGift {
       result.SeamResponse = seamResponse;
       var responseCode = seamResponse.ResponseCode;
       // Only 200 fills GiftV1Model from the response.
-      if(responseCode == 200) {
+      if(responseCode == SeamHttpStatusCodes.Ok) {
         result.GiftV1Model = JsonHelpers.AutoDeserialize<SDK.gift.Model.GiftV1Model>(seamResponse.Json);
         if(callback != null) { callback(result); }
         return;
@@ -256,7 +256,7 @@ public class SeamGiftClient : SeamGift {
       var result = new SDK.gift.Result.SearchGiftsResult();
       result.SeamResponse = seamResponse;
       var responseCode = seamResponse.ResponseCode;
-      if(responseCode == 200) {
+      if(responseCode == SeamHttpStatusCodes.Ok) {
         // On 200 the page and its counts come back in GiftV1SearchModel.
         result.GiftV1SearchModel = JsonHelpers.AutoDeserialize<SDK.gift.Model.GiftV1SearchModel>(seamResponse.Json);
         if(callback != null) { callback(result); }

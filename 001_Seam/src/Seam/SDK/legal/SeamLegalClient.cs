@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Seam.SDK.Core;
 
 namespace Seam.SDK.legal {
 /// <summary>
@@ -98,7 +99,7 @@ public class SeamLegalClient : SeamLegal {
             Result.PostLegalDocumentUpdateResult parsedResult = new Result.PostLegalDocumentUpdateResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.LegalDocumentModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.LegalDocumentModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -136,7 +137,7 @@ public class SeamLegalClient : SeamLegal {
             Result.PutLegalDocumentUpdateResult parsedResult = new Result.PutLegalDocumentUpdateResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.LegalDocumentModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.LegalDocumentModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -185,7 +186,7 @@ public class SeamLegalClient : SeamLegal {
             Result.GetLegalDocumentRetrieveResult parsedResult = new Result.GetLegalDocumentRetrieveResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.LegalDocumentModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.LegalDocumentModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -233,7 +234,7 @@ public class SeamLegalClient : SeamLegal {
             Result.SearchLegalDocumentResult parsedResult = new Result.SearchLegalDocumentResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     // On 200 the body is parsed as a search model, not as a single document.
                     parsedResult.LegalDocumentSearchModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.LegalDocumentSearchModel>(seamResponse.Json);
                     if (callback != null) {
@@ -313,7 +314,7 @@ public class SeamLegalClient : SeamLegal {
             Result.GetLegalDocumentValidateRetrieveResult parsedResult = new Result.GetLegalDocumentValidateRetrieveResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.LegalDocRetrieveSearchModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.LegalDocRetrieveSearchModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -347,7 +348,7 @@ public class SeamLegalClient : SeamLegal {
             Result.ValidateLegalDocumentResult parsedResult = new Result.ValidateLegalDocumentResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.LegalDocumentModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.LegalDocumentModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -433,7 +434,7 @@ public class SeamLegalClient : SeamLegal {
             Result.SearchOptResult parsedResult = new Result.SearchOptResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.OptSearchModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.OptSearchModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -467,7 +468,7 @@ public class SeamLegalClient : SeamLegal {
             Result.MigrateMultiplayersOptResult parsedResult = new Result.MigrateMultiplayersOptResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.OptListModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.OptListModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -546,7 +547,7 @@ public class SeamLegalClient : SeamLegal {
             Result.GetUserAdditionalInfoResult parsedResult = new Result.GetUserAdditionalInfoResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.RecycleUserModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.RecycleUserModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -667,7 +668,7 @@ public class SeamLegalClient : SeamLegal {
             Result.GetUserSensitiveDataResult parsedResult = new Result.GetUserSensitiveDataResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.UserSensitiveModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.UserSensitiveModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Seam.SDK.Core;
 
 namespace Seam.SDK.winnerrush {
 /// <summary>
@@ -85,7 +86,7 @@ public class SeamWinnerrushClient : SeamWinnerrush {
             Result.GetWinnerRushConfResult parsedResult = new Result.GetWinnerRushConfResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.WinnerRushV1ConfModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.WinnerRushV1ConfModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -123,7 +124,7 @@ public class SeamWinnerrushClient : SeamWinnerrush {
             Result.GetWinnerRushClientConfResult parsedResult = new Result.GetWinnerRushClientConfResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.WinnerRushV1ClientConfModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.WinnerRushV1ClientConfModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -166,7 +167,7 @@ public class SeamWinnerrushClient : SeamWinnerrush {
             Result.UpdateWinnerRushConfResult parsedResult = new Result.UpdateWinnerRushConfResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.WinnerRushV1ConfModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.WinnerRushV1ConfModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
@@ -381,7 +382,7 @@ public class SeamWinnerrushClient : SeamWinnerrush {
             Result.GetRanksResult parsedResult = new Result.GetRanksResult();
             parsedResult.SeamResponse = seamResponse;
             switch (seamResponse.ResponseCode) {
-                case 200: {
+                case SeamHttpStatusCodes.Ok: {
                     parsedResult.WinnerRushV1RanksModel = Utils.Json.JsonHelpers.AutoDeserialize<Model.WinnerRushV1RanksModel>(seamResponse.Json);
                     if (callback != null) {
                         callback(parsedResult);
