@@ -38,6 +38,7 @@ namespace Frame.Logger
         /// <param name="message">the breadcrumb log message</param>
         /// <param name="exceptionClass">Automaticly filled, no need to input parameter.</param>
         /// <param name="methodname">Automaticly filled, no need to input parameter.</param> 
+        [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
         public static void LeaveBreadcrumbTrail(string message, [System.Runtime.CompilerServices.CallerFilePath] string exceptionClass = "", [System.Runtime.CompilerServices.CallerMemberName] string methodname = "" ,params object[] args)
         {
             // Only the file name without folder or extension is forwarded as the caller name.
