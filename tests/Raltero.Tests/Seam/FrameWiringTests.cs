@@ -4,6 +4,7 @@ using Frame.Balance;
 using Frame.Networking;
 using Frame.Orchestration;
 using Frame.Orchestration.StateMachine;
+using Raltero.GameIntegration.MessageBus.GameToAppMessages.SpinMessage;
 using UnityEngine;
 using Xunit;
 using Zenject;
@@ -33,6 +34,19 @@ namespace Raltero.Tests.Seam
 
             Assert.Equal(1, received);
             Assert.Same(context.Container.Resolve<BalanceModel>(), context.Container.Resolve<IBalanceModel>());
+            EngineLoop.Reset();
+        }
+
+        [Fact]
+        public void The_container_integration_scene_installer_binds_the_seam_spin_message_builder()
+        {
+            EngineLoop.Reset();
+            var scene = new GameObject("SceneContext");
+            var context = scene.AddComponent<SceneContext>();
+            context.Installers.Add(scene.AddComponent<Raltero.ContainerIntegration.ContainerIntegrationInstaller>());
+            context.Run();
+
+            Assert.IsType<SeamSpinMessageBuilder>(context.Container.Resolve<ISpinMessageBuilder>());
             EngineLoop.Reset();
         }
 

@@ -8,12 +8,12 @@ namespace Raltero.ContainerIntegration
     /// Base installer for game integration. Subclasses register handlers for the game-init and spin
     /// request messages.
     /// </summary>
-    public abstract class ContainerIntegrationNormalInstaller : Installer
+    public class ContainerIntegrationNormalInstaller : Installer
     {
 
         #region Register subscribed messages when start game.
-        protected abstract void RegisterSeamGameInitRequestMessageHandler();
-        protected abstract void RegisterSeamSpinRequestMessageHandler();
+        protected virtual void RegisterSeamGameInitRequestMessageHandler() { }
+        protected virtual void RegisterSeamSpinRequestMessageHandler() { }
         #endregion
 
         public override void InstallBindings()
