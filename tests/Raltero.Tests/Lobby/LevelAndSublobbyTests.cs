@@ -3,6 +3,7 @@ using System.Linq;
 using Frame.Progressions;
 using Frame.Rewards;
 using Raltero.Modules.Games;
+using Raltero.Modules.Level;
 using Raltero.Modules.Progressions;
 using Raltero.Modules.Rewards;
 using Raltero.Modules.Sublobby;
@@ -62,6 +63,31 @@ namespace Raltero.Tests.Lobby
             Assert.Equal("global-fdp", levelId);
             var unlocked = Assert.IsType<GameMachineRewardProduct>(Assert.Single(levelRewards).Product);
             Assert.Equal("pelvonia.empress_of_time", unlocked.GameId);
+        }
+
+        [Fact]
+        public void A_level_up_of_another_progression_before_the_notification_settles_keeps_the_pending_token_reward()
+        {
+            using var app = AppHarness.Boot();
+            var view = new UnityEngine.GameObject("LevelUp").AddComponent<LevelUPNotificationView>();
+            void Set(string field, object value) => typeof(LevelUPNotificationView).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(view, value);
+            Set("tokenRewardText", new UnityEngine.GameObject().AddComponent<TextMeshProUGUI>());
+            Set("tokenRewardContainer", new UnityEngine.GameObject());
+            Set("medallionRewardContainer", new UnityEngine.GameObject());
+            Set("tokensSpawnPosition", view.transform);
+            Set("animator", view.gameObject.AddComponent<UnityEngine.Animator>());
+            app.Resolve<Presenter<LevelUPNotificationView>>().RegisterView(view);
+            var balance = app.Resolve<Frame.Balance.IBalanceModel>();
+            var tokens = balance.GetBalance("token");
+            var reward = new RewardModel("r", System.DateTime.MaxValue, new GrandBalanceRewardProduct("t", "t", null, null,
+                new Dictionary<string, object> { ["balanceType"] = "token", ["balanceAmount"] = 500L }), "level", "new");
+            var model = app.Resolve<IProgressionsModel>();
+
+            model.SetProgression("global-fdp", new Progression(2, 1200, "2", 2000, 200, "10", "up", false, false), true, new List<RewardModel> { reward });
+            model.SetProgression("global-other", new Progression(2, 100, "2", 200, 0, "0", "up", false, false), true, new List<RewardModel>());
+            view.NotifyIdleState();
+
+            Assert.Equal(tokens + 500, balance.GetBalance("token"));
         }
 
         [Fact]

@@ -73,13 +73,13 @@ namespace Raltero.Modules.Level
         
         private void OnProgressionLevelUp(string progressionId, List<RewardModel> rewards)
         {
-            // The totals are reset on every level-up, including ones for other progressions. Any
-            // pending reward from an earlier level-up is therefore overwritten.
-            _nextMedallionsUpdate = 0;
-            _nextTokensUpdate = 0;
             // Only the default progression from ProgressionsConfig produces reward notifications.
             if (progressionId == _progressionID)
             {
+                // The totals are reset on every default-progression level-up, so a pending reward
+                // from an earlier one is overwritten; other progressions leave them untouched.
+                _nextMedallionsUpdate = 0;
+                _nextTokensUpdate = 0;
                 // Rewards of the same currency are added up. For example, two token rewards of 500
                 // and 250 give 750. Balance types other than "token" and "medallion" are ignored.
                 foreach (var reward in rewards)
