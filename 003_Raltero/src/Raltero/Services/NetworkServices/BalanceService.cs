@@ -22,7 +22,7 @@ namespace Raltero.Services.NetworkServices {
 
         public void LoadBalanceAsync(Action<long, string> OnComplete = null, BalanceType balanceType = BalanceType.token)
         {
-            _balanceService.LoadBalanceAsync((balance) =>
+            _balanceService.LoadBalanceAsync(balanceType.ToString(), (balance) =>
                 {
                     // The string argument is always empty here.
                     OnComplete?.Invoke(balance, string.Empty);
