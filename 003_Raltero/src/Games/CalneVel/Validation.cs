@@ -378,7 +378,10 @@ namespace Games.CalneVel
 				// A fresh enumerator is taken only for the test and is not disposed. The caller's
 				// own enumeration starts again from the beginning. For a lazily evaluated
 				// sequence, the first element's work runs here and runs again later.
-				CheckNotEmpty( enumerable.GetEnumerator(), name);
+				if( !enumerable.GetEnumerator().MoveNext() )
+				{
+					throw new ArgumentException( "IEnumerator cannot be empty", name );
+				}
 			}
 			return enumerable;
 		}
@@ -387,10 +390,12 @@ namespace Games.CalneVel
 		{
             if (enumerable != null)
             {
-	            // The generic enumerator is checked through its non-generic IEnumerator, so the
-	            // same Reset rule applies. Compiler-generated iterators throw on Reset once they
-	            // have yielded an element.
-	            CheckNotEmpty(enumerable.GetEnumerator(), name);
+	            // The same probe as the non-generic version: a fresh enumerator is moved once and
+	            // dropped without Reset, so compiler-generated iterators pass too.
+	            if (!enumerable.GetEnumerator().MoveNext())
+	            {
+		            throw new ArgumentException("IEnumerator cannot be empty", name);
+	            }
             }
             return enumerable;
         }

@@ -329,7 +329,7 @@ namespace Com.Casino.Games.OVP {
       // A new enumerator from GetEnumerator is probed and then dropped, so the caller's own
       // enumeration is not moved. A lazy sequence still runs up to its first element during this
       // check.
-      if (enumerable != null) CheckNotEmpty(enumerable.GetEnumerator(), name);
+      if (enumerable != null && !enumerable.GetEnumerator().MoveNext()) throw new ArgumentException("IEnumerator cannot be empty", name);
       return enumerable;
     }
 
@@ -339,7 +339,7 @@ namespace Com.Casino.Games.OVP {
     public static IEnumerable<T> CheckNotEmpty<T>(IEnumerable<T> enumerable, string name) {
       // This works the same as the non-generic overload. Only the first element of a lazy sequence
       // is produced.
-      if (enumerable != null) CheckNotEmpty(enumerable.GetEnumerator(), name);
+      if (enumerable != null && !enumerable.GetEnumerator().MoveNext()) throw new ArgumentException("IEnumerator cannot be empty", name);
       return enumerable;
     }
 

@@ -502,7 +502,9 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Utils {
                 // A fresh enumerator is taken from the enumerable, so the probe does not move any
                 // enumerator the caller holds. A lazily produced sequence is, however, started
                 // once more just for this check.
-                CheckNotEmpty(enumerable.GetEnumerator(), name);
+                if (!enumerable.GetEnumerator().MoveNext()) {
+                    throw new ArgumentException("IEnumerator cannot be empty", name);
+                }
             }
             return enumerable;
         }
@@ -517,9 +519,11 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Utils {
         /// <exception cref="System.ArgumentException">Enumerable is empty</exception>
         public static IEnumerable<T> CheckNotEmpty<T>(IEnumerable<T> enumerable, string name) {
             if (enumerable != null) {
-                // This is the same probe as the non-generic version. The IEnumerator<T> is passed
-                // as a plain IEnumerator.
-                CheckNotEmpty(enumerable.GetEnumerator(), name);
+                // This is the same probe as the non-generic version; the fresh enumerator is not
+                // reset, since iterator enumerators do not support Reset.
+                if (!enumerable.GetEnumerator().MoveNext()) {
+                    throw new ArgumentException("IEnumerator cannot be empty", name);
+                }
             }
             return enumerable;
         }
