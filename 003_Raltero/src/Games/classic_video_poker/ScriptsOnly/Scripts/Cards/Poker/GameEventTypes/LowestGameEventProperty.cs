@@ -17,7 +17,7 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker.GameEventTyp
         {
             if (property < Value)
             {
-                Value.Set(property.Current);
+                Value.Set((long)property.Current);
             }
         }
         

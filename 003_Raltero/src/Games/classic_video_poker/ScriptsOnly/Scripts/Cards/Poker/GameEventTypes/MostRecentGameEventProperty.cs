@@ -14,7 +14,7 @@ namespace Games.classic_video_poker.ScriptsOnly.Scripts.Cards.Poker.GameEventTyp
         
         public override void UpdateProperty(MetricValue property)
         {
-            Value.Set(property.Current);
+            Value.Set((long)property.Current);
         }
 
         /// <summary>
