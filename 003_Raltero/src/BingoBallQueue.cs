@@ -128,6 +128,10 @@ public class BingoBallQueue : MonoBehaviour, IBingoEventListener
             // Wait for a given delay and show show the ball and shift the queue balls
             yield return new WaitForSeconds(delay);
 
+            // A clear during the delay destroyed this ball and emptied the pending balls.
+            if (currentBall == null)
+                yield break;
+
             // Reset scale
             currentBall.transform.localScale = ballScale * ballInitialScaleValue;
 

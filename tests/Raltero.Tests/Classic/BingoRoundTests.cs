@@ -80,5 +80,31 @@ namespace Raltero.Tests.Classic
             Assert.False(pause.pauseOverlay.activeSelf);
             Assert.True(app.App.RunUntil(() => drawn.Count > count, "draw resumed", 5));
         }
+
+        [Fact]
+        public void A_board_reset_during_the_add_ball_delay_drops_the_queued_ball_without_an_error()
+        {
+            using var app = AppHarness.Boot();
+            var control = LoadGame(app);
+            Assert.True(app.App.RunUntil(() => control.CurrentState == BINGO_GAME_STATE.SETUP, "bingo setup", 5));
+            var queue = Object.FindObjectOfType<BingoBallQueue>();
+            var errors = new List<string>();
+            Application.LogCallback record = (message, stack, type) => { if (type == LogType.Exception) errors.Add(message); };
+            Application.logMessageReceived += record;
+            try
+            {
+                var bus = SceneSingleton<BingoEventManager>.Instance;
+                bus.TriggerEvent(new BingoBallQueueEvent(new BingoBall(7), false, false));
+                EngineLoop.RunFrame(); // the shift animation and the add-ball delay are running
+                bus.TriggerEvent(new BingoBoardResetEvent());
+                for (var frame = 0; frame < 90; frame++) EngineLoop.RunFrame(); // past addBallDelay
+            }
+            finally
+            {
+                Application.logMessageReceived -= record;
+            }
+            Assert.Empty(errors);
+            Assert.Empty(queue.queueBalls);
+        }
     }
 }
