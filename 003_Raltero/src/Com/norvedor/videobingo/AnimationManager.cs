@@ -143,8 +143,8 @@ namespace com.norvedor.videobingo
 		private GameObject InitAnimation(string animName, Transform parent)
         {
             var viewRoot =  commonGameObjectRefs.GetRoot().transform;
-            // On an unknown name this returns null, and every LoadAnimation overload then
-            // dereferences the result.
+            // On an unknown name this returns null, and every LoadAnimation overload then returns
+            // null.
             if(!_Anims.ContainsKey(animName))
             {
                 Debug.LogError("Animation " + animName + " NOT FOUND!");
@@ -170,6 +170,10 @@ namespace com.norvedor.videobingo
             float speed, float scaleMultiplier)
         {
 			GameObject newAnimation = InitAnimation(animName, parent);
+			if(newAnimation == null)
+            {
+                return null;
+            }
 			// A multiplier of 0 is treated as "no scaling" (1.0), so 0 can never collapse the
 			// animation.
 			if(scaleMultiplier == 0)
@@ -201,6 +205,10 @@ namespace com.norvedor.videobingo
             float speed, float scaleMultiplier)
         {
             GameObject newAnimation = InitAnimation(animName, parent);
+            if (newAnimation == null)
+            {
+                return null;
+            }
             if (scaleMultiplier == 0)
             {
                 scaleMultiplier = 1.0f;
@@ -224,6 +232,10 @@ namespace com.norvedor.videobingo
         public GameObject LoadAnimation(string animName, Transform parent, Action callback, float speed = 1f, float scaleMultiplier = 1f)
         {
             GameObject newAnimation = InitAnimation(animName, parent);
+            if (newAnimation == null)
+            {
+                return null;
+            }
             if (scaleMultiplier == 0)
             {
                 scaleMultiplier = 1.0f;
