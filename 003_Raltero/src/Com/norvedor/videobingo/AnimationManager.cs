@@ -185,8 +185,8 @@ namespace com.norvedor.videobingo
             AnimVOWithCallbackArgs<T, U> animVO = new AnimVOWithCallbackArgs<T, U>();
             animVO.name = animName;
             animVO.animator = newAnimation.GetComponentInChildren<Animator>();
-            // Animations without an Animator are still tracked. PauseAnimations and
-            // OnAnimationComplete read animator without a null check.
+            // Animations without an Animator are still tracked; PauseAnimations skips them.
+            // OnAnimationComplete reads animator without a null check.
             if(animVO.animator != null)
             {
                 animVO.animator.speed = speed;
@@ -270,7 +270,7 @@ namespace com.norvedor.videobingo
         {
             foreach (AnimVO anim in _CurrAnimList)
             {
-                if(anim.IsInterruptable)
+                if(anim.IsInterruptable && anim.animator != null)
                 {
                     // Resume always restores speed 1.0, not the speed passed to LoadAnimation.
                     anim.animator.speed = pause ? 0.0f : 1.0f;
