@@ -42,6 +42,12 @@ namespace com.norvedor.videobingo.meta
             showCompletionPopupSignal.AddListener(ShowPopup);
         }
 
+        public override void Cleanup()
+        {
+            showCompletionPopupSignal.RemoveListener(ShowPopup);
+            base.Cleanup();
+        }
+
         /// <summary>
         /// Each request gets a new DialogVO; the popup is looked up by id, with -1 meaning the last
         /// one.
