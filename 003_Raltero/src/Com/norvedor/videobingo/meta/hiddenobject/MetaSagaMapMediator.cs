@@ -215,11 +215,11 @@ namespace com.norvedor.videobingo.meta.hiddenobject
 			yield return NPCFlyWaitTime;
 
 			view.NPCAnim.gameObject.SetActive(true);
-			// Starts at the mirrored x of the end point, so the run is symmetric around the node.
-			view.NPCAnim.transform.localPosition = new Vector3(-GetMovementPointInXDirection(), view.NPCAnim.transform.localPosition.y, view.NPCAnim.transform.localPosition.z);
 			// Reparenting keeps the world position, so the localPosition values read after this
 			// line are relative to the node.
 			view.NPCAnim.transform.SetParent(view.GetNodeForLevel(progressionModel.CurrentNode).transform);
+			// Starts at the mirrored x of the end point, so the run is symmetric around the node.
+			view.NPCAnim.transform.localPosition = new Vector3(-GetMovementPointInXDirection(), view.NPCAnim.transform.localPosition.y, view.NPCAnim.transform.localPosition.z);
 
 			var nodeView = view.GetNodeForLevel(progressionModel.CurrentNode) as MetaSagaNodeView;
 
