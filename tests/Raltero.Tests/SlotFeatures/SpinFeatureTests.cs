@@ -32,6 +32,22 @@ namespace Raltero.Tests.SlotFeatures
         }
 
         [Fact]
+        public void Any_reel_anticipation_is_met_when_the_scatter_lands_on_just_one_trigger_reel()
+        {
+            using var g = new FeatureGame(null, null, (typeof(AnticipationMonoInstaller), JObject.Parse(
+                "{ 'anticipationConfigurations': [ { 'symbol': 'STAR', 'reelIndexesTriggeringAnticipation': [0, 1] } ] }")));
+            var condition = g.Container.Instantiate<HasAnyFreespinsOnReelsCondition>();
+            bool seenOne = false;
+            for (int spin = 0; spin < 200 && !seenOne; spin++)
+            {
+                var grid = g.Spin().ReelGridSymbols;
+                Assert.Equal(grid[0].Contains("STAR") || grid[1].Contains("STAR"), condition.isMet());
+                seenOne = grid[0].Contains("STAR") != grid[1].Contains("STAR");
+            }
+            Assert.True(seenOne, "200 spins never drew the scatter on just one trigger reel");
+        }
+
+        [Fact]
         public void A_jackpot_win_line_makes_the_spin_a_jackpot_spin_and_the_next_plain_win_does_not()
         {
             using var g = new FeatureGame();

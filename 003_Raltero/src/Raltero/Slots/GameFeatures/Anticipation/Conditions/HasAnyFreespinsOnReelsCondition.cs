@@ -7,8 +7,8 @@ using Zenject;
 namespace Raltero.Slots.GameFeatures.Anticipation.Conditions
 {
     /// <summary>
-    /// Despite the description, this returns true only when every reel named by any configuration
-    /// holds one of its symbols. No configurations at all also gives true.
+    /// Returns true when any reel named by any configuration holds one of its symbols. No
+    /// configurations at all gives false.
     /// </summary>
     [SPKCondition("HasAnyFreespinsOnReelsCondition", isNot: false, Description = "Checks if ANY of the anticipation configurations are met in ANY of the reels")]
     public class HasAnyFreespinsOnReelsCondition : ICondition
@@ -25,13 +25,13 @@ namespace Raltero.Slots.GameFeatures.Anticipation.Conditions
 
         public bool isMet()
         {
-            bool allReelsDone = true;
+            bool anyReelDone = false;
             foreach (bool reelDone in AreAnticipationSymbolsOnReels().Values)
             {
-                allReelsDone &= reelDone;
+                anyReelDone |= reelDone;
             }
 
-            return allReelsDone;
+            return anyReelDone;
         }
 
         private bool HasAnticipationSymbol(string symbol, int reelIndex)
