@@ -150,6 +150,23 @@ namespace Raltero.Tests.SlotGames
         }
 
         [Fact]
+        public void Wof10x_first_wheel_spin_condition_holds_while_the_triggered_spin_waits_and_not_once_it_is_dispatched()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wof10x");
+            var model = game.Resolve<Wof2x4xIPrizeWheelModel>();
+            var first = game.Instantiate<Raltero.Slots.Wof10x.Features.PrizeWheel.Conditions.Wof2x4xIsFirstSpinWheelCondition>();
+            bool? firstWhileWaiting = null;
+            game.Resolve<Raltero.Slots.Services.Providers.ISpinDataProvider>().SpinDataUpdated += () => firstWhileWaiting ??= model.PrizesRemaining == 1 ? first.isMet() : null;
+
+            GameLoad.SpinUntil(app, game, r => r.Value("wheelTrigger") != null);
+
+            Assert.True(app.App.RunUntil(() => model.PrizesRemaining == 0, "prize wheel spin", 5));
+            Assert.True(firstWhileWaiting);
+            Assert.False(first.isMet());
+        }
+
+        [Fact]
         public void Wof3d_free_play_pick_waits_for_the_players_pick_then_the_free_spins_awarded_are_played_to_idle()
         {
             using var app = AppHarness.Boot();

@@ -20,8 +20,6 @@ namespace Raltero.Slots.Wof10x.Features.PrizeWheel.Conditions
 
         public bool isMet()
         {
-            // The model shown never sets TotalPrizes, so it stays 0. This is true only when the
-            // remaining count is also 0.
             return (_prizeWheelModel.PrizesRemaining == _prizeWheelModel.TotalPrizes);
         }
     }

@@ -28,7 +28,7 @@ namespace Raltero.Slots.Wof10x.Features.PrizeWheel.Model
         public int CurrentMultiplier => _prizeWheelConfiguration.wheelPrizes[CurrentPrizeWheelSpin.id];
 
         /// <summary>
-        /// Nothing in this class sets this, so it stays at 0.
+        /// Set to the number of spins queued by the latest wheel trigger; 0 before any trigger.
         /// </summary>
         public int TotalPrizes { get; private set; }
         public long TotalWin { get; private set; }
@@ -66,6 +66,7 @@ namespace Raltero.Slots.Wof10x.Features.PrizeWheel.Model
                 // queued per result.
                 _prizes = new List<PrizeWheelSpin>();
                 _prizes.Add(spin);
+                TotalPrizes = _prizes.Count;
             }
         }
 
