@@ -107,11 +107,6 @@ namespace Raltero.Slots.GameFeatures.Mystery.View
                 && bounds.HasValue
                 && AnchorTileView != null)
             {
-                foreach (var mechanimEvent in winAnimations)
-                {
-                    mechanimEvent.OnStateExited += OnWinAnimationCompleted;
-                }
-
                 var mirrorReelTiles = _visibleStoppedTilesModel.GetTilesOnReel(bounds.Value.ReelMid);
                 // The win animation plays only for a full three-tile mirror with a mapped symbol;
                 // otherwise the win completes at once.
@@ -120,6 +115,11 @@ namespace Raltero.Slots.GameFeatures.Mystery.View
                     && mirrorReelTiles[2] == AnchorTileView
                     && SymbolIdToInt(AnchorTileView.SymbolId) != -1)
                 {
+                    foreach (var mechanimEvent in winAnimations)
+                    {
+                        mechanimEvent.OnStateExited += OnWinAnimationCompleted;
+                    }
+
                     _animator.SetTrigger("TriggerWin");
                     return;
                 }
