@@ -40,10 +40,10 @@ namespace Games {
         [SerializeField] private GameObject stateMachineGO = null;
         private IGameStateMachine stateMachine;
         /// <summary>
-        /// Keyed by task name, so nested sequences with the same task name collapse into one inner
-        /// cluster, the last one found.
+        /// Keyed by the sequence itself, so each nested sequence gets its own inner cluster even
+        /// when several share a task name.
         /// </summary>
-        private Dictionary<string, object> innerSequences = new Dictionary<string, object>();
+        private Dictionary<object, object> innerSequences = new Dictionary<object, object>();
         private Dictionary<ITask, ICondition> conditions = new Dictionary<ITask, ICondition>();
 
         private int conditionsCounter;
@@ -137,7 +137,7 @@ namespace Games {
         private void InitGlobals() {
             graphBuilder = new StringBuilder();
             clusterCounter = 0;
-            innerSequences = new Dictionary<string, object>();
+            innerSequences = new Dictionary<object, object>();
             conditions = new Dictionary<ITask, ICondition>();
         }
 
@@ -200,7 +200,7 @@ namespace Games {
             foreach (ITask fatherTask in allTasksInSequence.Keys) {
                 foreach (ITask innerTask in allTasksInSequence[fatherTask]) {
                     if (innerTask is TaskSequence) {
-                        innerSequences[GetTaskName(innerTask)] = innerTask;
+                        innerSequences[innerTask] = innerTask;
 
                         GatherConditions(innerTask);
                         GatherAllInnerClusters(innerTask);
