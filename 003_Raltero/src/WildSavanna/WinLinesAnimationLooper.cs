@@ -177,6 +177,7 @@ namespace WildSavanna
                 }
 
                 _winLineVOs = null;
+                return;
             }
             else
             {
@@ -268,7 +269,7 @@ namespace WildSavanna
                 }
             }
 
-            // Also runs after a stop; with the line array already null this dereferences null.
+            // Runs only after a line is shown; a stop returns above once the line array is null.
             AdvanceIndex();
         }
 

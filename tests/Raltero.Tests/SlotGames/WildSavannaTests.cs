@@ -6,6 +6,7 @@ using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Utils;
+using Raltero.Slots.WinPresentation.Features.WinLines;
 using Raltero.Tests.App;
 using Raltero.WelveTro;
 using TMPro;
@@ -85,6 +86,32 @@ namespace Raltero.Tests.SlotGames
             Assert.True(app.App.RunUntil(() => freeSpins.IsExitingFreeSpins && GameLoad.State(game) == "IDLE", "free spins played", 60));
             Assert.Equal(new[] { "TOTAL WIN", "TOTAL WIN", freeSpins.GetRunningTotalWin().FormatCoins(CoinFormat.Plain) }, texts.Select(t => t.text));
             Assert.Equal(balance, app.App.Server.GetBalance(app.Resolve<Frame.Authentication.IUserModel>().User.Id, "token"));
+        }
+
+        /// <summary>A stop asked for while the win lines loop takes effect when the running line's highlight ends: the stop completes without an error, and a later stop completes at once.</summary>
+        [Fact]
+        public void Stopping_the_win_lines_loop_ends_it_when_the_running_highlight_ends()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_savanna");
+            var highlight = new HeldHighlight();
+            var looper = game.Instantiate<WinLinesAnimationLooper>(new object[] { highlight });
+            int stopped = 0;
+            looper.StartLooping(new[] { new Raltero.Slots.Services.SpinService.Data.WinLineVO("K", "1", new[] { new Vector2(0, 0) }, 10, 3) }, false, false);
+            looper.StopLooping(() => stopped++);
+
+            highlight.End();
+            looper.StopLooping(() => stopped++);
+            Assert.Equal(2, stopped);
+        }
+
+        class HeldHighlight : ITileHighlightPresenter
+        {
+            System.Action _onComplete;
+            public TileHighlightView View { set { } }
+            public void Start(TileHighlightConfigVO config, System.Action onComplete) => _onComplete = onComplete;
+            public void Stop() { }
+            public void End() => _onComplete();
         }
 
         /// <summary>Leaving the game destroys its views: the wild, coin and win box views unsubscribe their signals (OnDestroy) without an error.</summary>
