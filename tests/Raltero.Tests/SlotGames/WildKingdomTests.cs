@@ -1,5 +1,6 @@
 using System.Linq;
 using Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom;
+using Raltero.Slots.Audio;
 using Raltero.Slots.Reels.Models;
 using Raltero.Slots.Services.Providers;
 using Raltero.Tests.App;
@@ -33,6 +34,20 @@ namespace Raltero.Tests.SlotGames
 
             Assert.True(GameLoad.SpinUntil(app, game, () => hotCells > 0));
             Assert.True(app.App.RunUntil(() => GameLoad.State(game) == "IDLE", "IDLE", 10));
+        }
+
+        /// <summary>While hot reels spin in the base game, the hot reel loop plays the clip for their number: HotReel2 for two hot reels.</summary>
+        [Fact]
+        public void Hot_reels_loop_the_clip_for_their_number()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_kingdom");
+            foreach (var id in System.Enum.GetNames(typeof(HotReelAudio)))
+                game.Resolve<IAudioClipModel>().RegisterAudioClip(id, AudioClip.Create(id, 1, 1, 1000, false));
+            string played = null;
+
+            Assert.True(GameLoad.SpinUntil(app, game, () => (played = Object.FindObjectsOfType<AudioSource>().Select(s => s.clip?.name).FirstOrDefault(n => n?.StartsWith("HotReel") == true)) != null));
+            Assert.Equal("HotReel" + game.Resolve<ISpinDataProvider>().CurrentReelGridId.Split('_')[1].Length, played);
         }
     }
 }

@@ -174,9 +174,9 @@ namespace Games.ScriptsOnly.Scripts.Raltero.Slots.GameFeatures.WildKindom
             if (!hotReelAudioSrc.isPlaying)
             {
                 hotReelIds = _hotReelConfig.getHotReelsIds();
-                // The loop clip is chosen by casting the number of hot reels to HotReelAudio, so
-                // that enum needs a value for each possible count.
-                hotReelAudioSrc.PlayLoop(_audioClipModel.GetAudioClip((HotReelAudio)hotReelIds.Count), 0);
+                // The loop clip is chosen by the number of hot reels: one reel plays HotReel1 (0),
+                // five play HotReel5 (4).
+                hotReelAudioSrc.PlayLoop(_audioClipModel.GetAudioClip((HotReelAudio)(hotReelIds.Count - 1)), 0);
             }
         }
 
