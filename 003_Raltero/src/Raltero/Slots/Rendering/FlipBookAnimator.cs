@@ -93,14 +93,15 @@ namespace Raltero.Slots.Rendering
                 currentAnimation.animation.Stop();
                 // Unsubscribing stops a stopped animation from raising Completed late.
                 currentAnimation.animation.Completed -= OnAnimationCompleted;
+                currentAnimation.animation.Completed -= OnLoopCompleted;
                 currentAnimation = null;
             }
         }
 
         public void OnAnimationCompleted(FlipBookRenderer animation)
         {
-            // Relies on currentAnimation being set; a loop started by LoopAnimation never
-            // subscribes, so it does not arrive here.
+            // Relies on currentAnimation being set; a loop started by LoopAnimation subscribes
+            // OnLoopCompleted instead, so it does not arrive here.
             var animationName = currentAnimation.ID;
             animation.Completed -= OnAnimationCompleted;
 
@@ -114,8 +115,8 @@ namespace Raltero.Slots.Rendering
         }
 
         /// <summary>
-        /// Looping plays without a Completed subscription and runs until StopLoopAnimation or
-        /// another animation replaces it.
+        /// Looping replays the flipbook each time it completes, raises no Completed and runs until
+        /// StopLoopAnimation or another animation replaces it.
         /// </summary>
         public void LoopAnimation(TileAnimation animationName)
         {
@@ -129,7 +130,14 @@ namespace Raltero.Slots.Rendering
                 pair.animation.Reset();
                 pair.animation.gameObject.SetActive(true);
                 pair.animation.loop = true;
+                pair.animation.Completed += OnLoopCompleted;
+                pair.animation.PlayOnce(true);
             }
+        }
+
+        private void OnLoopCompleted(FlipBookRenderer animation)
+        {
+            animation.PlayOnce(true);
         }
 
         public void StopLoopAnimation()
@@ -138,6 +146,7 @@ namespace Raltero.Slots.Rendering
             {
                 currentAnimation.animation.loop = false;
                 currentAnimation.animation.Completed -= OnAnimationCompleted;
+                currentAnimation.animation.Completed -= OnLoopCompleted;
                 Idle.SetActive(true);
                 currentAnimation.animation.gameObject.SetActive(false);
                 currentAnimation = null;
