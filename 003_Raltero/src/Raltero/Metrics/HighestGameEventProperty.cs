@@ -30,7 +30,7 @@ namespace Raltero.Metrics
             {
                 // Only Current is replaced; Base stays, so Delta measures the rise since the last
                 // Commit.
-                Value.Set((float) property.Current);
+                Value.Set((long)property.Current);
             }
         }
 

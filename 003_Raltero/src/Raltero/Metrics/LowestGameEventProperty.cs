@@ -38,7 +38,7 @@ namespace Raltero.Metrics
             if (property < Value)
             {
                 // Only Current changes; Base is kept for Delta.
-                Value.Set((float)property.Current);
+                Value.Set((long)property.Current);
             }
         }
 

@@ -34,7 +34,7 @@ namespace Raltero.Metrics
         public override void UpdateProperty(MetricValue property)
         {
             // Overwrites unconditionally, so the value can go down below Base.
-            Value.Set((float) property.Current);
+            Value.Set((long)property.Current);
         }
 
         /// <summary>

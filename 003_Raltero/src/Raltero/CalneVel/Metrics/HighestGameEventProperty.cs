@@ -18,13 +18,13 @@ namespace Raltero.CalneVel.Metrics
       // Update if the new value is higher
       if (property > (ulong)this.Value)
       {
-        this.Value.Set(property.Current);
+        this.Value.Set((long)property.Current);
       }
     }
 
     public override IGameEventProperty Copy()
     {
-      // Passes the same MetricValue instance, so the copy and the original share state.
+      // The base constructor stores a copy of this MetricValue, so the copy does not share state.
       return new HighestGameEventProperty(this.Value);
     }
   }

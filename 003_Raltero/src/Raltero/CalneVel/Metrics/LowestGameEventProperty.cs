@@ -18,7 +18,7 @@ namespace Raltero.CalneVel.Metrics
     {
       if (property < (ulong)this.Value)
       {
-        this.Value.Set(property.Current);
+        this.Value.Set((long)property.Current);
       }
     }
 
@@ -29,7 +29,7 @@ namespace Raltero.CalneVel.Metrics
 
     public override IGameEventProperty Copy()
     {
-      // Passes the same MetricValue instance, so the copy shares state with the original.
+      // The base constructor stores a copy of this MetricValue, so the copy does not share state.
       return new LowestGameEventProperty(this.Value);
     }
   }

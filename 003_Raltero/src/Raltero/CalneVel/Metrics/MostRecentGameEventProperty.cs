@@ -14,7 +14,7 @@ namespace Raltero.CalneVel.Metrics
     public override void UpdateProperty(MetricValue property)
     {
       // Every update overwrites the value, whether it is higher or lower.
-      this.Value.Set(property.Current);
+      this.Value.Set((long)property.Current);
     }
 
     public override bool ShouldPersist
@@ -25,7 +25,7 @@ namespace Raltero.CalneVel.Metrics
 
     public override IGameEventProperty Copy()
     {
-      // Reuses the same MetricValue instance, so the copy and the original share state.
+      // The base constructor stores a copy of this MetricValue, so the copy does not share state.
       return new MostRecentGameEventProperty(this.Value);
     }
   }
