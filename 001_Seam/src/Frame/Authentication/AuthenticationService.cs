@@ -89,7 +89,7 @@ namespace Frame.Authentication
 
 		public void CompletePrebootstrap(Action callback, Action<int, string> errorCallback)
 		{
-			RalteroLog.LeaveBreadcrumbTrail("C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", nameof(CompletePrebootstrap));
+			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(CompletePrebootstrap));
 			// Prebootstrap is skipped, and the callback fires at once, when bootstrapping has
 			// already run or when either the stored session token or the user id is missing. There
 			// is nothing to restore without both.
@@ -103,7 +103,7 @@ namespace Frame.Authentication
 
 		public void LoginAsGuestAsync(IUserModel localUser, Action<INetworkSession> callback, Action<int, string> errorCallback)
 		{
-			RalteroLog.LeaveBreadcrumbTrail("C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", nameof(LoginAsGuestAsync));
+			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(LoginAsGuestAsync));
 			InitiateSeamLogin(localUser, CreateGuestUserModel(), callback, (int errorCode, string message) =>
 				{
 					errorCallback?.Invoke(errorCode, message);
@@ -112,7 +112,7 @@ namespace Frame.Authentication
 
 		public void LoginWithFB(IUserModel localUser, Action<INetworkSession> callback, Action<int, string> errorCallback, Action cancelCallback)
 		{
-			RalteroLog.LeaveBreadcrumbTrail("C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", nameof(LoginWithFB));
+			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(LoginWithFB));
 			// Initiate Facebook login procedure
 			InitiateFBLogin((AccessToken accessToken) =>
 			{
@@ -127,7 +127,7 @@ namespace Frame.Authentication
 		
 		public void LoginWithApple(IUserModel localUser, Action<INetworkSession> callback, Action<int, string> errorCallback, Action cancelCallback)
 		{
-			RalteroLog.LeaveBreadcrumbTrail("C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", nameof(LoginWithApple));
+			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(LoginWithApple));
 			// Sign in with Apple is shown only when there is no stored session or Apple was never
 			// linked. Otherwise the stored session token is reused through CreateAppleUserModel.
 			if (string.IsNullOrWhiteSpace(_nativeInterface.SEAMSessionToken) || !_nativeInterface.SEAMHasAppleSignIn)
@@ -191,7 +191,7 @@ namespace Frame.Authentication
 
 		public void LinkGuestToFB(IUserModel localUser, Action sucessCallback, Action<int, string> failCallback, Action cancelCallback)
 		{
-			RalteroLog.LeaveBreadcrumbTrail("C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", nameof(LinkGuestToFB));
+			RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\mpjenkins\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Library\\PackageCache\\com.raltero.frame@a7019d60c4c843995ab2d8653b166175a83e52b0\\Scripts\\Authentication\\Implementations\\AuthenticationService.cs", methodname: nameof(LinkGuestToFB));
 			// Initiate Facebook login procedure
 			InitiateFBLogin((AccessToken accessToken) =>
 			{
@@ -361,7 +361,7 @@ namespace Frame.Authentication
 							_nativeInterface.GuestModeEnabled = false;
 							_nativeInterface.SEAMHasFacebook = true;
 							UpdateUserData(localUser.User, profileModel._id, profileModel.profile);
-							RalteroLog.LeaveBreadcrumbTrail("Facebook Upgrade Success", nameof(ProcessFBUpgradeResult));
+							RalteroLog.LeaveBreadcrumbTrail("Facebook Upgrade Success", methodname: nameof(ProcessFBUpgradeResult));
 							RalteroLog.EndUserFlow(AuthenticationCrashAnalyticsFlow.SeamUpgradeToFb);
 							successCallback?.Invoke();
 						}, failCallback, LoginTypes.Facebook);
@@ -370,7 +370,7 @@ namespace Frame.Authentication
 				}
 
 				UpdateUserData(localUser.User, profileModel._id, profileModel.profile);
-				RalteroLog.LeaveBreadcrumbTrail("Facebook Upgrade Success", nameof(ProcessFBUpgradeResult));
+				RalteroLog.LeaveBreadcrumbTrail("Facebook Upgrade Success", methodname: nameof(ProcessFBUpgradeResult));
 				RalteroLog.EndUserFlow(AuthenticationCrashAnalyticsFlow.SeamUpgradeToFb);
 				successCallback?.Invoke();
 			},

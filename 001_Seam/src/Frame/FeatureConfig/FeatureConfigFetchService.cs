@@ -57,7 +57,7 @@ namespace Frame.FeatureConfig
 
         public void FetchCommonFeatureConfigValuesAsync(Action callback, Action<string> errorCallback)
         {
-            RalteroLog.LeaveBreadcrumbTrail(typeof(FeatureConfigFetchService).Name, "FetchCommonFeatureConfigValuesAsync");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: typeof(FeatureConfigFetchService).Name, methodname: "FetchCommonFeatureConfigValuesAsync");
 
             // The device info is serialized with camel-case names and read back as a dictionary,
             // so the context carries plain JSON-shaped values instead of the device info object.
@@ -133,7 +133,7 @@ namespace Frame.FeatureConfig
 
         public void FetchUserConfigValuesForCurrentUserAsync(string sessionToken, Action callback, Action<string> errorCallback)
         {
-            RalteroLog.LeaveBreadcrumbTrail(typeof(FeatureConfigFetchService).Name, "FetchUserConfigValuesForCurrentUserAsync");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: typeof(FeatureConfigFetchService).Name, methodname: "FetchUserConfigValuesForCurrentUserAsync");
 
             // The user endpoint takes the key list as one JSON-serialized string under "keys".
             var featureConfigUserModel = new Dictionary<string, string>

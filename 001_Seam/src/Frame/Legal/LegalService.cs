@@ -89,7 +89,7 @@ namespace Frame.Legal
         /// </summary>
         public void RetrieveTermsAcceptance(Action callback, Action<string> errorCallback)
         {
-            RalteroLog.LeaveBreadcrumbTrail(BreadcrumbFilePath, nameof(RetrieveTermsAcceptance));
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: BreadcrumbFilePath, methodname: nameof(RetrieveTermsAcceptance));
 
             LegalInfoVO lastUserAcceptedTerms = GetLastAcceptedTermsUser();
 
@@ -151,7 +151,7 @@ namespace Frame.Legal
         /// </summary>
         public void OptIn(Action successCallback, Action<string> errorCallback)
         {
-            RalteroLog.LeaveBreadcrumbTrail(BreadcrumbFilePath, nameof(OptIn));
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: BreadcrumbFilePath, methodname: nameof(OptIn));
 
             if (_optInModel.Count == 0)
             {
@@ -238,7 +238,7 @@ namespace Frame.Legal
         /// </summary>
         public void StoreOptInLocally(string fbId, string guestId)
         {
-            RalteroLog.LeaveBreadcrumbTrail(BreadcrumbFilePath, nameof(StoreOptInLocally));
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: BreadcrumbFilePath, methodname: nameof(StoreOptInLocally));
 
             if (!string.IsNullOrEmpty(fbId))
             {

@@ -91,13 +91,13 @@ namespace Raltero.Modules.Ads
         /// </summary>
         public void Start(IAdsIronSourceWrapper adsIronSourceWrapper)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "Start");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "Start");
             _ironSourceWrapper = adsIronSourceWrapper;
         }
 
         public void RewardedVideoAvailabilityChangedEvent(bool available)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAvailabilityChangedEvent");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAvailabilityChangedEvent");
             RalteroLog.AdsLog($"AdsRewardedVideoService::RewardedVideoAvailabilityChangedEvent FROM ironsource, available={available}");
 
             // The stored availability is read back from the SDK, while the signal below forwards
@@ -110,7 +110,7 @@ namespace Raltero.Modules.Ads
 
         public void RewardedVideoAdShowFailedEvent(AdsNativeError error)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAdShowFailedEvent");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAdShowFailedEvent");
             RalteroLog.AdsLog("AdsRewardedVideoService::AdFailedToOpen - _currentPlacementName=" + _currentPlacementName + ", error=" + error.getDescription());
 
             _signalBus.Fire(new AdsFailedAnalyticSignal { ErrorMessage = error.getDescription(), FromWhere = FromWhere, TriggerSource = _currentUiElement });
@@ -126,7 +126,7 @@ namespace Raltero.Modules.Ads
         // where user leaves our app
         public void RewardedVideoAdOpenedEvent()
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAdOpenedEvent");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAdOpenedEvent");
             RalteroLog.AdsLog("AdsRewardedVideoService::AdOpened - _currentPlacementName=" + _currentPlacementName);
 
             // The mute state is recorded on open so that close restores only what this code
@@ -145,13 +145,13 @@ namespace Raltero.Modules.Ads
 
         public void RewardedVideoAdStartedEvent()
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAdStartedEvent");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAdStartedEvent");
             RalteroLog.AdsLog("AdsRewardedVideoService::AdStarted - _currentPlacementName=" + _currentPlacementName);
         }
 
         public void RewardedVideoAdEndedEvent()
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAdEndedEvent");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAdEndedEvent");
             RalteroLog.AdsLog("AdsRewardedVideoService::AdEnded - _currentPlacementName=" + _currentPlacementName);
         }
 
@@ -160,7 +160,7 @@ namespace Raltero.Modules.Ads
             // Set before awarding is decided so that a rewarded event arriving later sees the
             // close and starts the award.
             _adClosedHasFired = true;
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAdClosedEvent");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAdClosedEvent");
             RalteroLog.AdsLog("AdsRewardedVideoService::AdClosed - _currentPlacementName=" + _currentPlacementName);
             
             // Send analytics
@@ -204,7 +204,7 @@ namespace Raltero.Modules.Ads
                 // Set only for a valid placement name; an invalid event leaves the flag false, so
                 // the close timeout later reports no reward.
                 _adRewardedHasFired = true;
-                RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RewardedVideoAdRewardedEvent");
+                RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RewardedVideoAdRewardedEvent");
                 var receivedPlacementName = placement.getPlacementName();
                 RalteroLog.AdsLog("AdsRewardedVideoService::AdRewarded FROM ironsource clientside for placement: " + receivedPlacementName);
 
@@ -256,7 +256,7 @@ namespace Raltero.Modules.Ads
 
         public void ShowRewardVideoAd(string _placementName, string uiElement, Action<string> successCallback, Action<string> failCallback, Action noRewardAfterCloseCallback)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "ShowRewardVideoAd");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "ShowRewardVideoAd");
             RalteroLog.AdsLog("AdsRewardedVideoService::ShowRewardVideoAd placementId is " + _placementName);
 
             // The indexer throws for a placement name missing from the dictionary, before any
@@ -321,7 +321,7 @@ namespace Raltero.Modules.Ads
 
         public void RequestRewardId(Placement placement, Action onCompleted)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "RequestRewardId");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "RequestRewardId");
             
             // Overlapping requests are skipped, but onCompleted still runs, so callers chained on
             // the request are not left waiting.
@@ -382,7 +382,7 @@ namespace Raltero.Modules.Ads
 
         public void ClaimReward(Placement placement)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "ClaimReward");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "ClaimReward");
 
             // No reward id means nothing can be claimed; this reports the ad as closed without a
             // reward.
@@ -478,7 +478,7 @@ namespace Raltero.Modules.Ads
 
         private void DenyReward(Placement placement)
         {
-            RalteroLog.LeaveBreadcrumbTrail("AdsRewardedVideoService", "DenyReward");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "AdsRewardedVideoService", methodname: "DenyReward");
             RalteroLog.AdsLog("@DenyReward - calling seamads.denyReward(" + placement.RewardId + ")");
             var denyRewardPathObject = new DenyRewardPathObject();
             denyRewardPathObject.id = placement.RewardId;

@@ -58,7 +58,7 @@ namespace Raltero.Modules.Sublobby
 
         public override void RegisterView(SublobbyView view)
         {
-            RalteroLog.LeaveBreadcrumbTrail(@"C:\ciagent\workspace\WelveTro_release_3.1.0\WelveTro3_0\Assets\Modules\Sublobby\Scripts\App\SublobbyPresenter.cs", "RegisterView");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: @"C:\ciagent\workspace\WelveTro_release_3.1.0\WelveTro3_0\Assets\Modules\Sublobby\Scripts\App\SublobbyPresenter.cs", methodname: "RegisterView");
             // The iris is opened at registration, before any machines are fetched.
             this._iris.Open();
             base.RegisterView(view);

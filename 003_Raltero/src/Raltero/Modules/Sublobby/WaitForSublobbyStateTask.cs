@@ -21,7 +21,7 @@ namespace Raltero.Modules.Sublobby
         public override void Execute()
         {
             base.Execute();
-            RalteroLog.LeaveBreadcrumbTrail("C:\\buildagent\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\Sublobby\\Scripts\\App\\WaitForSublobbyStateTask.cs", "Execute");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\buildagent\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\Sublobby\\Scripts\\App\\WaitForSublobbyStateTask.cs", methodname: "Execute");
             // Checking the current state first avoids waiting forever for a change event when the
             // model is already in the target state.
             if (_model.State == _state)

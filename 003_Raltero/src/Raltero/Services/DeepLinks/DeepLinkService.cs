@@ -47,7 +47,7 @@ namespace Raltero.Services.DeepLinks
 
 		public void StoreDeepLink(Dictionary<string, string> deepLinkData, DeepLinkSource source, string sourceName, int campaignId)
 		{
-			Frame.Logger.RalteroLog.LeaveBreadcrumbTrail("C:\\buildagent\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\DeepLinks\\Scripts\\App\\DeepLinkService.cs", "StoreDeepLink");
+			Frame.Logger.RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\buildagent\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\DeepLinks\\Scripts\\App\\DeepLinkService.cs", methodname: "StoreDeepLink");
 			DeepLinkModel model = CreateLinkModel(deepLinkData, source, sourceName, campaignId);
 			// Invalid links are dropped, and any link already pending is kept.
 			if (model != null)
@@ -90,7 +90,7 @@ namespace Raltero.Services.DeepLinks
 
 		public void ExecutePendingLink(Action onCompletedCallback)
 		{
-			Frame.Logger.RalteroLog.LeaveBreadcrumbTrail("C:\\buildagent\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\DeepLinks\\Scripts\\App\\DeepLinkService.cs", "ExecutePendingLink");
+			Frame.Logger.RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "C:\\buildagent\\workspace\\WelveTro_release_3.1.0\\WelveTro3_0\\Assets\\Modules\\DeepLinks\\Scripts\\App\\DeepLinkService.cs", methodname: "ExecutePendingLink");
 			if (pendingLink == null)
 			{
 				if (onCompletedCallback != null)

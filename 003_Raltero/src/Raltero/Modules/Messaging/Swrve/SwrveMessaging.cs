@@ -307,7 +307,7 @@ namespace Raltero.Modules.Messaging.Swrve
         /// </summary>
         public void InvalidateSession()
         {
-            RalteroLog.LeaveBreadcrumbTrail("SwrveMessagingService", "InvalidateSession");
+            RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "SwrveMessagingService", methodname: "InvalidateSession");
 
             if (_assetDownloaderRoutine != null)
             {
@@ -486,7 +486,7 @@ namespace Raltero.Modules.Messaging.Swrve
             // draining.
             if (_dispatcher == null)
             {
-                RalteroLog.LeaveBreadcrumbTrail("SwrveMessagingService", "Dispatch");
+                RalteroLog.LeaveBreadcrumbTrail(exceptionClass: "SwrveMessagingService", methodname: "Dispatch");
                 _dispatcher = _coroutineProxy.StartCoroutine(TriggerInappEventCoroutine());
             }
         }
