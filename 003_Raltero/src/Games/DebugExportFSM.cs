@@ -62,7 +62,7 @@ namespace Games {
         public void Export() {
             InitGlobals();
 
-            List<IGameState> sequenceStates = stateMachine.GetSequenceStates();
+            List<IGameStateWithoutEnum> sequenceStates = stateMachine.GetSequenceStates();
 
             GatherConditionsAndInnerClusters(sequenceStates);
 
@@ -141,8 +141,8 @@ namespace Games {
             conditions = new Dictionary<ITask, ICondition>();
         }
 
-        private void WriteClusters(List<IGameState> sequenceStates) {
-            foreach (IGameState gameState in sequenceStates) {
+        private void WriteClusters(List<IGameStateWithoutEnum> sequenceStates) {
+            foreach (IGameStateWithoutEnum gameState in sequenceStates) {
                 foreach (object taskSequence in gameState.GetAllTaskSequences()) {
                     WriteCluster(gameState.Name, taskSequence, STATE_CLUSTER_BACKGROUND_COLOR);
 
@@ -161,7 +161,7 @@ namespace Games {
             }
         }
 
-        private void GatherConditionsAndInnerClusters(List<IGameState> sequenceStates) {
+        private void GatherConditionsAndInnerClusters(List<IGameStateWithoutEnum> sequenceStates) {
             sequenceStates.ForEach(x => x.GetAllTaskSequences().ForEach(y => {
                                                    GatherConditions(y);
 

@@ -65,7 +65,7 @@ namespace Raltero.Slots.GameStates
         private StateFactory stateFactory;
         private GameFlowFSMWithoutEnum fsm;
         private bool isFirstState = true;
-        private List<IGameState> gameStates;
+        private List<IGameStateWithoutEnum> gameStates;
         [Inject] private IGameActivationModel gameActivationModel;
 
         public GenericGameStateInstaller(SerializableStateMachine serializableStateMachine)
@@ -117,7 +117,7 @@ namespace Raltero.Slots.GameStates
         {
             isFirstState = true;
             states = new Dictionary<IGameStateWithoutEnum, SerializableGameState>();
-            gameStates = new List<IGameState>();
+            gameStates = new List<IGameStateWithoutEnum>();
             instantiator = context.Container;
             stateFactory = instantiator.Instantiate<StateFactory>();
             // States must exist before transitions, because transitions look up their targets
@@ -126,14 +126,13 @@ namespace Raltero.Slots.GameStates
             InstantiateTransitions();
             fsm.SerializableStateMachine = StateMachineConfig;
 
-            // The working fields are cleared after the build; the machine is kept so GetCurrentState
-            // and the task getters on this installer keep working once this returns.
+            // The working fields are cleared after the build; the machine and the built states are
+            // kept so GetCurrentState, GetSequenceStates and the task getters on this installer keep
+            // working once this returns.
             GameFlowFSMWithoutEnum tmpFSM = fsm;
 
             states.Clear();
             states = null;
-            gameStates.Clear();
-            gameStates = null;
             instantiator = null;
             stateFactory = null;
             return tmpFSM;
@@ -288,6 +287,7 @@ namespace Raltero.Slots.GameStates
 
                 IGameStateWithoutEnum sequenceState = stateFactory.Create(serializableGameState);
                 states.Add(sequenceState, serializableGameState);
+                gameStates.Add(sequenceState);
 
 
                 // The first state created, which is the first top-level state, becomes the
@@ -415,7 +415,7 @@ namespace Raltero.Slots.GameStates
             return fsm.State.Name;
         }
 
-        public List<IGameState> GetSequenceStates()
+        public List<IGameStateWithoutEnum> GetSequenceStates()
         {
             return gameStates;
         }

@@ -22,6 +22,6 @@ namespace Raltero.Slots.GameStates {
 
         string GetCurrentState();
 
-        List<IGameState> GetSequenceStates();
+        List<IGameStateWithoutEnum> GetSequenceStates();
     }
 }
