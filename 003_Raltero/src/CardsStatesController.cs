@@ -34,6 +34,11 @@ public class CardsStatesController : MonoBehaviour
 		currentState = "";
 		EventManager.RegisterEvent(StateChangeEvent, StateChanged, 0);
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.RemoveEvent(StateChangeEvent, StateChanged);
+	}
 	
 	/// <summary>
 	/// While paused, an incoming state is held and replayed on PauseOut. With nothing held, the

@@ -92,5 +92,21 @@ namespace Raltero.Tests.Classic
             Assert.Null(Object.FindObjectOfType<ClassicPoker>());
             Assert.False(app.Resolve<IGameActivationModel>().IsInGame);
         }
+
+        [Fact]
+        public void A_game_left_and_opened_again_starts_once_with_the_same_bet()
+        {
+            using var app = AppHarness.Boot();
+            Load(app, "videoPoker");
+            RunUntilState(app, "BetPhase");
+            long picked = Object.FindObjectOfType<ClassicPoker>().GetBet();
+            Object.FindObjectOfType<TopBarLobbyButton>().OnBackButtonPressed();
+            Assert.True(app.App.RunUntil(() => app.App.Press(typeof(MultiusePopUpView), "buttonNegative"), "LEAVE", 10));
+            Assert.True(app.App.RunUntil(() => app.App.State == "DASHBOARD", "the lobby", 30));
+
+            var poker = Load(app, "videoPoker").GetComponentInChildren<ClassicPoker>();
+            RunUntilState(app, "BetPhase");
+            Assert.Equal(picked, poker.GetBet());
+        }
     }
 }
