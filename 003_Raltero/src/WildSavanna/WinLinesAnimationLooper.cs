@@ -167,6 +167,7 @@ namespace WildSavanna
                 _paylinesHighlightPresenter?.HideAll();
                 _winLineMessagePresenter?.Hide();
 
+                _winLineVOs = null;
                 if (_onStopComplete != null)
                 {
                     // The callback is cleared before being called so a restart from inside the
@@ -176,7 +177,6 @@ namespace WildSavanna
                     saveState();
                 }
 
-                _winLineVOs = null;
                 return;
             }
             else
@@ -269,7 +269,7 @@ namespace WildSavanna
                 }
             }
 
-            // Runs only after a line is shown; a stop returns above once the line array is null.
+            // Runs only after a line is shown; a stop returns above.
             AdvanceIndex();
         }
 

@@ -105,6 +105,26 @@ namespace Raltero.Tests.SlotGames
             Assert.Equal(2, stopped);
         }
 
+        /// <summary>A stop callback that starts the loop again with new lines leaves it looping: a later stop waits for the new line's highlight to end.</summary>
+        [Fact]
+        public void Restarting_the_win_lines_loop_from_its_stop_callback_keeps_it_looping()
+        {
+            using var app = AppHarness.Boot();
+            var game = GameLoad.Load(app, "wild_savanna");
+            var highlight = new HeldHighlight();
+            var looper = game.Instantiate<WinLinesAnimationLooper>(new object[] { highlight });
+            var line = new Raltero.Slots.Services.SpinService.Data.WinLineVO("K", "1", new[] { new Vector2(0, 0) }, 10, 3);
+            int stopped = 0;
+            looper.StartLooping(new[] { line }, false, false);
+            looper.StopLooping(() => looper.StartLooping(new[] { line }, false, false));
+
+            highlight.End();
+            looper.StopLooping(() => stopped++);
+            Assert.Equal(0, stopped);
+            highlight.End();
+            Assert.Equal(1, stopped);
+        }
+
         class HeldHighlight : ITileHighlightPresenter
         {
             System.Action _onComplete;
