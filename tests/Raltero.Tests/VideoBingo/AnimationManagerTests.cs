@@ -39,5 +39,35 @@ namespace Raltero.Tests.VideoBingo
             Assert.Equal(1f, animator.speed);
             EngineLoop.Reset();
         }
+
+        [Fact]
+        public void Completing_an_animation_runs_its_callback_and_removes_it_while_an_animation_without_an_animator_is_tracked()
+        {
+            EngineLoop.Reset();
+            var refs = new GameObject("Refs").AddComponent<CommonGameObjectRefs>();
+            typeof(CommonGameObjectRefs).GetField("_root", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(refs, new GameObject("Root"));
+            var animated = new GameObject("Animated");
+            animated.AddComponent<Animator>();
+            var manager = new GameObject("Animations").AddComponent<AnimationManager>();
+            manager._GlobalAnimations = new List<AnimationInfo>
+            {
+                new AnimationInfo { _AnimName = "Plain", _AnimPrefab = new GameObject("Plain") },
+                new AnimationInfo { _AnimName = "Animated", _AnimPrefab = animated },
+            };
+            var container = new DiContainer();
+            container.Bind<PauseViewSignal>().AsSingle();
+            container.Bind<ResumeViewSignal>().AsSingle();
+            container.Bind<CommonGameObjectRefs>().FromInstance(refs);
+            container.Inject(manager);
+            manager.Initialize();
+            int completed = 0;
+
+            manager.LoadAnimation("Plain", null, null);
+            var animator = manager.LoadAnimation("Animated", null, () => completed++).GetComponent<Animator>();
+            manager.OnExit(animator);
+            Assert.Equal(1, completed);
+            Assert.False(manager.IsPlaying("Animated"));
+            EngineLoop.Reset();
+        }
     }
 }

@@ -127,7 +127,10 @@ namespace com.norvedor.videobingo
 		    for (int index = 0; index < _CurrAnimList.Count; index++)
 		    {
 		        AnimVO animVO = _CurrAnimList[index];
-		        Destroy(animVO.animator.gameObject);
+		        if (animVO.animator != null)
+		        {
+		            Destroy(animVO.animator.gameObject);
+		        }
 		    }
 
 		    _CurrAnimList.Clear();
@@ -185,8 +188,8 @@ namespace com.norvedor.videobingo
             AnimVOWithCallbackArgs<T, U> animVO = new AnimVOWithCallbackArgs<T, U>();
             animVO.name = animName;
             animVO.animator = newAnimation.GetComponentInChildren<Animator>();
-            // Animations without an Animator are still tracked; PauseAnimations skips them.
-            // OnAnimationComplete reads animator without a null check.
+            // Animations without an Animator are still tracked; PauseAnimations, OnAnimationComplete,
+            // RemoveAnimation and Dispose skip them.
             if(animVO.animator != null)
             {
                 animVO.animator.speed = speed;
@@ -284,7 +287,7 @@ namespace com.norvedor.videobingo
             {
                 // Non-destructible animations are ignored here. They stay in the list until
                 // RemoveAnimation or Dispose.
-                if (animObject == _CurrAnimList[i].animator.gameObject &&
+                if (_CurrAnimList[i].animator != null && animObject == _CurrAnimList[i].animator.gameObject &&
                     _CurrAnimList[i].IsDestructible)
                 {
                     if (!_CurrAnimList[i].isCallbackTriggered)
@@ -307,7 +310,7 @@ namespace com.norvedor.videobingo
         {
             for (int i = 0; i < _CurrAnimList.Count; i++)
             {
-                if (animObject == _CurrAnimList[i].animator.gameObject)
+                if (_CurrAnimList[i].animator != null && animObject == _CurrAnimList[i].animator.gameObject)
                 {
                     Destroy(animObject);
                     _CurrAnimList.RemoveAt(i);
