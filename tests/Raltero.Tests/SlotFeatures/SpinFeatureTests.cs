@@ -2,11 +2,16 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Raltero.Slots.GameFeatures.Anticipation;
 using Raltero.Slots.GameFeatures.Anticipation.Conditions;
+using Raltero.Slots.GameFeatures.Anticipation.Tasks;
+using Raltero.Slots.Audio;
+using Raltero.Slots.GameStates;
+using Raltero.Slots.Keypad.BaseGame.SpinButton;
 using Raltero.Services.ProgressiveJackpot;
 using Raltero.Slots.ProgressiveJackpot;
 using Raltero.Slots.Reels.Tasks;
 using Raltero.Slots.Services.Providers;
 using Raltero.Slots.Tiles.Factories;
+using UnityEngine;
 using Xunit;
 
 namespace Raltero.Tests.SlotFeatures
@@ -45,6 +50,27 @@ namespace Raltero.Tests.SlotFeatures
                 seenOne = grid[0].Contains("STAR") != grid[1].Contains("STAR");
             }
             Assert.True(seenOne, "200 spins never drew the scatter on just one trigger reel");
+        }
+
+        [Fact]
+        public void The_configurable_anticipation_plays_its_loop_clip_when_the_trigger_reel_stops()
+        {
+            using var g = new FeatureGame(null, null, (typeof(AnticipationMonoInstaller), new JObject()));
+            var loop = AudioClip.Create("AnticipationLoop", 44100, 1, 44100, false);
+            g.Container.Resolve<IAudioClipModel>().RegisterAudioClip(AnticipationSFX.AnticipationLoop, loop);
+            var prefab = new GameObject("anticipation"); // the effect's prefab: its view, animator and moved object
+            var view = prefab.AddComponent<AnticipationOnReelView>();
+            var serialized = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(AnticipationOnReelView).GetField("animator", serialized).SetValue(view, prefab.AddComponent<Animator>());
+            typeof(AnticipationOnReelView).GetField("anticipationObject", serialized).SetValue(view, prefab);
+            g.Container.Resolve<AnticipationConfigVO>().anticipationPrefab = prefab;
+
+            g.RunUntil(() => g.Container.Resolve<GameFlowFSMWithoutEnum>().State.Name == "IDLE", "IDLE");
+            g.Container.Instantiate<ShowAnticipationTask>(new object[] { 0, ReelEvent.STOP, 2, ReelEvent.STOP }).Execute();
+            g.Container.Resolve<ISpinButtonExecutor>().RequestSpin();
+            g.RunUntil(() => Object.FindObjectsOfType<AnticipationOnReelView>().Any(v => v != view), "the anticipation view");
+
+            Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip == loop);
         }
 
         [Fact]

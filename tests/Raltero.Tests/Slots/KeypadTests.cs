@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Raltero.Modules.Analytics;
 using Raltero.Slots.GameStates;
 using Raltero.Slots.Bets;
+using Raltero.Slots.Keypad;
 using Raltero.Slots.GameFeatures.Paytable;
 using Raltero.Slots.Keypad.BaseGame.AutoPlay;
 using Raltero.Slots.Keypad.BaseGame.Paytable;
@@ -19,6 +21,7 @@ using Raltero.Slots.WinPresentation.Features.WinLines;
 using Raltero.Slots.WinTiersSystem;
 using TMPro;
 using Raltero.Tests.App;
+using Raltero.Tests.SlotFeatures;
 using UnityEngine;
 using Xunit;
 using Zenject;
@@ -209,6 +212,18 @@ namespace Raltero.Tests.Slots
             view.GetComponentInChildren<PaytableCloseButtonView>().OnButtonClicked();
 
             Assert.False(view.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void A_keypad_mode_without_an_entry_for_the_first_element_still_sets_the_next_one()
+        {
+            using var g = new FeatureGame(c => FeatureGame.Set(c, "Raltero.Slots.Installers.UIModuleInstaller", "keypadConfigurationVo", JObject.Parse(
+                "{ 'KeypadModesScriptableObject': { 'modes': [ { 'ID': 'paytable_hidden', 'elements': [ { 'ElementId': 'PAYTABLE_BUTTON', 'State': 'HIDDEN' } ] } ] } }")),
+                null, (typeof(GlobalKeypadView), JObject.Parse("{ 'KeypadElements': ['Keypad/SkipButton', 'Keypad/PaytableButton'] }")));
+
+            g.Container.Resolve<IGlobalKeypadExecutor>().SetMode("paytable_hidden");
+
+            Assert.False(Object.FindObjectOfType<PaytableButton>(true).gameObject.activeSelf);
         }
     }
 }

@@ -33,10 +33,10 @@ namespace Raltero.Slots.Keypad
 			{
 				return;
 			}
-			// If the mode has no entry for this element, Find returns null and the next line
-			// throws.
+			// If the mode has no entry for this element, Find returns null and the element is
+			// left as it is.
 			var stateVo = stateVos.Find(x => x.ElementId == element.ID);
-			switch (stateVo.State)
+			switch (stateVo?.State)
 			{
 				case KeypadElementState.DISABLED:
 					element.Disable();

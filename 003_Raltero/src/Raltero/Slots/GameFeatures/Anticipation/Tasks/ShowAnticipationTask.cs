@@ -64,6 +64,7 @@ namespace Raltero.Slots.GameFeatures.Anticipation.Tasks
                 return;
             }
 
+            _audioSource.clip = _audioClipModel.GetAudioClip(AnticipationSFX.AnticipationLoop);
             AddReelCallBackEvent(_triggerReel, _triggerMode, TriggerReelEventComplete);
             AddReelCallBackEvent(_anticipationReel, _anticipationMode, AnticipationReelEventComplete);
         }
